@@ -1,0 +1,2675 @@
+public sealed class GameScreen2 : GameObject {
+	public Microsoft.Xna.Framework.Color GreyColor;
+	public Microsoft.Xna.Framework.Color GreyHighlight;
+	public Microsoft.Xna.Framework.Color SelectedGrey;
+	public Microsoft.Xna.Framework.Color LightGreyColor;
+	public Microsoft.Xna.Framework.Color MagentaColor;
+	public Microsoft.Xna.Framework.Color OrangeColor;
+	public Microsoft.Xna.Framework.Color MagentaHighlight;
+	public Microsoft.Xna.Framework.Color OrangeHighlight;
+	public Microsoft.Xna.Framework.Color VioletColor;
+	public Microsoft.Xna.Framework.Color VioletHighlight;
+	public Microsoft.Xna.Framework.Color ActiveColor;
+	public Microsoft.Xna.Framework.Color ShadowColor;
+	public Microsoft.Xna.Framework.Color ShadowEdgeColor;
+
+	public string HudTitle;
+
+	public string GlyphText;
+
+	public string StatusSuffix;
+
+	public double OriginX;
+
+	public double OriginY;
+
+	public double ClickArmed;
+
+	public double HighlightFactor;
+
+	public double LoopIndex;
+
+	public double ColumnCount;
+
+	public double PanelWidth;
+
+	public double CellHeightBase;
+
+	public double ColumnGap;
+
+	public double CellWidth;
+
+	public double CellHeight;
+
+	public double CellCenterX;
+
+	public double CellCenterY;
+
+	public double Scale256;
+
+	public double ScaleFactor;
+
+	public double ColumnIndex;
+
+	public double LineSpacing;
+
+	public double ScaledWidth;
+
+	public double ScaledHeight;
+
+	public double WaveOffset;
+
+	public double ScratchX;
+
+	public double ScratchY;
+
+	public double Jitter;
+
+	public double ActiveTab;
+
+	public double MenuOriginX;
+
+	public double MenuOriginY;
+
+	public double ChosenColumn;
+
+	public double ChosenRow;
+
+	public double MenuOriginX2;
+
+	public double MenuOriginY2;
+
+	public double SecondColumn;
+
+	public double SecondRow;
+
+	public double PressTimer;
+
+	public double SubIndex;
+
+	public double ModeToggle;
+
+	public double SubModeToggle;
+
+	public double TileSize;
+
+	public double TileCount;
+
+	public double TileSpan;
+
+	public double ScrollOffset;
+
+	public double ScrollCursor;
+
+	public double CursorY;
+
+	public double ColorOptionA;
+
+	public double ColorOptionB;
+
+	public double ColorChoice;
+
+	public double ScrollStepA;
+
+	public double ScrollStepB;
+
+	public double ListX;
+
+	public double ListY;
+
+	public double ItemWidth;
+
+	public double ItemHeight;
+
+	public double PanelWidthScaled;
+
+	public double TrackX;
+
+	public double TrackY;
+
+	public double ScrollSpeed;
+
+	public double PaddingA;
+
+	public double SpinAngle;
+
+	public double MarginA;
+
+	public double MarginB;
+
+	public double GridSize;
+
+	public double GridGap;
+
+	public double GridStride;
+
+	public double ListGap;
+
+	public double PageStep;
+
+	public double VisibleRows;
+
+	public double ColumnSpacing;
+
+	public double RowSpacing;
+
+	public double ScrollMarkerX;
+
+	public double RowCounter;
+
+	public double RowY;
+
+	public double ColumnCounter;
+
+	public double TrackLength;
+
+	public double TrackStep;
+
+	public double PendingColumnA;
+
+	public double PendingRowA;
+
+	public double PendingColumnB;
+
+	public double PendingRowB;
+
+	public double PendingTileA;
+
+	public double PendingTileB;
+
+	public double PendingSlot;
+
+	public double HoverFlag;
+
+	public double HoverLatch;
+
+	public double SliderStep;
+
+	public double SliderIndex;
+
+	public double BestIndex;
+
+	public double BestDistance;
+
+	public double ScrollDelta;
+
+	public double ArgA;
+
+	public double ArgB;
+
+	public double ArgC;
+
+	public double ScrollTextStep;
+
+	public double InfoX;
+
+	public double InfoY;
+
+	public double SubIndexB;
+
+	public double SavedColumn;
+
+	public double SavedRow;
+
+	public double SavedSecondColumn;
+
+	public double SavedSecondRow;
+
+	public double CenterX;
+
+	public double CenterY;
+
+	public double PanelSize;
+
+	public double SelectedTileId;
+
+	public double TileId;
+
+	public double HalfSize;
+
+	public double ReturnX;
+
+	public double ReturnY;
+
+	public double ReturnOffset;
+
+	public double TileScale;
+
+	public double TextLength;
+
+	public double ConsecutiveCount;
+
+	public double LineCount;
+
+	public double GapCount;
+
+	public double WrapStart;
+
+	public double TitleY;
+
+	public double TitleX;
+
+	public double SubmenuX;
+
+	public double SubmenuY;
+
+	public double SubmenuGap;
+
+	public double SubmenuCell;
+
+	public double SubmenuCount;
+
+	public double SubmenuHighlight;
+
+	public double SubmenuRow;
+
+	public double FirstVisibleIndex;
+
+	public double ItemCounter;
+
+	public double ItemId;
+
+	public double PriceX;
+
+	public double DetailWidth;
+
+	public double ButtonWidth;
+
+	public double DetailX;
+
+	public double DetailY;
+
+	public double DetailRightX;
+
+	public double DetailBottomY;
+
+	public double CommandX;
+
+	public double CommandY;
+
+	public double RunningWidth;
+
+	public double TextOffsetX;
+
+	public double IdleFrames;
+
+	public double ArcX;
+
+	public double ArcY;
+
+	public double HealthSum;
+
+	public double ButtonSpan;
+
+	public double ButtonHalf;
+
+	public double LeftClipX;
+
+	public double RightClipX;
+
+	public double ColumnOffsetX;
+
+	public double RowOffsetY;
+
+	public double ColumnWide;
+
+	public double ValueScratch;
+
+	public double RetryCount;
+
+	public double CurrentTableIndex;
+
+	public ColorTable NormalColors = new ColorTable();
+
+	public ColorTable BaseColors = new ColorTable();
+
+	public ColorTable HighlightColors = new ColorTable();
+
+	public ColorTable SelectedColors = new ColorTable();
+
+	public ColorTable TileColors = new ColorTable();
+
+	public CellStrip MenuLabels = new CellStrip();
+
+	public CellStrip MenuLabelsAlt = new CellStrip();
+
+	public CellStrip ModeLabels = new CellStrip();
+
+	public CellStrip KeyLeftLabels = new CellStrip();
+
+	public CellStrip KeyRightLabels = new CellStrip();
+
+	public CellStrip KeyUpLabels = new CellStrip();
+
+	public CellStrip KeyDownLabels = new CellStrip();
+
+	public CellStrip ItemEnabled = new CellStrip();
+
+	public CellStrip MenuTitles = new CellStrip();
+
+	public CellStrip StateSlots = new CellStrip();
+
+	public CellStrip SubmenuTitles = new CellStrip();
+
+	public ScrollTrack TrackPositions = new ScrollTrack(30d);
+
+	public ScrollTrack TrackIndices = new ScrollTrack(30d);
+
+	public StringList PageNames = new StringList(26d);
+
+	public FlagTable WrapFlags = new FlagTable(50d);
+
+	public FloatGrid GlyphGridA = new FloatGrid(4d, 20d);
+
+	public FloatGrid GlyphGridB = new FloatGrid(4d, 20d);
+
+	public FloatGrid GlyphGridC = new FloatGrid(4d, 20d);
+
+	public FloatGrid GlyphGridD = new FloatGrid(4d, 20d);
+
+	public FloatGrid WidthGrid = new FloatGrid(4d, 20d);
+
+	public FloatGrid HeightGrid = new FloatGrid(4d, 20d);
+
+	public FloatGrid OffsetGrid = new FloatGrid(4d, 20d);
+
+	public FloatGrid AngleGrid = new FloatGrid(4d, 20d);
+
+	public FloatGrid SpeedGrid = new FloatGrid(4d, 20d);
+
+	public GridBuffer ColumnPosX = new GridBuffer(5d, 30d);
+
+	public GridBuffer ColumnPosY = new GridBuffer(5d, 30d);
+
+	public GameScreen2() {
+	}
+
+	/// <summary>
+	/// Sets up labels, colours, spark shapes for the tab buttons, layout tables and the letter
+	/// keys.
+	/// </summary>
+	public override void Initialize() {
+		OriginX = X;
+		OriginY = Y;
+		GameObject.ShowFrame(StringResolver.LookupString(-1904386099), 1920d, 1080d);
+		if (GameObject.og == 0d) {
+			GameObject.zf((DrawFlags)1d);
+		}
+		ClickArmed = 0d;
+		MenuLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904402904));
+		MenuLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904402924));
+		MenuLabelsAlt.SetCell(0d, (CellValue)StringResolver.LookupString(-1904402904));
+		MenuLabelsAlt.SetCell(1d, (CellValue)StringResolver.LookupString(-1904402942));
+		ModeLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904402932));
+		ModeLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904402842));
+		// The key labels for gamepad and keyboard swap the left/right and up/down bindings. The
+		// layout is chosen by LootChance.
+		KeyLeftLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387880));
+		KeyRightLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387807));
+		KeyUpLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387968));
+		KeyDownLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387850));
+		KeyLeftLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904387968));
+		KeyRightLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904387850));
+		KeyUpLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904387880));
+		KeyDownLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904387807));
+		//create pad colors
+		HighlightFactor = 0.66;
+		MagentaColor = GameObject.zf(255d, 0d, 128d);
+		OrangeColor = GameObject.zf(255d, 128d, 0d);
+		MagentaHighlight = GameObject.zf(MagentaColor, GameObject.WhiteColor, HighlightFactor);
+		OrangeHighlight = GameObject.zf(OrangeColor, GameObject.WhiteColor, HighlightFactor);
+		VioletColor = GameObject.zf(128d, 0d, 255d);
+		VioletHighlight = GameObject.zf(VioletColor, GameObject.WhiteColor, HighlightFactor);
+		GreyColor = GameObject.zf(96d, 96d, 96d);
+		GreyHighlight = GameObject.zf(GreyColor, GameObject.WhiteColor, HighlightFactor);
+		SelectedGrey = GreyHighlight;
+		NormalColors.ik(0d, OrangeHighlight);
+		NormalColors.ik(1d, MagentaHighlight);
+		NormalColors.ik(2d, VioletHighlight);
+		NormalColors.ik(3d, GreyHighlight);
+		BaseColors.ik(0d, OrangeColor);
+		BaseColors.ik(1d, MagentaColor);
+		BaseColors.ik(2d, VioletColor);
+		BaseColors.ik(3d, GreyColor);
+		LoopIndex = 0d;
+		// The hover colour is halfway between the base colour and white; the selected colour is
+		// halfway between the highlight colour and white.
+		while (LoopIndex < 4) {
+			HighlightColors.ik(LoopIndex, GameObject.zf(GameObject.WhiteColor, BaseColors.ik(LoopIndex), 0.5));
+			LoopIndex += 1d;
+		}
+		LoopIndex = 0d;
+		while (LoopIndex < 4) {
+			SelectedColors.ik(LoopIndex, GameObject.zf(GameObject.WhiteColor, NormalColors.ik(LoopIndex), 0.5));
+			LoopIndex += 1d;
+		}
+		LoopIndex = 0d;
+		while (LoopIndex < 4) {
+			ItemEnabled.SetCell(LoopIndex, (CellValue)0d);
+			LoopIndex += 1d;
+		}
+		LightGreyColor = GameObject.zf(192d, 192d, 192d);
+		TileColors.ik(8d, OrangeColor);
+		TileColors.ik(9d, MagentaColor);
+		ColumnCount = 4d;
+		PanelWidth = GameState.InputDeadzone - 128d - 64d;
+		CellHeightBase = 96d;
+		ColumnGap = 0d;
+		PanelWidth -= 128d;
+		// The tab panel is split into 4 equal columns. With no gap, each cell is a quarter of the
+		// panel width.
+		CellWidth = (PanelWidth - (ColumnCount - 1d) * ColumnGap) / 4d;
+		CellHeight = CellHeightBase;
+		// Set Pad
+		CellCenterX = GameState.FreezeDuration + CellWidth / 2d + 64d + 32d + 64d;
+		CellCenterY = GameState.ReviveDelay + CellHeight / 2d;
+		Scale256 = 256d;
+		// 0.00390625 is 1/256. It turns pixel sizes into scale factors for 256-pixel sprites.
+		ScaleFactor = 0.00390625;
+		ColumnIndex = 0d;
+		while (ColumnIndex < ColumnCount) {
+			// set sparks
+			GlyphGridA.SetCell(ColumnIndex, 0d, (double)GameObject.xb);
+			GlyphGridB.SetCell(ColumnIndex, 0d, 0d);
+			GlyphGridC.SetCell(ColumnIndex, 0d, 0d);
+			GlyphGridD.SetCell(ColumnIndex, 0d, 0d);
+			WidthGrid.SetCell(ColumnIndex, 0d, ScaleFactor * (CellWidth * 0.75));
+			HeightGrid.SetCell(ColumnIndex, 0d, ScaleFactor * (CellHeight * 0.75));
+			LineSpacing = 22.5;
+			LoopIndex = 1d;
+			// Stroke 0 is the base shape. Strokes 1 to 16 are random sparks spread 22.5 degrees
+			// apart, which makes 16*22.5 = 360 degrees.
+			while (LoopIndex < 17) {
+				GlyphGridA.SetCell(ColumnIndex, LoopIndex, (double)GameObject.xc);
+				ScaledWidth = CellWidth * 0.75;
+				ScaledHeight = CellHeight * 0.75;
+				WaveOffset = ((LoopIndex - 1) * LineSpacing) - 10d + GameObject.RandomRange(20d);
+				ScratchX = GameObject.azu(ScaledWidth * 0.2 + GameObject.RandomRange(ScaledWidth * 0.05), WaveOffset);
+				ScratchY = GameObject.bbz(ScaledHeight * 0.2 + GameObject.RandomRange(ScaledHeight * 0.05), WaveOffset);
+				Jitter = ((LoopIndex - 1) * LineSpacing) - 5d + GameObject.RandomRange(10d);
+				GlyphGridD.SetCell(ColumnIndex, LoopIndex, Jitter);
+				GlyphGridB.SetCell(ColumnIndex, LoopIndex, ScratchX);
+				GlyphGridC.SetCell(ColumnIndex, LoopIndex, ScratchY);
+				WidthGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledWidth * 0.6 + GameObject.RandomRange(ScaleFactor * ScaledWidth * 0.15));
+				HeightGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledHeight * 0.5 + GameObject.RandomRange(ScaleFactor * ScaledHeight * 0.35));
+				WaveOffset = (LoopIndex - 1) * LineSpacing;
+				WidthGrid.SetCell(ColumnIndex, LoopIndex, WidthGrid.GetCell(ColumnIndex, LoopIndex) - WidthGrid.GetCell(ColumnIndex, LoopIndex) * GameObject.Absolute(GameObject.azu(0.5, WaveOffset + 90d)));
+				// Each spark turns at 0.5 to 1 degree per frame, in a random direction.
+				OffsetGrid.SetCell(ColumnIndex, LoopIndex, (1d + GameObject.RandomRange(1d)) * GameObject.zf(1d, -1d) / 2d);
+				AngleGrid.SetCell(ColumnIndex, LoopIndex, GameObject.RandomRange(360d));
+				SpeedGrid.SetCell(ColumnIndex, LoopIndex, 2d + GameObject.RandomRange(2d));
+				LoopIndex += 1d;
+			}
+			// This marks the end of the stroke list, which the draw loop stops on.
+			GlyphGridB.SetCell(ColumnIndex, LoopIndex, -999d);
+			ColumnIndex += 1d;
+		}
+		// options menu
+		MenuTitles.SetCell(0d, (CellValue)StringResolver.LookupString(-1904391878));
+		MenuTitles.SetCell(1d, (CellValue)StringResolver.LookupString(-1904391893));
+		MenuTitles.SetCell(2d, (CellValue)StringResolver.LookupString(-1904391916));
+		MenuTitles.SetCell(3d, (CellValue)StringResolver.LookupString(-1904391936));
+		// action menu
+		ActiveTab = 0d;
+		MenuOriginX = GameState.FreezeDuration + 24d;
+		MenuOriginY = 236d;
+		ChosenColumn = 0d;
+		ChosenRow = 0d;
+		MenuOriginX2 = GameState.FreezeDuration + 24d;
+		MenuOriginY2 = 236d;
+		SecondColumn = 0d;
+		SecondRow = 0d;
+		PressTimer = -1d;
+		StateSlots.SetCell(0d, (CellValue)0d);
+		StateSlots.SetCell(1d, (CellValue)0d);
+		StateSlots.SetCell(2d, (CellValue)0d);
+		StateSlots.SetCell(3d, (CellValue)0d);
+		SubIndex = 0d;
+		ModeToggle = 0d;
+		SubModeToggle = 0d;
+		SubmenuTitles.SetCell(0d, (CellValue)StringResolver.LookupString(-1904391916));
+		SubmenuTitles.SetCell(1d, (CellValue)StringResolver.LookupString(-1904402855));
+		TileSize = 5d;
+		TileCount = 15d;
+		TileSpan = TileCount * TileSize;
+		ScrollOffset = 0d;
+		ScrollCursor = 0d;
+		CursorY = 0d;
+		ColorOptionA = GameState.ParticleRate;
+		ColorOptionB = GameState.ParticleLifetime;
+		ColorChoice = ColorOptionA;
+		ScrollStepA = 0d;
+		ScrollStepB = 0d;
+		MenuOriginX = GameState.FreezeDuration + 24d;
+		MenuOriginY = 236d;
+		ListX = MenuOriginX + 64d + 56d;
+		ListY = MenuOriginY + 32d + 16d;
+		// the pics
+		ItemWidth = 96d;
+		ItemHeight = 96d;
+		PanelWidthScaled = TileCount * ItemWidth;
+		// the chars
+		TrackX = ListX - 48d;
+		TrackY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72);
+		ScrollSpeed = PanelWidthScaled / GameState.CameraOffsetX * TileSpan;
+		PaddingA = 48d;
+		SpinAngle = GameObject.RandomRange(360d);
+		TrackX = 352d;
+		TrackY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72);
+		PanelWidthScaled = 1280d;
+		MarginA = GameState.RespawnDelay + 512d;
+		MarginB = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+		// the options
+		GridSize = 9d;
+		GridGap = 48d;
+		GridStride = 96d;
+		ListGap = 48d;
+		PageStep = 624d;
+		MenuOriginX = GameState.FreezeDuration + 16d;
+		MenuOriginY = 220d;
+		MenuOriginX2 = MenuOriginX;
+		MenuOriginY2 = MenuOriginY;
+		VisibleRows = 28d;
+		ColumnSpacing = 96d;
+		RowSpacing = 104d;
+		ScrollMarkerX = 0d;
+		RowCounter = 0d;
+		// Cell positions on the chart for 5 rows and 28 columns. Columns 17 and up are 64 pixels
+		// wider so they can hold two glyphs.
+		while (RowCounter < 5d) {
+			RowY = 0d;
+			ColumnCounter = 0d;
+			while (ColumnCounter < VisibleRows) {
+				ColumnPosX.SetCell(RowCounter, ColumnCounter, RowY);
+				ColumnPosY.SetCell(RowCounter, ColumnCounter, ScrollMarkerX);
+				if (ColumnCounter < 17d) {
+					RowY += ColumnSpacing;
+				} else {
+					RowY += ColumnSpacing + 64d;
+				}
+				ColumnCounter += 1d;
+			}
+			ScrollMarkerX += RowSpacing;
+			RowCounter += 1d;
+		}
+		HudTitle = StringResolver.LookupString(-1904402874);
+		TrackLength = 1240d;
+		// TrackStep is the slider spacing for the tile grid, with one stop per column of TileSize
+		// entries.
+		TrackStep = TrackLength / GameObject.bbm(GameState.CameraOffsetX / TileSize);
+		PendingColumnA = -1d;
+		PendingRowA = -1d;
+		PendingColumnB = -1d;
+		PendingRowB = -1d;
+		PendingTileA = -1d;
+		PendingTileB = -1d;
+		PendingSlot = -1d;
+		HoverFlag = 0d;
+		HoverLatch = 0d;
+		// The chart slider has 28 stops over 1240 pixels. Indices 10 and 15 are skipped, so those
+		// columns have no stop of their own.
+		SliderStep = TrackLength / (VisibleRows - 1d);
+		ScratchX = TrackX;
+		SliderIndex = 0d;
+		LoopIndex = 0d;
+		while (LoopIndex < 10) {
+			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.iq(LoopIndex, SliderIndex);
+			SliderIndex += 1d;
+			LoopIndex += 1d;
+		}
+		SliderIndex += 1d;
+		LoopIndex = 10d;
+		while (LoopIndex < 15) {
+			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.iq(LoopIndex, SliderIndex);
+			SliderIndex += 1d;
+			LoopIndex += 1d;
+		}
+		SliderIndex += 1d;
+		LoopIndex = 15d;
+		while (LoopIndex < 26) {
+			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.iq(LoopIndex, SliderIndex);
+			SliderIndex += 1d;
+			LoopIndex += 1d;
+		}
+		// The 26 letter keys used to type a dictionary prefix. The index + 1 is the letter's
+		// value.
+		PageNames.SetItem(0d, StringResolver.LookupString(-1904402774));
+		PageNames.SetItem(1d, StringResolver.LookupString(-1904402798));
+		PageNames.SetItem(2d, StringResolver.LookupString(-1904387167));
+		PageNames.SetItem(3d, StringResolver.LookupString(-1904402790));
+		PageNames.SetItem(4d, StringResolver.LookupString(-1904402814));
+		PageNames.SetItem(5d, StringResolver.LookupString(-1904402806));
+		PageNames.SetItem(6d, StringResolver.LookupString(-1904402702));
+		PageNames.SetItem(7d, StringResolver.LookupString(-1904402694));
+		PageNames.SetItem(8d, StringResolver.LookupString(-1904402718));
+		PageNames.SetItem(9d, StringResolver.LookupString(-1904402710));
+		PageNames.SetItem(10d, StringResolver.LookupString(-1904402734));
+		PageNames.SetItem(11d, StringResolver.LookupString(-1904402726));
+		PageNames.SetItem(12d, StringResolver.LookupString(-1904387087));
+		PageNames.SetItem(13d, StringResolver.LookupString(-1904402750));
+		PageNames.SetItem(14d, StringResolver.LookupString(-1904402742));
+		PageNames.SetItem(15d, StringResolver.LookupString(-1904402638));
+		PageNames.SetItem(16d, StringResolver.LookupString(-1904387096));
+		PageNames.SetItem(17d, StringResolver.LookupString(-1904402630));
+		PageNames.SetItem(18d, StringResolver.LookupString(-1904387183));
+		PageNames.SetItem(19d, StringResolver.LookupString(-1904402654));
+		PageNames.SetItem(20d, StringResolver.LookupString(-1904402646));
+		PageNames.SetItem(21d, StringResolver.LookupString(-1904402670));
+		PageNames.SetItem(22d, StringResolver.LookupString(-1904402662));
+		PageNames.SetItem(23d, StringResolver.LookupString(-1904387079));
+		PageNames.SetItem(24d, StringResolver.LookupString(-1904402686));
+		PageNames.SetItem(25d, StringResolver.LookupString(-1904387199));
+	}
+
+	/// <summary>
+	/// Handles mouse input when SpawnInterval is 1, and keyboard or gamepad input otherwise. It
+	/// runs only when both state strings match.
+	/// </summary>
+	public override void ProcessInput() {
+		if (GameState.LogFileName == StringResolver.LookupString(-1904386768) && GameState.SaveFolder == StringResolver.LookupString(-1904386768)) {
+			// PressTimer is -1 when idle and counts up while a stroke animation plays.
+			if (PressTimer != -1) {
+				PressTimer += GameState.MaxFrameSkip;
+			}
+			if (GameState.SpawnInterval == 1d) {
+				// A press inside the back button area arms it, and a press on the next frame
+				// triggers it.
+				if ((bool)GameObject.bbl(GameObject.ol) && ClickArmed == 1d) {
+					GameObject.bcc(GameObject.ol, 1d);
+					GameObject.wd.aaw = -1d;
+					ClickArmed = 0d;
+					return;
+				} else {
+					ClickArmed = 0d;
+					if (GameObject.bbl(GameObject.ol) == 0) {
+						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
+							ClickArmed = 1d;
+						}
+					}
+				}
+				HoverFlag = 0d;
+				if (ActiveTab == 3d && GameState.IsRunning == 1) {
+					X = X;
+				} else if ((bool)GameObject.bbl(GameObject.ol)) {
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386054)) {
+						GameObject.bcc(GameObject.ol, 1d);
+						HandlePhase(14d);
+					}
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386062)) {
+						GameObject.bcc(GameObject.ol, 1d);
+						GameObject.bew(StringResolver.LookupString(-1904386750));
+						PressTimer = 1d;
+					}
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
+						if (ActiveTab == 2d) {
+							GameObject.bcc(GameObject.ol, 1d);
+							GameObject.bew(StringResolver.LookupString(-1904388867));
+							PressTimer = -1d;
+							if (ColorChoice == ColorOptionA) {
+								ColorChoice = ColorOptionB;
+							} else {
+								ColorChoice = ColorOptionA;
+							}
+						}
+						if (ActiveTab == 3d) {
+							GameObject.bcc(GameObject.ol, 1d);
+							GameObject.bew(StringResolver.LookupString(-1904388867));
+							PressTimer = -1d;
+							ModeToggle += 1d;
+							if (ModeToggle > 1d) {
+								ModeToggle = 0d;
+							}
+						}
+					}
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386166)) {
+						GameObject.bcc(GameObject.ol, 1d);
+						GameObject.bew(StringResolver.LookupString(-1904388867));
+						SubModeToggle += 1d;
+						if (SubModeToggle > 1d) {
+							SubModeToggle = 0d;
+						}
+						LoopIndex = 0d;
+						while (LoopIndex < 4) {
+							StateSlots.SetCell(LoopIndex, (CellValue)0d);
+							LoopIndex += 1d;
+						}
+						SubIndex = 0d;
+					}
+				}
+				ScratchX = CellCenterX - CellWidth / 2d;
+				ScratchY = CellCenterY - CellHeight / 2d;
+				LoopIndex = 0d;
+				while (LoopIndex < 4) {
+					ItemEnabled.SetCell(LoopIndex, (CellValue)0d);
+					LoopIndex += 1d;
+				}
+				ColumnIndex = 0d;
+				while (ColumnIndex < ColumnCount) {
+					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX, ScratchY, ScratchX + CellWidth, ScratchY + CellHeight)) {
+						ItemEnabled.SetCell(ColumnIndex, (CellValue)1d);
+					}
+					// The click is consumed here, so later handlers in this frame do not see it.
+					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d && (bool)GameObject.bcc(GameObject.ol, 1d)) {
+						GameObject.bew(StringResolver.LookupString(-1904388753));
+						PressTimer = -1d;
+						ActiveTab = ColumnIndex;
+					}
+					ScratchX += CellWidth + ColumnGap;
+					ColumnIndex += 1d;
+				}
+				if (ActiveTab == 0d || ActiveTab == 1d) {
+					if (ActiveTab == 0d) {
+						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * ChosenColumn;
+					} else {
+						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
+					}
+					ScratchY = OriginY + TrackY;
+					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+						HoverFlag = 1d;
+					}
+					if ((bool)GameObject.bbl(GameObject.ol)) {
+						// Dragging keeps its latch while the mouse button is held, even after the
+						// pointer leaves the knob.
+						if (HoverFlag == 1d || HoverLatch == 1d) {
+							HoverFlag = 1d;
+							if (HoverLatch == 0d) {
+								HoverLatch = 1d;
+							}
+							if (GameObject.lc < TrackX) {
+								if (ActiveTab == 0d) {
+									ChosenColumn = 0d;
+								}
+								if (ActiveTab == 1d) {
+									SecondColumn = 0d;
+								}
+								return;
+							}
+							if (GameObject.lc > TrackX + TrackLength) {
+								if (ActiveTab == 0d) {
+									ChosenColumn = 27d;
+								}
+								if (ActiveTab == 1d) {
+									SecondColumn = 27d;
+								}
+								return;
+							}
+							BestIndex = -1d;
+							BestDistance = 9999d;
+							LoopIndex = 0d;
+							while (LoopIndex < 26) {
+								if (GameObject.zi(GameObject.lc, 0d, TrackPositions.iq(LoopIndex), 0d) < BestDistance) {
+									BestDistance = GameObject.zi(GameObject.lc, 0d, TrackPositions.iq(LoopIndex), 0d);
+									BestIndex = TrackIndices.iq(LoopIndex);
+								}
+								LoopIndex += 1d;
+							}
+							if (ActiveTab == 0d) {
+								ChosenColumn = BestIndex;
+							} else {
+								SecondColumn = BestIndex;
+							}
+							//set pan
+							LoopIndex = 0d;
+							while (LoopIndex < 30) {
+								if (ChosenColumn - ScrollStepA > 8d) {
+									if (ScrollStepA < 15d) {
+										ScrollStepA += 1d;
+									}
+								}
+								LoopIndex += 1d;
+							}
+							LoopIndex = 0d;
+							while (LoopIndex < 30) {
+								if (ChosenColumn - ScrollStepA < 8d) {
+									if (ScrollStepA > 0d) {
+										ScrollStepA -= 1d;
+									}
+								}
+								LoopIndex += 1d;
+							}
+							LoopIndex = 0d;
+							while (LoopIndex < 30) {
+								if (SecondColumn - ScrollStepB > 8d) {
+									if (ScrollStepB < 15d) {
+										ScrollStepB += 1d;
+									}
+								}
+								LoopIndex += 1d;
+							}
+							LoopIndex = 0d;
+							while (LoopIndex < 30) {
+								if (SecondColumn - ScrollStepB < 8d) {
+									if (ScrollStepB > 0d) {
+										ScrollStepB -= 1d;
+									}
+								}
+								LoopIndex += 1d;
+							}
+							// If the target column has fewer rows, this moves up past empty cells.
+							// It tries at most twice.
+							if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+								ChosenRow -= 1d;
+							}
+							if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+								ChosenRow -= 1d;
+							}
+							if (GameState.SpawnRange.ays(SecondRow, SecondColumn) == string.Empty) {
+								SecondRow -= 1d;
+							}
+							if (GameState.SpawnRange.ays(SecondRow, SecondColumn) == string.Empty) {
+								SecondRow -= 1d;
+							}
+							return;
+						}
+					} else {
+						HoverLatch = 0d;
+					}
+					if (PendingColumnA != -1d) {
+						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
+							GameObject.bew(StringResolver.LookupString(-1904388856));
+							ChosenRow = PendingRowA;
+							ChosenColumn = PendingColumnA;
+							PressTimer = -1d;
+						}
+					}
+					if (PendingColumnB != -1d) {
+						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
+							GameObject.bew(StringResolver.LookupString(-1904388856));
+							SecondRow = PendingRowB;
+							SecondColumn = PendingColumnB;
+							PressTimer = -1d;
+						}
+					}
+					//set pan
+					LoopIndex = 0d;
+					while (LoopIndex < 30) {
+						if (ChosenColumn - ScrollStepA > 8d) {
+							if (ScrollStepA < 15d) {
+								ScrollStepA += 1d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+					LoopIndex = 0d;
+					while (LoopIndex < 30) {
+						if (ChosenColumn - ScrollStepA < 8d) {
+							if (ScrollStepA > 0d) {
+								ScrollStepA -= 1d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+					LoopIndex = 0d;
+					while (LoopIndex < 30) {
+						if (SecondColumn - ScrollStepB > 8d) {
+							if (ScrollStepB < 15d) {
+								ScrollStepB += 1d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+					LoopIndex = 0d;
+					while (LoopIndex < 30) {
+						if (SecondColumn - ScrollStepB < 8d) {
+							if (ScrollStepB > 0d) {
+								ScrollStepB -= 1d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+				}
+				if (ActiveTab == 2d) {
+					ScrollDelta = 0d;
+					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
+					ScratchY = OriginY + TrackY;
+					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+						HoverFlag = 1d;
+					}
+					if ((bool)GameObject.bbl(GameObject.ol)) {
+						if (HoverFlag == 1d || HoverLatch == 1d) {
+							HoverFlag = 1d;
+							if (HoverLatch == 0d) {
+								HoverLatch = 1d;
+							}
+							if (GameObject.lc < TrackX) {
+								ScrollOffset = 0d;
+								ScrollCursor = 0d;
+							} else {
+								BestIndex = -1d;
+								BestDistance = 9999d;
+								LoopIndex = 0d;
+								while (LoopIndex < GameObject.bbm(GameState.CameraOffsetX / TileSize)) {
+									if (GameObject.zi(GameObject.lc, 0d, TrackX + TrackStep * LoopIndex, 0d) < BestDistance) {
+										BestDistance = GameObject.zi(GameObject.lc, 0d, TrackX + TrackStep * LoopIndex, 0d);
+										BestIndex = LoopIndex;
+									}
+									LoopIndex += 1d;
+								}
+								ScrollDelta = BestIndex - (ScrollCursor + ScrollOffset / TileSize);
+								PressTimer = -1d;
+							}
+						}
+					} else {
+						HoverLatch = 0d;
+					}
+					if (PendingTileA != -1d) {
+						if (HoverLatch == 0d) {
+							if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
+								GameObject.bew(StringResolver.LookupString(-1904388856));
+								CursorY = PendingTileB;
+								ScrollDelta = PendingTileA - ScrollCursor;
+								PressTimer = -1d;
+							}
+						}
+					}
+					HandlePhase(12d);
+				}
+				if (ActiveTab == 3d && GameState.IsRunning == 1) {
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
+						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
+							GameObject.bew(StringResolver.LookupString(-1904388867));
+							CheckTrialPurchase();
+						}
+					}
+				}
+				if (ActiveTab == 3d && GameState.IsRunning == 0) {
+					ScrollDelta = 0d;
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = (double)StateSlots.GetCell(1d);
+					ArgC = (double)StateSlots.GetCell(2d);
+					HandlePhase(15d);
+					ScrollTextStep = TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d);
+					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+					ScratchY = OriginY + TrackY;
+					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+						HoverFlag = 1d;
+					}
+					if ((bool)GameObject.bbl(GameObject.ol)) {
+						if (HoverFlag == 1d || HoverLatch == 1d) {
+							HoverFlag = 1d;
+							if (HoverLatch == 0d) {
+								HoverLatch = 1d;
+							}
+							if (GameObject.lc < TrackX) {
+								StateSlots.SetCell(3d, (CellValue)0d);
+							} else {
+								BestIndex = -1d;
+								BestDistance = 9999d;
+								LoopIndex = 0d;
+								while (LoopIndex < GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)) {
+									if (GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d) < BestDistance) {
+										BestDistance = GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d);
+										BestIndex = LoopIndex;
+									}
+									LoopIndex += 1d;
+								}
+								StateSlots.SetCell(3d, (CellValue)BestIndex);
+								PressTimer = -1d;
+							}
+						}
+					} else {
+						HoverLatch = 0d;
+					}
+					InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
+					InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.azk(224d) + 24d;
+					if (PendingSlot != -1d) {
+						if (HoverLatch == 0d) {
+							if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
+								GameObject.bew(StringResolver.LookupString(-1904388856));
+								StateSlots.SetCell(3d, (CellValue)PendingSlot);
+								PressTimer = -1d;
+							}
+						}
+					}
+					if ((bool)GameObject.zh(GameObject.qd)) {
+						GameObject.MarkKeyPressed(GameObject.qd);
+						GameObject.bew(StringResolver.LookupString(-1904388856));
+						SubIndex = 0d;
+						SubIndexB = 0d;
+						while (SubIndexB < 4) {
+							StateSlots.SetCell(SubIndexB, (CellValue)0d);
+							SubIndexB += 1d;
+						}
+					}
+					LoopIndex = 0d;
+					while (LoopIndex < 26) {
+						// Typing a letter fills the current slot, but only if the letters so far
+						// give a table with words. Otherwise the entry goes back to the first
+						// slot.
+						if ((bool)GameObject.IsKeyPressed(GameObject.zl(PageNames.GetItem(LoopIndex)))) {
+							GameObject.SetKeyPressed(GameObject.zl(PageNames.GetItem(LoopIndex)));
+							GameObject.bew(StringResolver.LookupString(-1904388856));
+							if (SubIndex == 0d) {
+								ArgA = LoopIndex + 1d;
+								ArgB = 0d;
+								ArgC = 0d;
+								HandlePhase(15d);
+							}
+							if (SubIndex == 1d) {
+								ArgA = (double)StateSlots.GetCell(0d);
+								ArgB = LoopIndex + 1d;
+								ArgC = 0d;
+								HandlePhase(15d);
+							}
+							if (SubIndex == 2d) {
+								ArgA = (double)StateSlots.GetCell(0d);
+								ArgB = (double)StateSlots.GetCell(1d);
+								ArgC = LoopIndex + 1d;
+								HandlePhase(15d);
+							}
+							if (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) != 0d) {
+								StateSlots.SetCell(SubIndex, (CellValue)(LoopIndex + 1d));
+								SubIndexB = SubIndex + 1d;
+								while (SubIndexB < 4) {
+									StateSlots.SetCell(SubIndexB, (CellValue)0d);
+									SubIndexB += 1d;
+								}
+								SubIndex += 1d;
+								if (SubIndex > 2d) {
+									SubIndex = 0d;
+								} else {
+									return;
+								}
+							} else {
+								SubIndex = 0d;
+							}
+							return;
+						}
+						LoopIndex += 1d;
+					}
+				}
+				return;
+			}
+			//Main Menu
+			if ((bool)GameObject.zf(0d, (string)KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
+				GameObject.bew(StringResolver.LookupString(-1904388753));
+				PressTimer = -1d;
+				ActiveTab -= 1d;
+				if (ActiveTab < 0d) {
+					ActiveTab = 3d;
+				}
+			}
+			if ((bool)GameObject.zf(0d, (string)KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
+				GameObject.bew(StringResolver.LookupString(-1904388753));
+				PressTimer = -1d;
+				ActiveTab += 1d;
+				if (ActiveTab > 3d) {
+					ActiveTab = 0d;
+				}
+			}
+			if (ActiveTab == 0d) {
+				SavedColumn = ChosenColumn;
+				SavedRow = ChosenRow;
+				//up
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					ChosenRow -= 1d;
+					if (ChosenRow < 0d) {
+						ChosenRow = 4d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenRow -= 1d;
+					}
+					if (ChosenRow < 0d) {
+						ChosenRow = 4d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenRow -= 1d;
+					}
+					if (ChosenRow < 0d) {
+						ChosenRow = 4d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenColumn = SavedColumn;
+						ChosenRow = SavedRow;
+					}
+					PressTimer = -1d;
+				}
+				//down
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					ChosenRow += 1d;
+					if (ChosenRow > 4d) {
+						ChosenRow = 0d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenRow += 1d;
+					}
+					if (ChosenRow > 4d) {
+						ChosenRow = 0d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenRow += 1d;
+					}
+					if (ChosenRow > 4d) {
+						ChosenRow = 0d;
+					}
+					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+						ChosenColumn = SavedColumn;
+						ChosenRow = SavedRow;
+					}
+					PressTimer = -1d;
+				}
+				//split l
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					HandlePhase(6d);
+					PressTimer = -1d;
+				}
+				//split r
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					HandlePhase(7d);
+					PressTimer = -1d;
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+					HandlePhase(14d);
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904386750));
+					PressTimer = 1d;
+				}
+			}
+			if (ActiveTab == 1d) {
+				SavedSecondColumn = SecondColumn;
+				SavedSecondRow = SecondRow;
+				//up
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					SecondRow -= 1d;
+					if (SecondRow < 0d) {
+						SecondRow = 4d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondRow -= 1d;
+					}
+					if (SecondRow < 0d) {
+						SecondRow = 4d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondRow -= 1d;
+					}
+					if (SecondRow < 0d) {
+						SecondRow = 4d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondColumn = SavedSecondColumn;
+						SecondRow = SavedSecondRow;
+					}
+					PressTimer = -1d;
+				}
+				//down
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					SecondRow += 1d;
+					if (SecondRow > 4d) {
+						SecondRow = 0d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondRow += 1d;
+					}
+					if (SecondRow > 4d) {
+						SecondRow = 0d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondRow += 1d;
+					}
+					if (SecondRow > 4d) {
+						SecondRow = 0d;
+					}
+					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+						SecondColumn = SavedSecondColumn;
+						SecondRow = SavedSecondRow;
+					}
+					PressTimer = -1d;
+				}
+				//split l
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					HandlePhase(6d);
+					PressTimer = -1d;
+				}
+				//split r
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					HandlePhase(7d);
+					PressTimer = -1d;
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+					HandlePhase(14d);
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904386750));
+					PressTimer = 1d;
+				}
+			}
+			if (ActiveTab == 2d) {
+				ScrollDelta = 0d;
+				//up
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					PressTimer = -1d;
+					// Moving past the top or bottom of a column goes to the other end of the next
+					// column.
+					CursorY -= 1d;
+					if (CursorY < 0d) {
+						CursorY = TileSize - 1d;
+						ScrollDelta = -1d;
+					}
+				} else {
+					//down
+					if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
+						GameObject.bew(StringResolver.LookupString(-1904388856));
+						PressTimer = -1d;
+						CursorY += 1d;
+						if (CursorY > TileSize - 1d) {
+							CursorY = 0d;
+							ScrollDelta = 1d;
+						}
+					} else {
+						//left
+						if ((bool)GameObject.zf(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+							GameObject.bew(StringResolver.LookupString(-1904388856));
+							PressTimer = -1d;
+							// Left and right move a full page of TileCount columns at a time.
+							ScrollDelta -= TileCount;
+						} else {
+							//right
+							if ((bool)GameObject.zf(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+								GameObject.bew(StringResolver.LookupString(-1904388856));
+								PressTimer = -1d;
+								ScrollDelta += TileCount;
+							} else {
+								//left
+								if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
+									ScrollDelta = -1d;
+									GameObject.bew(StringResolver.LookupString(-1904388856));
+								} else {
+									//right
+									if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
+										ScrollDelta = 1d;
+										GameObject.bew(StringResolver.LookupString(-1904388856));
+									}
+								}
+							}
+						}
+					}
+				}
+				HandlePhase(12d);
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904386750));
+					PressTimer = 1d;
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388867));
+					PressTimer = -1d;
+					if (ColorChoice == ColorOptionA) {
+						ColorChoice = ColorOptionB;
+					} else {
+						ColorChoice = ColorOptionA;
+					}
+				}
+			}
+			if (ActiveTab == 3d && GameState.IsRunning == 1) {
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388867));
+					CheckTrialPurchase();
+				}
+			}
+			if (ActiveTab == 3d && GameState.IsRunning == 0) {
+				ScrollDelta = 0d;
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388856));
+					PressTimer = -1d;
+					// Moving left from the list goes back to the first empty letter slot.
+					if (SubIndex == 3d && StateSlots.GetCell(0d) == (CellValue)0d) {
+						SubIndex = 0d;
+					} else if (SubIndex == 3d && StateSlots.GetCell(1d) == (CellValue)0d) {
+						SubIndex = 1d;
+					} else {
+						SubIndex -= 1d;
+					}
+					if (SubIndex < 0d) {
+						SubIndex = 3d;
+					}
+				} else {
+					if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
+						GameObject.bew(StringResolver.LookupString(-1904388856));
+						PressTimer = -1d;
+						// Moving right from an empty letter slot jumps straight to the list.
+						if (SubIndex == 0d && StateSlots.GetCell(0d) == (CellValue)0d) {
+							SubIndex = 3d;
+						} else if (SubIndex == 1d && StateSlots.GetCell(1d) == (CellValue)0d) {
+							SubIndex = 3d;
+						} else {
+							SubIndex += 1d;
+						}
+						if (SubIndex > 3d) {
+							SubIndex = 0d;
+						}
+					} else {
+						if ((bool)GameObject.zf(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+							GameObject.bew(StringResolver.LookupString(-1904388856));
+							if (SubIndex == 3d) {
+								ScrollDelta -= 7d;
+							}
+						} else {
+							if ((bool)GameObject.zf(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+								GameObject.bew(StringResolver.LookupString(-1904388856));
+								if (SubIndex == 3d) {
+									ScrollDelta += 7d;
+								}
+							} else {
+								//up
+								if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
+									ScrollDelta = -1d;
+									GameObject.bew(StringResolver.LookupString(-1904388856));
+								} else {
+									//down
+									if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
+										ScrollDelta = 1d;
+										GameObject.bew(StringResolver.LookupString(-1904388856));
+									}
+								}
+							}
+						}
+					}
+				}
+				HandlePhase(13d);
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+					HandlePhase(14d);
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904386750));
+					PressTimer = 1d;
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388867));
+					ModeToggle += 1d;
+					if (ModeToggle > 1d) {
+						ModeToggle = 0d;
+					}
+				}
+				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386166), 1d)) {
+					GameObject.bew(StringResolver.LookupString(-1904388867));
+					SubModeToggle += 1d;
+					if (SubModeToggle > 1d) {
+						SubModeToggle = 0d;
+					}
+					LoopIndex = 0d;
+					while (LoopIndex < 4) {
+						StateSlots.SetCell(LoopIndex, (CellValue)0d);
+						LoopIndex += 1d;
+					}
+					SubIndex = 0d;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Runs one of the numbered sub-steps. 2 draws the tile grid, 3 draws the dictionary, 5 draws
+	/// the whole screen, 6 and 7 step the chart left or right, 12 and 13 apply a scroll, 14 reads
+	/// out the entry, and 15 turns letters into a table index.
+	/// </summary>
+	public override void HandlePhase(double @as) {
+		if (@as == 2d) {
+			//set pic
+			CenterX = GameObject.ScreenWidth / 2d;
+			CenterY = GameObject.ScreenHeight / 2d;
+			ScratchX = GameObject.ScreenWidth / 2d;
+			ScratchY = GameObject.ScreenHeight / 2d;
+			PanelSize = 256d;
+			SelectedTileId = -1d;
+			ColumnCounter = 0d;
+			while (ColumnCounter < TileCount) {
+				RowCounter = 0d;
+				while (RowCounter < TileSize) {
+					ArgA = ScrollOffset + ColumnCounter * TileSize + RowCounter;
+					if (ArgA < GameState.CameraOffsetX) {
+						TileId = (double)GameObject.azv(ColorChoice, ArgA);
+						ScratchX = OriginX + ListX + ColumnCounter * ItemWidth;
+						ScratchY = OriginY + ListY + RowCounter * ItemHeight;
+						HalfSize = 40d;
+						// The tile under the cursor is drawn larger, at radius 60 instead of 40.
+						// Its position and id are saved so it can be drawn again on top after the
+						// loop, and so the panel below can use it.
+						if (ScrollCursor == ColumnCounter && CursorY == RowCounter) {
+							ReturnX = ScratchX;
+							ReturnY = ScratchY;
+							HalfSize = 60d;
+							SelectedTileId = TileId;
+							GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(TileId) + 8d));
+						} else {
+							GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(TileId)));
+						}
+						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
+							// Hovering over a tile marks it as pending for a click. While the
+							// slider is being dragged (HoverLatch is set), hovering is ignored.
+							if (HoverLatch == 0d) {
+								PendingTileA = ColumnCounter;
+								PendingTileB = RowCounter;
+								GameObject.bap(GameState.UiPalette.ik(GameState.BuffTimer.ayh(TileId)));
+							}
+						}
+						GameObject.zf(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
+						GameObject.zf(GameState.SpawnTimer.ayh(TileId), 0d, GameState.RespawnTimer.ayh(TileId) * 64d, GameState.ShieldTimer.ayh(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
+					}
+					//next
+					RowCounter += 1d;
+				}
+				//next
+				ColumnCounter += 1d;
+			}
+			// If no tile was under the cursor, SelectedTileId is still -1 and ReturnX and ReturnY
+			// keep their earlier values.
+			GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(SelectedTileId) + 8d));
+			GameObject.zf(ReturnX, ReturnY, 60d, (DrawFlags)0d);
+			GameObject.DrawPath(SelectedTileId, ReturnX - 48d, ReturnY - 48d, 96d);
+			if (ColorChoice == ColorOptionA) {
+				ArgA = 0d;
+			} else {
+				ArgA = 1d;
+			}
+			if (GameState.SpawnInterval == 1d) {
+				GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
+			} else {
+				GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabels.GetCell(ArgA), 32d, 0d);
+			}
+			//set pic2
+			PanelSize = 160d;
+			ScratchX = OriginX + GameState.RespawnDelay - 524d;
+			ScratchY = OriginY + GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855);
+			GameState.PrimaryColor = GameObject.BlackColor;
+			// While PressTimer runs, the stroke animation plays up to that time; otherwise the
+			// full path is drawn.
+			if (PressTimer > 0d) {
+				GameObject.zl(SelectedTileId, ScratchX - PanelSize / 2d, ScratchY - PanelSize / 2d + 8d, PanelSize, PressTimer);
+			} else {
+				GameObject.DrawPath(SelectedTileId, ScratchX - PanelSize / 2d, ScratchY - PanelSize / 2d + 8d, PanelSize);
+			}
+			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
+			// This measures the label's width at the text scale. If it fits in the panel it is
+			// drawn centred; if not, it is drawn left-aligned from the panel edge.
+			ArgA = GameObject.zg(GameState.CooldownTimer.ayq(SelectedTileId)) * 0.32323232323232326;
+			if (ArgA < PanelSize) {
+				GameObject.zh(1d);
+				GameObject.zf(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.ayq(SelectedTileId), 32d);
+			} else {
+				GameObject.zf(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.ayq(SelectedTileId), 32d);
+			}
+			GameObject.zh(1d);
+			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.ayq(GameState.BuffTimer.ayh(SelectedTileId)), 32d);
+			GameObject.zh(0d);
+			GameObject.zi(0d);
+			ReturnX = ScratchX + PanelSize / 2d;
+			ReturnY = ScratchY;
+			//Size Of Thing To Draw
+			CenterX = ScratchX;
+			CenterY = ScratchY - 42d;
+			ReturnOffset = 320d + (PanelSize / 2d);
+			TileScale = 1d;
+			ColumnSpacing = GameObject.azk(64d * TileScale);
+			RowSpacing = GameObject.azk(64d * TileScale);
+			SubIndexB = SelectedTileId;
+			TextLength = 0d;
+			LoopIndex = 0d;
+			// Counts the entries before the -999 marker that ends the list.
+			while (GameState.DialogSize.ayk(SubIndexB, LoopIndex) != -999d) {
+				TextLength += 1d;
+				LoopIndex += 1d;
+			}
+			ScratchY = CenterY - 32d;
+			LoopIndex = 0d;
+			while (GameState.DialogSize.ayk(SubIndexB, LoopIndex) != -999d) {
+				// This value is overwritten on the next line, so only ReturnX + index*spacing
+				// decides where each entry goes.
+				ScratchX = CenterX - ReturnOffset - GameObject.azk(TextLength * 32d) + LoopIndex * ColumnSpacing;
+				ScratchX = ReturnX + LoopIndex * ColumnSpacing;
+				GameObject.zf(GameState.MenuSize.ayk(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.ayk(SubIndexB, LoopIndex), GameState.HealthBarSize.ayk(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
+				LoopIndex += 1d;
+			}
+			// Decides where the second list wraps so that no line goes past 17 slots. Entries with
+			// the value 44 mark breaks between words, so a wrap never splits a run of consecutive
+			// entries.
+			ConsecutiveCount = 0d;
+			LineCount = 0d;
+			GapCount = LoopIndex + 2d;
+			// WrapStart is relative, so WrapStart + GapCount starts at index 0 and is the index
+			// where the next line begins.
+			WrapStart = -GapCount;
+			LoopIndex = 0d;
+			// Clears the wrap flags left from the previous entry. The table holds 50 flags, so
+			// longer lists will overrun.
+			while (LoopIndex < 50) {
+				WrapFlags.ig(LoopIndex, 0d);
+				LoopIndex += 1d;
+			}
+			LoopIndex = 0d;
+			while (GameState.ButtonSize.ayk(SubIndexB, LoopIndex) != -999d) {
+				if (GameState.PanelSize.ayk(SubIndexB, LoopIndex) == 44d) {
+					GapCount += ConsecutiveCount + 1d;
+					ConsecutiveCount = 0d;
+				} else {
+					if (GapCount + ConsecutiveCount > 17d - LineCount) {
+						WrapFlags.ig(WrapStart + GapCount, 1d);
+						WrapStart += GapCount;
+						GapCount = 0d;
+						LineCount += 1d;
+					}
+					ConsecutiveCount += 1d;
+				}
+				LoopIndex += 1d;
+			}
+			TitleY = ReturnY - 42d - 32d + 64d;
+			TitleX = ReturnX;
+			ScratchX = ScratchX + 128d;
+			// If the first list is empty, the second list starts at the panel edge.
+			if (GameState.DialogSize.ayk(SubIndexB, 0d) == -999d) {
+				ScratchX = ReturnX;
+			}
+			LineCount = 0d;
+			LoopIndex = 0d;
+			while (GameState.ButtonSize.ayk(SubIndexB, LoopIndex) != -999d) {
+				if (WrapFlags.ig(LoopIndex) == 1d) {
+					ScratchX = TitleX;
+					ScratchY += RowSpacing;
+				}
+				GameObject.zf(GameState.IconSize.ayk(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.ayk(SubIndexB, LoopIndex), GameState.ThumbnailSize.ayk(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
+				ScratchX += ColumnSpacing;
+				LoopIndex += 1d;
+			}
+		}
+		if (@as == 3d) {
+			//const
+			if (GameState.IsRunning == 1) {
+				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+				GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 288d + 4d - 24d, GameState.TextureFolder, 32d);
+				GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
+				return;
+			}
+			SubmenuX = OriginX + GameState.FreezeDuration + 48d + 48d;
+			SubmenuY = OriginY + GameState.AutosaveInterval - 64d - GridGap * GameObject.azk(GridSize / 2d) - GridGap / 2d + 24d;
+			InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
+			InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.azk(224d) + 24d;
+			GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
+			if (GameState.SpawnInterval == 0d && ModeToggle == 0d) {
+				GameObject.zf(OriginX + GameState.RespawnDelay - 24d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+			}
+			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 1d);
+			SubmenuGap = ListGap;
+			ScratchX = SubmenuX;
+			SubmenuCell = GridGap;
+			SubmenuCount = GridSize;
+			SubIndexB = 0d;
+			// Draws three letter wheels, each 9 rows tall, centred on that slot's current letter.
+			// The value wraps mod 27, with 0 meaning no letter.
+			while (SubIndexB < 3d) {
+				SubmenuHighlight = 0d;
+				// A wheel whose earlier letter is unset is greyed out, because its choices do not
+				// change the word yet.
+				if (StateSlots.GetCell(0d) == (CellValue)0d && SubIndexB == 1d) {
+					SubmenuHighlight = 1d;
+				}
+				if (StateSlots.GetCell(1d) == (CellValue)0d && SubIndexB == 2d) {
+					SubmenuHighlight = 1d;
+				}
+				ScratchY = SubmenuY;
+				SubmenuRow = 0d;
+				while (SubmenuRow < SubmenuCount) {
+					LoopIndex = GameObject.zl((double)(StateSlots.GetCell(SubIndexB) - (CellValue)GameObject.azk(SubmenuCount / 2d) + (CellValue)SubmenuRow), 27d);
+					if (LoopIndex < 0) {
+						LoopIndex += 27d;
+					}
+					// The selected row gets a highlight and extra half-cell gaps above and below,
+					// so it stands out from its neighbours.
+					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
+						ScratchY += SubmenuCell / 2d;
+						if (SubIndex != SubIndexB || SubmenuHighlight == 1d) {
+							GameObject.zg(0.5);
+						} else {
+							GameObject.zg(1d);
+						}
+						GameObject.bap(SelectedGrey);
+						if (GameObject.azz() == 1d) {
+							GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, SubmenuGap, (DrawFlags)0d);
+						}
+						GameObject.zg(1d);
+					}
+					GameObject.bap(GameObject.BlackColor);
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = 0d;
+					ArgC = 0d;
+					if (SubIndex >= 0d) {
+						if (SubIndexB == 0d) {
+							ArgA = LoopIndex;
+						}
+					}
+					if (SubIndex >= 0d) {
+						if (SubIndexB == 1d) {
+							ArgB = LoopIndex;
+						}
+					}
+					if (SubIndex >= 1d) {
+						if (SubIndexB == 2d) {
+							ArgB = (double)StateSlots.GetCell(1d);
+							ArgC = LoopIndex;
+						}
+					}
+					// Looks up the table for this candidate letter, so a letter that would give no
+					// words can be drawn faded.
+					HandlePhase(15d);
+					if (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
+						GameObject.zg(0.5);
+					} else {
+						GameObject.zg(1d);
+					}
+					// Row 0 shows a placeholder; rows 1 to 26 show the letters 'A' to 'Z'
+					// (character code 65 + index - 1).
+					if (LoopIndex == 0d) {
+						GlyphText = StringResolver.LookupString(-1904402678);
+					} else {
+						GlyphText = GameObject.bbk(65d + LoopIndex - 1);
+					}
+					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
+						GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 64d);
+					} else {
+						GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 32d);
+					}
+					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
+						ScratchY += SubmenuCell / 2d;
+					}
+					GameObject.zg(1d);
+					//next
+					SubmenuRow += 1d;
+				}
+				ScratchX += GridStride;
+				SubIndexB += 1d;
+			}
+			GameObject.zg(1d);
+			GameObject.zh(0d);
+			GameObject.zi(0d);
+			ArgA = (double)StateSlots.GetCell(0d);
+			ArgB = (double)StateSlots.GetCell(1d);
+			ArgC = (double)StateSlots.GetCell(2d);
+			HandlePhase(15d);
+			ScratchX = InfoX;
+			ScratchY = InfoY;
+			// The list shows up to 7 words and starts 3 before the selected one. It is clamped so
+			// the last page stays full: start = min(max(0, count-7), max(0, sel-3)).
+			FirstVisibleIndex = GameObject.zg(GameObject.zh(0d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 7d), GameObject.zh(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
+			ItemCounter = 0d;
+			LoopIndex = FirstVisibleIndex;
+			while (LoopIndex < GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)) {
+				if (SubModeToggle == 0d) {
+					ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, LoopIndex);
+				} else {
+					ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, LoopIndex);
+				}
+				if (GameState.SpawnInterval == 1d) {
+					// When the mouse is over a row other than the selected one, that row is marked
+					// as the pending click target.
+					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
+						GameObject.zg(0.5);
+						GameObject.bap(SelectedGrey);
+						if (StateSlots.GetCell(3d) != (CellValue)(LoopIndex)) {
+							PendingSlot = LoopIndex;
+							GameObject.zl(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
+						}
+						GameObject.zg(1d);
+					}
+				}
+				if (StateSlots.GetCell(3d) == (CellValue)(LoopIndex)) {
+					if (SubIndex == 3d || GameState.SpawnInterval == 1d) {
+						GameObject.zg(1d);
+					} else {
+						GameObject.zg(0.5);
+					}
+					GameObject.bap(SelectedGrey);
+					if (GameObject.azz() == 1d) {
+						GameObject.zl(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
+					}
+					GameObject.zg(1d);
+				}
+				GameObject.bap(GameObject.BlackColor);
+				GameObject.zf(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.ayq(ItemId), 32d);
+				if (GameState.TooltipSize.ayk(ItemId, 0d) != -999d) {
+					GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.TooltipSize.ayk(ItemId, 0d)));
+					ColumnCounter = 0d;
+					while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
+						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.ayk(ItemId, ColumnCounter), TileScale);
+						ColumnCounter += 1d;
+					}
+				} else {
+					GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.InventorySize.ayk(ItemId, 0d)));
+					ColumnCounter = 0d;
+					while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
+						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.ayk(ItemId, ColumnCounter), TileScale);
+						ColumnCounter += 1d;
+					}
+				}
+				GameState.SecondaryColor = GameObject.BlackColor;
+				ScratchY += 64d;
+				// The break comes after the seventh row, because ItemCounter is tested before it
+				// is incremented.
+				if (ItemCounter > 5d) {
+					break;
+				}
+				ItemCounter += 1d;
+				//next
+				LoopIndex += 1d;
+			}
+			ScratchX = OriginX + GameState.RespawnDelay + GameState.InputDeadzone / 3.2;
+			ScratchY = OriginY + GameState.ReviveDelay + 128d;
+			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+			// Shows the position as "n / count". The position is 1-based.
+			GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.beg(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.bbf(GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)), 32d);
+			ScratchX = OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3.2;
+			if (GameState.SpawnInterval == 1d) {
+				GameObject.zf(ScratchX, ScratchY, HudTitle, 32d);
+			}
+			ScratchX = OriginX + GameState.FreezeDuration + 128d;
+			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), (string)ModeLabels.GetCell(SubModeToggle), 32d, 1d);
+			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+			if (SubModeToggle == 0d) {
+				ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+			} else {
+				ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+			}
+			TileScale = 1d;
+			PriceX = 790d;
+			DetailWidth = 90d;
+			ButtonWidth = 128d;
+			DetailX = 960d;
+			DetailY = 864d - ButtonWidth / 2d;
+			DetailRightX = 1280d;
+			DetailBottomY = 938d;
+			CommandX = 640d;
+			CommandY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+			ScratchX = OriginX + CommandX;
+			ScratchY = OriginY + CommandY;
+			if (GameState.SpawnInterval == 0d) {
+				if (ModeToggle == 0d) {
+					GameObject.zf(ScratchX, ScratchY, GameState.WeatherTimer.ayq(ItemId), 32d);
+				}
+			} else {
+				if (ModeToggle == 0d) {
+					GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.ayq(ItemId), 32d, 1d, 576d);
+				}
+			}
+			TextLength = 0d;
+			ColumnCounter = 0d;
+			while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
+				TextLength += 1d;
+				ColumnCounter += 1d;
+			}
+			PanelSize = ButtonWidth;
+			ColumnSpacing = PanelSize;
+			ScratchX = OriginX + DetailX - GameObject.azk(TextLength / 2d * ColumnSpacing);
+			// In mode 1 the glyphs spread across 1280 pixels, with gaps of 1280/(n+1). Example:
+			// for 3 glyphs the spacing is 320.
+			if (ModeToggle == 1d) {
+				ColumnSpacing = 1280d / (TextLength + 1d);
+				ScratchX = OriginX + DetailX - 640d + ColumnSpacing - PanelSize / 2d;
+			}
+			ScratchY = OriginY + DetailY;
+			RunningWidth = 0d;
+			ColumnCounter = 0d;
+			while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
+				// Each glyph's stroke animation starts after the ones before it. RunningWidth adds
+				// up their durations, so PressTimer - RunningWidth is the local time for this
+				// glyph.
+				if (PressTimer == -1d) {
+					GameObject.DrawPath(GameState.InventorySize.ayk(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
+				} else {
+					GameObject.zl(GameState.InventorySize.ayk(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
+				}
+				if (ModeToggle == 1d) {
+					TextOffsetX = 0d;
+					// A pair of entries may form one combined reading. If it does, the text is
+					// placed between the two glyphs; if not, the glyph's own reading is used.
+					GlyphText = GameObject.azx(GameState.InventorySize.ayk(ItemId, ColumnCounter), GameState.InventorySize.ayk(ItemId, ColumnCounter + 1d));
+					if (GlyphText == string.Empty) {
+						GlyphText = GameState.CooldownTimer.ayq(GameState.InventorySize.ayk(ItemId, ColumnCounter));
+						if (GlyphText == StringResolver.LookupString(-1904393412)) {
+							GlyphText = GameObject.SubString(GameState.CooldownTimer.ayq(GameState.InventorySize.ayk(ItemId, ColumnCounter + 1d)), 1d, 1d);
+						}
+					} else {
+						TextOffsetX = ColumnSpacing / 2d;
+					}
+					if (GlyphText != StringResolver.LookupString(-1904393432)) {
+						if (GlyphText != StringResolver.LookupString(-1904393451)) {
+							GameObject.zf(ScratchX + ColumnCounter * ColumnSpacing + PanelSize / 2d + TextOffsetX, ScratchY + PanelSize, GlyphText, 32d);
+						}
+					}
+				}
+				RunningWidth += GameState.PatrolTimer.ayh(GameState.InventorySize.ayk(ItemId, ColumnCounter));
+				ColumnCounter += 1d;
+			}
+			TextLength = 0d;
+			ColumnCounter = 0d;
+			while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
+				TextLength += 1d;
+				ColumnCounter += 1d;
+			}
+			ScratchX = OriginX + DetailRightX - GameObject.azk(TextLength / 2d * 64d);
+			ScratchY = OriginY + DetailBottomY;
+			if (GameState.TooltipSize.ayk(ItemId, 0d) != -999d) {
+				GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.TooltipSize.ayk(ItemId, 0d)));
+			}
+			if (ModeToggle == 0d) {
+				ColumnCounter = 0d;
+				while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
+					GameObject.zj(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.ayk(ItemId, ColumnCounter), TileScale);
+					ColumnCounter += 1d;
+				}
+			}
+			GameState.SecondaryColor = GameObject.BlackColor;
+			// The slider knob sits at TrackLength/(count-1) per word. zh(1, ...) keeps the divisor
+			// at least 1 when there are 0 or 1 words.
+			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+			ScratchY = OriginY + TrackY;
+			GameObject.zg((double)GameObject.xe, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+			GameObject.zf(GameObject.nj);
+			if (HoverFlag == 1d) {
+				GameObject.zf((double)GameObject.xe, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+			}
+			GameObject.zf(GameObject.nk);
+			if (GameState.IsActive == 1) {
+				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
+				GameObject.zf(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.ayq(ItemId), 32d);
+			}
+		}
+		// Draws the whole screen. It also clears every pending click target, and the draw code
+		// sets them again when the mouse is over something.
+		if (@as == 5d) {
+			OriginX = X;
+			OriginY = Y;
+			// This uses || where ProcessInput uses &&, so this screen can draw in states where it
+			// ignores input.
+			if (GameState.LogFileName == StringResolver.LookupString(-1904386768) || GameState.SaveFolder == StringResolver.LookupString(-1904386768)) {
+				PendingColumnA = -1d;
+				PendingRowA = -1d;
+				PendingColumnB = -1d;
+				PendingRowB = -1d;
+				PendingTileA = -1d;
+				PendingTileB = -1d;
+				PendingSlot = -1d;
+				//set bg color
+				ShadowColor = GameState.BorderColor;
+				ShadowEdgeColor = GameState.BackgroundColor;
+				GameObject.zf(OriginX, OriginY, OriginX + GameState.PoisonRate, OriginY + GameState.BurnRate, ShadowColor, ShadowColor, ShadowEdgeColor, ShadowEdgeColor, 0d);
+				//draw splash
+				ScaleFactor = 0.32323232323232326;
+				GameObject.zf(OriginX + GameState.MasterVolume - 32d, OriginY + GameState.ReviveDelay + 32d, 2d, StringResolver.LookupString(-1904390838));
+				if (GameState.CameraZoom == 1d) {
+					if (GameState.LootChance == 0d) {
+						if (GameState.SpawnInterval == 0d) {
+							GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+						}
+						if (GameState.SpawnInterval == 0d) {
+							GameObject.zf(OriginX + GameState.MasterVolume, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+						}
+					} else {
+						if (GameState.SpawnInterval == 0d) {
+							GameObject.zf(OriginX + GameState.FreezeDuration + 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+						}
+						if (GameState.SpawnInterval == 0d) {
+							GameObject.zf(OriginX + GameState.MasterVolume - 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+						}
+					}
+				}
+				//const
+				if (ActiveTab == 3d && GameState.IsRunning == 1) {
+					X = X;
+				} else if (ActiveTab == 3d && SubIndex != 3d) {
+					X = X;
+				} else {
+					if (ActiveTab >= 2d) {
+						ScratchY = GameState.ReviveDelay + 127d;
+						if (GameState.LootChance == 1d) {
+							if (GameState.SpawnInterval == 0d) {
+								GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+							}
+							if (GameState.SpawnInterval == 0d) {
+								GameObject.zf(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+							}
+						} else {
+							if (GameState.SpawnInterval == 0d) {
+								GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+							}
+							if (GameState.SpawnInterval == 0d) {
+								GameObject.zf(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+							}
+						}
+					}
+				}
+				ScratchX = OriginX + 0d;
+				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16d;
+				GameObject.zg((double)GameObject.yh, 0d, ScratchX, ScratchY);
+				ScratchX = OriginX + GameState.RespawnDelay;
+				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 + 128d;
+				GameObject.zm((double)GameObject.yi, ScratchX, ScratchY);
+				if (GameState.SpawnInterval == 1d) {
+					//draw coverflow shadow
+					ScratchX = GameState.FreezeDuration - GameState.ComboBonus / 2;
+					ScratchY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2d * GameState.Friction;
+					LoopIndex = 0d;
+					while (LoopIndex < GameState.JumpHeight) {
+						GameObject.zf((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.ik(ClickArmed), 1d);
+						ScratchY += GameState.Friction;
+						LoopIndex += 1d;
+					}
+				}
+				// check name
+				if (ActiveTab == 0d) {
+					GameObject.tf = GameState.SpawnRange.ays(ChosenRow, ChosenColumn);
+					GameObject.th = GameState.SpriteSize.ayk(ChosenRow, ChosenColumn);
+					GameObject.ti = GameState.SpriteSize.ayk(ChosenRow, ChosenColumn);
+					GameObject.tj = GameState.HitboxSize.ayk(ChosenRow, ChosenColumn);
+					GameObject.tk = GameState.HurtboxSize.ayk(ChosenRow, ChosenColumn);
+				} else if (ActiveTab == 1d) {
+					GameObject.tf = GameState.AggroRange.ays(SecondRow, SecondColumn);
+					GameObject.th = GameState.GlyphSize.ayk(SecondRow, SecondColumn);
+					GameObject.ti = GameState.GlyphSize.ayk(SecondRow, SecondColumn);
+					GameObject.tj = GameState.MarkerSize.ayk(SecondRow, SecondColumn);
+					GameObject.tk = GameState.BadgeSize.ayk(SecondRow, SecondColumn);
+				}
+				if (ActiveTab == 3d && GameState.IsRunning == 1) {
+					X = X;
+				} else {
+					//bottom
+					if (ActiveTab <= 1d) {
+						if (GameObject.tf != string.Empty) {
+							if (GameState.SpawnInterval == 1d) {
+								GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 1d, 160d);
+							} else {
+								GameObject.zf(OriginX + GameState.RespawnDelay - 80d - 48d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+							}
+						}
+					}
+					if (ActiveTab <= 3d) {
+						GameObject.zf(OriginX + GameState.MasterVolume, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386062), StringResolver.LookupString(-1904393804), 32d, 2d);
+					}
+				}
+				GameObject.bap(GameObject.mr);
+				// Keeps the slider bob angle within 0 to 360 degrees.
+				SpinAngle += 5d;
+				if (SpinAngle > 360d) {
+					SpinAngle -= 360d;
+				}
+				ScratchY = OriginY + TrackY;
+				if (ActiveTab <= 1d) {
+					if (ActiveTab == 0d) {
+						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * ChosenColumn;
+					} else {
+						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
+					}
+					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+					GameObject.zf(GameObject.nj);
+					if (HoverFlag == 1d) {
+						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+					}
+					GameObject.zf(GameObject.nk);
+				} else if (ActiveTab == 2d) {
+					ScratchX = TrackX + PanelWidthScaled / GameState.CameraOffsetX * ScrollOffset;
+					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
+					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+					GameObject.zf(GameObject.nj);
+					if (HoverFlag == 1d) {
+						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+					}
+					GameObject.zf(GameObject.nk);
+				}
+				ScaleFactor = 0.4040404040404041;
+				ScratchX = OriginX + CellCenterX;
+				ScratchY = OriginY + CellCenterY;
+				ColumnIndex = 0d;
+				while (ColumnIndex < ColumnCount) {
+					LoopIndex = 0d;
+					// Each tab button is drawn as spark strokes until the -999 end marker is
+					// reached. Each stroke's angle grows every frame by its own signed rate.
+					while (GlyphGridB.GetCell(ColumnIndex, LoopIndex) != -999d) {
+						if (LoopIndex == 0d) {
+							ActiveColor = GameObject.WhiteColor;
+						} else {
+							ActiveColor = GameObject.mt;
+						}
+						// This overrides the colour chosen just above, so every stroke starts out
+						// white.
+						ActiveColor = GameObject.WhiteColor;
+						if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d) {
+							ActiveColor = SelectedColors.ik(ColumnIndex);
+						}
+						if (ActiveTab == ColumnIndex) {
+							ActiveColor = NormalColors.ik(ColumnIndex);
+						}
+						ArcX = GameObject.azu(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
+						ArcY = GameObject.bbz(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
+						AngleGrid.SetCell(ColumnIndex, LoopIndex, AngleGrid.GetCell(ColumnIndex, LoopIndex) + OffsetGrid.GetCell(ColumnIndex, LoopIndex));
+						GameObject.zf(GlyphGridA.GetCell(ColumnIndex, LoopIndex), 0d, ArcX + ScratchX + GlyphGridB.GetCell(ColumnIndex, LoopIndex), ArcY + ScratchY + GlyphGridC.GetCell(ColumnIndex, LoopIndex), WidthGrid.GetCell(ColumnIndex, LoopIndex), HeightGrid.GetCell(ColumnIndex, LoopIndex), GlyphGridD.GetCell(ColumnIndex, LoopIndex), ActiveColor, 1d);
+						LoopIndex += 1d;
+					}
+					//draw shadow
+					GameObject.azj(GameObject.DefaultFont);
+					GameObject.bap(LightGreyColor);
+					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d) {
+						GameObject.bap(HighlightColors.ik(ColumnIndex));
+					}
+					if (ActiveTab == ColumnIndex) {
+						GameObject.bap(BaseColors.ik(ColumnIndex));
+					}
+					GameObject.zh(1d);
+					GameObject.zi(1d);
+					GameObject.zf(ScratchX, ScratchY, (string)MenuTitles.GetCell(ColumnIndex), ScaleFactor, ScaleFactor, 0d);
+					ScratchX += CellWidth + ColumnGap;
+					ColumnIndex += 1d;
+				}
+				if (ActiveTab == 2d) {
+					HealthSum = -1d;
+					// ActiveTab is 2 here, so this branch is never taken and the count comes from
+					// the grid cursor's entry.
+					if (ActiveTab <= 1d) {
+						if (GameObject.tf != string.Empty) {
+							HealthSum = GameState.StunTimer.ayh(GameObject.aae(GameObject.th));
+						}
+					} else {
+						HealthSum = GameState.StunTimer.ayh((double)GameObject.azv(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
+					}
+					if (HealthSum == 1d) {
+						StatusSuffix = StringResolver.LookupString(-1904402564);
+					} else {
+						if (HealthSum > 1d) {
+							StatusSuffix = StringResolver.LookupString(-1904402578);
+						}
+					}
+					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
+					ScratchX = GameState.RespawnDelay + 620d;
+					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.bbf(HealthSum) + StatusSuffix, 32d);
+					GameObject.zh(0d);
+				}
+				// Tabs 2 and 3 have their own drawing and stop here, before the kana chart code
+				// runs.
+				if (ActiveTab == 2d) {
+					HandlePhase(2d);
+					return;
+				}
+				if (ActiveTab == 3d) {
+					HandlePhase(3d);
+					return;
+				}
+				//pic bg
+				ButtonSpan = 160d;
+				ButtonHalf = ButtonSpan / 2d;
+				ScratchX = OriginX + GameState.RespawnDelay;
+				ScratchY = OriginY + GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855);
+				if (ActiveTab == 0d) {
+					GameState.PrimaryColor = OrangeColor;
+				} else {
+					GameState.PrimaryColor = MagentaColor;
+				}
+				// Values of 32 and below mean there is no glyph. A second glyph is drawn next to
+				// the first, and its animation is delayed by the first glyph's duration.
+				if (GameObject.ti > 32d) {
+					if (GameObject.tj > 32d) {
+						if (PressTimer > 0d) {
+							GameObject.zl(GameObject.aae(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+							GameObject.zl(GameObject.aae(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.ayh(GameObject.aae(GameObject.ti)));
+						} else {
+							GameObject.DrawPath(GameObject.aae(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.aae(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
+						}
+					} else {
+						if (PressTimer > 0d) {
+							GameObject.zl(GameObject.aae(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+						} else {
+							GameObject.DrawPath(GameObject.aae(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan);
+						}
+					}
+				}
+				GameState.PrimaryColor = GameObject.BlackColor;
+				GameObject.azj(GameObject.DefaultFont);
+				//string render
+				GameObject.bap(GameObject.BlackColor);
+				GameObject.zh(1d);
+				GameObject.zi(0d);
+				ScaleFactor = 0.32323232323232326;
+				GameObject.zf(ScratchX, ScratchY + ButtonHalf, GameObject.tf, ScaleFactor, ScaleFactor, 0d);
+				GameObject.zi(0d);
+				//screen limit
+				LeftClipX = OriginX + 64d;
+				if (GameState.SpawnInterval == 1d) {
+					LeftClipX = OriginX + 128d;
+				}
+				RightClipX = OriginX + GameState.MasterVolume;
+				//name map
+				TileScale = 1d;
+				ScaleFactor = 0.24242424242424243;
+				if (ActiveTab == 0d) {
+					GameState.SecondaryColor = OrangeColor;
+					ColumnOffsetX = 0d;
+					LoopIndex = 0d;
+					// Turns the pan step count into a pixel offset. Columns 0 to 7 are 96 pixels
+					// wide, column 8 is 128, and later columns are 160, which matches the wider
+					// cells built in Initialize.
+					while (LoopIndex < VisibleRows) {
+						if (ScrollStepA > LoopIndex) {
+							if (LoopIndex < 8d) {
+								ColumnOffsetX -= 96d;
+							} else if (LoopIndex == 8d) {
+								ColumnOffsetX -= 128d;
+							} else {
+								ColumnOffsetX -= 160d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+					RowOffsetY = 0d;
+					RowCounter = 0d;
+					while (GameState.SpriteSize.ayk(RowCounter, 0d) != -999d) {
+						ColumnCounter = 0d;
+						while (GameState.SpriteSize.ayk(RowCounter, ColumnCounter) != -999d) {
+							ScratchX = OriginX + MenuOriginX + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
+							ScratchY = OriginY + MenuOriginY + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
+							// Columns 17 and up hold two glyphs, so their highlight and hit box
+							// are 64 pixels wider.
+							if (ColumnCounter < 17d) {
+								ColumnWide = 0d;
+							} else {
+								ColumnWide = 1d;
+							}
+							//auto pointer
+							if (ChosenColumn == ColumnCounter && ChosenRow == RowCounter) {
+								GameObject.bap(OrangeHighlight);
+								GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								if (ColumnWide == 1d) {
+									GameObject.zf(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
+									GameObject.zf(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								}
+							}
+							//screen limit
+							if (ScratchX > LeftClipX) {
+								if (ScratchX < RightClipX) {
+									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+										GameObject.bap(OrangeHighlight);
+										GameObject.zg(0.5);
+										if (ColumnWide == 0d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+											PendingColumnA = ColumnCounter;
+											PendingRowA = RowCounter;
+										}
+										if (ColumnWide == 1d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.zl(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
+											PendingColumnA = ColumnCounter;
+											PendingRowA = RowCounter;
+										}
+										GameObject.zg(1d);
+									}
+									//text on pad
+									ValueScratch = GameState.SpriteSize.ayk(RowCounter, ColumnCounter);
+									GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+									ValueScratch = GameState.HitboxSize.ayk(RowCounter, ColumnCounter);
+									if (ValueScratch != -999d) {
+										ScratchX += 64d;
+										GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+									}
+									//text display
+									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+									GameObject.zf(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.SpawnRange.ays(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+								}
+							}
+							//next
+							ColumnCounter += 1d;
+						}
+						//next
+						RowCounter += 1d;
+					}
+				} else if (ActiveTab == 1d) {
+					GameState.SecondaryColor = MagentaColor;
+					ColumnOffsetX = 0d;
+					LoopIndex = 0d;
+					while (LoopIndex < VisibleRows) {
+						if (ScrollStepB > LoopIndex) {
+							if (LoopIndex < 8d) {
+								ColumnOffsetX -= 96d;
+							} else if (LoopIndex == 8d) {
+								ColumnOffsetX -= 128d;
+							} else {
+								ColumnOffsetX -= 160d;
+							}
+						}
+						LoopIndex += 1d;
+					}
+					RowOffsetY = 0d;
+					RowCounter = 0d;
+					while (GameState.GlyphSize.ayk(RowCounter, 0d) != -999d) {
+						ColumnCounter = 0d;
+						while (GameState.GlyphSize.ayk(RowCounter, ColumnCounter) != -999d) {
+							ScratchX = OriginX + MenuOriginX2 + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
+							ScratchY = OriginY + MenuOriginY2 + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
+							if (ColumnCounter < 17d) {
+								ColumnWide = 0d;
+							} else {
+								ColumnWide = 1d;
+							}
+							//auto pointer
+							if (SecondColumn == ColumnCounter && SecondRow == RowCounter) {
+								GameObject.bap(MagentaHighlight);
+								GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								if (ColumnWide == 1d) {
+									GameObject.zf(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
+									GameObject.zf(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								}
+							}
+							if (ScratchX > LeftClipX) {
+								if (ScratchX < RightClipX) {
+									// The hover test here uses the first chart's names, not the
+									// second's.
+									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+										GameObject.bap(MagentaHighlight);
+										GameObject.zg(0.5);
+										if (ColumnWide == 0d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+											PendingColumnB = ColumnCounter;
+											PendingRowB = RowCounter;
+										}
+										if (ColumnWide == 1d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.zl(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
+											PendingColumnB = ColumnCounter;
+											PendingRowB = RowCounter;
+										}
+										GameObject.zg(1d);
+									}
+									//text on pad
+									ValueScratch = GameState.GlyphSize.ayk(RowCounter, ColumnCounter);
+									GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+									ValueScratch = GameState.MarkerSize.ayk(RowCounter, ColumnCounter);
+									if (ValueScratch != -999d) {
+										ScratchX += 64d;
+										GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+									}
+									//text display
+									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+									GameObject.zf(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.AggroRange.ays(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+								}
+							}
+							//next
+							ColumnCounter += 1d;
+						}
+						//next
+						RowCounter += 1d;
+					}
+				}
+				GameState.SecondaryColor = GameObject.BlackColor;
+				if (ActiveTab < 2d) {
+					HealthSum = -1d;
+					if (GameObject.tf != string.Empty) {
+						HealthSum = GameState.StunTimer.ayh(GameObject.aae(GameObject.ti));
+					}
+					// Adds the second glyph's count when the cell has two glyphs.
+					if (GameObject.tj != -999d) {
+						HealthSum += GameState.StunTimer.ayh(GameObject.aae(GameObject.tj));
+					}
+					if (HealthSum == 1d) {
+						StatusSuffix = StringResolver.LookupString(-1904402564);
+					} else {
+						if (HealthSum > 1d) {
+							StatusSuffix = StringResolver.LookupString(-1904402578);
+						}
+					}
+					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
+					ScratchX = GameState.RespawnDelay + 620d;
+					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.bbf(HealthSum) + StatusSuffix, 32d);
+					GameObject.zh(0d);
+				}
+			}
+		}
+		// Steps left on the kana chart and skips up to two empty cells. If the cell is still
+		// empty, the saved position is restored. The callers set SavedColumn and SavedRow first.
+		if (@as == 6d) {
+			if (ActiveTab == 0d) {
+				ChosenColumn -= 1d;
+				if (ChosenColumn < 0d) {
+					ChosenColumn = 0d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn -= 1d;
+				}
+				if (ChosenColumn < 0d) {
+					ChosenColumn = 0d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn -= 1d;
+				}
+				if (ChosenColumn < 0d) {
+					ChosenColumn = 0d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn = SavedColumn;
+					ChosenRow = SavedRow;
+				}
+				//set pan
+				LoopIndex = 0d;
+				while (LoopIndex < 2d) {
+					if (ChosenColumn - ScrollStepA < 8d) {
+						if (ScrollStepA > 0d) {
+							ScrollStepA -= 1d;
+						}
+					}
+					LoopIndex += 1d;
+				}
+			} else if (ActiveTab == 1d) {
+				SecondColumn -= 1d;
+				if (SecondColumn < 0d) {
+					SecondColumn = 0d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn -= 1d;
+				}
+				if (SecondColumn < 0d) {
+					SecondColumn = 0d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn -= 1d;
+				}
+				if (SecondColumn < 0d) {
+					SecondColumn = 0d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn = SavedSecondColumn;
+					SecondRow = SavedSecondRow;
+				}
+				//set pan
+				LoopIndex = 0d;
+				while (LoopIndex < 2d) {
+					if (SecondColumn - ScrollStepB < 8d) {
+						if (ScrollStepB > 0d) {
+							ScrollStepB -= 1d;
+						}
+					}
+					LoopIndex += 1d;
+				}
+			}
+		}
+		// Steps right. The column is capped at VisibleRows-1 (27), which is the last chart column.
+		if (@as == 7d) {
+			if (ActiveTab == 0d) {
+				ChosenColumn += 1d;
+				if (ChosenColumn > VisibleRows - 1d) {
+					ChosenColumn = VisibleRows - 1d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn += 1d;
+				}
+				if (ChosenColumn > VisibleRows - 1d) {
+					ChosenColumn = VisibleRows - 1d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn += 1d;
+				}
+				if (ChosenColumn > VisibleRows - 1d) {
+					ChosenColumn = VisibleRows - 1d;
+				}
+				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					ChosenColumn = SavedColumn;
+					ChosenRow = SavedRow;
+				}
+				//set pan
+				LoopIndex = 0d;
+				// Pans while the cursor is more than 8 columns into the view. The pan stops at 15
+				// steps, which is the furthest the chart can scroll.
+				while (LoopIndex < 2d) {
+					if (ChosenColumn - ScrollStepA > 8d) {
+						if (ScrollStepA < 15d) {
+							ScrollStepA += 1d;
+						}
+					}
+					LoopIndex += 1d;
+				}
+			} else if (ActiveTab == 1d) {
+				SecondColumn += 1d;
+				if (SecondColumn > VisibleRows - 1d) {
+					SecondColumn = VisibleRows - 1d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn += 1d;
+				}
+				if (SecondColumn > VisibleRows - 1d) {
+					SecondColumn = VisibleRows - 1d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn += 1d;
+				}
+				if (SecondColumn > VisibleRows - 1d) {
+					SecondColumn = VisibleRows - 1d;
+				}
+				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					SecondColumn = SavedSecondColumn;
+					SecondRow = SavedSecondRow;
+				}
+				//set pan
+				LoopIndex = 0d;
+				while (LoopIndex < 2d) {
+					if (SecondColumn - ScrollStepB > 8d) {
+						if (ScrollStepB < 15d) {
+							ScrollStepB += 1d;
+						}
+					}
+					LoopIndex += 1d;
+				}
+			}
+		}
+		// Moves the tile cursor by ScrollDelta, one step at a time. The cursor stays near the
+		// middle column (TileCount/2, which is 7 when TileCount is 15) while the grid itself
+		// scrolls by one column of TileSize entries.
+		if (@as == 12d) {
+			//scroll
+			while (ScrollDelta < 0d) {
+				PressTimer = -1d;
+				ScrollCursor -= 1d;
+				// The offset only changes in whole columns of TileSize, so ScrollOffset stays a
+				// multiple of 5 and the cursor column stays aligned.
+				if (ScrollCursor < GameObject.azk(TileCount / 2d)) {
+					if (ScrollOffset > 0d) {
+						ScrollCursor += 1d;
+						ScrollOffset -= TileSize;
+					}
+				}
+				if (ScrollCursor < 0d) {
+					ScrollCursor = 0d;
+				}
+				ScrollDelta += 1d;
+			}
+			while (ScrollDelta > 0d) {
+				PressTimer = -1d;
+				ScrollCursor += 1d;
+				if (ScrollCursor > GameObject.azk(TileCount / 2d)) {
+					// The grid stops scrolling once the last page would pass the entry count.
+					// After that the cursor moves on toward column TileCount-1.
+					if (ScrollOffset + TileSpan < GameState.CameraOffsetX) {
+						ScrollCursor -= 1d;
+						ScrollOffset += TileSize;
+					}
+				}
+				if (ScrollCursor > TileCount - 1d) {
+					ScrollCursor = TileCount - 1d;
+				}
+				ScrollDelta -= 1d;
+			}
+			// Clamps the offset between 0 and the entry count + 4 - TileSpan. Example: with 100
+			// entries the largest offset is 100 + 4 - 75 = 29.
+			ScrollOffset = GameObject.bfd(0d, ScrollOffset, GameState.CameraOffsetX + 4 - TileSpan);
+			LoopIndex = 0d;
+			// Moves the cursor row up one step at a time, at most TileSize times, so it never
+			// lands on an entry at or past the end when the last column is only partly filled.
+			while (LoopIndex < TileSize) {
+				if (ScrollOffset + ScrollCursor * TileSize + CursorY >= GameState.CameraOffsetX) {
+					CursorY -= 1d;
+				}
+				LoopIndex += 1d;
+			}
+		}
+		// Applies ScrollDelta to the letter slot picked by SubIndex. Slots 0 to 2 hold letters (0
+		// means none, 1 to 26 mean letters). Slot 3 is the position in the word list.
+		if (@as == 13d) {
+			//load when scrolling left
+			while (ScrollDelta < 0d) {
+				PressTimer = -1d;
+				// Changing one letter makes the later letters and the list position meaningless,
+				// so every slot after SubIndex is cleared.
+				StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) - (CellValue)1d);
+				LoopIndex = SubIndex + 1d;
+				while (LoopIndex < 4) {
+					StateSlots.SetCell(LoopIndex, (CellValue)0d);
+					LoopIndex += 1d;
+				}
+				//keep positive then trim
+				if (SubIndex < 3d) {
+					if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
+						StateSlots.SetCell(SubIndex, (CellValue)26d);
+					}
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = (double)StateSlots.GetCell(1d);
+					ArgC = (double)StateSlots.GetCell(2d);
+					HandlePhase(15d);
+					//trim for words
+					RetryCount = 0d;
+					while (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) - (CellValue)1d);
+						if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
+							StateSlots.SetCell(SubIndex, (CellValue)26d);
+						}
+						ArgA = (double)StateSlots.GetCell(0d);
+						ArgB = (double)StateSlots.GetCell(1d);
+						ArgC = (double)StateSlots.GetCell(2d);
+						HandlePhase(15d);
+						RetryCount += 1d;
+					}
+				}
+				//special keep positive then trim
+				if (SubIndex == 3d) {
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = (double)StateSlots.GetCell(1d);
+					ArgC = (double)StateSlots.GetCell(2d);
+					HandlePhase(15d);
+					if (StateSlots.GetCell(3d) < (CellValue)0d) {
+						StateSlots.SetCell(3d, (CellValue)(GameObject.zh(0d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)));
+					}
+				}
+				ScrollDelta += 1d;
+			}
+			//load when scrolling right
+			while (ScrollDelta > 0d) {
+				PressTimer = -1d;
+				StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) + (CellValue)1d);
+				LoopIndex = SubIndex + 1d;
+				while (LoopIndex < 4) {
+					StateSlots.SetCell(LoopIndex, (CellValue)0d);
+					LoopIndex += 1d;
+				}
+				//keep positive then trim
+				if (SubIndex < 3d) {
+					if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
+						StateSlots.SetCell(SubIndex, (CellValue)0d);
+					}
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = (double)StateSlots.GetCell(1d);
+					ArgC = (double)StateSlots.GetCell(2d);
+					HandlePhase(15d);
+					//trim for words
+					RetryCount = 0d;
+					while (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) + (CellValue)1d);
+						if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
+							StateSlots.SetCell(SubIndex, (CellValue)0d);
+						}
+						ArgA = (double)StateSlots.GetCell(0d);
+						ArgB = (double)StateSlots.GetCell(1d);
+						ArgC = (double)StateSlots.GetCell(2d);
+						HandlePhase(15d);
+						RetryCount += 1d;
+					}
+				}
+				//special keep positive then trim
+				if (SubIndex == 3d) {
+					ArgA = (double)StateSlots.GetCell(0d);
+					ArgB = (double)StateSlots.GetCell(1d);
+					ArgC = (double)StateSlots.GetCell(2d);
+					HandlePhase(15d);
+					// Moving forward past the last word wraps to 0. An empty table also gives 0.
+					if ((CellValue)GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
+						StateSlots.SetCell(3d, (CellValue)0d);
+					}
+				}
+				ScrollDelta -= 1d;
+			}
+		}
+		// Reads out the current entry. Tab 0 and tab 1 read the kana of the selected cell; tab 3
+		// reads the selected dictionary word. Tab 2 has no readout here.
+		if (@as == 14d) {
+			//const
+			if (ActiveTab == 0d) {
+				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.ays(ChosenRow, ChosenColumn)));
+			} else if (ActiveTab == 1d) {
+				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.ays(SecondRow, SecondColumn)));
+			} else if (ActiveTab == 3d) {
+				ArgA = (double)StateSlots.GetCell(0d);
+				ArgB = (double)StateSlots.GetCell(1d);
+				ArgC = (double)StateSlots.GetCell(2d);
+				HandlePhase(15d);
+				if (SubModeToggle == 0d) {
+					ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				} else {
+					ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				}
+				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.ayq(ItemId));
+			}
+		}
+		// Packs the three typed letters into one table index. Each letter is 0 for none or 1..26.
+		// Example: ArgA=3, ArgB=2, ArgC=1 gives 2 + 2*26 + 1*676 = 730. The first letter is made
+		// zero-based here, but the second and third are not.
+		if (@as == 15d) {
+			//get index from word
+			CurrentTableIndex = ArgA;
+			if (ArgA > 0d) {
+				CurrentTableIndex -= 1d;
+			}
+			if (ArgB > 0d) {
+				CurrentTableIndex += ArgB * 26d;
+			}
+			if (ArgC > 0d) {
+				CurrentTableIndex += ArgC * 676d;
+			}
+			//dbg
+			if (ArgA == 0d) {
+				CurrentTableIndex = 20500d;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Draws only when GoldRate is 0.
+	/// </summary>
+	public override void Activate() {
+		if (GameState.GoldRate == 0d) {
+			HandlePhase(5d);
+		}
+	}
+
+	public override void ResetState() {
+		po = -1d;
+		Depth = 0d;
+		ps = 1d;
+		Layer = 0d;
+		Progress = 0d;
+		pq = -1d;
+		pp = -1d;
+		pn = 22d;
+		Tag = StringResolver.LookupString(-1904388687);
+	}
+}

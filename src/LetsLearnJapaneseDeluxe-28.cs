@@ -1,0 +1,414 @@
+/// <summary>
+/// Holds nothing but static fields; creating an instance adds no state.
+/// </summary>
+public sealed class GameState {
+    public static string SceneTitle;
+    public static string SceneName;
+    public static string SceneDescription;
+    public static Microsoft.Xna.Framework.Color PrimaryColor;
+    public static Microsoft.Xna.Framework.Color SecondaryColor;
+    public static Microsoft.Xna.Framework.Color AccentColor;
+    public static Microsoft.Xna.Framework.Color HighlightColor;
+    public static Microsoft.Xna.Framework.Color ShadowColor;
+    public static Microsoft.Xna.Framework.Color BorderColor;
+    public static Microsoft.Xna.Framework.Color BackgroundColor;
+    public static Microsoft.Xna.Framework.Color ForegroundColor;
+    public static Microsoft.Xna.Framework.Color SelectionColor;
+    public static Microsoft.Xna.Framework.Color HoverColor;
+    public static Microsoft.Xna.Framework.Color DisabledColor;
+    public static Microsoft.Xna.Framework.Color ErrorColor;
+    public static Microsoft.Xna.Framework.Color WarningColor;
+    public static Microsoft.Xna.Framework.Color SuccessColor;
+    public static Microsoft.Xna.Framework.Color InfoColor;
+    public static Microsoft.Xna.Framework.Color GridColor;
+    public static Microsoft.Xna.Framework.Color CursorColor;
+    public static Microsoft.Xna.Framework.Color TextColor;
+    public static Microsoft.Xna.Framework.Color LinkColor;
+    public static string LocalePath;
+    public static string LanguageCode;
+    public static string SaveFileName;
+    public static string SaveFolder;
+    public static string LogFileName;
+    public static string LogFolder;
+    public static string ModelName;
+    public static string TextureFolder;
+    public static string SoundFolder;
+    public static string FontName;
+    public static string MusicFolder;
+    public static double ScoreMultiplier;
+    public static double ComboBonus;
+    public static double MoveSpeed;
+    public static double JumpHeight;
+    public static double Gravity;
+    public static double Friction;
+    public static double Acceleration;
+    public static double TurnRate;
+    public static double SpawnInterval;
+    public static double DamageScale;
+    public static double HealthRegen;
+    public static double ManaRegen;
+    public static double ArmorValue;
+    public static double CritChance;
+    public static double CritMultiplier;
+    public static double DodgeChance;
+    public static double XpRate;
+    public static double GoldRate;
+    public static double LootChance;
+    public static double CameraZoom;
+    public static double CameraSmoothing;
+    public static double CameraOffsetX;
+    public static double CameraOffsetY;
+    public static double ParallaxFactor;
+    public static double FadeDuration;
+    public static double PulseRate;
+    public static double ShakeStrength;
+    public static double ShakeDuration;
+    public static double WindStrength;
+    public static double RainIntensity;
+    public static double FogDensity;
+    public static double LightRadius;
+    public static double ShadowOpacity;
+    public static double ParticleRate;
+    public static double ParticleLifetime;
+    public static double EmitterSpread;
+    public static double TrailLength;
+    public static double RecoilForce;
+    public static double KnockbackForce;
+    public static double StunDuration;
+    public static double SlowFactor;
+    public static double PoisonRate;
+    public static double BurnRate;
+    public static double FreezeDuration;
+    public static double ReviveDelay;
+    public static double RespawnDelay;
+    public static double AutosaveInterval;
+    public static double InputDeadzone;
+    public static double VibrationStrength;
+    public static double MasterVolume;
+    public static double MusicVolume;
+    public static double EffectsVolume;
+    public static double VoiceVolume;
+    public static double AmbientVolume;
+    public static double UiScale;
+    public static double TextScale;
+    public static double LineSpacing;
+    public static double TooltipDelay;
+    public static double MessageDuration;
+    public static double NotificationTime;
+    public static double LoadingProgress;
+    public static double RetryLimit;
+    public static double TimeoutSeconds;
+    public static double PingInterval;
+    public static double MaxFrameSkip;
+    public static string LevelName;
+    public static string LevelPath;
+    /// <summary>
+    /// Each flag starts with Value false, the struct default, until it is assigned.
+    /// </summary>
+    public static DrawFlags IsRunning;
+    public static DrawFlags IsVisible;
+    public static DrawFlags IsEnabled;
+    public static DrawFlags IsLoaded;
+    public static DrawFlags IsDirty;
+    public static DrawFlags IsActive;
+    public static DrawFlags IsSelected;
+    public GameState() {
+    }
+    /// <summary>
+    /// A neutral default of 1 so that any scaling by it leaves time unchanged until something sets
+    /// another value.
+    /// </summary>
+    public static double TimeScale = 1;
+    public static bool IsDebugMode = false;
+    public static ColorTable ParticlePalette = new ColorTable();
+    public static ColorTable TrailPalette = new ColorTable();
+    public static ColorTable TerrainPalette = new ColorTable();
+    public static ColorTable WaterPalette = new ColorTable();
+    public static ColorTable SkyPalette = new ColorTable();
+    public static ColorTable UiPalette = new ColorTable();
+    public static ColorTable MenuPalette = new ColorTable();
+    public static ColorTable HudPalette = new ColorTable();
+    public static ColorTable OverlayPalette = new ColorTable();
+    public static ShortArray FireTimer = new ShortArray(10);
+    public static ShortArray ReloadTimer = new ShortArray(10);
+    /// <summary>
+    /// These buffers are allocated once when the class initialises and are shared by every user of
+    /// GameState.
+    /// </summary>
+    public static ShortArray SpawnTimer = new ShortArray(2500);
+    public static ShortArray RespawnTimer = new ShortArray(2500);
+    public static ShortArray ShieldTimer = new ShortArray(2500);
+    public static ShortArray StunTimer = new ShortArray(2500);
+    public static StringList ComboTimer = new StringList(2500);
+    public static StringList CooldownTimer = new StringList(2500);
+    public static ShortArray BuffTimer = new ShortArray(2500);
+    public static ShortArray DebuffTimer = new ShortArray(2500);
+    public static ShortArray QuestTimer = new ShortArray(2500);
+    public static StringList EventTimer = new StringList(2500);
+    public static StringList WeatherTimer = new StringList(2500);
+    public static StringList DayNightTimer = new StringList(2500);
+    public static ShortArray TutorialTimer = new ShortArray(2500);
+    public static StringList SaveTimer = new StringList(2500);
+    public static ShortArray HintTimer = new ShortArray(2500);
+    public static StringList FadeTimer = new StringList(8);
+    public static StringList IdleTimer = new StringList(30);
+    public static StringList TimeoutTimer = new StringList(30);
+    public static ShortArray BlinkTimer = new ShortArray(3);
+    public static ShortArray FlashTimer = new ShortArray(3);
+    public static SampleBuffer ChaseCounter = new SampleBuffer(8);
+    public static SampleBuffer EscapeCounter = new SampleBuffer(8);
+    public static ShortArray PatrolTimer = new ShortArray(2500);
+    public static SampleBuffer WaveCounter = new SampleBuffer(60);
+    public static SampleBuffer KillCounter = new SampleBuffer(60);
+    public static SampleBuffer ScoreCounter = new SampleBuffer(60);
+    public static StringList RoundTimer = new StringList(60);
+    public static SampleBuffer StageCounter = new SampleBuffer(60);
+    public static ShortGrid PlayerSize = new ShortGrid(50, 50);
+    /// <summary>
+    /// Both dimensions are passed as they stand; what they mean depends on the ShortGrid
+    /// constructor.
+    /// </summary>
+    public static ShortGrid ScreenSize = new ShortGrid(60, 200);
+    public static TenthGrid WorldSize = new TenthGrid(2330, 1500);
+    public static TenthGrid MapSize = new TenthGrid(2330, 1500);
+    public static ShortGrid PanelSize = new ShortGrid(2330, 100);
+    public static ShortGrid ButtonSize = new ShortGrid(2330, 100);
+    public static ShortGrid IconSize = new ShortGrid(2330, 100);
+    public static ShortGrid PortraitSize = new ShortGrid(2330, 100);
+    public static ShortGrid ThumbnailSize = new ShortGrid(2330, 100);
+    public static ShortGrid BannerSize = new ShortGrid(2330, 100);
+    public static ShortGrid DialogSize = new ShortGrid(2330, 100);
+    public static ShortGrid MenuSize = new ShortGrid(2330, 100);
+    public static ShortGrid ToolbarSize = new ShortGrid(2330, 100);
+    public static ShortGrid HealthBarSize = new ShortGrid(2330, 100);
+    public static ShortGrid MinimapSize = new ShortGrid(2330, 100);
+    public static ShortGrid InventorySize = new ShortGrid(2330, 100);
+    public static ShortGrid ChatSize = new ShortGrid(2330, 100);
+    public static ShortGrid TooltipSize = new ShortGrid(2330, 100);
+    public static ShortGrid TextureAtlasSize = new ShortGrid(32000, 2);
+    public static ShortGrid BackBufferSize = new ShortGrid(20501, 2034);
+    public static ShortGrid RenderTargetSize = new ShortGrid(20501, 2034);
+    public static ShortGrid TileSize = new ShortGrid(5, 32000);
+    public static ShortGrid CellSize = new ShortGrid(5, 32000);
+    public static ShortGrid SpriteSize = new ShortGrid(6, 30);
+    public static ShortGrid HitboxSize = new ShortGrid(6, 30);
+    public static ShortGrid HurtboxSize = new ShortGrid(6, 30);
+    public static ShortGrid ColliderSize = new ShortGrid(6, 30);
+    public static ShortGrid SensorSize = new ShortGrid(6, 30);
+    public static ShortGrid SlotSize = new ShortGrid(6, 30);
+    public static StringGrid SpawnRange = new StringGrid(6, 30);
+    public static ShortGrid GlyphSize = new ShortGrid(6, 30);
+    public static ShortGrid MarkerSize = new ShortGrid(6, 30);
+    public static ShortGrid BadgeSize = new ShortGrid(6, 30);
+    public static ShortGrid EmblemSize = new ShortGrid(6, 30);
+    public static ShortGrid SeparatorSize = new ShortGrid(6, 30);
+    public static ShortGrid HandleSize = new ShortGrid(6, 30);
+    public static StringGrid AggroRange = new StringGrid(6, 30);
+    public static StringGrid PickupRange = new StringGrid(5, 5);
+    /// <summary>
+    /// Four rows of 50 slots; unset entries hold Keys.None, the zero value of the enum.
+    /// </summary>
+    public static Microsoft.Xna.Framework.Input.Keys[,] KeyBindings = new Microsoft.Xna.Framework.Input.Keys[4, 50];
+    public static double MaxFps = 30;
+    public static double MinFps = 10;
+    public static int MaxTextureSize = 32000;
+    public static double ChunkWidth = 256;
+    /// <summary>
+    /// Computed once from ChunkWidth when the class initialises; with 256 it is 128, and a later
+    /// change to ChunkWidth does not update it.
+    /// </summary>
+    public static int ChunkCenter = (int)(ChunkWidth / 2);
+    public static int PlayerCount = 0;
+    public static int EnemyCount = 0;
+    public static double ElapsedSeconds = 0;
+    /// <summary>
+    /// Created but not started here; it only measures once Start is called.
+    /// </summary>
+    public static System.Diagnostics.Stopwatch FrameTimer = new System.Diagnostics.Stopwatch();
+    public static long FrameCount = 0;
+}
+[System.Reflection.DefaultMemberAttribute("Item")]
+public sealed class FlagTable {
+    public byte[] Data;
+    public FlagTable() {
+        // The parameterless form always allocates 3200 bytes.
+        Data = new byte[3200];
+    }
+    /// <summary>
+    /// The size is truncated toward zero, so 10.9 gives 10 bytes; a negative size throws
+    /// OverflowException.
+    /// </summary>
+    public FlagTable(double size) {
+        Data = new byte[(int)size];
+    }
+}
+[System.Reflection.DefaultMemberAttribute("Item")]
+public sealed class ByteMatrix {
+    public byte[,] ByteGrid;
+    public ByteMatrix() {
+        // The default is 512 by 512, which is 262144 bytes.
+        ByteGrid = new byte[512, 512];
+    }
+    /// <summary>
+    /// Only the row count is chosen; the column count is fixed at 50, giving rows by 50 bytes.
+    /// </summary>
+    public ByteMatrix(double rows) {
+        ByteGrid = new byte[(int)rows, 50];
+    }
+    /// <summary>
+    /// Both sizes are truncated to int; either one negative throws OverflowException.
+    /// </summary>
+    public ByteMatrix(double rows, double columns) {
+        ByteGrid = new byte[(int)rows, (int)columns];
+    }
+}
+[System.Reflection.DefaultMemberAttribute("Item")]
+public sealed class ColorTable {
+    public Microsoft.Xna.Framework.Color[] Colors;
+    /// <summary>
+    /// Each palette field on GameState gets its own 128-entry array from this constructor.
+    /// </summary>
+    public ColorTable() {
+        Colors = new Microsoft.Xna.Framework.Color[128];
+    }
+    /// <summary>
+    /// Truncates like the other sized constructors; every entry starts as a Color with all channels
+    /// zero, which is transparent black.
+    /// </summary>
+    public ColorTable(double size) {
+        Colors = new Microsoft.Xna.Framework.Color[(int)size];
+    }
+}
+/// <summary>
+/// A bool wrapper that converts implicitly to and from double and bool, so flag fields can be
+/// tested in if statements and used in arithmetic.
+/// </summary>
+public struct DrawFlags {
+    public bool Value;
+    public DrawFlags(bool value) {
+        Value = value;
+    }
+    public DrawFlags(double value) {
+        // Only exact zero gives false; any other double, including NaN, a negative value or a tiny
+        // fraction such as 0.0001, gives true.
+        if (value == 0) {
+            Value = false;
+        } else {
+            Value = true;
+        }
+    }
+    /// <summary>
+    /// Round-tripping is lossy: a flag built from 5.0 converts back to 1, not 5.
+    /// </summary>
+    public static implicit operator double(DrawFlags flag) {
+        if (flag.Value) {
+            return 1;
+        } else {
+            return 0;
+        }
+    }
+    public static implicit operator bool(DrawFlags flag) {
+        return flag.Value;
+    }
+    /// <summary>
+    /// Implicit from double lets a numeric value be assigned straight to a flag field, such as
+    /// IsDirty = 0, with the nonzero rule above applied.
+    /// </summary>
+    public static implicit operator DrawFlags(double value) {
+        return new DrawFlags(value);
+    }
+    public static implicit operator DrawFlags(bool value) {
+        return new DrawFlags(value);
+    }
+    public static bool operator ==(DrawFlags flag, bool other) {
+        if (flag.Value == other) {
+            return true;
+        } else {
+            return false;
+        }
+    }
+    public static bool operator !=(DrawFlags flag, bool other) {
+        if (flag.Value != other) {
+            return true;
+        } else {
+            return false;
+        }
+    }
+    public static bool operator ==(DrawFlags flag, int other) {
+        // Asymmetric with the bool overload: a true flag equals any positive int, but a negative
+        // int never matches true or false, so flag == -1 and flag != -1 give false and true for
+        // both flag values.
+        if (!flag.Value && other == 0 || flag.Value && other > 0) {
+            return true;
+        } else {
+            return false;
+        }
+    }
+    public static bool operator !=(DrawFlags flag, int other) {
+        // Exact negation of the == test above, so a negative int always counts as unequal whatever
+        // the flag holds.
+        if (!flag.Value && other == 0 || flag.Value && other > 0) {
+            return false;
+        } else {
+            return true;
+        }
+    }
+    public static bool operator ==(DrawFlags flag, DrawFlags other) {
+        if (flag.Value == other.Value) {
+            return true;
+        } else {
+            return false;
+        }
+    }
+    public static bool operator !=(DrawFlags flag, DrawFlags other) {
+        if (flag.Value != other.Value) {
+            return true;
+        } else {
+            return false;
+        }
+    }
+    /// <summary>
+    /// Hashing the bool keeps flags that Equals calls equal in the same bucket.
+    /// </summary>
+    public override int GetHashCode() {
+        return Value.GetHashCode();
+    }
+    public override bool Equals(object obj) {
+        // The type check keeps a boxed bool or double from comparing equal even though the ==
+        // overloads accept them; Equals only matches another DrawFlags.
+        if (obj == null || GetType() != obj.GetType()) {
+            return false;
+        }
+        DrawFlags other = (DrawFlags)obj;
+        return Value == other.Value;
+    }
+}
+[System.Reflection.DefaultMemberAttribute("Item")]
+public sealed class ColorMatrix {
+    public Microsoft.Xna.Framework.Color[,] ColorGrid;
+    public ColorMatrix() {
+        // 128 by 128 colours, 16384 entries, each four bytes.
+        ColorGrid = new Microsoft.Xna.Framework.Color[128, 128];
+    }
+    public ColorMatrix(double rows) {
+        // Rows are chosen and columns fixed at 128, unlike ByteMatrix, which fixes 50.
+        ColorGrid = new Microsoft.Xna.Framework.Color[(int)rows, 128];
+    }
+    public ColorMatrix(double rows, double columns) {
+        ColorGrid = new Microsoft.Xna.Framework.Color[(int)rows, (int)columns];
+    }
+}
+[System.Reflection.DefaultMemberAttribute("Item")]
+public sealed class ScrollTrack {
+    public float[] Values;
+    public ScrollTrack() {
+        // The parameterless form holds 512 floats.
+        Values = new float[512];
+    }
+    /// <summary>
+    /// Truncated to int; elements start at 0f.
+    /// </summary>
+    public ScrollTrack(double size) {
+        Values = new float[(int)size];
+    }
+}
