@@ -102,13 +102,13 @@ public sealed class MazeGame : GameObject
 		this.AnimationTimer = 0;
 		if (GameState.GoldRate == 0)
 		{
-			GameObject.zf(true);
+			GameObject.SetAutoDraw(true);
 		}
 		else
 		{
-			GameObject.zf(false);
+			GameObject.SetAutoDraw(false);
 		}
-		GameObject.zf(true);
+		GameObject.SetAutoDraw(true);
 		GameObject.CurrentCommand = GameState.LocalePath;
 		GameObject.bcw(GameState.LocalePath);
 		if (GameObject.og == 0)
@@ -118,31 +118,31 @@ public sealed class MazeGame : GameObject
 		GameState.SecondaryColor = GameObject.BlackColor;
 		// Fills a 5 by 5 grid where only the centre row and column hold names, giving the cross of
 		// five screens with the centre at (2,2).
-		GameState.PickupRange.ays(0, 0, string.Empty);
-		GameState.PickupRange.ays(1, 0, string.Empty);
-		GameState.PickupRange.ays(2, 0, string.Empty);
-		GameState.PickupRange.ays(3, 0, string.Empty);
-		GameState.PickupRange.ays(4, 0, string.Empty);
-		GameState.PickupRange.ays(0, 1, string.Empty);
-		GameState.PickupRange.ays(1, 1, string.Empty);
-		GameState.PickupRange.ays(2, 1, StringResolver.LookupString(-1904386835));
-		GameState.PickupRange.ays(3, 1, string.Empty);
-		GameState.PickupRange.ays(4, 1, string.Empty);
-		GameState.PickupRange.ays(0, 2, string.Empty);
-		GameState.PickupRange.ays(1, 2, StringResolver.LookupString(-1904386855));
-		GameState.PickupRange.ays(2, 2, StringResolver.LookupString(-1904386876));
-		GameState.PickupRange.ays(3, 2, StringResolver.LookupString(-1904386768));
-		GameState.PickupRange.ays(4, 2, string.Empty);
-		GameState.PickupRange.ays(0, 3, string.Empty);
-		GameState.PickupRange.ays(1, 3, string.Empty);
-		GameState.PickupRange.ays(2, 3, StringResolver.LookupString(-1904386781));
-		GameState.PickupRange.ays(3, 3, string.Empty);
-		GameState.PickupRange.ays(4, 3, string.Empty);
-		GameState.PickupRange.ays(0, 4, string.Empty);
-		GameState.PickupRange.ays(1, 4, string.Empty);
-		GameState.PickupRange.ays(2, 4, string.Empty);
-		GameState.PickupRange.ays(3, 4, string.Empty);
-		GameState.PickupRange.ays(4, 4, string.Empty);
+		GameState.PickupRange.SetTextCell(0, 0, string.Empty);
+		GameState.PickupRange.SetTextCell(1, 0, string.Empty);
+		GameState.PickupRange.SetTextCell(2, 0, string.Empty);
+		GameState.PickupRange.SetTextCell(3, 0, string.Empty);
+		GameState.PickupRange.SetTextCell(4, 0, string.Empty);
+		GameState.PickupRange.SetTextCell(0, 1, string.Empty);
+		GameState.PickupRange.SetTextCell(1, 1, string.Empty);
+		GameState.PickupRange.SetTextCell(2, 1, StringResolver.LookupString(-1904386835));
+		GameState.PickupRange.SetTextCell(3, 1, string.Empty);
+		GameState.PickupRange.SetTextCell(4, 1, string.Empty);
+		GameState.PickupRange.SetTextCell(0, 2, string.Empty);
+		GameState.PickupRange.SetTextCell(1, 2, StringResolver.LookupString(-1904386855));
+		GameState.PickupRange.SetTextCell(2, 2, StringResolver.LookupString(-1904386876));
+		GameState.PickupRange.SetTextCell(3, 2, StringResolver.LookupString(-1904386768));
+		GameState.PickupRange.SetTextCell(4, 2, string.Empty);
+		GameState.PickupRange.SetTextCell(0, 3, string.Empty);
+		GameState.PickupRange.SetTextCell(1, 3, string.Empty);
+		GameState.PickupRange.SetTextCell(2, 3, StringResolver.LookupString(-1904386781));
+		GameState.PickupRange.SetTextCell(3, 3, string.Empty);
+		GameState.PickupRange.SetTextCell(4, 3, string.Empty);
+		GameState.PickupRange.SetTextCell(0, 4, string.Empty);
+		GameState.PickupRange.SetTextCell(1, 4, string.Empty);
+		GameState.PickupRange.SetTextCell(2, 4, string.Empty);
+		GameState.PickupRange.SetTextCell(3, 4, string.Empty);
+		GameState.PickupRange.SetTextCell(4, 4, string.Empty);
 		GameState.StunDuration = 2;
 		GameState.SlowFactor = 2;
 		// Both the current and the target screen start at the centre cell, so no slide runs on the
@@ -317,20 +317,20 @@ public sealed class MazeGame : GameObject
 		GameState.LanguageCode = string.Empty;
 		if (GameState.GoldRate == 1)
 		{
-			GameObject.zf(false);
+			GameObject.SetAutoDraw(false);
 			this.Solved = 0;
 			this.HandlePhase(0);
 			// Drawing stops, and GoldRate goes back to 0, when aab reports 0 or the pixel check in
 			// HandlePhase has set Solved.
-			if (GameObject.aab(GameState.ManaRegen) == 0 || this.Solved == 1)
+			if (GameObject.SurfaceExists(GameState.ManaRegen) == 0 || this.Solved == 1)
 			{
 				GameState.GoldRate = 0;
-				GameObject.zf(true);
+				GameObject.SetAutoDraw(true);
 			}
 			else
 			{
-				GameObject.bdk(GameState.ManaRegen);
-				GameObject.bao(GameObject.BlackColor);
+				GameObject.SetRenderTarget(GameState.ManaRegen);
+				GameObject.ClearScreen(GameObject.BlackColor);
 				GameObject.zf(GameObject.wa, 5);
 				GameObject.zf(GameObject.vy, 5);
 				GameObject.zf(GameObject.wc, 5);
@@ -340,7 +340,7 @@ public sealed class MazeGame : GameObject
 				{
 					GameObject.zf(GameObject.wf, 5);
 				}
-				GameObject.zm();
+				GameObject.ResetRenderTarget();
 				GameObject.zf(GameObject.nl, GameObject.nm);
 				if (GameState.ScoreMultiplier == 0)
 				{
@@ -355,13 +355,13 @@ public sealed class MazeGame : GameObject
 					this.ScaleY = GameState.DodgeChance / (GameState.VibrationStrength + GameState.MoveSpeed * 2);
 					GameObject.zf(GameState.ManaRegen, GameState.FreezeDuration - GameState.ComboBonus, GameState.ReviveDelay - GameState.MoveSpeed, GameState.InputDeadzone + GameState.ComboBonus * 2, GameState.VibrationStrength + GameState.MoveSpeed * 2, 0, 0, this.ScaleX, this.ScaleY, GameObject.WhiteColor, 1);
 				}
-				GameObject.zf(GameObject.nk);
-				GameObject.zj();
+				GameObject.SetBlendMode(GameObject.BlendNormal);
+				GameObject.RefreshScreen();
 			}
 		}
 		else
 		{
-			GameObject.zf(true);
+			GameObject.SetAutoDraw(true);
 		}
 	}
 
@@ -374,12 +374,12 @@ public sealed class MazeGame : GameObject
 			if (this.AnimationTimer > 30)
 			{
 				this.AnimationTimer = 0;
-				GameObject.bdk(GameState.ManaRegen);
+				GameObject.SetRenderTarget(GameState.ManaRegen);
 				if (GameObject.azs(0, 0) == GameObject.BlackColor)
 				{
 					this.Solved = 1;
 				}
-				GameObject.zm();
+				GameObject.ResetRenderTarget();
 				return;
 			}
 		}
@@ -403,14 +403,14 @@ public sealed class MazeGame : GameObject
 
 	public override void ResetState()
 	{
-		this.po = -1;
+		this.SpriteIndex = -1;
 		this.Depth = 0;
-		this.ps = 1;
+		this.ImageScale = 1;
 		this.Layer = 0;
 		this.Progress = 0;
-		this.pq = -1;
-		this.pp = -1;
-		this.pn = 51;
+		this.MaskIndex = -1;
+		this.ParentIndex = -1;
+		this.ObjectId = 51;
 		this.Tag = StringResolver.LookupString(-1904386737);
 	}
 }
@@ -516,7 +516,7 @@ public sealed class SelectionScreen : GameObject
 		}
 		this.OriginX = this.X;
 		this.OriginY = this.Y;
-		this.DisabledColor = GameObject.zf(192, 192, 192);
+		this.DisabledColor = GameObject.MakeColor(192, 192, 192);
 		this.PanelX = GameState.RespawnDelay;
 		this.PanelY = GameState.AutosaveInterval - 128;
 		this.UiScale = 0.75;
@@ -632,8 +632,8 @@ public sealed class SelectionScreen : GameObject
 			this.OriginY = this.Y;
 			if (GameState.LogFileName == StringResolver.LookupString(-1904386855) || GameState.SaveFolder == StringResolver.LookupString(-1904386855))
 			{
-				this.GradientTop = GameObject.zf(160, 224, 255);
-				this.GradientBottom = GameObject.zf(224, 224, 192);
+				this.GradientTop = GameObject.MakeColor(160, 224, 255);
+				this.GradientBottom = GameObject.MakeColor(224, 224, 192);
 				GameObject.zf(this.OriginX, this.OriginY, this.OriginX + GameState.PoisonRate, this.OriginY + GameState.BurnRate, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
 				this.PosX = this.OriginX + GameState.RespawnDelay;
 				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16 + 96 + 16;
@@ -653,7 +653,7 @@ public sealed class SelectionScreen : GameObject
 					{
 						// The marker colour is picked by ClickHit, which is 1 only while the
 						// pointer is over the click area.
-						GameObject.zf(GameObject.yn, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.ik(this.ClickHit), 1);
+						GameObject.zf(GameObject.yn, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
 						this.PosY += GameState.Friction;
 						this.Index++;
 					}
@@ -678,12 +678,12 @@ public sealed class SelectionScreen : GameObject
 					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
 					this.PanelTop = this.OriginY + GameState.AutosaveInterval - 64;
 					GameObject.zf(GameObject.ym, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
-					GameObject.zf(GameObject.nj);
+					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (this.Hovered == 1)
 					{
 						GameObject.zf(GameObject.ym, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
 					}
-					GameObject.zf(GameObject.nk);
+					GameObject.SetBlendMode(GameObject.BlendNormal);
 					this.RowSpacing = 48;
 					this.ButtonHeight = 32;
 					this.PosX = this.OriginX + GameState.RespawnDelay;
@@ -732,14 +732,14 @@ public sealed class SelectionScreen : GameObject
 
 	public override void ResetState()
 	{
-		this.po = -1;
+		this.SpriteIndex = -1;
 		this.Depth = 0;
-		this.ps = 1;
+		this.ImageScale = 1;
 		this.Layer = 0;
 		this.Progress = 0;
-		this.pq = -1;
-		this.pp = -1;
-		this.pn = 50;
+		this.MaskIndex = -1;
+		this.ParentIndex = -1;
+		this.ObjectId = 50;
 		this.Tag = StringResolver.LookupString(-1904388731);
 	}
 }
@@ -836,7 +836,7 @@ public sealed class CellValue
 
 	public static implicit operator CellValue(GameObject value)
 	{
-		return new CellValue(value.pn, string.Empty, Color.Black, 0);
+		return new CellValue(value.ObjectId, string.Empty, Color.Black, 0);
 	}
 
 	public static implicit operator CellValue(double value)

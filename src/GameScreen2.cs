@@ -414,33 +414,33 @@ public sealed class GameScreen2 : GameObject {
 		KeyDownLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904387807));
 		//create pad colors
 		HighlightFactor = 0.66;
-		MagentaColor = GameObject.zf(255d, 0d, 128d);
-		OrangeColor = GameObject.zf(255d, 128d, 0d);
-		MagentaHighlight = GameObject.zf(MagentaColor, GameObject.WhiteColor, HighlightFactor);
-		OrangeHighlight = GameObject.zf(OrangeColor, GameObject.WhiteColor, HighlightFactor);
-		VioletColor = GameObject.zf(128d, 0d, 255d);
-		VioletHighlight = GameObject.zf(VioletColor, GameObject.WhiteColor, HighlightFactor);
-		GreyColor = GameObject.zf(96d, 96d, 96d);
-		GreyHighlight = GameObject.zf(GreyColor, GameObject.WhiteColor, HighlightFactor);
+		MagentaColor = GameObject.MakeColor(255d, 0d, 128d);
+		OrangeColor = GameObject.MakeColor(255d, 128d, 0d);
+		MagentaHighlight = GameObject.MergeColor(MagentaColor, GameObject.WhiteColor, HighlightFactor);
+		OrangeHighlight = GameObject.MergeColor(OrangeColor, GameObject.WhiteColor, HighlightFactor);
+		VioletColor = GameObject.MakeColor(128d, 0d, 255d);
+		VioletHighlight = GameObject.MergeColor(VioletColor, GameObject.WhiteColor, HighlightFactor);
+		GreyColor = GameObject.MakeColor(96d, 96d, 96d);
+		GreyHighlight = GameObject.MergeColor(GreyColor, GameObject.WhiteColor, HighlightFactor);
 		SelectedGrey = GreyHighlight;
-		NormalColors.ik(0d, OrangeHighlight);
-		NormalColors.ik(1d, MagentaHighlight);
-		NormalColors.ik(2d, VioletHighlight);
-		NormalColors.ik(3d, GreyHighlight);
-		BaseColors.ik(0d, OrangeColor);
-		BaseColors.ik(1d, MagentaColor);
-		BaseColors.ik(2d, VioletColor);
-		BaseColors.ik(3d, GreyColor);
+		NormalColors.SetColor(0d, OrangeHighlight);
+		NormalColors.SetColor(1d, MagentaHighlight);
+		NormalColors.SetColor(2d, VioletHighlight);
+		NormalColors.SetColor(3d, GreyHighlight);
+		BaseColors.SetColor(0d, OrangeColor);
+		BaseColors.SetColor(1d, MagentaColor);
+		BaseColors.SetColor(2d, VioletColor);
+		BaseColors.SetColor(3d, GreyColor);
 		LoopIndex = 0d;
 		// The hover colour is halfway between the base colour and white; the selected colour is
 		// halfway between the highlight colour and white.
 		while (LoopIndex < 4) {
-			HighlightColors.ik(LoopIndex, GameObject.zf(GameObject.WhiteColor, BaseColors.ik(LoopIndex), 0.5));
+			HighlightColors.SetColor(LoopIndex, GameObject.MergeColor(GameObject.WhiteColor, BaseColors.GetColor(LoopIndex), 0.5));
 			LoopIndex += 1d;
 		}
 		LoopIndex = 0d;
 		while (LoopIndex < 4) {
-			SelectedColors.ik(LoopIndex, GameObject.zf(GameObject.WhiteColor, NormalColors.ik(LoopIndex), 0.5));
+			SelectedColors.SetColor(LoopIndex, GameObject.MergeColor(GameObject.WhiteColor, NormalColors.GetColor(LoopIndex), 0.5));
 			LoopIndex += 1d;
 		}
 		LoopIndex = 0d;
@@ -448,9 +448,9 @@ public sealed class GameScreen2 : GameObject {
 			ItemEnabled.SetCell(LoopIndex, (CellValue)0d);
 			LoopIndex += 1d;
 		}
-		LightGreyColor = GameObject.zf(192d, 192d, 192d);
-		TileColors.ik(8d, OrangeColor);
-		TileColors.ik(9d, MagentaColor);
+		LightGreyColor = GameObject.MakeColor(192d, 192d, 192d);
+		TileColors.SetColor(8d, OrangeColor);
+		TileColors.SetColor(9d, MagentaColor);
 		ColumnCount = 4d;
 		PanelWidth = GameState.InputDeadzone - 128d - 64d;
 		CellHeightBase = 96d;
@@ -679,7 +679,7 @@ public sealed class GameScreen2 : GameObject {
 				// triggers it.
 				if ((bool)GameObject.bbl(GameObject.ol) && ClickArmed == 1d) {
 					GameObject.bcc(GameObject.ol, 1d);
-					GameObject.wd.aaw = -1d;
+					GameObject.wd.BufferedRowDelta = -1d;
 					ClickArmed = 0d;
 					return;
 				} else {
@@ -981,8 +981,8 @@ public sealed class GameScreen2 : GameObject {
 					ArgB = (double)StateSlots.GetCell(1d);
 					ArgC = (double)StateSlots.GetCell(2d);
 					HandlePhase(15d);
-					ScrollTextStep = TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d);
-					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+					ScrollTextStep = TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d);
+					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 					ScratchY = OriginY + TrackY;
 					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
@@ -999,7 +999,7 @@ public sealed class GameScreen2 : GameObject {
 								BestIndex = -1d;
 								BestDistance = 9999d;
 								LoopIndex = 0d;
-								while (LoopIndex < GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)) {
+								while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
 									if (GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d) < BestDistance) {
 										BestDistance = GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d);
 										BestIndex = LoopIndex;
@@ -1039,8 +1039,8 @@ public sealed class GameScreen2 : GameObject {
 						// Typing a letter fills the current slot, but only if the letters so far
 						// give a table with words. Otherwise the entry goes back to the first
 						// slot.
-						if ((bool)GameObject.IsKeyPressed(GameObject.zl(PageNames.GetItem(LoopIndex)))) {
-							GameObject.SetKeyPressed(GameObject.zl(PageNames.GetItem(LoopIndex)));
+						if ((bool)GameObject.IsKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)))) {
+							GameObject.SetKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)));
 							GameObject.bew(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 0d) {
 								ArgA = LoopIndex + 1d;
@@ -1060,7 +1060,7 @@ public sealed class GameScreen2 : GameObject {
 								ArgC = LoopIndex + 1d;
 								HandlePhase(15d);
 							}
-							if (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) != 0d) {
+							if (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) != 0d) {
 								StateSlots.SetCell(SubIndex, (CellValue)(LoopIndex + 1d));
 								SubIndexB = SubIndex + 1d;
 								while (SubIndexB < 4) {
@@ -1430,7 +1430,7 @@ public sealed class GameScreen2 : GameObject {
 				while (RowCounter < TileSize) {
 					ArgA = ScrollOffset + ColumnCounter * TileSize + RowCounter;
 					if (ArgA < GameState.CameraOffsetX) {
-						TileId = (double)GameObject.azv(ColorChoice, ArgA);
+						TileId = (double)GameObject.ListGet(ColorChoice, ArgA);
 						ScratchX = OriginX + ListX + ColumnCounter * ItemWidth;
 						ScratchY = OriginY + ListY + RowCounter * ItemHeight;
 						HalfSize = 40d;
@@ -1442,9 +1442,9 @@ public sealed class GameScreen2 : GameObject {
 							ReturnY = ScratchY;
 							HalfSize = 60d;
 							SelectedTileId = TileId;
-							GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(TileId) + 8d));
+							GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId) + 8d));
 						} else {
-							GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(TileId)));
+							GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
 						}
 						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
 							// Hovering over a tile marks it as pending for a click. While the
@@ -1452,11 +1452,11 @@ public sealed class GameScreen2 : GameObject {
 							if (HoverLatch == 0d) {
 								PendingTileA = ColumnCounter;
 								PendingTileB = RowCounter;
-								GameObject.bap(GameState.UiPalette.ik(GameState.BuffTimer.ayh(TileId)));
+								GameObject.bap(GameState.UiPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
 							}
 						}
 						GameObject.zf(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
-						GameObject.zf(GameState.SpawnTimer.ayh(TileId), 0d, GameState.RespawnTimer.ayh(TileId) * 64d, GameState.ShieldTimer.ayh(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
+						GameObject.zf(GameState.SpawnTimer.GetValue(TileId), 0d, GameState.RespawnTimer.GetValue(TileId) * 64d, GameState.ShieldTimer.GetValue(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
 					}
 					//next
 					RowCounter += 1d;
@@ -1466,7 +1466,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// If no tile was under the cursor, SelectedTileId is still -1 and ReturnX and ReturnY
 			// keep their earlier values.
-			GameObject.bap(GameState.SkyPalette.ik(GameState.BuffTimer.ayh(SelectedTileId) + 8d));
+			GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(SelectedTileId) + 8d));
 			GameObject.zf(ReturnX, ReturnY, 60d, (DrawFlags)0d);
 			GameObject.DrawPath(SelectedTileId, ReturnX - 48d, ReturnY - 48d, 96d);
 			if (ColorChoice == ColorOptionA) {
@@ -1494,15 +1494,15 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
 			// This measures the label's width at the text scale. If it fits in the panel it is
 			// drawn centred; if not, it is drawn left-aligned from the panel edge.
-			ArgA = GameObject.zg(GameState.CooldownTimer.ayq(SelectedTileId)) * 0.32323232323232326;
+			ArgA = GameObject.zg(GameState.CooldownTimer.GetItem(SelectedTileId)) * 0.32323232323232326;
 			if (ArgA < PanelSize) {
 				GameObject.zh(1d);
-				GameObject.zf(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.ayq(SelectedTileId), 32d);
+				GameObject.zf(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
 			} else {
-				GameObject.zf(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.ayq(SelectedTileId), 32d);
+				GameObject.zf(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
 			}
 			GameObject.zh(1d);
-			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.ayq(GameState.BuffTimer.ayh(SelectedTileId)), 32d);
+			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.BuffTimer.GetValue(SelectedTileId)), 32d);
 			GameObject.zh(0d);
 			GameObject.zi(0d);
 			ReturnX = ScratchX + PanelSize / 2d;
@@ -1518,18 +1518,18 @@ public sealed class GameScreen2 : GameObject {
 			TextLength = 0d;
 			LoopIndex = 0d;
 			// Counts the entries before the -999 marker that ends the list.
-			while (GameState.DialogSize.ayk(SubIndexB, LoopIndex) != -999d) {
+			while (GameState.DialogSize.GetCell(SubIndexB, LoopIndex) != -999d) {
 				TextLength += 1d;
 				LoopIndex += 1d;
 			}
 			ScratchY = CenterY - 32d;
 			LoopIndex = 0d;
-			while (GameState.DialogSize.ayk(SubIndexB, LoopIndex) != -999d) {
+			while (GameState.DialogSize.GetCell(SubIndexB, LoopIndex) != -999d) {
 				// This value is overwritten on the next line, so only ReturnX + index*spacing
 				// decides where each entry goes.
 				ScratchX = CenterX - ReturnOffset - GameObject.azk(TextLength * 32d) + LoopIndex * ColumnSpacing;
 				ScratchX = ReturnX + LoopIndex * ColumnSpacing;
-				GameObject.zf(GameState.MenuSize.ayk(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.ayk(SubIndexB, LoopIndex), GameState.HealthBarSize.ayk(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
+				GameObject.zf(GameState.MenuSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.GetCell(SubIndexB, LoopIndex), GameState.HealthBarSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
 				LoopIndex += 1d;
 			}
 			// Decides where the second list wraps so that no line goes past 17 slots. Entries with
@@ -1545,17 +1545,17 @@ public sealed class GameScreen2 : GameObject {
 			// Clears the wrap flags left from the previous entry. The table holds 50 flags, so
 			// longer lists will overrun.
 			while (LoopIndex < 50) {
-				WrapFlags.ig(LoopIndex, 0d);
+				WrapFlags.SetValue(LoopIndex, 0d);
 				LoopIndex += 1d;
 			}
 			LoopIndex = 0d;
-			while (GameState.ButtonSize.ayk(SubIndexB, LoopIndex) != -999d) {
-				if (GameState.PanelSize.ayk(SubIndexB, LoopIndex) == 44d) {
+			while (GameState.ButtonSize.GetCell(SubIndexB, LoopIndex) != -999d) {
+				if (GameState.PanelSize.GetCell(SubIndexB, LoopIndex) == 44d) {
 					GapCount += ConsecutiveCount + 1d;
 					ConsecutiveCount = 0d;
 				} else {
 					if (GapCount + ConsecutiveCount > 17d - LineCount) {
-						WrapFlags.ig(WrapStart + GapCount, 1d);
+						WrapFlags.SetValue(WrapStart + GapCount, 1d);
 						WrapStart += GapCount;
 						GapCount = 0d;
 						LineCount += 1d;
@@ -1568,17 +1568,17 @@ public sealed class GameScreen2 : GameObject {
 			TitleX = ReturnX;
 			ScratchX = ScratchX + 128d;
 			// If the first list is empty, the second list starts at the panel edge.
-			if (GameState.DialogSize.ayk(SubIndexB, 0d) == -999d) {
+			if (GameState.DialogSize.GetCell(SubIndexB, 0d) == -999d) {
 				ScratchX = ReturnX;
 			}
 			LineCount = 0d;
 			LoopIndex = 0d;
-			while (GameState.ButtonSize.ayk(SubIndexB, LoopIndex) != -999d) {
-				if (WrapFlags.ig(LoopIndex) == 1d) {
+			while (GameState.ButtonSize.GetCell(SubIndexB, LoopIndex) != -999d) {
+				if (WrapFlags.GetValue(LoopIndex) == 1d) {
 					ScratchX = TitleX;
 					ScratchY += RowSpacing;
 				}
-				GameObject.zf(GameState.IconSize.ayk(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.ayk(SubIndexB, LoopIndex), GameState.ThumbnailSize.ayk(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
+				GameObject.zf(GameState.IconSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.GetCell(SubIndexB, LoopIndex), GameState.ThumbnailSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
 				ScratchX += ColumnSpacing;
 				LoopIndex += 1d;
 			}
@@ -1620,7 +1620,7 @@ public sealed class GameScreen2 : GameObject {
 				ScratchY = SubmenuY;
 				SubmenuRow = 0d;
 				while (SubmenuRow < SubmenuCount) {
-					LoopIndex = GameObject.zl((double)(StateSlots.GetCell(SubIndexB) - (CellValue)GameObject.azk(SubmenuCount / 2d) + (CellValue)SubmenuRow), 27d);
+					LoopIndex = GameObject.Mod((double)(StateSlots.GetCell(SubIndexB) - (CellValue)GameObject.azk(SubmenuCount / 2d) + (CellValue)SubmenuRow), 27d);
 					if (LoopIndex < 0) {
 						LoopIndex += 27d;
 					}
@@ -1662,7 +1662,7 @@ public sealed class GameScreen2 : GameObject {
 					// Looks up the table for this candidate letter, so a letter that would give no
 					// words can be drawn faded.
 					HandlePhase(15d);
-					if (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
+					if (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
 						GameObject.zg(0.5);
 					} else {
 						GameObject.zg(1d);
@@ -1672,7 +1672,7 @@ public sealed class GameScreen2 : GameObject {
 					if (LoopIndex == 0d) {
 						GlyphText = StringResolver.LookupString(-1904402678);
 					} else {
-						GlyphText = GameObject.bbk(65d + LoopIndex - 1);
+						GlyphText = GameObject.Chr(65d + LoopIndex - 1);
 					}
 					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
 						GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 64d);
@@ -1700,14 +1700,14 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = InfoY;
 			// The list shows up to 7 words and starts 3 before the selected one. It is clamped so
 			// the last page stays full: start = min(max(0, count-7), max(0, sel-3)).
-			FirstVisibleIndex = GameObject.zg(GameObject.zh(0d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 7d), GameObject.zh(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
+			FirstVisibleIndex = GameObject.zg(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 7d), GameObject.Max(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
 			ItemCounter = 0d;
 			LoopIndex = FirstVisibleIndex;
-			while (LoopIndex < GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)) {
+			while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
 				if (SubModeToggle == 0d) {
-					ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, LoopIndex);
+					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, LoopIndex);
 				} else {
-					ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, LoopIndex);
+					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, LoopIndex);
 				}
 				if (GameState.SpawnInterval == 1d) {
 					// When the mouse is over a row other than the selected one, that row is marked
@@ -1735,19 +1735,19 @@ public sealed class GameScreen2 : GameObject {
 					GameObject.zg(1d);
 				}
 				GameObject.bap(GameObject.BlackColor);
-				GameObject.zf(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.ayq(ItemId), 32d);
-				if (GameState.TooltipSize.ayk(ItemId, 0d) != -999d) {
-					GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.TooltipSize.ayk(ItemId, 0d)));
+				GameObject.zf(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.GetItem(ItemId), 32d);
+				if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.TooltipSize.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
-					while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
-						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.ayk(ItemId, ColumnCounter), TileScale);
+					while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
+						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				} else {
-					GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.InventorySize.ayk(ItemId, 0d)));
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.InventorySize.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
-					while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
-						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.ayk(ItemId, ColumnCounter), TileScale);
+					while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
+						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				}
@@ -1766,7 +1766,7 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = OriginY + GameState.ReviveDelay + 128d;
 			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			// Shows the position as "n / count". The position is 1-based.
-			GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.beg(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.bbf(GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle)), 32d);
+			GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
 			ScratchX = OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3.2;
 			if (GameState.SpawnInterval == 1d) {
 				GameObject.zf(ScratchX, ScratchY, HudTitle, 32d);
@@ -1775,9 +1775,9 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), (string)ModeLabels.GetCell(SubModeToggle), 32d, 1d);
 			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			if (SubModeToggle == 0d) {
-				ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 			} else {
-				ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 			}
 			TileScale = 1d;
 			PriceX = 790d;
@@ -1793,16 +1793,16 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = OriginY + CommandY;
 			if (GameState.SpawnInterval == 0d) {
 				if (ModeToggle == 0d) {
-					GameObject.zf(ScratchX, ScratchY, GameState.WeatherTimer.ayq(ItemId), 32d);
+					GameObject.zf(ScratchX, ScratchY, GameState.WeatherTimer.GetItem(ItemId), 32d);
 				}
 			} else {
 				if (ModeToggle == 0d) {
-					GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.ayq(ItemId), 32d, 1d, 576d);
+					GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.GetItem(ItemId), 32d, 1d, 576d);
 				}
 			}
 			TextLength = 0d;
 			ColumnCounter = 0d;
-			while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
+			while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
 				TextLength += 1d;
 				ColumnCounter += 1d;
 			}
@@ -1818,24 +1818,24 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = OriginY + DetailY;
 			RunningWidth = 0d;
 			ColumnCounter = 0d;
-			while (GameState.InventorySize.ayk(ItemId, ColumnCounter) != -999d) {
+			while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
 				// Each glyph's stroke animation starts after the ones before it. RunningWidth adds
 				// up their durations, so PressTimer - RunningWidth is the local time for this
 				// glyph.
 				if (PressTimer == -1d) {
-					GameObject.DrawPath(GameState.InventorySize.ayk(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
+					GameObject.DrawPath(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
 				} else {
-					GameObject.zl(GameState.InventorySize.ayk(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
+					GameObject.zl(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
 				}
 				if (ModeToggle == 1d) {
 					TextOffsetX = 0d;
 					// A pair of entries may form one combined reading. If it does, the text is
 					// placed between the two glyphs; if not, the glyph's own reading is used.
-					GlyphText = GameObject.azx(GameState.InventorySize.ayk(ItemId, ColumnCounter), GameState.InventorySize.ayk(ItemId, ColumnCounter + 1d));
+					GlyphText = GameObject.azx(GameState.InventorySize.GetCell(ItemId, ColumnCounter), GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d));
 					if (GlyphText == string.Empty) {
-						GlyphText = GameState.CooldownTimer.ayq(GameState.InventorySize.ayk(ItemId, ColumnCounter));
+						GlyphText = GameState.CooldownTimer.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
 						if (GlyphText == StringResolver.LookupString(-1904393412)) {
-							GlyphText = GameObject.SubString(GameState.CooldownTimer.ayq(GameState.InventorySize.ayk(ItemId, ColumnCounter + 1d)), 1d, 1d);
+							GlyphText = GameObject.SubString(GameState.CooldownTimer.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d)), 1d, 1d);
 						}
 					} else {
 						TextOffsetX = ColumnSpacing / 2d;
@@ -1846,41 +1846,41 @@ public sealed class GameScreen2 : GameObject {
 						}
 					}
 				}
-				RunningWidth += GameState.PatrolTimer.ayh(GameState.InventorySize.ayk(ItemId, ColumnCounter));
+				RunningWidth += GameState.PatrolTimer.GetValue(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
 				ColumnCounter += 1d;
 			}
 			TextLength = 0d;
 			ColumnCounter = 0d;
-			while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
+			while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
 				TextLength += 1d;
 				ColumnCounter += 1d;
 			}
 			ScratchX = OriginX + DetailRightX - GameObject.azk(TextLength / 2d * 64d);
 			ScratchY = OriginY + DetailBottomY;
-			if (GameState.TooltipSize.ayk(ItemId, 0d) != -999d) {
-				GameState.SecondaryColor = TileColors.ik(GameObject.aag(GameState.TooltipSize.ayk(ItemId, 0d)));
+			if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
+				GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.TooltipSize.GetCell(ItemId, 0d)));
 			}
 			if (ModeToggle == 0d) {
 				ColumnCounter = 0d;
-				while (GameState.TooltipSize.ayk(ItemId, ColumnCounter) != -999d) {
-					GameObject.zj(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.ayk(ItemId, ColumnCounter), TileScale);
+				while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
+					GameObject.zj(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
 					ColumnCounter += 1d;
 				}
 			}
 			GameState.SecondaryColor = GameObject.BlackColor;
 			// The slider knob sits at TrackLength/(count-1) per word. zh(1, ...) keeps the divisor
 			// at least 1 when there are 0 or 1 words.
-			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.zh(1d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 			ScratchY = OriginY + TrackY;
 			GameObject.zg((double)GameObject.xe, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
-			GameObject.zf(GameObject.nj);
+			GameObject.SetBlendMode(GameObject.BlendAdditive);
 			if (HoverFlag == 1d) {
 				GameObject.zf((double)GameObject.xe, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 			}
-			GameObject.zf(GameObject.nk);
+			GameObject.SetBlendMode(GameObject.BlendNormal);
 			if (GameState.IsActive == 1) {
 				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
-				GameObject.zf(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.ayq(ItemId), 32d);
+				GameObject.zf(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
 			}
 		}
 		// Draws the whole screen. It also clears every pending click target, and the draw code
@@ -1959,7 +1959,7 @@ public sealed class GameScreen2 : GameObject {
 					ScratchY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2d * GameState.Friction;
 					LoopIndex = 0d;
 					while (LoopIndex < GameState.JumpHeight) {
-						GameObject.zf((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.ik(ClickArmed), 1d);
+						GameObject.zf((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
 						ScratchY += GameState.Friction;
 						LoopIndex += 1d;
 					}
@@ -1967,16 +1967,16 @@ public sealed class GameScreen2 : GameObject {
 				// check name
 				if (ActiveTab == 0d) {
 					GameObject.tf = GameState.SpawnRange.ays(ChosenRow, ChosenColumn);
-					GameObject.th = GameState.SpriteSize.ayk(ChosenRow, ChosenColumn);
-					GameObject.ti = GameState.SpriteSize.ayk(ChosenRow, ChosenColumn);
-					GameObject.tj = GameState.HitboxSize.ayk(ChosenRow, ChosenColumn);
-					GameObject.tk = GameState.HurtboxSize.ayk(ChosenRow, ChosenColumn);
+					GameObject.th = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.ti = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.tj = GameState.HitboxSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.tk = GameState.HurtboxSize.GetCell(ChosenRow, ChosenColumn);
 				} else if (ActiveTab == 1d) {
 					GameObject.tf = GameState.AggroRange.ays(SecondRow, SecondColumn);
-					GameObject.th = GameState.GlyphSize.ayk(SecondRow, SecondColumn);
-					GameObject.ti = GameState.GlyphSize.ayk(SecondRow, SecondColumn);
-					GameObject.tj = GameState.MarkerSize.ayk(SecondRow, SecondColumn);
-					GameObject.tk = GameState.BadgeSize.ayk(SecondRow, SecondColumn);
+					GameObject.th = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
+					GameObject.ti = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
+					GameObject.tj = GameState.MarkerSize.GetCell(SecondRow, SecondColumn);
+					GameObject.tk = GameState.BadgeSize.GetCell(SecondRow, SecondColumn);
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
@@ -2009,20 +2009,20 @@ public sealed class GameScreen2 : GameObject {
 						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
 					}
 					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
-					GameObject.zf(GameObject.nj);
+					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
 						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
-					GameObject.zf(GameObject.nk);
+					GameObject.SetBlendMode(GameObject.BlendNormal);
 				} else if (ActiveTab == 2d) {
 					ScratchX = TrackX + PanelWidthScaled / GameState.CameraOffsetX * ScrollOffset;
 					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
 					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
-					GameObject.zf(GameObject.nj);
+					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
 						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
-					GameObject.zf(GameObject.nk);
+					GameObject.SetBlendMode(GameObject.BlendNormal);
 				}
 				ScaleFactor = 0.4040404040404041;
 				ScratchX = OriginX + CellCenterX;
@@ -2042,10 +2042,10 @@ public sealed class GameScreen2 : GameObject {
 						// white.
 						ActiveColor = GameObject.WhiteColor;
 						if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d) {
-							ActiveColor = SelectedColors.ik(ColumnIndex);
+							ActiveColor = SelectedColors.GetColor(ColumnIndex);
 						}
 						if (ActiveTab == ColumnIndex) {
-							ActiveColor = NormalColors.ik(ColumnIndex);
+							ActiveColor = NormalColors.GetColor(ColumnIndex);
 						}
 						ArcX = GameObject.azu(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
 						ArcY = GameObject.bbz(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
@@ -2057,10 +2057,10 @@ public sealed class GameScreen2 : GameObject {
 					GameObject.azj(GameObject.DefaultFont);
 					GameObject.bap(LightGreyColor);
 					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d) {
-						GameObject.bap(HighlightColors.ik(ColumnIndex));
+						GameObject.bap(HighlightColors.GetColor(ColumnIndex));
 					}
 					if (ActiveTab == ColumnIndex) {
-						GameObject.bap(BaseColors.ik(ColumnIndex));
+						GameObject.bap(BaseColors.GetColor(ColumnIndex));
 					}
 					GameObject.zh(1d);
 					GameObject.zi(1d);
@@ -2074,10 +2074,10 @@ public sealed class GameScreen2 : GameObject {
 					// the grid cursor's entry.
 					if (ActiveTab <= 1d) {
 						if (GameObject.tf != string.Empty) {
-							HealthSum = GameState.StunTimer.ayh(GameObject.aae(GameObject.th));
+							HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.th));
 						}
 					} else {
-						HealthSum = GameState.StunTimer.ayh((double)GameObject.azv(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
+						HealthSum = GameState.StunTimer.GetValue((double)GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
 					}
 					if (HealthSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
@@ -2089,7 +2089,7 @@ public sealed class GameScreen2 : GameObject {
 					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
 					ScratchX = GameState.RespawnDelay + 620d;
 					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.bbf(HealthSum) + StatusSuffix, 32d);
+					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
 					GameObject.zh(0d);
 				}
 				// Tabs 2 and 3 have their own drawing and stop here, before the kana chart code
@@ -2117,17 +2117,17 @@ public sealed class GameScreen2 : GameObject {
 				if (GameObject.ti > 32d) {
 					if (GameObject.tj > 32d) {
 						if (PressTimer > 0d) {
-							GameObject.zl(GameObject.aae(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
-							GameObject.zl(GameObject.aae(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.ayh(GameObject.aae(GameObject.ti)));
+							GameObject.zl(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+							GameObject.zl(GameObject.GlyphIndex(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.GetValue(GameObject.GlyphIndex(GameObject.ti)));
 						} else {
-							GameObject.DrawPath(GameObject.aae(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
-							GameObject.DrawPath(GameObject.aae(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
 						}
 					} else {
 						if (PressTimer > 0d) {
-							GameObject.zl(GameObject.aae(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+							GameObject.zl(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
 						} else {
-							GameObject.DrawPath(GameObject.aae(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan);
 						}
 					}
 				}
@@ -2170,9 +2170,9 @@ public sealed class GameScreen2 : GameObject {
 					}
 					RowOffsetY = 0d;
 					RowCounter = 0d;
-					while (GameState.SpriteSize.ayk(RowCounter, 0d) != -999d) {
+					while (GameState.SpriteSize.GetCell(RowCounter, 0d) != -999d) {
 						ColumnCounter = 0d;
-						while (GameState.SpriteSize.ayk(RowCounter, ColumnCounter) != -999d) {
+						while (GameState.SpriteSize.GetCell(RowCounter, ColumnCounter) != -999d) {
 							ScratchX = OriginX + MenuOriginX + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
 							ScratchY = OriginY + MenuOriginY + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
 							// Columns 17 and up hold two glyphs, so their highlight and hit box
@@ -2210,12 +2210,12 @@ public sealed class GameScreen2 : GameObject {
 										GameObject.zg(1d);
 									}
 									//text on pad
-									ValueScratch = GameState.SpriteSize.ayk(RowCounter, ColumnCounter);
-									GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
-									ValueScratch = GameState.HitboxSize.ayk(RowCounter, ColumnCounter);
+									ValueScratch = GameState.SpriteSize.GetCell(RowCounter, ColumnCounter);
+									GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+									ValueScratch = GameState.HitboxSize.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
-										GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+										GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
 									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
@@ -2246,9 +2246,9 @@ public sealed class GameScreen2 : GameObject {
 					}
 					RowOffsetY = 0d;
 					RowCounter = 0d;
-					while (GameState.GlyphSize.ayk(RowCounter, 0d) != -999d) {
+					while (GameState.GlyphSize.GetCell(RowCounter, 0d) != -999d) {
 						ColumnCounter = 0d;
-						while (GameState.GlyphSize.ayk(RowCounter, ColumnCounter) != -999d) {
+						while (GameState.GlyphSize.GetCell(RowCounter, ColumnCounter) != -999d) {
 							ScratchX = OriginX + MenuOriginX2 + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
 							ScratchY = OriginY + MenuOriginY2 + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
 							if (ColumnCounter < 17d) {
@@ -2285,12 +2285,12 @@ public sealed class GameScreen2 : GameObject {
 										GameObject.zg(1d);
 									}
 									//text on pad
-									ValueScratch = GameState.GlyphSize.ayk(RowCounter, ColumnCounter);
-									GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
-									ValueScratch = GameState.MarkerSize.ayk(RowCounter, ColumnCounter);
+									ValueScratch = GameState.GlyphSize.GetCell(RowCounter, ColumnCounter);
+									GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+									ValueScratch = GameState.MarkerSize.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
-										GameObject.zj(ScratchX, ScratchY, GameObject.aae(ValueScratch), TileScale);
+										GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
 									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
@@ -2308,11 +2308,11 @@ public sealed class GameScreen2 : GameObject {
 				if (ActiveTab < 2d) {
 					HealthSum = -1d;
 					if (GameObject.tf != string.Empty) {
-						HealthSum = GameState.StunTimer.ayh(GameObject.aae(GameObject.ti));
+						HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.ti));
 					}
 					// Adds the second glyph's count when the cell has two glyphs.
 					if (GameObject.tj != -999d) {
-						HealthSum += GameState.StunTimer.ayh(GameObject.aae(GameObject.tj));
+						HealthSum += GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.tj));
 					}
 					if (HealthSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
@@ -2324,7 +2324,7 @@ public sealed class GameScreen2 : GameObject {
 					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
 					ScratchX = GameState.RespawnDelay + 620d;
 					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.bbf(HealthSum) + StatusSuffix, 32d);
+					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
 					GameObject.zh(0d);
 				}
 			}
@@ -2539,7 +2539,7 @@ public sealed class GameScreen2 : GameObject {
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
-					while (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+					while (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
 						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) - (CellValue)1d);
 						if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
 							StateSlots.SetCell(SubIndex, (CellValue)26d);
@@ -2558,7 +2558,7 @@ public sealed class GameScreen2 : GameObject {
 					ArgC = (double)StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					if (StateSlots.GetCell(3d) < (CellValue)0d) {
-						StateSlots.SetCell(3d, (CellValue)(GameObject.zh(0d, GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) - 1d)));
+						StateSlots.SetCell(3d, (CellValue)(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)));
 					}
 				}
 				ScrollDelta += 1d;
@@ -2583,7 +2583,7 @@ public sealed class GameScreen2 : GameObject {
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
-					while (GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+					while (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
 						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) + (CellValue)1d);
 						if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
 							StateSlots.SetCell(SubIndex, (CellValue)0d);
@@ -2602,7 +2602,7 @@ public sealed class GameScreen2 : GameObject {
 					ArgC = (double)StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					// Moving forward past the last word wraps to 0. An empty table also gives 0.
-					if ((CellValue)GameState.TextureAtlasSize.ayk(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
+					if ((CellValue)GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
 						StateSlots.SetCell(3d, (CellValue)0d);
 					}
 				}
@@ -2623,11 +2623,11 @@ public sealed class GameScreen2 : GameObject {
 				ArgC = (double)StateSlots.GetCell(2d);
 				HandlePhase(15d);
 				if (SubModeToggle == 0d) {
-					ItemId = GameState.BackBufferSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 				} else {
-					ItemId = GameState.RenderTargetSize.ayk(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 				}
-				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.ayq(ItemId));
+				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.GetItem(ItemId));
 			}
 		}
 		// Packs the three typed letters into one table index. Each letter is 0 for none or 1..26.
@@ -2662,14 +2662,14 @@ public sealed class GameScreen2 : GameObject {
 	}
 
 	public override void ResetState() {
-		po = -1d;
+		SpriteIndex = -1d;
 		Depth = 0d;
-		ps = 1d;
+		ImageScale = 1d;
 		Layer = 0d;
 		Progress = 0d;
-		pq = -1d;
-		pp = -1d;
-		pn = 22d;
+		MaskIndex = -1d;
+		ParentIndex = -1d;
+		ObjectId = 22d;
 		Tag = StringResolver.LookupString(-1904388687);
 	}
 }

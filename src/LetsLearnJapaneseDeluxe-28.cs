@@ -241,6 +241,12 @@ public sealed class FlagTable {
     public FlagTable(double size) {
         Data = new byte[(int)size];
     }
+    public double GetValue(double index) {
+        return Data[(int)index];
+    }
+    public void SetValue(double index, double value) {
+        Data[(int)index] = (byte)value;
+    }
 }
 [System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ByteMatrix {
@@ -278,12 +284,19 @@ public sealed class ColorTable {
     public ColorTable(double size) {
         Colors = new Microsoft.Xna.Framework.Color[(int)size];
     }
+    public Microsoft.Xna.Framework.Color GetColor(double index) {
+        return Colors[(int)index];
+    }
+    public void SetColor(double index, Microsoft.Xna.Framework.Color value) {
+        Colors[(int)index] = value;
+    }
 }
 /// <summary>
 /// A bool wrapper that converts implicitly to and from double and bool, so flag fields can be
 /// tested in if statements and used in arithmetic.
 /// </summary>
 public struct DrawFlags {
+    public static DrawFlags Enabled = new DrawFlags(true);
     public bool Value;
     public DrawFlags(bool value) {
         Value = value;
@@ -410,5 +423,11 @@ public sealed class ScrollTrack {
     /// </summary>
     public ScrollTrack(double size) {
         Values = new float[(int)size];
+    }
+    public double iq(double index) {
+        return Values[(int)index];
+    }
+    public void iq(double index, double value) {
+        Values[(int)index] = (float)value;
     }
 }

@@ -305,19 +305,19 @@ public sealed class MainScreen : GameObject
             // positions 1 + 2i and 2 + 2i.
             GameState.StunTimer.SetValue(CursorIndex, ToReal(SubString(LineText, 1d + CursorIndex * 2d, 2d)));
         }
-        ReadTextLines(-1904382709, GameState.FadeDuration, GameState.ComboTimer.SetText);
-        ReadTextLines(-1904382616, GameState.CameraOffsetX, GameState.CooldownTimer.SetText);
+        ReadTextLines(-1904382709, GameState.FadeDuration, GameState.ComboTimer.SetItem);
+        ReadTextLines(-1904382616, GameState.CameraOffsetX, GameState.CooldownTimer.SetItem);
         // CursorIndex resumes at CameraOffsetX after ReadTextLines, so only the slots the file did
         // not cover are blanked. The next two loops then overwrite those 2136..2327 slots in two
         // bands of 96.
         for (; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-            GameState.CooldownTimer.SetText(CursorIndex, string.Empty);
+            GameState.CooldownTimer.SetItem(CursorIndex, string.Empty);
         }
         for (CursorIndex = GameState.CameraOffsetX; CursorIndex < GameState.CameraOffsetX + GameState.CameraOffsetY; CursorIndex++) {
-            GameState.CooldownTimer.SetText(CursorIndex, StringResolver.LookupString(-1904393451));
+            GameState.CooldownTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904393451));
         }
         for (CursorIndex = GameState.CameraOffsetX + GameState.CameraOffsetY; CursorIndex < GameState.CameraOffsetX + GameState.CameraOffsetY + GameState.ParallaxFactor; CursorIndex++) {
-            GameState.CooldownTimer.SetText(CursorIndex, StringResolver.LookupString(-1904393432));
+            GameState.CooldownTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904393432));
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904382642));
         LineText = ReadLine(StreamHandle);
@@ -365,9 +365,9 @@ public sealed class MainScreen : GameObject
         GameState.DebuffTimer.SetValue(CursorIndex, CodePoint);
         GameState.CellSize.SetCell(IntDiv(CodePoint, 32000d), Mod(CodePoint, 32000d), CursorIndex);
         GameState.CellSize.SetCell(0d, 45d, 2322d);
-        GameState.CooldownTimer.SetText(2322d, StringResolver.LookupString(-1904387120));
-        GameState.CooldownTimer.SetText(GlyphIndex(12483d), StringResolver.LookupString(-1904393412));
-        GameState.CooldownTimer.SetText(GlyphIndex(12387d), StringResolver.LookupString(-1904393412));
+        GameState.CooldownTimer.SetItem(2322d, StringResolver.LookupString(-1904387120));
+        GameState.CooldownTimer.SetItem(GlyphIndex(12483d), StringResolver.LookupString(-1904393412));
+        GameState.CooldownTimer.SetItem(GlyphIndex(12387d), StringResolver.LookupString(-1904393412));
         for (CursorIndex = 0d; CursorIndex < GameState.FadeDuration; CursorIndex++) {
             GameState.WorldSize.SetEntry(CursorIndex, 0d, -199d);
         }
@@ -400,8 +400,8 @@ public sealed class MainScreen : GameObject
                     (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.EmitterSpread, CursorIndex)), (CellValue)0d);
             }
             for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
-                RegisterResource(group, (CellValue)(StringResolver.LookupString(-1904383524) + GameState.WeatherTimer.GetText(CursorIndex)),
-                    GameState.WeatherTimer.GetText(CursorIndex), (CellValue)0d);
+                RegisterResource(group, (CellValue)(StringResolver.LookupString(-1904383524) + GameState.WeatherTimer.GetItem(CursorIndex)),
+                    GameState.WeatherTimer.GetItem(CursorIndex), (CellValue)0d);
             }
         } else {
             for (CursorIndex = 0d; CursorIndex < ListSize(GameState.EmitterSpread); CursorIndex++) {
@@ -410,8 +410,8 @@ public sealed class MainScreen : GameObject
             }
             for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
                 RegisterResource(group,
-                    (CellValue)ReplaceAll(GameState.WeatherTimer.GetText(CursorIndex), StringResolver.LookupString(-1904393523), StringResolver.LookupString(-1904387120)),
-                    GameState.WeatherTimer.GetText(CursorIndex), (CellValue)0d);
+                    (CellValue)ReplaceAll(GameState.WeatherTimer.GetItem(CursorIndex), StringResolver.LookupString(-1904393523), StringResolver.LookupString(-1904387120)),
+                    GameState.WeatherTimer.GetItem(CursorIndex), (CellValue)0d);
             }
             RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383433), StringResolver.LookupString(-1904388888), (CellValue)1d);
             RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383456), StringResolver.LookupString(-1904388904), (CellValue)1d);
@@ -426,9 +426,9 @@ public sealed class MainScreen : GameObject
 
     private void LoadVocabulary()
     {
-        ReadTextLines(-1904383393, GameState.CameraSmoothing, GameState.EventTimer.SetText);
-        ReadTextLines(-1904383328, GameState.CameraSmoothing, GameState.WeatherTimer.SetText);
-        ReadTextLines(-1904383353, GameState.CameraSmoothing, GameState.DayNightTimer.SetText);
+        ReadTextLines(-1904383393, GameState.CameraSmoothing, GameState.EventTimer.SetItem);
+        ReadTextLines(-1904383328, GameState.CameraSmoothing, GameState.WeatherTimer.SetItem);
+        ReadTextLines(-1904383353, GameState.CameraSmoothing, GameState.DayNightTimer.SetItem);
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383249));
         LineText = ReadLine(StreamHandle);
         CloseTextFile(StreamHandle);
@@ -450,44 +450,44 @@ public sealed class MainScreen : GameObject
         GameState.TextureAtlasSize.SetCell(20500d, 0d, 0d);
         GameState.TextureAtlasSize.SetCell(20500d, 1d, 0d);
         for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
-            EntryText = GameState.EventTimer.GetText(CursorIndex);
+            EntryText = GameState.EventTimer.GetItem(CursorIndex);
             IndexEntry(GameState.BackBufferSize, 0d, CursorIndex);
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383110));
         for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
             // The file alternates text and number lines; each slot consumes one of each.
-            GameState.SaveTimer.SetText(CursorIndex, ReadLine(StreamHandle));
+            GameState.SaveTimer.SetItem(CursorIndex, ReadLine(StreamHandle));
             AdvanceLine(StreamHandle);
             GameState.HintTimer.SetValue(CursorIndex, ToReal(ReadLine(StreamHandle)));
             AdvanceLine(StreamHandle);
         }
         CloseTextFile(StreamHandle);
         for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
-            EntryText = GameState.SaveTimer.GetText(CursorIndex);
+            EntryText = GameState.SaveTimer.GetItem(CursorIndex);
             // Column 1 holds a separate counter, so reading entries are indexed by the number
             // paired with each line rather than by their row.
             IndexEntry(GameState.RenderTargetSize, 1d, GameState.HintTimer.GetValue(CursorIndex));
         }
         for (CursorIndex = 0d; CursorIndex < 7d; CursorIndex++) {
-            GameState.FadeTimer.SetText(CursorIndex, StringResolver.LookupString(-1904383138) + ToText(CursorIndex));
+            GameState.FadeTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904383138) + ToText(CursorIndex));
         }
-        GameState.FadeTimer.SetText(7d, StringResolver.LookupString(-1904383159));
+        GameState.FadeTimer.SetItem(7d, StringResolver.LookupString(-1904383159));
         for (CursorIndex = 0d; CursorIndex < 25d; CursorIndex++) {
-            GameState.IdleTimer.SetText(CursorIndex, StringResolver.LookupString(-1904383045));
+            GameState.IdleTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904383045));
         }
         // TimeoutKeys has 25 entries, matching the 25 IdleTimer slots.
         for (CursorIndex = 0d; CursorIndex < TimeoutKeys.Length; CursorIndex++) {
-            GameState.TimeoutTimer.SetText(CursorIndex, StringResolver.LookupString(TimeoutKeys[(int)CursorIndex]));
+            GameState.TimeoutTimer.SetItem(CursorIndex, StringResolver.LookupString(TimeoutKeys[(int)CursorIndex]));
         }
-        GameState.IdleTimer.SetText(5d, StringResolver.LookupString(-1904383026));
-        GameState.IdleTimer.SetText(6d, StringResolver.LookupString(-1904384994));
-        GameState.IdleTimer.SetText(9d, StringResolver.LookupString(-1904384918));
-        GameState.IdleTimer.SetText(18d, StringResolver.LookupString(-1904384713));
+        GameState.IdleTimer.SetItem(5d, StringResolver.LookupString(-1904383026));
+        GameState.IdleTimer.SetItem(6d, StringResolver.LookupString(-1904384994));
+        GameState.IdleTimer.SetItem(9d, StringResolver.LookupString(-1904384918));
+        GameState.IdleTimer.SetItem(18d, StringResolver.LookupString(-1904384713));
         // Only slots still holding the default text take their value from TimeoutTimer. Slots 5,
         // 6, 9 and 18 keep the values set just above.
         for (CursorIndex = 0d; CursorIndex < 25d; CursorIndex++) {
-            if (GameState.IdleTimer.GetText(CursorIndex) == StringResolver.LookupString(-1904383045)) {
-                GameState.IdleTimer.SetText(CursorIndex, GameState.TimeoutTimer.GetText(CursorIndex));
+            if (GameState.IdleTimer.GetItem(CursorIndex) == StringResolver.LookupString(-1904383045)) {
+                GameState.IdleTimer.SetItem(CursorIndex, GameState.TimeoutTimer.GetItem(CursorIndex));
             }
         }
     }
@@ -857,7 +857,7 @@ public sealed class MainScreen : GameObject
         if (bases.GetCell(EntryRow, EntryCol) != -999d && seconds.GetCell(EntryRow, EntryCol) == -999d) {
             for (CursorIndex = GameState.CameraOffsetX; CursorIndex < GameState.FadeDuration; CursorIndex++) {
                 if (GameState.DebuffTimer.GetValue(CursorIndex) == bases.GetCell(EntryRow, EntryCol)) {
-                    GameState.CooldownTimer.SetText(CursorIndex, LineText);
+                    GameState.CooldownTimer.SetItem(CursorIndex, LineText);
                     break;
                 }
             }

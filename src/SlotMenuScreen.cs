@@ -22,7 +22,7 @@ public sealed class SlotMenuScreen : GameObject
 	
 	public override void Initialize()
 	{
-		PanelColor = GameObject.zf(0, 32, 0);
+		PanelColor = GameObject.MakeColor(0, 32, 0);
 		PanelX = GameState.FreezeDuration + 32;
 		PanelY = GameState.ReviveDelay + 24;
 		PanelWidth = 1280;
@@ -49,7 +49,7 @@ public sealed class SlotMenuScreen : GameObject
 		SelectedSlot = 0;
 		for (LoopIndex = 0; LoopIndex < SlotCount; LoopIndex++)
 		{
-			SlotTitles.SetItem(LoopIndex, GameObject.bbf(LoopIndex));
+			SlotTitles.SetItem(LoopIndex, GameObject.ToText(LoopIndex));
 			SlotDescriptions.SetItem(LoopIndex, StringResolver.LookupString(-1904393470));
 		}
 		if (GameState.IsLoaded == 1)
@@ -97,7 +97,7 @@ public sealed class SlotMenuScreen : GameObject
 					HitFlag = 1;
 					if ((bool)GameObject.bcc(GameObject.ol, 1) == true)
 					{
-						GameObject.wd.aax = -1;
+						GameObject.wd.BufferedColDelta = -1;
 						HitFlag = 0;
 						return;
 					}
@@ -187,17 +187,17 @@ public sealed class SlotMenuScreen : GameObject
 			BaseY = Y;
 			if (GameState.LogFileName == StringResolver.LookupString(-1904386781) || GameState.SaveFolder == StringResolver.LookupString(-1904386781))
 			{
-				GameState.HudPalette.ik(2, GameObject.zf(48, 144, 80));
-				GameState.OverlayPalette.ik(0, GameObject.zf(96, 64, 32));
-				GameState.OverlayPalette.ik(1, GameObject.zf(128, 96, 64));
-				GameState.OverlayPalette.ik(2, GameObject.zf(160, 128, 96));
-				GameObject.zf((double)(GameObject.wz), 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.ik(2), 1);
-				GameObject.zf((double)(GameObject.xj), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.ik(1), 1);
-				GameObject.zf((double)(GameObject.yg), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.ik(0), 1);
+				GameState.HudPalette.SetColor(2, GameObject.MakeColor(48, 144, 80));
+				GameState.OverlayPalette.SetColor(0, GameObject.MakeColor(96, 64, 32));
+				GameState.OverlayPalette.SetColor(1, GameObject.MakeColor(128, 96, 64));
+				GameState.OverlayPalette.SetColor(2, GameObject.MakeColor(160, 128, 96));
+				GameObject.zf((double)(GameObject.wz), 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
+				GameObject.zf((double)(GameObject.xj), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
+				GameObject.zf((double)(GameObject.yg), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
 				// Repeats the strip every 128 pixels across the full width given by PoisonRate.
 				for (LoopIndex = 0; LoopIndex < GameState.PoisonRate; LoopIndex += 128)
 				{
-					GameObject.zf((double)(GameObject.xi), 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.ik(2), 1);
+					GameObject.zf((double)(GameObject.xi), 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
 				}
 				if (GameState.SpawnInterval == 1)
 				{
@@ -205,7 +205,7 @@ public sealed class SlotMenuScreen : GameObject
 					CursorY = GameState.ReviveDelay - (GameState.MoveSpeed / 2);
 					for (LoopIndex = 0; LoopIndex < 8; LoopIndex++)
 					{
-						GameObject.zf((double)(GameObject.yn), 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.ik(HitFlag), 1);
+						GameObject.zf((double)(GameObject.yn), 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
 						CursorX += GameState.Gravity;
 					}
 				}
@@ -222,7 +222,7 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				GameObject.zf(BaseX + GameState.MasterVolume - 32, BaseY + GameState.ReviveDelay + 32, 1, StringResolver.LookupString(-1904390838));
 				GameObject.zf((double)(GameObject.yj), 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
-				GameObject.zg((double)(GameObject.xp), 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.zf(255, 224, 192), 1);
+				GameObject.zg((double)(GameObject.xp), 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
 				GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 1, 0);
 				if (SelectedSlot == 2)
 				{
@@ -320,7 +320,7 @@ public sealed class SlotMenuScreen : GameObject
 						ZoomFactor = 2;
 					}
 					GameObject.zf((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(LoopIndex), GameObject.WhiteColor, 1);
-					GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.bbf(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(LoopIndex));
+					GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(LoopIndex));
 					CursorX += SlotWidth + SlotGap;
 				}
 				ZoomFactor = 1.5;
@@ -338,7 +338,7 @@ public sealed class SlotMenuScreen : GameObject
 				// The selected slot is drawn again on top at factor 1.5, larger than any hovered
 				// slot.
 				GameObject.zf((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(SelectedSlot), GameObject.WhiteColor, 1);
-				GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.bbf(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(SelectedSlot));
+				GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(SelectedSlot));
 				GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
 			}
 		}
@@ -355,14 +355,14 @@ public sealed class SlotMenuScreen : GameObject
 	
 	public override void ResetState()
 	{
-		po = -1;
+		SpriteIndex = -1;
 		Depth = 0;
-		ps = 1;
+		ImageScale = 1;
 		Layer = 0;
 		Progress = 0;
-		pq = -1;
-		pp = -1;
-		pn = 52;
+		MaskIndex = -1;
+		ParentIndex = -1;
+		ObjectId = 52;
 		Tag = StringResolver.LookupString(-1904388617);
 	}
 }

@@ -1,0 +1,71 @@
+/// <summary>
+/// The centre of the cross (cell 2,2): a column of arrow markers toward each screen beside it,
+/// SelectionScreen on the left, GameScreen2 on the right and SlotMenuScreen below. A click on a
+/// marker's area asks MazeGame for the step toward that screen, as the screens step back.
+/// </summary>
+public sealed class CentreScreen : GameObject
+{
+	/// <summary>
+	/// Per marker: first arrow x, y, step x, y between arrows, angle; its click area; the row and
+	/// column step it asks for.
+	/// </summary>
+	public double[,] Markers;
+	public double[,] Areas;
+	public double[,] Steps = new double[,] { { -1, 0 }, { 1, 0 }, { 0, 1 } };
+	public SampleBuffer Hovered = new SampleBuffer(3);
+
+	public override void Initialize()
+	{
+		double columnTop = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2 * GameState.Friction;
+		Markers = new double[,] {
+			{ GameState.FreezeDuration - GameState.ComboBonus / 2, columnTop, 0, GameState.Friction, 180 },
+			{ GameState.MasterVolume + GameState.ComboBonus / 2, columnTop, 0, GameState.Friction, 0 },
+			{ GameState.RespawnDelay - (GameState.JumpHeight - 1) / 2 * GameState.Gravity, GameState.MusicVolume + GameState.MoveSpeed / 2, GameState.Gravity, 0, 270 }
+		};
+		Areas = new double[,] {
+			{ GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration },
+			{ GameState.MasterVolume, GameState.AutosaveInterval - GameState.Acceleration, GameState.MasterVolume + GameState.ComboBonus, GameState.AutosaveInterval + GameState.Acceleration },
+			{ GameState.RespawnDelay - GameState.TurnRate, GameState.MusicVolume, GameState.RespawnDelay + GameState.TurnRate, GameState.MusicVolume + GameState.MoveSpeed }
+		};
+	}
+
+	public override void ProcessInput()
+	{
+		if (GameState.LogFileName == StringResolver.LookupString(-1904386876) && GameState.SaveFolder == StringResolver.LookupString(-1904386876) && GameState.SpawnInterval == 1)
+		{
+			for (int marker = 0; marker < 3; marker++)
+			{
+				Hovered.SetValue(marker, bej(lc, ld, Areas[marker, 0], Areas[marker, 1], Areas[marker, 2], Areas[marker, 3]));
+				if (Hovered.GetValue(marker) == 1 && (bool)bcc(ol, 1) == true)
+				{
+					wd.BufferedRowDelta = Steps[marker, 0];
+					wd.BufferedColDelta = Steps[marker, 1];
+					Hovered.SetValue(marker, 0);
+					return;
+				}
+			}
+		}
+	}
+
+	public override void HandlePhase(double phase)
+	{
+		if (phase == 5 && GameState.SpawnInterval == 1 && (GameState.LogFileName == StringResolver.LookupString(-1904386876) || GameState.SaveFolder == StringResolver.LookupString(-1904386876)))
+		{
+			for (int marker = 0; marker < 3; marker++)
+			{
+				for (double index = 0; index < GameState.JumpHeight; index++)
+				{
+					zf(yn, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ParticlePalette.GetColor(Hovered.GetValue(marker)), 1);
+				}
+			}
+		}
+	}
+
+	public override void Activate()
+	{
+		if (GameState.GoldRate == 0)
+		{
+			HandlePhase(5);
+		}
+	}
+}
