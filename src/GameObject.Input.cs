@@ -131,16 +131,21 @@ public partial class GameObject
 	}
 
 	/// <summary>
-	/// The clip registered under a name (a name not registered is its own path). Where no audio
-	/// file exists the clip is a silent placeholder; without an audio device there is none.
+	/// The path registered under a name; a name not registered is its own path.
+	/// </summary>
+	public static string SoundPath(string name)
+	{
+		string path;
+		return SoundPaths.TryGetValue(name, out path) == true ? path : name;
+	}
+
+	/// <summary>
+	/// The clip of a name's path. Where no audio file exists the clip is a silent placeholder;
+	/// without an audio device there is none.
 	/// </summary>
 	public static SoundEffect Clip(string name)
 	{
-		string path;
-		if (SoundPaths.TryGetValue(name, out path) == false)
-		{
-			path = name;
-		}
+		string path = SoundPath(name);
 		if (Sounds.ContainsKey(path) == false && NoAudio == false)
 		{
 			try

@@ -1,0 +1,79 @@
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[Collection("Game")]
+public sealed class RuntimeTests
+{
+	[Fact]
+	public void ALostSurfaceTurnsAutomaticDrawingBackOn()
+	{
+		GameState.ManaRegen = GameObject.CreateSurface(1920, 1080);
+		GameState.GoldRate = 1;
+		GameObject.SetAutoDraw(false);
+		GameObject.wd.AnimationTimer = 0;
+		GameFixture.Step();
+		Assert.Equal(1, GameState.GoldRate);
+		Assert.False(GameObject.AutoDraw);
+		GameObject.Surfaces[(int)GameState.ManaRegen].Dispose();
+		GameFixture.Step();
+		Assert.Equal(0, GameState.GoldRate);
+		Assert.True(GameObject.AutoDraw);
+	}
+
+	[Fact]
+	public void StrokesAreDrawnAsFarAsTimeHasCome()
+	{
+		// 日 is slot 0: a stroke down the left (80 long), then across the top and down the right.
+		double surface = GameObject.CreateSurface(100, 100);
+		GameObject.SetRenderTarget(surface);
+		GameObject.ClearAlpha(GameObject.WhiteColor, 0);
+		GameState.PrimaryColor = GameObject.BlackColor;
+		GameObject.zl(0, 0, 0, 100, 80);
+		Assert.Equal(400, GameState.PatrolTimer.GetValue(0));
+		Assert.Equal(Color.Black, GameObject.azs(10, 50));
+		Assert.Equal(Color.Transparent, GameObject.azs(40, 10));
+		GameObject.zl(0, 0, 0, 100, 120);
+		Assert.Equal(Color.Black, GameObject.azs(40, 10));
+		Assert.Equal(Color.Transparent, GameObject.azs(70, 10));
+		GameObject.ResetRenderTarget();
+	}
+
+	[Fact]
+	public void APromptUnderThePointerNamesItsButton()
+	{
+		// The 1280 by 720 window shows the 1920 by 1080 room.
+		GameFixture.Pointer = new Microsoft.Xna.Framework.Input.MouseState(666, 126, 0, 0, 0, 0, 0, 0);
+		GameObject.PollInput();
+		Assert.Equal(999, GameObject.lc);
+		Assert.Equal(189, GameObject.ld);
+		GameObject.SetRenderTarget(GameObject.CreateSurface(1920, 1080));
+		GameState.LanguageCode = string.Empty;
+		GameObject.zf(1001, 180, "Prompt", string.Empty, 32, 0);
+		Assert.Equal(string.Empty, GameState.LanguageCode);
+		GameObject.zf(1020, 180, "Prompt", string.Empty, 32, 2);
+		Assert.Equal("Prompt", GameState.LanguageCode);
+		GameObject.ResetRenderTarget();
+	}
+
+	[Fact]
+	public void AClickIsSeenOnceByTheFirstHandler()
+	{
+		GameFixture.Point(0, 0);
+		GameObject.PollInput();
+		GameFixture.Point(0, 0, true);
+		GameObject.PollInput();
+		Assert.True(GameObject.bcc(GameObject.ol, 1));
+		Assert.False(GameObject.bcc(GameObject.ol, 1));
+		Assert.True(GameObject.bbl(GameObject.ol));
+		GameObject.PollInput();
+		Assert.False(GameObject.bcc(GameObject.ol, 1));
+	}
+
+	[Fact]
+	public void ASoundNameResolvesThroughTheRegistry()
+	{
+		// MainScreen registers each syllable's clip under the name the charts play it by.
+		Assert.Equal("K-1904383537K-1904386054", GameObject.SoundPath("K-1904393621K-1904386054"));
+		Assert.Equal("unregistered", GameObject.SoundPath("unregistered"));
+	}
+}

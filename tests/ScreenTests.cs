@@ -1,0 +1,85 @@
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[Collection("Game")]
+public sealed class ScreenTests
+{
+	private const string Centre = "K-1904386876";
+
+	[Theory]
+	[InlineData(30, 540, "K-1904386855", 1900, 540)]
+	[InlineData(1890, 540, "K-1904386768", 30, 540)]
+	[InlineData(960, 1060, "K-1904386781", 960, 20)]
+	public void TheCentreMarkersLeadToEachScreenAndItsBackAreaLeadsHome(double markerX, double markerY, string screen, double backX, double backY)
+	{
+		GameFixture.Place(2, 2);
+		GameFixture.Click(markerX, markerY);
+		GameFixture.Step(50);
+		Assert.Equal(screen, GameState.LogFileName);
+		Assert.Equal(screen, GameState.SaveFolder);
+		GameFixture.Click(backX, backY);
+		GameFixture.Step(50);
+		Assert.Equal(Centre, GameState.LogFileName);
+		Assert.Equal(Centre, GameState.SaveFolder);
+		Assert.Equal(0, GameObject.wd.X);
+		Assert.Equal(0, GameObject.wd.Y);
+	}
+
+	[Fact]
+	public void ASlotClickSelectsItsLesson()
+	{
+		GameFixture.Place(2, 3);
+		SlotMenuScreen menu = (SlotMenuScreen)GameObject.we;
+		GameFixture.Click(menu.SlotOriginX + 4 * (menu.SlotWidth + menu.SlotGap) + 10, menu.SlotOriginY + 10);
+		Assert.Equal(4, menu.SelectedSlot);
+	}
+
+	[Fact]
+	public void TabsCellsAndTheAnimationPromptWorkByMouse()
+	{
+		GameFixture.Place(3, 2);
+		GameScreen2 browser = (GameScreen2)GameObject.vy;
+		GameFixture.Click(1144, 84);
+		Assert.Equal(2, browser.ActiveTab);
+		GameFixture.Click(408, 84);
+		Assert.Equal(0, browser.ActiveTab);
+		// The cell "mi": row 1, column 2 of the hiragana chart.
+		GameFixture.Click(80 + 2 * 96 + 32, 220 + 104 + 48);
+		Assert.Equal(1, browser.ChosenRow);
+		Assert.Equal(2, browser.ChosenColumn);
+		GameFixture.Click(GameState.MasterVolume - 10, GameState.MusicVolume - 40);
+		Assert.True(browser.PressTimer > 1);
+	}
+
+	[Fact]
+	public void TheDictionaryNarrowsByATypedPrefixInFullMode()
+	{
+		GameFixture.Place(3, 2);
+		GameScreen2 browser = (GameScreen2)GameObject.vy;
+		Guide.IsTrialMode = false;
+		GameFixture.Click(1512, 84);
+		Assert.Equal(3, browser.ActiveTab);
+		Assert.Equal(6, GameState.TextureAtlasSize.GetCell(browser.CurrentTableIndex, 0));
+		// Every letter key's name is a hidden string that starts with K, so K types the first
+		// letter, A: only "all" is left.
+		GameFixture.Keyboard = new KeyboardState(Keys.K);
+		GameFixture.Step();
+		GameFixture.Keyboard = new KeyboardState();
+		GameFixture.Step();
+		Guide.IsTrialMode = true;
+		Assert.Equal(1, (double)browser.StateSlots.GetCell(0));
+		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(browser.CurrentTableIndex, 0));
+		Assert.Equal("all", GameState.EventTimer.GetItem(GameState.BackBufferSize.GetCell(browser.CurrentTableIndex, 0)));
+	}
+
+	[Fact]
+	public void InTrialThePurchasePromptOpensTheMarketplaceAndNothingUnlocks()
+	{
+		GameFixture.Place(1, 2);
+		int visits = Guide.MarketplaceVisits;
+		GameFixture.Click(GameState.RespawnDelay, GameState.AutosaveInterval - 208 + 16);
+		Assert.Equal(visits + 1, Guide.MarketplaceVisits);
+		Assert.Equal(1, (double)GameState.IsRunning);
+	}
+}
