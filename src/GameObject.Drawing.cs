@@ -76,7 +76,7 @@ public partial class GameObject
 		new Sprite(null, 256, 192, 0, 0), new Sprite(null, 256, 192, 0, 0), new Sprite(null, 1792, 96, 0, 0),
 		new Sprite(null, 1920, 16, 0, 0), new Sprite(null, 512, 64, 256, 0), new Sprite(null, 256, 256, 128, 128),
 		new Sprite(null, 1024, 256, 512, 0), new Sprite(null, 458, 420, 229, 210), new Sprite(null, 64, 64, 32, 32),
-		new Sprite(null, 512, 512, 256, 256)
+		new Sprite(null, 256, 256, 128, 128)
 	};
 
 	private static GraphicsDevice Device

@@ -44,7 +44,7 @@ public sealed class ScreenTests
 		Assert.Equal(2, browser.ActiveTab);
 		GameFixture.Click(408, 84);
 		Assert.Equal(0, browser.ActiveTab);
-		// The cell "mi": row 1, column 2 of the hiragana chart.
+		// The cell "shi": row 1, column 2 of the hiragana chart.
 		GameFixture.Click(80 + 2 * 96 + 32, 220 + 104 + 48);
 		Assert.Equal(1, browser.ChosenRow);
 		Assert.Equal(2, browser.ChosenColumn);
