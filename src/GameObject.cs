@@ -93,7 +93,6 @@ public partial class GameObject
 	public static void zq()
 	{
 		GameState.IsLoaded = 1d;
-		GameState.IsDirty = 0d;
 		Room = 0;
 		Instances.Clear();
 		zf(0, 0, new MainScreen());

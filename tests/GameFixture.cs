@@ -24,6 +24,8 @@ public sealed class GameFixture
 			GameObject.MouseSource = () => Pointer;
 			GameObject.KeyboardSource = () => Keyboard;
 			App = new GameApp();
+			// One Update and one Draw for each frame a test runs, however long the frame takes.
+			App.IsFixedTimeStep = false;
 			App.RunOneFrame();
 		}
 	}

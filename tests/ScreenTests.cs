@@ -27,6 +27,22 @@ public sealed class ScreenTests
 	}
 
 	[Fact]
+	public void InFullModeTheSelectionWheelWaitsThenTurnsAndThePanelLightsUnderThePointer()
+	{
+		Guide.IsTrialMode = false;
+		GameFixture.Place(1, 2);
+		SelectionScreen selection = (SelectionScreen)GameObject.wc;
+		selection.IdleTimer = selection.IdleLimit - 1;
+		GameFixture.Point(selection.PanelX, selection.PanelY);
+		GameFixture.Step();
+		Assert.Equal(0, selection.WheelAngle);
+		Assert.Equal(1, selection.Hovered);
+		GameFixture.Step();
+		Guide.IsTrialMode = true;
+		Assert.Equal(selection.WheelStep, selection.WheelAngle);
+	}
+
+	[Fact]
 	public void ASlotClickSelectsItsLesson()
 	{
 		GameFixture.Place(2, 3);
@@ -42,6 +58,12 @@ public sealed class ScreenTests
 		GameScreen2 browser = (GameScreen2)GameObject.vy;
 		GameFixture.Click(1144, 84);
 		Assert.Equal(2, browser.ActiveTab);
+		// The kanji tile in column 2, row 1, then the prompt that swaps the order.
+		GameFixture.Click(400, 380);
+		Assert.Equal(2, browser.ScrollCursor);
+		Assert.Equal(1, browser.CursorY);
+		GameFixture.Click(GameState.FreezeDuration + 16, GameState.MusicVolume - 32);
+		Assert.Equal(browser.ColorOptionB, browser.ColorChoice);
 		GameFixture.Click(408, 84);
 		Assert.Equal(0, browser.ActiveTab);
 		// The cell "shi": row 1, column 2 of the hiragana chart.
