@@ -40,8 +40,8 @@ public partial class GameObject
 		}
 		ClickConsumed = false;
 		KeysConsumed.Clear();
-		lc = MouseNow.X * GameApp.SceneTarget.Width / (double)GameApp.GraphicsManager.GraphicsDevice.PresentationParameters.BackBufferWidth;
-		ld = MouseNow.Y * GameApp.SceneTarget.Height / (double)GameApp.GraphicsManager.GraphicsDevice.PresentationParameters.BackBufferHeight;
+		lc = MouseNow.X * GameApp.SceneTarget.Width / (double)Device.PresentationParameters.BackBufferWidth;
+		ld = MouseNow.Y * GameApp.SceneTarget.Height / (double)Device.PresentationParameters.BackBufferHeight;
 	}
 
 	public static DrawFlags bej(double x, double y, double left, double top, double right, double bottom)

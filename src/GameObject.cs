@@ -115,7 +115,7 @@ public partial class GameObject
 			instance.Draw();
 		}
 		EndBatch();
-		GameApp.GraphicsManager.GraphicsDevice.SetRenderTarget(null);
+		Device.SetRenderTarget(null);
 	}
 
 	/// <summary>
