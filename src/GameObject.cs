@@ -36,7 +36,6 @@ public partial class GameObject
 
 	public static double lj;
 	public static double lk;
-	public static double Room;
 	public static double Stage;
 	public static double ScreenWidth = 1920;
 	public static double ScreenHeight = 1080;
@@ -93,7 +92,6 @@ public partial class GameObject
 	public static void zq()
 	{
 		GameState.IsLoaded = 1d;
-		Room = 0;
 		Instances.Clear();
 		zf(0, 0, new MainScreen());
 	}
@@ -164,7 +162,6 @@ public partial class GameObject
 	/// </summary>
 	public static void GotoNextRoom()
 	{
-		Room++;
 		Instances.Clear();
 		wa = new CentreScreen();
 		wb = new GameObject();
