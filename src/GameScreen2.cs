@@ -357,7 +357,7 @@ public sealed class GameScreen2 : GameObject {
 
 	public StringList PageNames = new StringList(26d);
 
-	public FlagTable WrapFlags = new FlagTable(50d);
+	public FlagTable WrapFlags = new FlagTable(100d);
 
 	public FloatGrid GlyphGridA = new FloatGrid(4d, 20d);
 
@@ -606,8 +606,8 @@ public sealed class GameScreen2 : GameObject {
 		PendingSlot = -1d;
 		HoverFlag = 0d;
 		HoverLatch = 0d;
-		// The chart slider has 28 stops over 1240 pixels. Indices 10 and 15 are skipped, so those
-		// columns have no stop of their own.
+		// The chart slider spans 28 columns over 1240 pixels. Columns 10 and 16 are skipped, so
+		// those columns have no stop of their own.
 		SliderStep = TrackLength / (VisibleRows - 1d);
 		ScratchX = TrackX;
 		SliderIndex = 0d;
@@ -856,10 +856,10 @@ public sealed class GameScreen2 : GameObject {
 							if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
 								ChosenRow -= 1d;
 							}
-							if (GameState.SpawnRange.ays(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
-							if (GameState.SpawnRange.ays(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
 							return;
@@ -1542,9 +1542,9 @@ public sealed class GameScreen2 : GameObject {
 			// where the next line begins.
 			WrapStart = -GapCount;
 			LoopIndex = 0d;
-			// Clears the wrap flags left from the previous entry. The table holds 50 flags, so
-			// longer lists will overrun.
-			while (LoopIndex < 50) {
+			// Clears the wrap flags left from the previous entry. The table holds a flag for each
+			// of the 100 columns a list row has.
+			while (LoopIndex < 100) {
 				WrapFlags.SetValue(LoopIndex, 0d);
 				LoopIndex += 1d;
 			}
@@ -2267,9 +2267,7 @@ public sealed class GameScreen2 : GameObject {
 							}
 							if (ScratchX > LeftClipX) {
 								if (ScratchX < RightClipX) {
-									// The hover test here uses the first chart's names, not the
-									// second's.
-									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+									if (GameState.SpawnInterval == 1d && GameState.AggroRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
 										GameObject.bap(MagentaHighlight);
 										GameObject.zg(0.5);
 										if (ColumnWide == 0d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
@@ -2616,7 +2614,7 @@ public sealed class GameScreen2 : GameObject {
 			if (ActiveTab == 0d) {
 				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.ays(ChosenRow, ChosenColumn)));
 			} else if (ActiveTab == 1d) {
-				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.ays(SecondRow, SecondColumn)));
+				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.AggroRange.ays(SecondRow, SecondColumn)));
 			} else if (ActiveTab == 3d) {
 				ArgA = (double)StateSlots.GetCell(0d);
 				ArgB = (double)StateSlots.GetCell(1d);

@@ -16,7 +16,7 @@ public sealed class LoaderTests
 		Assert.Equal(7, GameState.RespawnTimer.GetValue(2327));
 		Assert.Equal(16, GameState.ShieldTimer.GetValue(2327));
 		Assert.Equal("na", GameState.CooldownTimer.GetItem(GameObject.GlyphIndex('な')));
-		Assert.Equal("mo", GameState.AggroRange.ays(4, 1));
+		Assert.Equal("mo", GameState.AggroRange.ays(4, 6));
 		// "mountain" is word 1, found under M, MO and MOU.
 		double mou = 12 + (1 + 14) * 26 + (1 + 20) * 676;
 		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(mou, 0));
@@ -74,8 +74,8 @@ public sealed class LoaderTests
 		Assert.Equal(0, GameObject.ReadByte(binary));
 		GameObject.LoadFileData("K-1904384599");
 		Assert.Equal('(', GameObject.DataChars.GetCell(0, 0));
-		Assert.Equal(GameObject.GlyphIndex('カ'), GameObject.DataRows.GetCell(0, 1));
-		Assert.Equal(-999, GameObject.DataRows.GetCell(0, 21));
+		Assert.Equal(GameObject.GlyphIndex('ア'), GameObject.DataRows.GetCell(0, 1));
+		Assert.Equal(-999, GameObject.DataRows.GetCell(0, 210));
 		Assert.Equal(-999, GameObject.DataRows.GetCell(5, 0));
 	}
 

@@ -62,6 +62,16 @@ public sealed class ScreenTests
 		GameFixture.Click(400, 380);
 		Assert.Equal(2, browser.ScrollCursor);
 		Assert.Equal(1, browser.CursorY);
+		// A reading list of 60 characters wraps and is drawn to its end.
+		short[,] readings = (short[,])GameState.ButtonSize.Cells.Clone();
+		for (int column = 0; column < 60; column++)
+		{
+			GameState.ButtonSize.SetCell(browser.SelectedTileId, column, GameState.ButtonSize.GetCell(browser.SelectedTileId, 0));
+		}
+		GameState.ButtonSize.SetCell(browser.SelectedTileId, 60, -999);
+		GameFixture.Step();
+		GameState.ButtonSize.Cells = readings;
+		Assert.Equal(60, browser.LoopIndex);
 		GameFixture.Click(GameState.FreezeDuration + 16, GameState.MusicVolume - 32);
 		Assert.Equal(browser.ColorOptionB, browser.ColorChoice);
 		GameFixture.Click(408, 84);
@@ -72,6 +82,16 @@ public sealed class ScreenTests
 		Assert.Equal(2, browser.ChosenColumn);
 		GameFixture.Click(GameState.MasterVolume - 10, GameState.MusicVolume - 40);
 		Assert.True(browser.PressTimer > 1);
+		// Dragging the slider from "shi" to the stop of column 15, "pa", which has no row 1.
+		double sliderY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72) + 24;
+		GameFixture.Point(browser.TrackX + browser.SliderStep * 2, sliderY, true);
+		GameFixture.Step();
+		GameFixture.Point(browser.TrackX + browser.SliderStep * 15, sliderY, true);
+		GameFixture.Step();
+		GameFixture.Point(0, 0);
+		GameFixture.Step();
+		Assert.Equal(15, browser.ChosenColumn);
+		Assert.Equal("pa", GameState.SpawnRange.ays(browser.ChosenRow, browser.ChosenColumn));
 	}
 
 	[Fact]
