@@ -35,11 +35,11 @@ public sealed class CentreScreen : GameObject
 		{
 			for (int marker = 0; marker < 3; marker++)
 			{
-				Hovered.SetValue(marker, bej(lc, ld, Areas[marker, 0], Areas[marker, 1], Areas[marker, 2], Areas[marker, 3]));
-				if (Hovered.GetValue(marker) == 1 && (bool)bcc(ol, 1) == true)
+				Hovered.SetValue(marker, PointInRectangle(MouseX, MouseY, Areas[marker, 0], Areas[marker, 1], Areas[marker, 2], Areas[marker, 3]));
+				if (Hovered.GetValue(marker) == 1 && (bool)MousePressed(MouseLeft, 1) == true)
 				{
-					wd.BufferedRowDelta = Steps[marker, 0];
-					wd.BufferedColDelta = Steps[marker, 1];
+					Navigator.BufferedRowDelta = Steps[marker, 0];
+					Navigator.BufferedColDelta = Steps[marker, 1];
 					Hovered.SetValue(marker, 0);
 					return;
 				}
@@ -55,7 +55,7 @@ public sealed class CentreScreen : GameObject
 			{
 				for (double index = 0; index < GameState.JumpHeight; index++)
 				{
-					zf(yn, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ParticlePalette.GetColor(Hovered.GetValue(marker)), 1);
+					DrawSpriteExt(yn, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ParticlePalette.GetColor(Hovered.GetValue(marker)), 1);
 				}
 			}
 		}

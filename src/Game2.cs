@@ -41,9 +41,9 @@ public sealed class MazeGame : GameObject
 {
 	public double AnimationTimer;
 
-	public double ScreenWidth2;
+	public double CellWidth;
 
-	public double ScreenHeight2;
+	public double CellHeight;
 
 	public double MoveFrame;
 
@@ -109,11 +109,11 @@ public sealed class MazeGame : GameObject
 			GameObject.SetAutoDraw(false);
 		}
 		GameObject.SetAutoDraw(true);
-		GameObject.CurrentCommand = GameState.LocalePath;
-		GameObject.bcw(GameState.LocalePath);
-		if (GameObject.og == 0)
+		GameObject.Caption = GameState.LocalePath;
+		GameObject.SetCaption(GameState.LocalePath);
+		if (GameObject.Option == 0)
 		{
-			GameObject.zf(DrawFlags.Enabled);
+			GameObject.SetOption(DrawFlags.Enabled);
 		}
 		GameState.SecondaryColor = GameObject.BlackColor;
 		// Fills a 5 by 5 grid where only the centre row and column hold names, giving the cross of
@@ -147,18 +147,18 @@ public sealed class MazeGame : GameObject
 		GameState.SlowFactor = 2;
 		// Both the current and the target screen start at the centre cell, so no slide runs on the
 		// first frame.
-		GameState.SaveFolder = GameState.PickupRange.ays(GameState.StunDuration, GameState.SlowFactor);
-		GameState.LogFileName = GameState.PickupRange.ays(GameState.StunDuration, GameState.SlowFactor);
-		this.ScreenWidth2 = 1920;
-		this.ScreenHeight2 = 1080;
+		GameState.SaveFolder = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
+		GameState.LogFileName = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
+		this.CellWidth = 1920;
+		this.CellHeight = 1080;
 		this.X = 0;
 		this.Y = 0;
 		this.MoveFrame = 0;
-		GameObject.zf(0, 0, GameObject.wa);
-		GameObject.zf(this.ScreenWidth2, 0, GameObject.vy);
-		GameObject.zf(-this.ScreenWidth2, 0, GameObject.wc);
-		GameObject.zf(0, -this.ScreenHeight2, GameObject.wb);
-		GameObject.zf(0, this.ScreenHeight2, GameObject.we);
+		GameObject.CreateInstance(0, 0, GameObject.Centre);
+		GameObject.CreateInstance(this.CellWidth, 0, GameObject.Browser);
+		GameObject.CreateInstance(-this.CellWidth, 0, GameObject.Selection);
+		GameObject.CreateInstance(0, -this.CellHeight, GameObject.TopScreen);
+		GameObject.CreateInstance(0, this.CellHeight, GameObject.SlotMenu);
 		this.BufferedRowDelta = 0;
 		this.BufferedColDelta = 0;
 		this.RowDelta = 0;
@@ -175,16 +175,16 @@ public sealed class MazeGame : GameObject
 			this.StepSize = 4;
 			this.MoveDurationFrames = 45;
 		}
-		this.WallAOffsetX = GameObject.wa.X - this.X;
-		this.WallAOffsetY = GameObject.wa.Y - this.Y;
-		this.WallBOffsetX = GameObject.vy.X - this.X;
-		this.WallBOffsetY = GameObject.vy.Y - this.Y;
-		this.WallCOffsetX = GameObject.wc.X - this.X;
-		this.WallCOffsetY = GameObject.wc.Y - this.Y;
-		this.WallDOffsetX = GameObject.wb.X - this.X;
-		this.WallDOffsetY = GameObject.wb.Y - this.Y;
-		this.WallEOffsetX = GameObject.we.X - this.X;
-		this.WallEOffsetY = GameObject.we.Y - this.Y;
+		this.WallAOffsetX = GameObject.Centre.X - this.X;
+		this.WallAOffsetY = GameObject.Centre.Y - this.Y;
+		this.WallBOffsetX = GameObject.Browser.X - this.X;
+		this.WallBOffsetY = GameObject.Browser.Y - this.Y;
+		this.WallCOffsetX = GameObject.Selection.X - this.X;
+		this.WallCOffsetY = GameObject.Selection.Y - this.Y;
+		this.WallDOffsetX = GameObject.TopScreen.X - this.X;
+		this.WallDOffsetY = GameObject.TopScreen.Y - this.Y;
+		this.WallEOffsetX = GameObject.SlotMenu.X - this.X;
+		this.WallEOffsetY = GameObject.SlotMenu.Y - this.Y;
 	}
 
 	public override void Update()
@@ -199,19 +199,19 @@ public sealed class MazeGame : GameObject
 			// direction win per frame.
 			if (GameState.WindStrength == 0)
 			{
-				if (GameObject.zf(0, StringResolver.LookupString(-1904386793), 1))
+				if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386793), 1))
 				{
 					this.RowDelta = 1;
 				}
-				else if (GameObject.zf(0, StringResolver.LookupString(-1904386811), 1))
+				else if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386811), 1))
 				{
 					this.RowDelta = -1;
 				}
-				else if (GameObject.zf(0, StringResolver.LookupString(-1904386700), 1))
+				else if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386700), 1))
 				{
 					this.ColDelta = 1;
 				}
-				else if (GameObject.zf(0, StringResolver.LookupString(-1904386709), 1))
+				else if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386709), 1))
 				{
 					this.ColDelta = -1;
 				}
@@ -221,16 +221,16 @@ public sealed class MazeGame : GameObject
 				// A move is taken only when the neighbouring cell holds a non-empty name, so the
 				// five empty-bordered cells form a cross and presses toward empty cells are
 				// ignored.
-				if (GameState.PickupRange.ays(GameState.StunDuration + this.RowDelta, GameState.SlowFactor + this.ColDelta) != string.Empty)
+				if (GameState.PickupRange.GetTextCell(GameState.StunDuration + this.RowDelta, GameState.SlowFactor + this.ColDelta) != string.Empty)
 				{
 					GameState.RainIntensity = 0;
-					GameObject.bew(StringResolver.LookupString(-1904386732));
+					GameObject.PlaySound(StringResolver.LookupString(-1904386732));
 					// -1 marks a slide that has just begun, so the next block sets up its start
 					// point and angles before the first frame advances.
 					this.MoveFrame = -1;
 					GameState.StunDuration += this.RowDelta;
 					GameState.SlowFactor += this.ColDelta;
-					GameState.LogFileName = GameState.PickupRange.ays(GameState.StunDuration, GameState.SlowFactor);
+					GameState.LogFileName = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
 				}
 			}
 		}
@@ -254,26 +254,26 @@ public sealed class MazeGame : GameObject
 					this.SlideAngleX = 180;
 					// Starting half a screen ahead with the angle at 180 puts the circle's centre
 					// so that the first frame sits at the current X, and after 180 degrees X has
-					// moved one full ScreenWidth2 the other way.
-					this.SlideStartX += this.ScreenWidth2 / 2;
+					// moved one full CellWidth the other way.
+					this.SlideStartX += this.CellWidth / 2;
 				}
 				if (this.RowDelta < 0)
 				{
 					this.SlideStepX = this.StepSize;
 					this.SlideAngleX = 0;
-					this.SlideStartX -= this.ScreenWidth2 / 2;
+					this.SlideStartX -= this.CellWidth / 2;
 				}
 				if (this.ColDelta > 0)
 				{
 					this.SlideStepY = this.StepSize;
 					this.SlideAngleY = 90;
-					this.SlideStartY += this.ScreenHeight2 / 2;
+					this.SlideStartY += this.CellHeight / 2;
 				}
 				if (this.ColDelta < 0)
 				{
 					this.SlideStepY = -this.StepSize;
 					this.SlideAngleY = 270;
-					this.SlideStartY -= this.ScreenHeight2 / 2;
+					this.SlideStartY -= this.CellHeight / 2;
 				}
 				this.MoveFrame = 0;
 			}
@@ -283,15 +283,15 @@ public sealed class MazeGame : GameObject
 			// The angle starts at 0, 90, 180 or 270 and moves StepSize degrees per frame, so the
 			// curve covers StepSize * MoveDurationFrames degrees: 6 * 30 = 180 or 4 * 45 = 180, a
 			// half circle that carries the view a full screen width or height.
-			this.X = this.SlideStartX + GameObject.azu(this.ScreenWidth2 / 2, this.SlideAngleX);
-			this.Y = this.SlideStartY + GameObject.bbz(this.ScreenHeight2 / 2, this.SlideAngleY);
+			this.X = this.SlideStartX + GameObject.LengthDirX(this.CellWidth / 2, this.SlideAngleX);
+			this.Y = this.SlideStartY + GameObject.LengthDirY(this.CellHeight / 2, this.SlideAngleY);
 			if (this.MoveFrame >= this.MoveDurationFrames)
 			{
 				// On the last frame the position snaps to the grid cell, since the curve lands
 				// only near the target after rounding; cell (2,2) maps to (0,0), so a step to row
 				// 3 gives X = 1920.
-				this.X = (GameState.StunDuration - 2) * this.ScreenWidth2;
-				this.Y = (GameState.SlowFactor - 2) * this.ScreenHeight2;
+				this.X = (GameState.StunDuration - 2) * this.CellWidth;
+				this.Y = (GameState.SlowFactor - 2) * this.CellHeight;
 				// Setting SaveFolder equal to LogFileName ends the slide; Update only accepts a
 				// new arrow press while the two are equal.
 				GameState.SaveFolder = GameState.LogFileName;
@@ -299,16 +299,16 @@ public sealed class MazeGame : GameObject
 		}
 		// Each screen keeps its starting offset from the view and is moved by minus the view
 		// position, so all five slide together as one plane.
-		GameObject.wa.X = this.WallAOffsetX - this.X;
-		GameObject.wa.Y = this.WallAOffsetY - this.Y;
-		GameObject.vy.X = this.WallBOffsetX - this.X;
-		GameObject.vy.Y = this.WallBOffsetY - this.Y;
-		GameObject.wc.X = this.WallCOffsetX - this.X;
-		GameObject.wc.Y = this.WallCOffsetY - this.Y;
-		GameObject.wb.X = this.WallDOffsetX - this.X;
-		GameObject.wb.Y = this.WallDOffsetY - this.Y;
-		GameObject.we.X = this.WallEOffsetX - this.X;
-		GameObject.we.Y = this.WallEOffsetY - this.Y;
+		GameObject.Centre.X = this.WallAOffsetX - this.X;
+		GameObject.Centre.Y = this.WallAOffsetY - this.Y;
+		GameObject.Browser.X = this.WallBOffsetX - this.X;
+		GameObject.Browser.Y = this.WallBOffsetY - this.Y;
+		GameObject.Selection.X = this.WallCOffsetX - this.X;
+		GameObject.Selection.Y = this.WallCOffsetY - this.Y;
+		GameObject.TopScreen.X = this.WallDOffsetX - this.X;
+		GameObject.TopScreen.Y = this.WallDOffsetY - this.Y;
+		GameObject.SlotMenu.X = this.WallEOffsetX - this.X;
+		GameObject.SlotMenu.Y = this.WallEOffsetY - this.Y;
 	}
 
 	public override void Draw()
@@ -320,7 +320,7 @@ public sealed class MazeGame : GameObject
 			GameObject.SetAutoDraw(false);
 			this.Solved = 0;
 			this.HandlePhase(0);
-			// Drawing stops, and GoldRate goes back to 0, when aab reports 0 or the pixel check in
+			// Drawing stops, and GoldRate goes back to 0, when SurfaceExists reports 0 or the pixel check in
 			// HandlePhase has set Solved.
 			if (GameObject.SurfaceExists(GameState.ManaRegen) == 0 || this.Solved == 1)
 			{
@@ -331,20 +331,20 @@ public sealed class MazeGame : GameObject
 			{
 				GameObject.SetRenderTarget(GameState.ManaRegen);
 				GameObject.ClearScreen(GameObject.BlackColor);
-				GameObject.zf(GameObject.wa, 5);
-				GameObject.zf(GameObject.vy, 5);
-				GameObject.zf(GameObject.wc, 5);
-				GameObject.zf(GameObject.wb, 5);
-				GameObject.zf(GameObject.we, 5);
+				GameObject.PerformEvent(GameObject.Centre, 5);
+				GameObject.PerformEvent(GameObject.Browser, 5);
+				GameObject.PerformEvent(GameObject.Selection, 5);
+				GameObject.PerformEvent(GameObject.TopScreen, 5);
+				GameObject.PerformEvent(GameObject.SlotMenu, 5);
 				if (GameState.LevelPath == StringResolver.LookupString(-1904386776))
 				{
-					GameObject.zf(GameObject.wf, 5);
+					GameObject.PerformEvent(GameObject.wf, 5);
 				}
 				GameObject.ResetRenderTarget();
-				GameObject.zf(GameObject.nl, GameObject.nm);
+				GameObject.SetBlendFactors(GameObject.BlendOne, GameObject.BlendZero);
 				if (GameState.ScoreMultiplier == 0)
 				{
-					GameObject.bcj(GameState.ManaRegen, 0, 0, GameState.ArmorValue * GameState.XpRate, GameState.CritChance * GameState.XpRate);
+					GameObject.DrawSurfaceStretched(GameState.ManaRegen, 0, 0, GameState.ArmorValue * GameState.XpRate, GameState.CritChance * GameState.XpRate);
 				}
 				else
 				{
@@ -353,7 +353,7 @@ public sealed class MazeGame : GameObject
 					// that margin.
 					this.ScaleX = GameState.CritMultiplier / (GameState.InputDeadzone + GameState.ComboBonus * 2);
 					this.ScaleY = GameState.DodgeChance / (GameState.VibrationStrength + GameState.MoveSpeed * 2);
-					GameObject.zf(GameState.ManaRegen, GameState.FreezeDuration - GameState.ComboBonus, GameState.ReviveDelay - GameState.MoveSpeed, GameState.InputDeadzone + GameState.ComboBonus * 2, GameState.VibrationStrength + GameState.MoveSpeed * 2, 0, 0, this.ScaleX, this.ScaleY, GameObject.WhiteColor, 1);
+					GameObject.DrawSurfacePart(GameState.ManaRegen, GameState.FreezeDuration - GameState.ComboBonus, GameState.ReviveDelay - GameState.MoveSpeed, GameState.InputDeadzone + GameState.ComboBonus * 2, GameState.VibrationStrength + GameState.MoveSpeed * 2, 0, 0, this.ScaleX, this.ScaleY, GameObject.WhiteColor, 1);
 				}
 				GameObject.SetBlendMode(GameObject.BlendNormal);
 				GameObject.RefreshScreen();
@@ -375,7 +375,7 @@ public sealed class MazeGame : GameObject
 			{
 				this.AnimationTimer = 0;
 				GameObject.SetRenderTarget(GameState.ManaRegen);
-				if (GameObject.azs(0, 0) == GameObject.BlackColor)
+				if (GameObject.GetPixel(0, 0) == GameObject.BlackColor)
 				{
 					this.Solved = 1;
 				}
@@ -388,7 +388,7 @@ public sealed class MazeGame : GameObject
 			GameObject.DrawDepth -= GameObject.DepthStep * 1000;
 			if (GameState.IsActive == 1)
 			{
-				GameObject.bdq(StringResolver.LookupString(-1904386750));
+				GameObject.StopSound(StringResolver.LookupString(-1904386750));
 			}
 		}
 	}
@@ -560,14 +560,14 @@ public sealed class SelectionScreen : GameObject
 			if (GameState.SpawnInterval == 1)
 			{
 				this.ClickHit = 0;
-				if (GameObject.bej(GameObject.lc, GameObject.ld, GameState.MasterVolume, GameState.AutosaveInterval - GameState.Acceleration, GameState.MasterVolume + GameState.ComboBonus, GameState.AutosaveInterval + GameState.Acceleration))
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.MasterVolume, GameState.AutosaveInterval - GameState.Acceleration, GameState.MasterVolume + GameState.ComboBonus, GameState.AutosaveInterval + GameState.Acceleration))
 				{
 					this.ClickHit = 1;
-					if (GameObject.bcc(GameObject.ol, 1))
+					if (GameObject.MousePressed(GameObject.MouseLeft, 1))
 					{
 						// Clicking this area asks the cross menu for a one-row move, which
 						// MazeGame picks up on its next Update.
-						GameObject.wd.BufferedRowDelta = 1;
+						GameObject.Navigator.BufferedRowDelta = 1;
 						this.ClickHit = 0;
 						return;
 					}
@@ -577,7 +577,7 @@ public sealed class SelectionScreen : GameObject
 				// about 343 by 315 pixels from the centre.
 				this.HalfWidth = 229 * this.UiScale;
 				this.HalfHeight = 210 * this.UiScale;
-				if (GameObject.bej(GameObject.lc, GameObject.ld, this.PanelX - this.HalfWidth, this.PanelY - this.HalfHeight, this.PanelX + this.HalfWidth, this.PanelY + this.HalfHeight))
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, this.PanelX - this.HalfWidth, this.PanelY - this.HalfHeight, this.PanelX + this.HalfWidth, this.PanelY + this.HalfHeight))
 				{
 					this.Hovered = 1;
 				}
@@ -585,33 +585,33 @@ public sealed class SelectionScreen : GameObject
 				this.PosY = GameState.AutosaveInterval - 64 + 408;
 				this.HalfWidth = 520;
 				this.HalfHeight = 110;
-				if (GameObject.bej(GameObject.lc, GameObject.ld, this.PosX - this.HalfWidth, this.PosY - this.HalfHeight, this.PosX + this.HalfWidth, this.PosY + this.HalfHeight))
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, this.PosX - this.HalfWidth, this.PosY - this.HalfHeight, this.PosX + this.HalfWidth, this.PosY + this.HalfHeight))
 				{
 					this.Hovered = 1;
 				}
 				if (GameState.IsRunning == 1)
 				{
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078) && GameObject.bcc(GameObject.ol, 1))
+					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078) && GameObject.MousePressed(GameObject.MouseLeft, 1))
 					{
 						if (GameState.IsRunning == 1)
 						{
-							GameObject.bew(StringResolver.LookupString(-1904388867));
+							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 						}
 						CheckTrialPurchase();
 						return;
 					}
 				}
-				else if (GameObject.bcc(GameObject.ol, 1) && this.Hovered == 1)
+				else if (GameObject.MousePressed(GameObject.MouseLeft, 1) && this.Hovered == 1)
 				{
 					this.HandlePhase(0);
 					return;
 				}
 			}
-			else if (GameObject.zf(0, StringResolver.LookupString(-1904386078), 1))
+			else if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386078), 1))
 			{
 				if (GameState.IsRunning == 1)
 				{
-					GameObject.bew(StringResolver.LookupString(-1904388867));
+					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 				}
 				CheckTrialPurchase();
 				return;
@@ -634,14 +634,14 @@ public sealed class SelectionScreen : GameObject
 			{
 				this.GradientTop = GameObject.MakeColor(160, 224, 255);
 				this.GradientBottom = GameObject.MakeColor(224, 224, 192);
-				GameObject.zf(this.OriginX, this.OriginY, this.OriginX + GameState.PoisonRate, this.OriginY + GameState.BurnRate, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
+				GameObject.DrawGradient(this.OriginX, this.OriginY, this.OriginX + GameState.PoisonRate, this.OriginY + GameState.BurnRate, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
 				this.PosX = this.OriginX + GameState.RespawnDelay;
 				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16 + 96 + 16;
-				GameObject.zf(GameObject.yp, 0, this.PosX + GameObject.azu(this.WheelRadius, this.WheelAngle), this.PosY + GameObject.bbz(this.WheelRadius, this.WheelAngle), 1, 1, this.WheelAngle - 90, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.yp, 0, this.PosX + GameObject.LengthDirX(this.WheelRadius, this.WheelAngle), this.PosY + GameObject.LengthDirY(this.WheelRadius, this.WheelAngle), 1, 1, this.WheelAngle - 90, GameObject.WhiteColor, 1);
 				this.PosX = this.OriginX + 0;
 				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16;
-				GameObject.zg(GameObject.yh, 0, this.PosX, this.PosY);
-				GameObject.zf(this.OriginX + GameState.MasterVolume - 32, this.OriginY + GameState.ReviveDelay + 32, 0, StringResolver.LookupString(-1904390838));
+				GameObject.DrawSprite(GameObject.yh, 0, this.PosX, this.PosY);
+				GameObject.DrawBadge(this.OriginX + GameState.MasterVolume - 32, this.OriginY + GameState.ReviveDelay + 32, 0, StringResolver.LookupString(-1904390838));
 				if (GameState.SpawnInterval == 1)
 				{
 					this.PosX = GameState.MasterVolume + GameState.ComboBonus / 2;
@@ -653,35 +653,35 @@ public sealed class SelectionScreen : GameObject
 					{
 						// The marker colour is picked by ClickHit, which is 1 only while the
 						// pointer is over the click area.
-						GameObject.zf(GameObject.yn, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
+						GameObject.DrawSpriteExt(GameObject.yn, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
 						this.PosY += GameState.Friction;
 						this.Index++;
 					}
 				}
-				GameObject.zg(GameObject.yl, 0, this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.ReviveDelay + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.yl, 0, this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.ReviveDelay + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
 				if (GameState.IsRunning == 1)
 				{
-					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1, 0);
-					GameObject.zf(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 288 + 4 - 24 - 24, GameState.MusicFolder, 32);
-					GameObject.zf(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 160 - 24 - 24, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
+					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 0);
+					GameObject.DrawTextSized(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 288 + 4 - 24 - 24, GameState.MusicFolder, 32);
+					GameObject.DrawPrompt(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 160 - 24 - 24, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
 					this.PosX = GameState.RespawnDelay - GameState.InputDeadzone / 3;
 					this.PosY = GameState.AutosaveInterval + 256 + 64 + 16 - 16;
-					GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 1, 1);
-					GameObject.zf(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390752), 32);
+					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 1, 1);
+					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390752), 32);
 					this.PosX = GameState.RespawnDelay;
-					GameObject.zf(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390753), 32);
+					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390753), 32);
 					this.PosX = GameState.RespawnDelay + GameState.InputDeadzone / 3;
-					GameObject.zf(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390720), 32);
+					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390720), 32);
 				}
 				else
 				{
-					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
+					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
 					this.PanelTop = this.OriginY + GameState.AutosaveInterval - 64;
-					GameObject.zf(GameObject.ym, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
+					GameObject.DrawSpriteExt(GameObject.ym, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (this.Hovered == 1)
 					{
-						GameObject.zf(GameObject.ym, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
+						GameObject.DrawSpriteExt(GameObject.ym, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 					this.RowSpacing = 48;
@@ -692,31 +692,31 @@ public sealed class SelectionScreen : GameObject
 					// are drawn grey to show the panel is not under the pointer.
 					if (this.Hovered == 1 || GameState.SpawnInterval == 0)
 					{
-						GameObject.bap(GameObject.WhiteColor);
+						GameObject.SetDrawColor(GameObject.WhiteColor);
 					}
 					else
 					{
-						GameObject.bap(this.DisabledColor);
+						GameObject.SetDrawColor(this.DisabledColor);
 					}
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(10), 48);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 1.5, this.Labels.GetItem(3), 48);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 3, this.Labels.GetItem(11), 48);
-					GameObject.bap(GameObject.BlackColor);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(10), 48);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1.5, this.Labels.GetItem(3), 48);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 3, this.Labels.GetItem(11), 48);
+					GameObject.SetDrawColor(GameObject.BlackColor);
 					this.PosX = this.OriginX + GameState.RespawnDelay;
 					this.PosY = this.PanelTop + 192 - this.RowSpacing * 1;
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(0), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(1), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 2, this.Labels.GetItem(2), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(0), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(1), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 2, this.Labels.GetItem(2), this.ButtonHeight);
 					this.PosX = this.OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3;
 					this.PosY = this.PanelTop - this.RowSpacing * 0.5;
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(4), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(5), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(4), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(5), this.ButtonHeight);
 					this.PosX = this.OriginX + GameState.RespawnDelay + GameState.InputDeadzone / 3;
 					this.PosY = this.PanelTop - this.RowSpacing * 1.5;
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(6), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(7), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 2, this.Labels.GetItem(8), this.ButtonHeight);
-					GameObject.zf(this.PosX, this.PosY + this.RowSpacing * 3, this.Labels.GetItem(9), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(6), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(7), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 2, this.Labels.GetItem(8), this.ButtonHeight);
+					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 3, this.Labels.GetItem(9), this.ButtonHeight);
 				}
 			}
 		}

@@ -115,7 +115,7 @@ public sealed class GameApp : Game
 		// direction, with 4x multisampling; PreserveContents keeps the target's pixels across
 		// switches.
 		SceneTarget = new RenderTarget2D(GraphicsDevice, 1920, 1080, false, SurfaceFormat.Color, DepthFormat.None, 4, RenderTargetUsage.PreserveContents);
-		GameObject.zq();
+		GameObject.Start();
 	}
 
 	protected override void UnloadContent()
@@ -140,8 +140,8 @@ public sealed class GameApp : Game
 			}
 		}
 		GameState.IsDebugMode = IsActive;
-		GameObject.zs();
-		GameObject.lk = gameTime.TotalGameTime.TotalMilliseconds;
+		GameObject.Step();
+		GameObject.CurrentTime = gameTime.TotalGameTime.TotalMilliseconds;
 		base.Update(gameTime);
 	}
 
@@ -152,7 +152,7 @@ public sealed class GameApp : Game
 	protected override void Draw(GameTime gameTime)
 	{
 		GraphicsDevice.SetRenderTarget(SceneTarget);
-		GameObject.zt();
+		GameObject.DrawRoom();
 		GraphicsDevice.SetRenderTarget(null);
 		GraphicsDevice.Clear(Color.Black);
 		Batch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, ClampSampler, DepthStencilState.None, RasterizerState.CullNone);
@@ -160,7 +160,7 @@ public sealed class GameApp : Game
 		Batch.End();
 		// Frame rate estimate, e.g. 16.67 ms elapsed gives round(59.99) = 60. A zero elapsed time
 		// yields infinity rather than an exception, since this is double division.
-		GameObject.lj = Math.Round(1000d / gameTime.ElapsedGameTime.TotalMilliseconds);
+		GameObject.Fps = Math.Round(1000d / gameTime.ElapsedGameTime.TotalMilliseconds);
 		base.Draw(gameTime);
 	}
 

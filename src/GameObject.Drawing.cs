@@ -14,13 +14,13 @@ public partial class GameObject
 {
 	public static Color BlackColor = Color.Black;
 	public static Color WhiteColor = Color.White;
-	public static Color mr = new Color(128, 128, 128);
-	public static Color mt = new Color(192, 192, 192);
+	public static Color GrayColor = new Color(128, 128, 128);
+	public static Color LightGrayColor = new Color(192, 192, 192);
 	public static double SilverColor = 12632256;
 	public static int BlendNormal = 0;
 	public static int BlendAdditive = 1;
-	public static int nl = (int)Blend.One;
-	public static int nm = (int)Blend.Zero;
+	public static int BlendOne = (int)Blend.One;
+	public static int BlendZero = (int)Blend.Zero;
 	public static int DefaultFont = 0;
 
 	public static Color DrawColour = Color.Black;
@@ -152,12 +152,12 @@ public partial class GameObject
 		return Color.Lerp(first, second, (float)amount);
 	}
 
-	public static void bap(Color colour)
+	public static void SetDrawColor(Color colour)
 	{
 		DrawColour = colour;
 	}
 
-	public static void zg(double alpha)
+	public static void SetDrawAlpha(double alpha)
 	{
 		DrawAlpha = alpha;
 	}
@@ -168,7 +168,7 @@ public partial class GameObject
 		CurrentBlend = mode == BlendAdditive ? AddBlend : BlendState.AlphaBlend;
 	}
 
-	public static void zf(int source, int destination)
+	public static void SetBlendFactors(int source, int destination)
 	{
 		EndBatch();
 		CurrentBlend = new BlendState() { ColorSourceBlend = (Blend)source, AlphaSourceBlend = (Blend)source, ColorDestinationBlend = (Blend)destination, AlphaDestinationBlend = (Blend)destination };
@@ -196,12 +196,12 @@ public partial class GameObject
 		Batch().Draw(Pixel, new Vector2((float)x1, (float)y1), null, Tint(colour, DrawAlpha), 0, Vector2.Zero, new Vector2((float)(x2 - x1), (float)(y2 - y1)), SpriteEffects.None, 0);
 	}
 
-	public static void zf(double x, double y, double radius, DrawFlags outline)
+	public static void DrawCircle(double x, double y, double radius, DrawFlags outline)
 	{
 		Batch().Draw(Disc, new Vector2((float)x, (float)y), null, Tint(DrawColour, DrawAlpha), 0, new Vector2(128, 128), (float)(radius / 128), SpriteEffects.None, 0);
 	}
 
-	public static void zf(double x1, double y1, double x2, double y2, CellValue outline)
+	public static void DrawRectangle(double x1, double y1, double x2, double y2, CellValue outline)
 	{
 		Fill(x1, y1, x2, y2, DrawColour);
 	}
@@ -209,7 +209,7 @@ public partial class GameObject
 	/// <summary>
 	/// A vertical gradient from the top colours to the bottom ones, drawn in 4-pixel bands.
 	/// </summary>
-	public static void zf(double x1, double y1, double x2, double y2, Color topLeft, Color topRight, Color bottomRight, Color bottomLeft, double outline)
+	public static void DrawGradient(double x1, double y1, double x2, double y2, Color topLeft, Color topRight, Color bottomRight, Color bottomLeft, double outline)
 	{
 		for (double y = y1; y < y2; y += 4)
 		{
@@ -220,7 +220,7 @@ public partial class GameObject
 	/// <summary>
 	/// A filled rectangle with corners rounded by quarter discs of up to 16 pixels.
 	/// </summary>
-	public static void zl(double x1, double y1, double x2, double y2)
+	public static void DrawRoundRectangle(double x1, double y1, double x2, double y2)
 	{
 		float radius = (float)Math.Min(16, Math.Min(x2 - x1, y2 - y1) / 2);
 		Fill(x1 + radius, y1, x2 - radius, y2, DrawColour);
@@ -267,28 +267,23 @@ public partial class GameObject
 		batch.Draw(texture, new Vector2((float)x, (float)y), source, Tint(colour, alpha), (float)(-angle * Math.PI / 180), origin, scale, SpriteEffects.None, 0);
 	}
 
-	public static void zf(double sprite, double frame, double x, double y, double xscale, double yscale, double angle, Color colour, double alpha)
+	public static void DrawSpriteExt(double sprite, double frame, double x, double y, double xscale, double yscale, double angle, Color colour, double alpha)
 	{
 		Sprite image = Sprites[(int)sprite];
 		DrawSpritePart(sprite, 0, 0, image.Width, image.Height, image.Origin, x, y, xscale, yscale, angle, colour, alpha);
 	}
 
-	public static void zg(double sprite, double frame, double x, double y, double xscale, double yscale, double angle, Color colour, double alpha)
+	public static void DrawSprite(double sprite, double frame, double x, double y)
 	{
-		zf(sprite, frame, x, y, xscale, yscale, angle, colour, alpha);
+		DrawSpriteExt(sprite, frame, x, y, 1, 1, 0, WhiteColor, 1);
 	}
 
-	public static void zg(double sprite, double frame, double x, double y)
+	public static void DrawImage(double sprite, double x, double y)
 	{
-		zf(sprite, frame, x, y, 1, 1, 0, WhiteColor, 1);
+		DrawSpriteExt(sprite, 0, x, y, 1, 1, 0, WhiteColor, 1);
 	}
 
-	public static void zm(double sprite, double x, double y)
-	{
-		zf(sprite, 0, x, y, 1, 1, 0, WhiteColor, 1);
-	}
-
-	public static void zf(double sprite, double frame, double left, double top, double width, double height, double x, double y, double xscale, double yscale, Color colour, double alpha)
+	public static void DrawSpritePartExt(double sprite, double frame, double left, double top, double width, double height, double x, double y, double xscale, double yscale, Color colour, double alpha)
 	{
 		DrawSpritePart(sprite, left, top, width, height, Vector2.Zero, x, y, xscale, yscale, 0, colour, alpha);
 	}
@@ -341,12 +336,12 @@ public partial class GameObject
 		Batch().Draw(Surfaces[(int)surface], new Vector2((float)x, (float)y), null, Tint(colour, alpha), (float)(-angle * Math.PI / 180), Vector2.Zero, new Vector2((float)xscale, (float)yscale), SpriteEffects.None, 0);
 	}
 
-	public static void bcj(double surface, double x, double y, double width, double height)
+	public static void DrawSurfaceStretched(double surface, double x, double y, double width, double height)
 	{
 		Batch().Draw(Surfaces[(int)surface], new Rectangle((int)x, (int)y, (int)width, (int)height), Color.White);
 	}
 
-	public static void zf(double surface, double left, double top, double width, double height, double x, double y, double xscale, double yscale, Color colour, double alpha)
+	public static void DrawSurfacePart(double surface, double left, double top, double width, double height, double x, double y, double xscale, double yscale, Color colour, double alpha)
 	{
 		Batch().Draw(Surfaces[(int)surface], new Vector2((float)x, (float)y), new Rectangle((int)left, (int)top, (int)width, (int)height), Tint(colour, alpha), 0, Vector2.Zero, new Vector2((float)xscale, (float)yscale), SpriteEffects.None, 0);
 	}
@@ -354,7 +349,7 @@ public partial class GameObject
 	/// <summary>
 	/// The colour of one pixel of the current target.
 	/// </summary>
-	public static Color azs(double x, double y)
+	public static Color GetPixel(double x, double y)
 	{
 		EndBatch();
 		Color[] pixel = new Color[1];
@@ -375,23 +370,23 @@ public partial class GameObject
 		return Fonts.GetFont(99);
 	}
 
-	public static void azj(int font)
+	public static void SetFont(int font)
 	{
 	}
 
-	public static void zf(int font, Color colour, double halign, double valign)
+	public static void SetTextStyle(int font, Color colour, double halign, double valign)
 	{
 		DrawColour = colour;
 		HAlign = halign;
 		VAlign = valign;
 	}
 
-	public static void zh(double halign)
+	public static void SetHAlign(double halign)
 	{
 		HAlign = halign;
 	}
 
-	public static void zi(double valign)
+	public static void SetVAlign(double valign)
 	{
 		VAlign = valign;
 	}
@@ -407,17 +402,17 @@ public partial class GameObject
 		Font().DrawText(Batch(), text, new Vector2((float)x, (float)y), Tint(colour, DrawAlpha), (float)(-angle * Math.PI / 180), origin, new Vector2((float)xscale, (float)yscale));
 	}
 
-	public static void zf(double x, double y, string text, double size)
+	public static void DrawTextSized(double x, double y, string text, double size)
 	{
 		DrawText(x, y, text, size / 99, size / 99, 0, DrawColour, HAlign, VAlign);
 	}
 
-	public static void zf(double x, double y, string text, double xscale, double yscale, double angle)
+	public static void DrawTextTransformed(double x, double y, string text, double xscale, double yscale, double angle)
 	{
 		DrawText(x, y, text, xscale, yscale, angle, DrawColour, HAlign, VAlign);
 	}
 
-	public static void zf(double x, double y, string text, double separation, double width, double xscale, double yscale, double angle)
+	public static void DrawTextExtTransformed(double x, double y, string text, double separation, double width, double xscale, double yscale, double angle)
 	{
 		DrawText(x, y, text, xscale, yscale, angle, DrawColour, HAlign, VAlign);
 	}
@@ -425,13 +420,13 @@ public partial class GameObject
 	/// <summary>
 	/// Text at a size, wrapped at spaces so that no line is wider than width.
 	/// </summary>
-	public static void zg(double x, double y, string text, double size, double width)
+	public static void DrawTextWrapped(double x, double y, string text, double size, double width)
 	{
 		StringBuilder wrapped = new StringBuilder();
 		string line = string.Empty;
 		foreach (string word in (text ?? string.Empty).Split(' '))
 		{
-			if (line.Length > 0 && zg(line + " " + word) * size / 99 > width)
+			if (line.Length > 0 && StringWidth(line + " " + word) * size / 99 > width)
 			{
 				wrapped.Append(line).Append('\n');
 				line = word;
@@ -444,7 +439,7 @@ public partial class GameObject
 		DrawText(x, y, wrapped.Append(line).ToString(), size / 99, size / 99, 0, DrawColour, HAlign, VAlign);
 	}
 
-	public static double zg(string text)
+	public static double StringWidth(string text)
 	{
 		return Font().MeasureString(text ?? string.Empty).X;
 	}
@@ -452,14 +447,14 @@ public partial class GameObject
 	/// <summary>
 	/// The badge in a screen's top-right corner: the text right-aligned at the point.
 	/// </summary>
-	public static void zf(double x, double y, double variant, string text)
+	public static void DrawBadge(double x, double y, double variant, string text)
 	{
 		DrawText(x, y, text, 32 / 99d, 32 / 99d, 0, DrawColour, 2, 0);
 	}
 
-	public static void zf(double x, double y, string button, string label, double size, double halign)
+	public static void DrawPrompt(double x, double y, string button, string label, double size, double halign)
 	{
-		zf(x, y, button, label, size, halign, -1);
+		DrawPrompt(x, y, button, label, size, halign, -1);
 	}
 
 	/// <summary>
@@ -467,16 +462,16 @@ public partial class GameObject
 	/// prompt spans width (or its drawn width when width is -1) and is anchored by halign; while
 	/// the pointer is over it, LanguageCode is its button name.
 	/// </summary>
-	public static void zf(double x, double y, string button, string label, double size, double halign, double width)
+	public static void DrawPrompt(double x, double y, string button, string label, double size, double halign, double width)
 	{
 		if (width < 0)
 		{
-			width = size + (label.Length == 0 ? 0 : size / 4 + zg(label) * size / 99);
+			width = size + (label.Length == 0 ? 0 : size / 4 + StringWidth(label) * size / 99);
 		}
 		double left = x - width * halign / 2;
 		Fill(left, y, left + size, y + size, WhiteColor);
 		DrawText(left + size * 1.25, y, label, size / 99, size / 99, 0, GameState.HighlightColor, 0, 0);
-		if (bej(lc, ld, left, y, left + width, y + size) == true)
+		if (PointInRectangle(MouseX, MouseY, left, y, left + width, y + size) == true)
 		{
 			GameState.LanguageCode = button;
 		}
@@ -485,9 +480,9 @@ public partial class GameObject
 	/// <summary>
 	/// Draws a glyph slot's 64-pixel cell from its sheet in SecondaryColor.
 	/// </summary>
-	public static void zj(double x, double y, double glyph, double scale)
+	public static void DrawGlyph(double x, double y, double glyph, double scale)
 	{
-		zf(GameState.SpawnTimer.GetValue(glyph), 0, GameState.RespawnTimer.GetValue(glyph) * 64, GameState.ShieldTimer.GetValue(glyph) * 64, 64, 64, x, y, scale, scale, GameState.SecondaryColor, DrawAlpha);
+		DrawSpritePartExt(GameState.SpawnTimer.GetValue(glyph), 0, GameState.RespawnTimer.GetValue(glyph) * 64, GameState.ShieldTimer.GetValue(glyph) * 64, 64, 64, x, y, scale, scale, GameState.SecondaryColor, DrawAlpha);
 	}
 
 	/// <summary>
@@ -522,7 +517,7 @@ public partial class GameObject
 					GameState.WorldSize.SetEntry(glyph, 3 + points * 3, i == 0 ? 1 : 0);
 					if (i > 0)
 					{
-						length += zi(ToReal(numbers[i - 2]), ToReal(numbers[i - 1]), ToReal(numbers[i]), ToReal(numbers[i + 1]));
+						length += PointDistance(ToReal(numbers[i - 2]), ToReal(numbers[i - 1]), ToReal(numbers[i]), ToReal(numbers[i + 1]));
 					}
 					points++;
 				}
@@ -534,14 +529,14 @@ public partial class GameObject
 
 	public static void DrawPath(double glyph, double x, double y, double size)
 	{
-		zl(glyph, x, y, size, double.MaxValue);
+		DrawPathUpTo(glyph, x, y, size, double.MaxValue);
 	}
 
 	/// <summary>
 	/// Draws a glyph's strokes in PrimaryColor as far as time has come: the pen moves one unit
 	/// of the 100-unit box per unit of time.
 	/// </summary>
-	public static void zl(double glyph, double x, double y, double size, double time)
+	public static void DrawPathUpTo(double glyph, double x, double y, double size, double time)
 	{
 		if (glyph < 0)
 		{

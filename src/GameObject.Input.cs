@@ -9,10 +9,10 @@ using Microsoft.Xna.Framework.Input;
 /// </summary>
 public partial class GameObject
 {
-	public static double lc;
-	public static double ld;
-	public static int ol = 1;
-	public static int qd = (int)Keys.Back;
+	public static double MouseX;
+	public static double MouseY;
+	public static int MouseLeft = 1;
+	public static int BackspaceKey = (int)Keys.Back;
 	public static Func<MouseState> MouseSource = Mouse.GetState;
 	public static Func<KeyboardState> KeyboardSource = Keyboard.GetState;
 	public static MouseState MouseNow;
@@ -40,16 +40,16 @@ public partial class GameObject
 		}
 		ClickConsumed = false;
 		KeysConsumed.Clear();
-		lc = MouseNow.X * GameApp.SceneTarget.Width / (double)Device.PresentationParameters.BackBufferWidth;
-		ld = MouseNow.Y * GameApp.SceneTarget.Height / (double)Device.PresentationParameters.BackBufferHeight;
+		MouseX = MouseNow.X * GameApp.SceneTarget.Width / (double)Device.PresentationParameters.BackBufferWidth;
+		MouseY = MouseNow.Y * GameApp.SceneTarget.Height / (double)Device.PresentationParameters.BackBufferHeight;
 	}
 
-	public static DrawFlags bej(double x, double y, double left, double top, double right, double bottom)
+	public static DrawFlags PointInRectangle(double x, double y, double left, double top, double right, double bottom)
 	{
 		return x >= left && x <= right && y >= top && y <= bottom;
 	}
 
-	public static DrawFlags bbl(int button)
+	public static DrawFlags MouseDown(int button)
 	{
 		return MouseNow.LeftButton == ButtonState.Pressed;
 	}
@@ -58,7 +58,7 @@ public partial class GameObject
 	/// True on the step the button went down; with consume 1 the press is used up, so later
 	/// handlers in the same step don't see it.
 	/// </summary>
-	public static DrawFlags bcc(int button, double consume)
+	public static DrawFlags MousePressed(int button, double consume)
 	{
 		bool pressed = ClickConsumed == false && MouseNow.LeftButton == ButtonState.Pressed && MouseBefore.LeftButton == ButtonState.Released;
 		if (pressed == true && consume == 1)
@@ -73,26 +73,16 @@ public partial class GameObject
 		return KeysConsumed.Contains(key) == false && KeysNow.IsKeyDown((Keys)(int)key) && KeysBefore.IsKeyUp((Keys)(int)key);
 	}
 
-	public static void SetKeyPressed(double key)
+	public static void ClearKey(double key)
 	{
 		KeysConsumed.Add(key);
-	}
-
-	public static DrawFlags zh(int key)
-	{
-		return IsKeyPressed(key);
-	}
-
-	public static void MarkKeyPressed(int key)
-	{
-		SetKeyPressed(key);
 	}
 
 	/// <summary>
 	/// A named button, resolved through XNA's key and pad button names: pressed this step (mode
 	/// 1) or held, on the keyboard or on that player's pad. Other names are never down.
 	/// </summary>
-	public static DrawFlags zf(double player, string name, double mode)
+	public static DrawFlags CheckButton(double player, string name, double mode)
 	{
 		Keys key;
 		Buttons button;
@@ -160,26 +150,26 @@ public partial class GameObject
 		return NoAudio == true ? null : Sounds[path];
 	}
 
-	public static void bew(string name)
+	public static void PlaySound(string name)
 	{
 		SoundEffect clip = Clip(name);
 		if (clip != null)
 		{
-			bdq(name);
+			StopSound(name);
 			Playing[name] = clip.CreateInstance();
 			Playing[name].Play();
 		}
 	}
 
-	public static void zf(string group, CellValue name)
+	public static void PlayVoice(string group, CellValue name)
 	{
-		bew(name);
+		PlaySound(name);
 	}
 
 	/// <summary>
 	/// Stops the clip playing under that name.
 	/// </summary>
-	public static void bdq(string name)
+	public static void StopSound(string name)
 	{
 		SoundEffectInstance instance;
 		if (Playing.TryGetValue(name, out instance) == true)

@@ -26,33 +26,33 @@ public partial class GameObject
 	public double ObjectId;
 
 	public static List<GameObject> Instances = new List<GameObject>();
-	public static GameObject wa;
-	public static GameObject wb;
-	public static GameObject wc;
-	public static GameObject we;
+	public static GameObject Centre;
+	public static GameObject TopScreen;
+	public static GameObject Selection;
+	public static GameObject SlotMenu;
 	public static GameObject wf;
-	public static GameObject vy;
-	public static MazeGame wd;
+	public static GameObject Browser;
+	public static MazeGame Navigator;
 
-	public static double lj;
-	public static double lk;
+	public static double Fps;
+	public static double CurrentTime;
 	public static double Stage;
 	public static double ScreenWidth = 1920;
 	public static double ScreenHeight = 1080;
 	public static double AppSurface = 1;
 	public static double DefaultDisplayMode;
-	public static double og;
+	public static double Option;
 	public static double DrawDepth;
 	public static double DepthStep;
 	public static double TempValue;
 	public static double ActiveState;
 	public static double FrameLimit;
-	public static string CurrentCommand;
-	public static string tf;
-	public static double th;
-	public static double ti;
-	public static double tj;
-	public static double tk;
+	public static string Caption;
+	public static string CellName;
+	public static double CellCode;
+	public static double FirstCode;
+	public static double SecondCode;
+	public static double ThirdCode;
 	public static Dictionary<string, CellValue> Globals = new Dictionary<string, CellValue>();
 	public static Dictionary<double, string> GlobalSlots = new Dictionary<double, string>();
 	public static Random RandomSource = new Random(0);
@@ -89,18 +89,18 @@ public partial class GameObject
 	/// Start: this desktop build is the PC platform, then the boot room runs MainScreen, whose
 	/// Initialize loads the data and goes on to the cross room.
 	/// </summary>
-	public static void zq()
+	public static void Start()
 	{
 		GameState.IsLoaded = 1d;
 		Instances.Clear();
-		zf(0, 0, new MainScreen());
+		CreateInstance(0, 0, new MainScreen());
 	}
 
 	/// <summary>
 	/// One step: input, each instance's ProcessInput and Update, then the end-of-step Draw
 	/// (MazeGame's compositor).
 	/// </summary>
-	public static void zs()
+	public static void Step()
 	{
 		PollInput();
 		foreach (GameObject instance in Instances.ToArray())
@@ -120,7 +120,7 @@ public partial class GameObject
 	/// The draw events, into the screen target GameApp has bound; only while automatic drawing
 	/// is on.
 	/// </summary>
-	public static void zt()
+	public static void DrawRoom()
 	{
 		if (AutoDraw)
 		{
@@ -138,7 +138,7 @@ public partial class GameObject
 	/// <summary>
 	/// Places an instance: its defaults, then its position, then its Create event.
 	/// </summary>
-	public static void zf(double x, double y, GameObject instance)
+	public static void CreateInstance(double x, double y, GameObject instance)
 	{
 		instance.ResetState();
 		instance.X = x;
@@ -147,7 +147,7 @@ public partial class GameObject
 		instance.Initialize();
 	}
 
-	public static void zf(GameObject instance, double phase)
+	public static void PerformEvent(GameObject instance, double phase)
 	{
 		instance.HandlePhase(phase);
 	}
@@ -163,13 +163,13 @@ public partial class GameObject
 	public static void GotoNextRoom()
 	{
 		Instances.Clear();
-		wa = new CentreScreen();
-		wb = new GameObject();
-		vy = new GameScreen2();
-		wc = new SelectionScreen();
-		we = new SlotMenuScreen();
-		wd = new MazeGame();
-		zf(0, 0, wd);
+		Centre = new CentreScreen();
+		TopScreen = new GameObject();
+		Browser = new GameScreen2();
+		Selection = new SelectionScreen();
+		SlotMenu = new SlotMenuScreen();
+		Navigator = new MazeGame();
+		CreateInstance(0, 0, Navigator);
 	}
 
 	/// <summary>
@@ -198,14 +198,14 @@ public partial class GameObject
 		return Microsoft.Xna.Framework.Graphics.GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Width;
 	}
 
-	public static void zf(DrawFlags option)
+	public static void SetOption(DrawFlags option)
 	{
-		og = option;
+		Option = option;
 	}
 
-	public static void bcw(string caption)
+	public static void SetCaption(string caption)
 	{
-		CurrentCommand = caption;
+		Caption = caption;
 	}
 
 	public static void DefineGlobal(string name, CellValue value)
@@ -231,7 +231,7 @@ public partial class GameObject
 	/// <summary>
 	/// 1 while the game's window is active, which GameApp records each step.
 	/// </summary>
-	public static double azz()
+	public static double WindowActive()
 	{
 		return GameState.IsDebugMode == true ? 1 : 0;
 	}
@@ -261,27 +261,27 @@ public partial class GameObject
 		return RandomSource.NextDouble() * range;
 	}
 
-	public static double zf(double a, double b)
+	public static double Choose(double a, double b)
 	{
 		return RandomSource.Next(2) == 0 ? a : b;
 	}
 
-	public static double azu(double length, double direction)
+	public static double LengthDirX(double length, double direction)
 	{
 		return length * Math.Cos(direction * Math.PI / 180d);
 	}
 
-	public static double bbz(double length, double direction)
+	public static double LengthDirY(double length, double direction)
 	{
 		return -length * Math.Sin(direction * Math.PI / 180d);
 	}
 
-	public static double azk(double value)
+	public static double Floor(double value)
 	{
 		return Math.Floor(value);
 	}
 
-	public static double bbm(double value)
+	public static double Ceiling(double value)
 	{
 		return Math.Ceiling(value);
 	}
@@ -296,7 +296,7 @@ public partial class GameObject
 		return Math.Max(a, b);
 	}
 
-	public static double zg(double a, double b)
+	public static double Min(double a, double b)
 	{
 		return Math.Min(a, b);
 	}
@@ -314,12 +314,12 @@ public partial class GameObject
 		return Math.Truncate(a / b);
 	}
 
-	public static double bfd(double a, double b, double c)
+	public static double Median(double a, double b, double c)
 	{
 		return Math.Max(Math.Min(a, b), Math.Min(Math.Max(a, b), c));
 	}
 
-	public static double zi(double x1, double y1, double x2, double y2)
+	public static double PointDistance(double x1, double y1, double x2, double y2)
 	{
 		return Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
 	}
@@ -535,7 +535,7 @@ public partial class GameObject
 		return GameState.CellSize.GetCell(IntDiv(code, 32000), Mod(code, 32000));
 	}
 
-	public static double aag(double glyph)
+	public static double GlyphKind(double glyph)
 	{
 		return GameState.BuffTimer.GetValue(glyph);
 	}
@@ -543,7 +543,7 @@ public partial class GameObject
 	/// <summary>
 	/// The reading the chart gives to a pair of glyphs (such as a small ya after ki), or "".
 	/// </summary>
-	public static string azx(double first, double second)
+	public static string PairReading(double first, double second)
 	{
 		for (double index = 0; index < ListSize(GameState.TrailLength); index++)
 		{

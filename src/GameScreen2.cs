@@ -392,8 +392,8 @@ public sealed class GameScreen2 : GameObject {
 		OriginX = X;
 		OriginY = Y;
 		GameObject.ShowFrame(StringResolver.LookupString(-1904386099), 1920d, 1080d);
-		if (GameObject.og == 0d) {
-			GameObject.zf((DrawFlags)1d);
+		if (GameObject.Option == 0d) {
+			GameObject.SetOption((DrawFlags)1d);
 		}
 		ClickArmed = 0d;
 		MenuLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904402904));
@@ -484,8 +484,8 @@ public sealed class GameScreen2 : GameObject {
 				ScaledWidth = CellWidth * 0.75;
 				ScaledHeight = CellHeight * 0.75;
 				WaveOffset = ((LoopIndex - 1) * LineSpacing) - 10d + GameObject.RandomRange(20d);
-				ScratchX = GameObject.azu(ScaledWidth * 0.2 + GameObject.RandomRange(ScaledWidth * 0.05), WaveOffset);
-				ScratchY = GameObject.bbz(ScaledHeight * 0.2 + GameObject.RandomRange(ScaledHeight * 0.05), WaveOffset);
+				ScratchX = GameObject.LengthDirX(ScaledWidth * 0.2 + GameObject.RandomRange(ScaledWidth * 0.05), WaveOffset);
+				ScratchY = GameObject.LengthDirY(ScaledHeight * 0.2 + GameObject.RandomRange(ScaledHeight * 0.05), WaveOffset);
 				Jitter = ((LoopIndex - 1) * LineSpacing) - 5d + GameObject.RandomRange(10d);
 				GlyphGridD.SetCell(ColumnIndex, LoopIndex, Jitter);
 				GlyphGridB.SetCell(ColumnIndex, LoopIndex, ScratchX);
@@ -493,9 +493,9 @@ public sealed class GameScreen2 : GameObject {
 				WidthGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledWidth * 0.6 + GameObject.RandomRange(ScaleFactor * ScaledWidth * 0.15));
 				HeightGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledHeight * 0.5 + GameObject.RandomRange(ScaleFactor * ScaledHeight * 0.35));
 				WaveOffset = (LoopIndex - 1) * LineSpacing;
-				WidthGrid.SetCell(ColumnIndex, LoopIndex, WidthGrid.GetCell(ColumnIndex, LoopIndex) - WidthGrid.GetCell(ColumnIndex, LoopIndex) * GameObject.Absolute(GameObject.azu(0.5, WaveOffset + 90d)));
+				WidthGrid.SetCell(ColumnIndex, LoopIndex, WidthGrid.GetCell(ColumnIndex, LoopIndex) - WidthGrid.GetCell(ColumnIndex, LoopIndex) * GameObject.Absolute(GameObject.LengthDirX(0.5, WaveOffset + 90d)));
 				// Each spark turns at 0.5 to 1 degree per frame, in a random direction.
-				OffsetGrid.SetCell(ColumnIndex, LoopIndex, (1d + GameObject.RandomRange(1d)) * GameObject.zf(1d, -1d) / 2d);
+				OffsetGrid.SetCell(ColumnIndex, LoopIndex, (1d + GameObject.RandomRange(1d)) * GameObject.Choose(1d, -1d) / 2d);
 				AngleGrid.SetCell(ColumnIndex, LoopIndex, GameObject.RandomRange(360d));
 				SpeedGrid.SetCell(ColumnIndex, LoopIndex, 2d + GameObject.RandomRange(2d));
 				LoopIndex += 1d;
@@ -550,15 +550,15 @@ public sealed class GameScreen2 : GameObject {
 		PanelWidthScaled = TileCount * ItemWidth;
 		// the chars
 		TrackX = ListX - 48d;
-		TrackY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72);
+		TrackY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72);
 		ScrollSpeed = PanelWidthScaled / GameState.CameraOffsetX * TileSpan;
 		PaddingA = 48d;
 		SpinAngle = GameObject.RandomRange(360d);
 		TrackX = 352d;
-		TrackY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72);
+		TrackY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72);
 		PanelWidthScaled = 1280d;
 		MarginA = GameState.RespawnDelay + 512d;
-		MarginB = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+		MarginB = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
 		// the options
 		GridSize = 9d;
 		GridGap = 48d;
@@ -596,7 +596,7 @@ public sealed class GameScreen2 : GameObject {
 		TrackLength = 1240d;
 		// TrackStep is the slider spacing for the tile grid, with one stop per column of TileSize
 		// entries.
-		TrackStep = TrackLength / GameObject.bbm(GameState.CameraOffsetX / TileSize);
+		TrackStep = TrackLength / GameObject.Ceiling(GameState.CameraOffsetX / TileSize);
 		PendingColumnA = -1d;
 		PendingRowA = -1d;
 		PendingColumnB = -1d;
@@ -613,24 +613,24 @@ public sealed class GameScreen2 : GameObject {
 		SliderIndex = 0d;
 		LoopIndex = 0d;
 		while (LoopIndex < 10) {
-			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
-			TrackIndices.iq(LoopIndex, SliderIndex);
+			TrackPositions.SetValue(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.SetValue(LoopIndex, SliderIndex);
 			SliderIndex += 1d;
 			LoopIndex += 1d;
 		}
 		SliderIndex += 1d;
 		LoopIndex = 10d;
 		while (LoopIndex < 15) {
-			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
-			TrackIndices.iq(LoopIndex, SliderIndex);
+			TrackPositions.SetValue(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.SetValue(LoopIndex, SliderIndex);
 			SliderIndex += 1d;
 			LoopIndex += 1d;
 		}
 		SliderIndex += 1d;
 		LoopIndex = 15d;
 		while (LoopIndex < 26) {
-			TrackPositions.iq(LoopIndex, TrackX + SliderStep * SliderIndex);
-			TrackIndices.iq(LoopIndex, SliderIndex);
+			TrackPositions.SetValue(LoopIndex, TrackX + SliderStep * SliderIndex);
+			TrackIndices.SetValue(LoopIndex, SliderIndex);
 			SliderIndex += 1d;
 			LoopIndex += 1d;
 		}
@@ -677,15 +677,15 @@ public sealed class GameScreen2 : GameObject {
 			if (GameState.SpawnInterval == 1d) {
 				// A press inside the back button area arms it, and a press on the next frame
 				// triggers it.
-				if ((bool)GameObject.bbl(GameObject.ol) && ClickArmed == 1d) {
-					GameObject.bcc(GameObject.ol, 1d);
-					GameObject.wd.BufferedRowDelta = -1d;
+				if ((bool)GameObject.MouseDown(GameObject.MouseLeft) && ClickArmed == 1d) {
+					GameObject.MousePressed(GameObject.MouseLeft, 1d);
+					GameObject.Navigator.BufferedRowDelta = -1d;
 					ClickArmed = 0d;
 					return;
 				} else {
 					ClickArmed = 0d;
-					if (GameObject.bbl(GameObject.ol) == 0) {
-						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
+					if (GameObject.MouseDown(GameObject.MouseLeft) == 0) {
+						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
 							ClickArmed = 1d;
 						}
 					}
@@ -693,20 +693,20 @@ public sealed class GameScreen2 : GameObject {
 				HoverFlag = 0d;
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
-				} else if ((bool)GameObject.bbl(GameObject.ol)) {
+				} else if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386054)) {
-						GameObject.bcc(GameObject.ol, 1d);
+						GameObject.MousePressed(GameObject.MouseLeft, 1d);
 						HandlePhase(14d);
 					}
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386062)) {
-						GameObject.bcc(GameObject.ol, 1d);
-						GameObject.bew(StringResolver.LookupString(-1904386750));
+						GameObject.MousePressed(GameObject.MouseLeft, 1d);
+						GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 						PressTimer = 1d;
 					}
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
 						if (ActiveTab == 2d) {
-							GameObject.bcc(GameObject.ol, 1d);
-							GameObject.bew(StringResolver.LookupString(-1904388867));
+							GameObject.MousePressed(GameObject.MouseLeft, 1d);
+							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 							PressTimer = -1d;
 							if (ColorChoice == ColorOptionA) {
 								ColorChoice = ColorOptionB;
@@ -715,8 +715,8 @@ public sealed class GameScreen2 : GameObject {
 							}
 						}
 						if (ActiveTab == 3d) {
-							GameObject.bcc(GameObject.ol, 1d);
-							GameObject.bew(StringResolver.LookupString(-1904388867));
+							GameObject.MousePressed(GameObject.MouseLeft, 1d);
+							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 							PressTimer = -1d;
 							ModeToggle += 1d;
 							if (ModeToggle > 1d) {
@@ -725,8 +725,8 @@ public sealed class GameScreen2 : GameObject {
 						}
 					}
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386166)) {
-						GameObject.bcc(GameObject.ol, 1d);
-						GameObject.bew(StringResolver.LookupString(-1904388867));
+						GameObject.MousePressed(GameObject.MouseLeft, 1d);
+						GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 						SubModeToggle += 1d;
 						if (SubModeToggle > 1d) {
 							SubModeToggle = 0d;
@@ -748,12 +748,12 @@ public sealed class GameScreen2 : GameObject {
 				}
 				ColumnIndex = 0d;
 				while (ColumnIndex < ColumnCount) {
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX, ScratchY, ScratchX + CellWidth, ScratchY + CellHeight)) {
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX, ScratchY, ScratchX + CellWidth, ScratchY + CellHeight)) {
 						ItemEnabled.SetCell(ColumnIndex, (CellValue)1d);
 					}
 					// The click is consumed here, so later handlers in this frame do not see it.
-					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d && (bool)GameObject.bcc(GameObject.ol, 1d)) {
-						GameObject.bew(StringResolver.LookupString(-1904388753));
+					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d && (bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+						GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 						PressTimer = -1d;
 						ActiveTab = ColumnIndex;
 					}
@@ -767,10 +767,10 @@ public sealed class GameScreen2 : GameObject {
 						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
 					}
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.bbl(GameObject.ol)) {
+					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
 						// Dragging keeps its latch while the mouse button is held, even after the
 						// pointer leaves the knob.
 						if (HoverFlag == 1d || HoverLatch == 1d) {
@@ -778,7 +778,7 @@ public sealed class GameScreen2 : GameObject {
 							if (HoverLatch == 0d) {
 								HoverLatch = 1d;
 							}
-							if (GameObject.lc < TrackX) {
+							if (GameObject.MouseX < TrackX) {
 								if (ActiveTab == 0d) {
 									ChosenColumn = 0d;
 								}
@@ -787,7 +787,7 @@ public sealed class GameScreen2 : GameObject {
 								}
 								return;
 							}
-							if (GameObject.lc > TrackX + TrackLength) {
+							if (GameObject.MouseX > TrackX + TrackLength) {
 								if (ActiveTab == 0d) {
 									ChosenColumn = 27d;
 								}
@@ -800,9 +800,9 @@ public sealed class GameScreen2 : GameObject {
 							BestDistance = 9999d;
 							LoopIndex = 0d;
 							while (LoopIndex < 26) {
-								if (GameObject.zi(GameObject.lc, 0d, TrackPositions.iq(LoopIndex), 0d) < BestDistance) {
-									BestDistance = GameObject.zi(GameObject.lc, 0d, TrackPositions.iq(LoopIndex), 0d);
-									BestIndex = TrackIndices.iq(LoopIndex);
+								if (GameObject.PointDistance(GameObject.MouseX, 0d, TrackPositions.GetValue(LoopIndex), 0d) < BestDistance) {
+									BestDistance = GameObject.PointDistance(GameObject.MouseX, 0d, TrackPositions.GetValue(LoopIndex), 0d);
+									BestIndex = TrackIndices.GetValue(LoopIndex);
 								}
 								LoopIndex += 1d;
 							}
@@ -850,16 +850,16 @@ public sealed class GameScreen2 : GameObject {
 							}
 							// If the target column has fewer rows, this moves up past empty cells.
 							// It tries at most twice.
-							if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+							if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 								ChosenRow -= 1d;
 							}
-							if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+							if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 								ChosenRow -= 1d;
 							}
-							if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
-							if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
 							return;
@@ -868,16 +868,16 @@ public sealed class GameScreen2 : GameObject {
 						HoverLatch = 0d;
 					}
 					if (PendingColumnA != -1d) {
-						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
-							GameObject.bew(StringResolver.LookupString(-1904388856));
+						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							ChosenRow = PendingRowA;
 							ChosenColumn = PendingColumnA;
 							PressTimer = -1d;
 						}
 					}
 					if (PendingColumnB != -1d) {
-						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
-							GameObject.bew(StringResolver.LookupString(-1904388856));
+						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							SecondRow = PendingRowB;
 							SecondColumn = PendingColumnB;
 							PressTimer = -1d;
@@ -925,25 +925,25 @@ public sealed class GameScreen2 : GameObject {
 					ScrollDelta = 0d;
 					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.bbl(GameObject.ol)) {
+					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
 						if (HoverFlag == 1d || HoverLatch == 1d) {
 							HoverFlag = 1d;
 							if (HoverLatch == 0d) {
 								HoverLatch = 1d;
 							}
-							if (GameObject.lc < TrackX) {
+							if (GameObject.MouseX < TrackX) {
 								ScrollOffset = 0d;
 								ScrollCursor = 0d;
 							} else {
 								BestIndex = -1d;
 								BestDistance = 9999d;
 								LoopIndex = 0d;
-								while (LoopIndex < GameObject.bbm(GameState.CameraOffsetX / TileSize)) {
-									if (GameObject.zi(GameObject.lc, 0d, TrackX + TrackStep * LoopIndex, 0d) < BestDistance) {
-										BestDistance = GameObject.zi(GameObject.lc, 0d, TrackX + TrackStep * LoopIndex, 0d);
+								while (LoopIndex < GameObject.Ceiling(GameState.CameraOffsetX / TileSize)) {
+									if (GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + TrackStep * LoopIndex, 0d) < BestDistance) {
+										BestDistance = GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + TrackStep * LoopIndex, 0d);
 										BestIndex = LoopIndex;
 									}
 									LoopIndex += 1d;
@@ -957,8 +957,8 @@ public sealed class GameScreen2 : GameObject {
 					}
 					if (PendingTileA != -1d) {
 						if (HoverLatch == 0d) {
-							if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
-								GameObject.bew(StringResolver.LookupString(-1904388856));
+							if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								CursorY = PendingTileB;
 								ScrollDelta = PendingTileA - ScrollCursor;
 								PressTimer = -1d;
@@ -969,8 +969,8 @@ public sealed class GameScreen2 : GameObject {
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
-						if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
-							GameObject.bew(StringResolver.LookupString(-1904388867));
+						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 							CheckTrialPurchase();
 						}
 					}
@@ -984,24 +984,24 @@ public sealed class GameScreen2 : GameObject {
 					ScrollTextStep = TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d);
 					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.bbl(GameObject.ol)) {
+					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
 						if (HoverFlag == 1d || HoverLatch == 1d) {
 							HoverFlag = 1d;
 							if (HoverLatch == 0d) {
 								HoverLatch = 1d;
 							}
-							if (GameObject.lc < TrackX) {
+							if (GameObject.MouseX < TrackX) {
 								StateSlots.SetCell(3d, (CellValue)0d);
 							} else {
 								BestIndex = -1d;
 								BestDistance = 9999d;
 								LoopIndex = 0d;
 								while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
-									if (GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d) < BestDistance) {
-										BestDistance = GameObject.zi(GameObject.lc, 0d, TrackX + ScrollTextStep * LoopIndex, 0d);
+									if (GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + ScrollTextStep * LoopIndex, 0d) < BestDistance) {
+										BestDistance = GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + ScrollTextStep * LoopIndex, 0d);
 										BestIndex = LoopIndex;
 									}
 									LoopIndex += 1d;
@@ -1014,19 +1014,19 @@ public sealed class GameScreen2 : GameObject {
 						HoverLatch = 0d;
 					}
 					InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
-					InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.azk(224d) + 24d;
+					InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
 					if (PendingSlot != -1d) {
 						if (HoverLatch == 0d) {
-							if ((bool)GameObject.bcc(GameObject.ol, 1d)) {
-								GameObject.bew(StringResolver.LookupString(-1904388856));
+							if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								StateSlots.SetCell(3d, (CellValue)PendingSlot);
 								PressTimer = -1d;
 							}
 						}
 					}
-					if ((bool)GameObject.zh(GameObject.qd)) {
-						GameObject.MarkKeyPressed(GameObject.qd);
-						GameObject.bew(StringResolver.LookupString(-1904388856));
+					if ((bool)GameObject.IsKeyPressed(GameObject.BackspaceKey)) {
+						GameObject.ClearKey(GameObject.BackspaceKey);
+						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						SubIndex = 0d;
 						SubIndexB = 0d;
 						while (SubIndexB < 4) {
@@ -1040,8 +1040,8 @@ public sealed class GameScreen2 : GameObject {
 						// give a table with words. Otherwise the entry goes back to the first
 						// slot.
 						if ((bool)GameObject.IsKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)))) {
-							GameObject.SetKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)));
-							GameObject.bew(StringResolver.LookupString(-1904388856));
+							GameObject.ClearKey(GameObject.Ord(PageNames.GetItem(LoopIndex)));
+							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 0d) {
 								ArgA = LoopIndex + 1d;
 								ArgB = 0d;
@@ -1084,16 +1084,16 @@ public sealed class GameScreen2 : GameObject {
 				return;
 			}
 			//Main Menu
-			if ((bool)GameObject.zf(0d, (string)KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
-				GameObject.bew(StringResolver.LookupString(-1904388753));
+			if ((bool)GameObject.CheckButton(0d, (string)KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
+				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab -= 1d;
 				if (ActiveTab < 0d) {
 					ActiveTab = 3d;
 				}
 			}
-			if ((bool)GameObject.zf(0d, (string)KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
-				GameObject.bew(StringResolver.LookupString(-1904388753));
+			if ((bool)GameObject.CheckButton(0d, (string)KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
+				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab += 1d;
 				if (ActiveTab > 3d) {
@@ -1104,72 +1104,72 @@ public sealed class GameScreen2 : GameObject {
 				SavedColumn = ChosenColumn;
 				SavedRow = ChosenRow;
 				//up
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					ChosenRow -= 1d;
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow -= 1d;
 					}
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow -= 1d;
 					}
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenColumn = SavedColumn;
 						ChosenRow = SavedRow;
 					}
 					PressTimer = -1d;
 				}
 				//down
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					ChosenRow += 1d;
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow += 1d;
 					}
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow += 1d;
 					}
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenColumn = SavedColumn;
 						ChosenRow = SavedRow;
 					}
 					PressTimer = -1d;
 				}
 				//split l
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(6d);
 					PressTimer = -1d;
 				}
 				//split r
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(7d);
 					PressTimer = -1d;
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904386750));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
 			}
@@ -1177,80 +1177,80 @@ public sealed class GameScreen2 : GameObject {
 				SavedSecondColumn = SecondColumn;
 				SavedSecondRow = SecondRow;
 				//up
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					SecondRow -= 1d;
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow -= 1d;
 					}
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow -= 1d;
 					}
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondColumn = SavedSecondColumn;
 						SecondRow = SavedSecondRow;
 					}
 					PressTimer = -1d;
 				}
 				//down
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					SecondRow += 1d;
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow += 1d;
 					}
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow += 1d;
 					}
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondColumn = SavedSecondColumn;
 						SecondRow = SavedSecondRow;
 					}
 					PressTimer = -1d;
 				}
 				//split l
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(6d);
 					PressTimer = -1d;
 				}
 				//split r
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(7d);
 					PressTimer = -1d;
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904386750));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
 			}
 			if (ActiveTab == 2d) {
 				ScrollDelta = 0d;
 				//up
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					PressTimer = -1d;
 					// Moving past the top or bottom of a column goes to the other end of the next
 					// column.
@@ -1261,8 +1261,8 @@ public sealed class GameScreen2 : GameObject {
 					}
 				} else {
 					//down
-					if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
-						GameObject.bew(StringResolver.LookupString(-1904388856));
+					if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						PressTimer = -1d;
 						CursorY += 1d;
 						if (CursorY > TileSize - 1d) {
@@ -1271,27 +1271,27 @@ public sealed class GameScreen2 : GameObject {
 						}
 					} else {
 						//left
-						if ((bool)GameObject.zf(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
-							GameObject.bew(StringResolver.LookupString(-1904388856));
+						if ((bool)GameObject.CheckButton(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							PressTimer = -1d;
 							// Left and right move a full page of TileCount columns at a time.
 							ScrollDelta -= TileCount;
 						} else {
 							//right
-							if ((bool)GameObject.zf(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
-								GameObject.bew(StringResolver.LookupString(-1904388856));
+							if ((bool)GameObject.CheckButton(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								PressTimer = -1d;
 								ScrollDelta += TileCount;
 							} else {
 								//left
-								if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
+								if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
 									ScrollDelta = -1d;
-									GameObject.bew(StringResolver.LookupString(-1904388856));
+									GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								} else {
 									//right
-									if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
+									if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
 										ScrollDelta = 1d;
-										GameObject.bew(StringResolver.LookupString(-1904388856));
+										GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 									}
 								}
 							}
@@ -1299,12 +1299,12 @@ public sealed class GameScreen2 : GameObject {
 					}
 				}
 				HandlePhase(12d);
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904386750));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388867));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					PressTimer = -1d;
 					if (ColorChoice == ColorOptionA) {
 						ColorChoice = ColorOptionB;
@@ -1314,15 +1314,15 @@ public sealed class GameScreen2 : GameObject {
 				}
 			}
 			if (ActiveTab == 3d && GameState.IsRunning == 1) {
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388867));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					CheckTrialPurchase();
 				}
 			}
 			if (ActiveTab == 3d && GameState.IsRunning == 0) {
 				ScrollDelta = 0d;
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387935), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388856));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					PressTimer = -1d;
 					// Moving left from the list goes back to the first empty letter slot.
 					if (SubIndex == 3d && StateSlots.GetCell(0d) == (CellValue)0d) {
@@ -1336,8 +1336,8 @@ public sealed class GameScreen2 : GameObject {
 						SubIndex = 3d;
 					}
 				} else {
-					if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387951), 1d)) {
-						GameObject.bew(StringResolver.LookupString(-1904388856));
+					if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						PressTimer = -1d;
 						// Moving right from an empty letter slot jumps straight to the list.
 						if (SubIndex == 0d && StateSlots.GetCell(0d) == (CellValue)0d) {
@@ -1351,27 +1351,27 @@ public sealed class GameScreen2 : GameObject {
 							SubIndex = 0d;
 						}
 					} else {
-						if ((bool)GameObject.zf(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
-							GameObject.bew(StringResolver.LookupString(-1904388856));
+						if ((bool)GameObject.CheckButton(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 3d) {
 								ScrollDelta -= 7d;
 							}
 						} else {
-							if ((bool)GameObject.zf(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
-								GameObject.bew(StringResolver.LookupString(-1904388856));
+							if ((bool)GameObject.CheckButton(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								if (SubIndex == 3d) {
 									ScrollDelta += 7d;
 								}
 							} else {
 								//up
-								if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904388025), 1d)) {
+								if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
 									ScrollDelta = -1d;
-									GameObject.bew(StringResolver.LookupString(-1904388856));
+									GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								} else {
 									//down
-									if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904387919), 1d)) {
+									if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
 										ScrollDelta = 1d;
-										GameObject.bew(StringResolver.LookupString(-1904388856));
+										GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 									}
 								}
 							}
@@ -1379,22 +1379,22 @@ public sealed class GameScreen2 : GameObject {
 					}
 				}
 				HandlePhase(13d);
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386062), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904386750));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386078), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388867));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					ModeToggle += 1d;
 					if (ModeToggle > 1d) {
 						ModeToggle = 0d;
 					}
 				}
-				if ((bool)GameObject.zf(0d, StringResolver.LookupString(-1904386166), 1d)) {
-					GameObject.bew(StringResolver.LookupString(-1904388867));
+				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386166), 1d)) {
+					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					SubModeToggle += 1d;
 					if (SubModeToggle > 1d) {
 						SubModeToggle = 0d;
@@ -1442,21 +1442,21 @@ public sealed class GameScreen2 : GameObject {
 							ReturnY = ScratchY;
 							HalfSize = 60d;
 							SelectedTileId = TileId;
-							GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId) + 8d));
+							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId) + 8d));
 						} else {
-							GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
+							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
 						}
-						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
+						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
 							// Hovering over a tile marks it as pending for a click. While the
 							// slider is being dragged (HoverLatch is set), hovering is ignored.
 							if (HoverLatch == 0d) {
 								PendingTileA = ColumnCounter;
 								PendingTileB = RowCounter;
-								GameObject.bap(GameState.UiPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
+								GameObject.SetDrawColor(GameState.UiPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
 							}
 						}
-						GameObject.zf(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
-						GameObject.zf(GameState.SpawnTimer.GetValue(TileId), 0d, GameState.RespawnTimer.GetValue(TileId) * 64d, GameState.ShieldTimer.GetValue(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
+						GameObject.DrawCircle(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
+						GameObject.DrawSpritePartExt(GameState.SpawnTimer.GetValue(TileId), 0d, GameState.RespawnTimer.GetValue(TileId) * 64d, GameState.ShieldTimer.GetValue(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
 					}
 					//next
 					RowCounter += 1d;
@@ -1466,8 +1466,8 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// If no tile was under the cursor, SelectedTileId is still -1 and ReturnX and ReturnY
 			// keep their earlier values.
-			GameObject.bap(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(SelectedTileId) + 8d));
-			GameObject.zf(ReturnX, ReturnY, 60d, (DrawFlags)0d);
+			GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(SelectedTileId) + 8d));
+			GameObject.DrawCircle(ReturnX, ReturnY, 60d, (DrawFlags)0d);
 			GameObject.DrawPath(SelectedTileId, ReturnX - 48d, ReturnY - 48d, 96d);
 			if (ColorChoice == ColorOptionA) {
 				ArgA = 0d;
@@ -1475,36 +1475,36 @@ public sealed class GameScreen2 : GameObject {
 				ArgA = 1d;
 			}
 			if (GameState.SpawnInterval == 1d) {
-				GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
 			} else {
-				GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabels.GetCell(ArgA), 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabels.GetCell(ArgA), 32d, 0d);
 			}
 			//set pic2
 			PanelSize = 160d;
 			ScratchX = OriginX + GameState.RespawnDelay - 524d;
-			ScratchY = OriginY + GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855);
+			ScratchY = OriginY + GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855);
 			GameState.PrimaryColor = GameObject.BlackColor;
 			// While PressTimer runs, the stroke animation plays up to that time; otherwise the
 			// full path is drawn.
 			if (PressTimer > 0d) {
-				GameObject.zl(SelectedTileId, ScratchX - PanelSize / 2d, ScratchY - PanelSize / 2d + 8d, PanelSize, PressTimer);
+				GameObject.DrawPathUpTo(SelectedTileId, ScratchX - PanelSize / 2d, ScratchY - PanelSize / 2d + 8d, PanelSize, PressTimer);
 			} else {
 				GameObject.DrawPath(SelectedTileId, ScratchX - PanelSize / 2d, ScratchY - PanelSize / 2d + 8d, PanelSize);
 			}
-			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
+			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
 			// This measures the label's width at the text scale. If it fits in the panel it is
 			// drawn centred; if not, it is drawn left-aligned from the panel edge.
-			ArgA = GameObject.zg(GameState.CooldownTimer.GetItem(SelectedTileId)) * 0.32323232323232326;
+			ArgA = GameObject.StringWidth(GameState.CooldownTimer.GetItem(SelectedTileId)) * 0.32323232323232326;
 			if (ArgA < PanelSize) {
-				GameObject.zh(1d);
-				GameObject.zf(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
+				GameObject.SetHAlign(1d);
+				GameObject.DrawTextSized(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
 			} else {
-				GameObject.zf(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
+				GameObject.DrawTextSized(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
 			}
-			GameObject.zh(1d);
-			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.BuffTimer.GetValue(SelectedTileId)), 32d);
-			GameObject.zh(0d);
-			GameObject.zi(0d);
+			GameObject.SetHAlign(1d);
+			GameObject.DrawTextSized(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.BuffTimer.GetValue(SelectedTileId)), 32d);
+			GameObject.SetHAlign(0d);
+			GameObject.SetVAlign(0d);
 			ReturnX = ScratchX + PanelSize / 2d;
 			ReturnY = ScratchY;
 			//Size Of Thing To Draw
@@ -1512,8 +1512,8 @@ public sealed class GameScreen2 : GameObject {
 			CenterY = ScratchY - 42d;
 			ReturnOffset = 320d + (PanelSize / 2d);
 			TileScale = 1d;
-			ColumnSpacing = GameObject.azk(64d * TileScale);
-			RowSpacing = GameObject.azk(64d * TileScale);
+			ColumnSpacing = GameObject.Floor(64d * TileScale);
+			RowSpacing = GameObject.Floor(64d * TileScale);
 			SubIndexB = SelectedTileId;
 			TextLength = 0d;
 			LoopIndex = 0d;
@@ -1527,9 +1527,9 @@ public sealed class GameScreen2 : GameObject {
 			while (GameState.DialogSize.GetCell(SubIndexB, LoopIndex) != -999d) {
 				// This value is overwritten on the next line, so only ReturnX + index*spacing
 				// decides where each entry goes.
-				ScratchX = CenterX - ReturnOffset - GameObject.azk(TextLength * 32d) + LoopIndex * ColumnSpacing;
+				ScratchX = CenterX - ReturnOffset - GameObject.Floor(TextLength * 32d) + LoopIndex * ColumnSpacing;
 				ScratchX = ReturnX + LoopIndex * ColumnSpacing;
-				GameObject.zf(GameState.MenuSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.GetCell(SubIndexB, LoopIndex), GameState.HealthBarSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
+				GameObject.DrawSpritePartExt(GameState.MenuSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.GetCell(SubIndexB, LoopIndex), GameState.HealthBarSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
 				LoopIndex += 1d;
 			}
 			// Decides where the second list wraps so that no line goes past 17 slots. Entries with
@@ -1578,7 +1578,7 @@ public sealed class GameScreen2 : GameObject {
 					ScratchX = TitleX;
 					ScratchY += RowSpacing;
 				}
-				GameObject.zf(GameState.IconSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.GetCell(SubIndexB, LoopIndex), GameState.ThumbnailSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
+				GameObject.DrawSpritePartExt(GameState.IconSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.GetCell(SubIndexB, LoopIndex), GameState.ThumbnailSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
 				ScratchX += ColumnSpacing;
 				LoopIndex += 1d;
 			}
@@ -1586,20 +1586,20 @@ public sealed class GameScreen2 : GameObject {
 		if (@as == 3d) {
 			//const
 			if (GameState.IsRunning == 1) {
-				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-				GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 288d + 4d - 24d, GameState.TextureFolder, 32d);
-				GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+				GameObject.DrawTextSized(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 288d + 4d - 24d, GameState.TextureFolder, 32d);
+				GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
 				return;
 			}
 			SubmenuX = OriginX + GameState.FreezeDuration + 48d + 48d;
-			SubmenuY = OriginY + GameState.AutosaveInterval - 64d - GridGap * GameObject.azk(GridSize / 2d) - GridGap / 2d + 24d;
+			SubmenuY = OriginY + GameState.AutosaveInterval - 64d - GridGap * GameObject.Floor(GridSize / 2d) - GridGap / 2d + 24d;
 			InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
-			InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.azk(224d) + 24d;
-			GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
+			InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
+			GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
 			if (GameState.SpawnInterval == 0d && ModeToggle == 0d) {
-				GameObject.zf(OriginX + GameState.RespawnDelay - 24d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.RespawnDelay - 24d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
 			}
-			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 1d);
+			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 1d);
 			SubmenuGap = ListGap;
 			ScratchX = SubmenuX;
 			SubmenuCell = GridGap;
@@ -1620,7 +1620,7 @@ public sealed class GameScreen2 : GameObject {
 				ScratchY = SubmenuY;
 				SubmenuRow = 0d;
 				while (SubmenuRow < SubmenuCount) {
-					LoopIndex = GameObject.Mod((double)(StateSlots.GetCell(SubIndexB) - (CellValue)GameObject.azk(SubmenuCount / 2d) + (CellValue)SubmenuRow), 27d);
+					LoopIndex = GameObject.Mod((double)(StateSlots.GetCell(SubIndexB) - (CellValue)GameObject.Floor(SubmenuCount / 2d) + (CellValue)SubmenuRow), 27d);
 					if (LoopIndex < 0) {
 						LoopIndex += 27d;
 					}
@@ -1629,17 +1629,17 @@ public sealed class GameScreen2 : GameObject {
 					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
 						ScratchY += SubmenuCell / 2d;
 						if (SubIndex != SubIndexB || SubmenuHighlight == 1d) {
-							GameObject.zg(0.5);
+							GameObject.SetDrawAlpha(0.5);
 						} else {
-							GameObject.zg(1d);
+							GameObject.SetDrawAlpha(1d);
 						}
-						GameObject.bap(SelectedGrey);
-						if (GameObject.azz() == 1d) {
-							GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, SubmenuGap, (DrawFlags)0d);
+						GameObject.SetDrawColor(SelectedGrey);
+						if (GameObject.WindowActive() == 1d) {
+							GameObject.DrawCircle(ScratchX, ScratchY + SubmenuRow * SubmenuCell, SubmenuGap, (DrawFlags)0d);
 						}
-						GameObject.zg(1d);
+						GameObject.SetDrawAlpha(1d);
 					}
-					GameObject.bap(GameObject.BlackColor);
+					GameObject.SetDrawColor(GameObject.BlackColor);
 					ArgA = (double)StateSlots.GetCell(0d);
 					ArgB = 0d;
 					ArgC = 0d;
@@ -1663,9 +1663,9 @@ public sealed class GameScreen2 : GameObject {
 					// words can be drawn faded.
 					HandlePhase(15d);
 					if (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
-						GameObject.zg(0.5);
+						GameObject.SetDrawAlpha(0.5);
 					} else {
-						GameObject.zg(1d);
+						GameObject.SetDrawAlpha(1d);
 					}
 					// Row 0 shows a placeholder; rows 1 to 26 show the letters 'A' to 'Z'
 					// (character code 65 + index - 1).
@@ -1675,23 +1675,23 @@ public sealed class GameScreen2 : GameObject {
 						GlyphText = GameObject.Chr(65d + LoopIndex - 1);
 					}
 					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
-						GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 64d);
+						GameObject.DrawTextSized(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 64d);
 					} else {
-						GameObject.zf(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 32d);
+						GameObject.DrawTextSized(ScratchX, ScratchY + SubmenuRow * SubmenuCell, GlyphText, 32d);
 					}
 					if (StateSlots.GetCell(SubIndexB) == (CellValue)(LoopIndex)) {
 						ScratchY += SubmenuCell / 2d;
 					}
-					GameObject.zg(1d);
+					GameObject.SetDrawAlpha(1d);
 					//next
 					SubmenuRow += 1d;
 				}
 				ScratchX += GridStride;
 				SubIndexB += 1d;
 			}
-			GameObject.zg(1d);
-			GameObject.zh(0d);
-			GameObject.zi(0d);
+			GameObject.SetDrawAlpha(1d);
+			GameObject.SetHAlign(0d);
+			GameObject.SetVAlign(0d);
 			ArgA = (double)StateSlots.GetCell(0d);
 			ArgB = (double)StateSlots.GetCell(1d);
 			ArgC = (double)StateSlots.GetCell(2d);
@@ -1700,7 +1700,7 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = InfoY;
 			// The list shows up to 7 words and starts 3 before the selected one. It is clamped so
 			// the last page stays full: start = min(max(0, count-7), max(0, sel-3)).
-			FirstVisibleIndex = GameObject.zg(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 7d), GameObject.Max(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
+			FirstVisibleIndex = GameObject.Min(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 7d), GameObject.Max(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
 			ItemCounter = 0d;
 			LoopIndex = FirstVisibleIndex;
 			while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
@@ -1712,42 +1712,42 @@ public sealed class GameScreen2 : GameObject {
 				if (GameState.SpawnInterval == 1d) {
 					// When the mouse is over a row other than the selected one, that row is marked
 					// as the pending click target.
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
-						GameObject.zg(0.5);
-						GameObject.bap(SelectedGrey);
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
+						GameObject.SetDrawAlpha(0.5);
+						GameObject.SetDrawColor(SelectedGrey);
 						if (StateSlots.GetCell(3d) != (CellValue)(LoopIndex)) {
 							PendingSlot = LoopIndex;
-							GameObject.zl(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
+							GameObject.DrawRoundRectangle(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
 						}
-						GameObject.zg(1d);
+						GameObject.SetDrawAlpha(1d);
 					}
 				}
 				if (StateSlots.GetCell(3d) == (CellValue)(LoopIndex)) {
 					if (SubIndex == 3d || GameState.SpawnInterval == 1d) {
-						GameObject.zg(1d);
+						GameObject.SetDrawAlpha(1d);
 					} else {
-						GameObject.zg(0.5);
+						GameObject.SetDrawAlpha(0.5);
 					}
-					GameObject.bap(SelectedGrey);
-					if (GameObject.azz() == 1d) {
-						GameObject.zl(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
+					GameObject.SetDrawColor(SelectedGrey);
+					if (GameObject.WindowActive() == 1d) {
+						GameObject.DrawRoundRectangle(ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d);
 					}
-					GameObject.zg(1d);
+					GameObject.SetDrawAlpha(1d);
 				}
-				GameObject.bap(GameObject.BlackColor);
-				GameObject.zf(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.GetItem(ItemId), 32d);
+				GameObject.SetDrawColor(GameObject.BlackColor);
+				GameObject.DrawTextSized(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.GetItem(ItemId), 32d);
 				if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
-					GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.TooltipSize.GetCell(ItemId, 0d)));
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.TooltipSize.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
 					while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
-						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
+						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				} else {
-					GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.InventorySize.GetCell(ItemId, 0d)));
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.InventorySize.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
 					while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
-						GameObject.zj(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.GetCell(ItemId, ColumnCounter), TileScale);
+						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				}
@@ -1764,16 +1764,16 @@ public sealed class GameScreen2 : GameObject {
 			}
 			ScratchX = OriginX + GameState.RespawnDelay + GameState.InputDeadzone / 3.2;
 			ScratchY = OriginY + GameState.ReviveDelay + 128d;
-			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			// Shows the position as "n / count". The position is 1-based.
-			GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
+			GameObject.DrawTextSized(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
 			ScratchX = OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3.2;
 			if (GameState.SpawnInterval == 1d) {
-				GameObject.zf(ScratchX, ScratchY, HudTitle, 32d);
+				GameObject.DrawTextSized(ScratchX, ScratchY, HudTitle, 32d);
 			}
 			ScratchX = OriginX + GameState.FreezeDuration + 128d;
-			GameObject.zf(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), (string)ModeLabels.GetCell(SubModeToggle), 32d, 1d);
-			GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+			GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), (string)ModeLabels.GetCell(SubModeToggle), 32d, 1d);
+			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			if (SubModeToggle == 0d) {
 				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 			} else {
@@ -1788,16 +1788,16 @@ public sealed class GameScreen2 : GameObject {
 			DetailRightX = 1280d;
 			DetailBottomY = 938d;
 			CommandX = 640d;
-			CommandY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
+			CommandY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
 			ScratchX = OriginX + CommandX;
 			ScratchY = OriginY + CommandY;
 			if (GameState.SpawnInterval == 0d) {
 				if (ModeToggle == 0d) {
-					GameObject.zf(ScratchX, ScratchY, GameState.WeatherTimer.GetItem(ItemId), 32d);
+					GameObject.DrawTextSized(ScratchX, ScratchY, GameState.WeatherTimer.GetItem(ItemId), 32d);
 				}
 			} else {
 				if (ModeToggle == 0d) {
-					GameObject.zf(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.GetItem(ItemId), 32d, 1d, 576d);
+					GameObject.DrawPrompt(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.GetItem(ItemId), 32d, 1d, 576d);
 				}
 			}
 			TextLength = 0d;
@@ -1808,7 +1808,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			PanelSize = ButtonWidth;
 			ColumnSpacing = PanelSize;
-			ScratchX = OriginX + DetailX - GameObject.azk(TextLength / 2d * ColumnSpacing);
+			ScratchX = OriginX + DetailX - GameObject.Floor(TextLength / 2d * ColumnSpacing);
 			// In mode 1 the glyphs spread across 1280 pixels, with gaps of 1280/(n+1). Example:
 			// for 3 glyphs the spacing is 320.
 			if (ModeToggle == 1d) {
@@ -1825,13 +1825,13 @@ public sealed class GameScreen2 : GameObject {
 				if (PressTimer == -1d) {
 					GameObject.DrawPath(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
 				} else {
-					GameObject.zl(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
+					GameObject.DrawPathUpTo(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
 				}
 				if (ModeToggle == 1d) {
 					TextOffsetX = 0d;
 					// A pair of entries may form one combined reading. If it does, the text is
 					// placed between the two glyphs; if not, the glyph's own reading is used.
-					GlyphText = GameObject.azx(GameState.InventorySize.GetCell(ItemId, ColumnCounter), GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d));
+					GlyphText = GameObject.PairReading(GameState.InventorySize.GetCell(ItemId, ColumnCounter), GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d));
 					if (GlyphText == string.Empty) {
 						GlyphText = GameState.CooldownTimer.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
 						if (GlyphText == StringResolver.LookupString(-1904393412)) {
@@ -1842,7 +1842,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 					if (GlyphText != StringResolver.LookupString(-1904393432)) {
 						if (GlyphText != StringResolver.LookupString(-1904393451)) {
-							GameObject.zf(ScratchX + ColumnCounter * ColumnSpacing + PanelSize / 2d + TextOffsetX, ScratchY + PanelSize, GlyphText, 32d);
+							GameObject.DrawTextSized(ScratchX + ColumnCounter * ColumnSpacing + PanelSize / 2d + TextOffsetX, ScratchY + PanelSize, GlyphText, 32d);
 						}
 					}
 				}
@@ -1855,32 +1855,32 @@ public sealed class GameScreen2 : GameObject {
 				TextLength += 1d;
 				ColumnCounter += 1d;
 			}
-			ScratchX = OriginX + DetailRightX - GameObject.azk(TextLength / 2d * 64d);
+			ScratchX = OriginX + DetailRightX - GameObject.Floor(TextLength / 2d * 64d);
 			ScratchY = OriginY + DetailBottomY;
 			if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
-				GameState.SecondaryColor = TileColors.GetColor(GameObject.aag(GameState.TooltipSize.GetCell(ItemId, 0d)));
+				GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.TooltipSize.GetCell(ItemId, 0d)));
 			}
 			if (ModeToggle == 0d) {
 				ColumnCounter = 0d;
 				while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
-					GameObject.zj(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
+					GameObject.DrawGlyph(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
 					ColumnCounter += 1d;
 				}
 			}
 			GameState.SecondaryColor = GameObject.BlackColor;
-			// The slider knob sits at TrackLength/(count-1) per word. zh(1, ...) keeps the divisor
+			// The slider knob sits at TrackLength/(count-1) per word. SetHAlign(1, ...) keeps the divisor
 			// at least 1 when there are 0 or 1 words.
 			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 			ScratchY = OriginY + TrackY;
-			GameObject.zg((double)GameObject.xe, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+			GameObject.DrawSprite((double)GameObject.xe, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 			GameObject.SetBlendMode(GameObject.BlendAdditive);
 			if (HoverFlag == 1d) {
-				GameObject.zf((double)GameObject.xe, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+				GameObject.DrawSpriteExt((double)GameObject.xe, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 			}
 			GameObject.SetBlendMode(GameObject.BlendNormal);
 			if (GameState.IsActive == 1) {
-				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
-				GameObject.zf(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
+				GameObject.DrawTextSized(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
 			}
 		}
 		// Draws the whole screen. It also clears every pending click target, and the draw code
@@ -1901,24 +1901,24 @@ public sealed class GameScreen2 : GameObject {
 				//set bg color
 				ShadowColor = GameState.BorderColor;
 				ShadowEdgeColor = GameState.BackgroundColor;
-				GameObject.zf(OriginX, OriginY, OriginX + GameState.PoisonRate, OriginY + GameState.BurnRate, ShadowColor, ShadowColor, ShadowEdgeColor, ShadowEdgeColor, 0d);
+				GameObject.DrawGradient(OriginX, OriginY, OriginX + GameState.PoisonRate, OriginY + GameState.BurnRate, ShadowColor, ShadowColor, ShadowEdgeColor, ShadowEdgeColor, 0d);
 				//draw splash
 				ScaleFactor = 0.32323232323232326;
-				GameObject.zf(OriginX + GameState.MasterVolume - 32d, OriginY + GameState.ReviveDelay + 32d, 2d, StringResolver.LookupString(-1904390838));
+				GameObject.DrawBadge(OriginX + GameState.MasterVolume - 32d, OriginY + GameState.ReviveDelay + 32d, 2d, StringResolver.LookupString(-1904390838));
 				if (GameState.CameraZoom == 1d) {
 					if (GameState.LootChance == 0d) {
 						if (GameState.SpawnInterval == 0d) {
-							GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+							GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
 						}
 						if (GameState.SpawnInterval == 0d) {
-							GameObject.zf(OriginX + GameState.MasterVolume, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+							GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
 						}
 					} else {
 						if (GameState.SpawnInterval == 0d) {
-							GameObject.zf(OriginX + GameState.FreezeDuration + 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+							GameObject.DrawPrompt(OriginX + GameState.FreezeDuration + 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
 						}
 						if (GameState.SpawnInterval == 0d) {
-							GameObject.zf(OriginX + GameState.MasterVolume - 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+							GameObject.DrawPrompt(OriginX + GameState.MasterVolume - 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
 						}
 					}
 				}
@@ -1932,70 +1932,70 @@ public sealed class GameScreen2 : GameObject {
 						ScratchY = GameState.ReviveDelay + 127d;
 						if (GameState.LootChance == 1d) {
 							if (GameState.SpawnInterval == 0d) {
-								GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+								GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
 							}
 							if (GameState.SpawnInterval == 0d) {
-								GameObject.zf(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+								GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
 							}
 						} else {
 							if (GameState.SpawnInterval == 0d) {
-								GameObject.zf(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+								GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
 							}
 							if (GameState.SpawnInterval == 0d) {
-								GameObject.zf(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+								GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
 							}
 						}
 					}
 				}
 				ScratchX = OriginX + 0d;
 				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16d;
-				GameObject.zg((double)GameObject.yh, 0d, ScratchX, ScratchY);
+				GameObject.DrawSprite((double)GameObject.yh, 0d, ScratchX, ScratchY);
 				ScratchX = OriginX + GameState.RespawnDelay;
 				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 + 128d;
-				GameObject.zm((double)GameObject.yi, ScratchX, ScratchY);
+				GameObject.DrawImage((double)GameObject.yi, ScratchX, ScratchY);
 				if (GameState.SpawnInterval == 1d) {
 					//draw coverflow shadow
 					ScratchX = GameState.FreezeDuration - GameState.ComboBonus / 2;
 					ScratchY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2d * GameState.Friction;
 					LoopIndex = 0d;
 					while (LoopIndex < GameState.JumpHeight) {
-						GameObject.zf((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
+						GameObject.DrawSpriteExt((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
 						ScratchY += GameState.Friction;
 						LoopIndex += 1d;
 					}
 				}
 				// check name
 				if (ActiveTab == 0d) {
-					GameObject.tf = GameState.SpawnRange.ays(ChosenRow, ChosenColumn);
-					GameObject.th = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.ti = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.tj = GameState.HitboxSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.tk = GameState.HurtboxSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.CellName = GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn);
+					GameObject.CellCode = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.FirstCode = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.SecondCode = GameState.HitboxSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.ThirdCode = GameState.HurtboxSize.GetCell(ChosenRow, ChosenColumn);
 				} else if (ActiveTab == 1d) {
-					GameObject.tf = GameState.AggroRange.ays(SecondRow, SecondColumn);
-					GameObject.th = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
-					GameObject.ti = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
-					GameObject.tj = GameState.MarkerSize.GetCell(SecondRow, SecondColumn);
-					GameObject.tk = GameState.BadgeSize.GetCell(SecondRow, SecondColumn);
+					GameObject.CellName = GameState.AggroRange.GetTextCell(SecondRow, SecondColumn);
+					GameObject.CellCode = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
+					GameObject.FirstCode = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
+					GameObject.SecondCode = GameState.MarkerSize.GetCell(SecondRow, SecondColumn);
+					GameObject.ThirdCode = GameState.BadgeSize.GetCell(SecondRow, SecondColumn);
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
 				} else {
 					//bottom
 					if (ActiveTab <= 1d) {
-						if (GameObject.tf != string.Empty) {
+						if (GameObject.CellName != string.Empty) {
 							if (GameState.SpawnInterval == 1d) {
-								GameObject.zf(OriginX + GameState.RespawnDelay, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 1d, 160d);
+								GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 1d, 160d);
 							} else {
-								GameObject.zf(OriginX + GameState.RespawnDelay - 80d - 48d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+								GameObject.DrawPrompt(OriginX + GameState.RespawnDelay - 80d - 48d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
 							}
 						}
 					}
 					if (ActiveTab <= 3d) {
-						GameObject.zf(OriginX + GameState.MasterVolume, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386062), StringResolver.LookupString(-1904393804), 32d, 2d);
+						GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386062), StringResolver.LookupString(-1904393804), 32d, 2d);
 					}
 				}
-				GameObject.bap(GameObject.mr);
+				GameObject.SetDrawColor(GameObject.GrayColor);
 				// Keeps the slider bob angle within 0 to 360 degrees.
 				SpinAngle += 5d;
 				if (SpinAngle > 360d) {
@@ -2008,19 +2008,19 @@ public sealed class GameScreen2 : GameObject {
 					} else {
 						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
 					}
-					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+					GameObject.DrawSprite((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
-						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+						GameObject.DrawSpriteExt((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 				} else if (ActiveTab == 2d) {
 					ScratchX = TrackX + PanelWidthScaled / GameState.CameraOffsetX * ScrollOffset;
 					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
-					GameObject.zg((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle));
+					GameObject.DrawSprite((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
-						GameObject.zf((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.azu(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+						GameObject.DrawSpriteExt((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 				}
@@ -2036,7 +2036,7 @@ public sealed class GameScreen2 : GameObject {
 						if (LoopIndex == 0d) {
 							ActiveColor = GameObject.WhiteColor;
 						} else {
-							ActiveColor = GameObject.mt;
+							ActiveColor = GameObject.LightGrayColor;
 						}
 						// This overrides the colour chosen just above, so every stroke starts out
 						// white.
@@ -2047,24 +2047,24 @@ public sealed class GameScreen2 : GameObject {
 						if (ActiveTab == ColumnIndex) {
 							ActiveColor = NormalColors.GetColor(ColumnIndex);
 						}
-						ArcX = GameObject.azu(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
-						ArcY = GameObject.bbz(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
+						ArcX = GameObject.LengthDirX(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
+						ArcY = GameObject.LengthDirY(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
 						AngleGrid.SetCell(ColumnIndex, LoopIndex, AngleGrid.GetCell(ColumnIndex, LoopIndex) + OffsetGrid.GetCell(ColumnIndex, LoopIndex));
-						GameObject.zf(GlyphGridA.GetCell(ColumnIndex, LoopIndex), 0d, ArcX + ScratchX + GlyphGridB.GetCell(ColumnIndex, LoopIndex), ArcY + ScratchY + GlyphGridC.GetCell(ColumnIndex, LoopIndex), WidthGrid.GetCell(ColumnIndex, LoopIndex), HeightGrid.GetCell(ColumnIndex, LoopIndex), GlyphGridD.GetCell(ColumnIndex, LoopIndex), ActiveColor, 1d);
+						GameObject.DrawSpriteExt(GlyphGridA.GetCell(ColumnIndex, LoopIndex), 0d, ArcX + ScratchX + GlyphGridB.GetCell(ColumnIndex, LoopIndex), ArcY + ScratchY + GlyphGridC.GetCell(ColumnIndex, LoopIndex), WidthGrid.GetCell(ColumnIndex, LoopIndex), HeightGrid.GetCell(ColumnIndex, LoopIndex), GlyphGridD.GetCell(ColumnIndex, LoopIndex), ActiveColor, 1d);
 						LoopIndex += 1d;
 					}
 					//draw shadow
-					GameObject.azj(GameObject.DefaultFont);
-					GameObject.bap(LightGreyColor);
+					GameObject.SetFont(GameObject.DefaultFont);
+					GameObject.SetDrawColor(LightGreyColor);
 					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d) {
-						GameObject.bap(HighlightColors.GetColor(ColumnIndex));
+						GameObject.SetDrawColor(HighlightColors.GetColor(ColumnIndex));
 					}
 					if (ActiveTab == ColumnIndex) {
-						GameObject.bap(BaseColors.GetColor(ColumnIndex));
+						GameObject.SetDrawColor(BaseColors.GetColor(ColumnIndex));
 					}
-					GameObject.zh(1d);
-					GameObject.zi(1d);
-					GameObject.zf(ScratchX, ScratchY, (string)MenuTitles.GetCell(ColumnIndex), ScaleFactor, ScaleFactor, 0d);
+					GameObject.SetHAlign(1d);
+					GameObject.SetVAlign(1d);
+					GameObject.DrawTextTransformed(ScratchX, ScratchY, (string)MenuTitles.GetCell(ColumnIndex), ScaleFactor, ScaleFactor, 0d);
 					ScratchX += CellWidth + ColumnGap;
 					ColumnIndex += 1d;
 				}
@@ -2073,8 +2073,8 @@ public sealed class GameScreen2 : GameObject {
 					// ActiveTab is 2 here, so this branch is never taken and the count comes from
 					// the grid cursor's entry.
 					if (ActiveTab <= 1d) {
-						if (GameObject.tf != string.Empty) {
-							HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.th));
+						if (GameObject.CellName != string.Empty) {
+							HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.CellCode));
 						}
 					} else {
 						HealthSum = GameState.StunTimer.GetValue((double)GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
@@ -2086,11 +2086,11 @@ public sealed class GameScreen2 : GameObject {
 							StatusSuffix = StringResolver.LookupString(-1904402578);
 						}
 					}
-					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
+					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
 					ScratchX = GameState.RespawnDelay + 620d;
-					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
-					GameObject.zh(0d);
+					ScratchY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
+					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
+					GameObject.SetHAlign(0d);
 				}
 				// Tabs 2 and 3 have their own drawing and stop here, before the kana chart code
 				// runs.
@@ -2106,7 +2106,7 @@ public sealed class GameScreen2 : GameObject {
 				ButtonSpan = 160d;
 				ButtonHalf = ButtonSpan / 2d;
 				ScratchX = OriginX + GameState.RespawnDelay;
-				ScratchY = OriginY + GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855);
+				ScratchY = OriginY + GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855);
 				if (ActiveTab == 0d) {
 					GameState.PrimaryColor = OrangeColor;
 				} else {
@@ -2114,32 +2114,32 @@ public sealed class GameScreen2 : GameObject {
 				}
 				// Values of 32 and below mean there is no glyph. A second glyph is drawn next to
 				// the first, and its animation is delayed by the first glyph's duration.
-				if (GameObject.ti > 32d) {
-					if (GameObject.tj > 32d) {
+				if (GameObject.FirstCode > 32d) {
+					if (GameObject.SecondCode > 32d) {
 						if (PressTimer > 0d) {
-							GameObject.zl(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
-							GameObject.zl(GameObject.GlyphIndex(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.GetValue(GameObject.GlyphIndex(GameObject.ti)));
+							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.SecondCode), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.GetValue(GameObject.GlyphIndex(GameObject.FirstCode)));
 						} else {
-							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
-							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.tj), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.SecondCode), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
 						}
 					} else {
 						if (PressTimer > 0d) {
-							GameObject.zl(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
+							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
 						} else {
-							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.ti), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan);
+							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonHalf, ScratchY - ButtonHalf + 8d, ButtonSpan);
 						}
 					}
 				}
 				GameState.PrimaryColor = GameObject.BlackColor;
-				GameObject.azj(GameObject.DefaultFont);
+				GameObject.SetFont(GameObject.DefaultFont);
 				//string render
-				GameObject.bap(GameObject.BlackColor);
-				GameObject.zh(1d);
-				GameObject.zi(0d);
+				GameObject.SetDrawColor(GameObject.BlackColor);
+				GameObject.SetHAlign(1d);
+				GameObject.SetVAlign(0d);
 				ScaleFactor = 0.32323232323232326;
-				GameObject.zf(ScratchX, ScratchY + ButtonHalf, GameObject.tf, ScaleFactor, ScaleFactor, 0d);
-				GameObject.zi(0d);
+				GameObject.DrawTextTransformed(ScratchX, ScratchY + ButtonHalf, GameObject.CellName, ScaleFactor, ScaleFactor, 0d);
+				GameObject.SetVAlign(0d);
 				//screen limit
 				LeftClipX = OriginX + 64d;
 				if (GameState.SpawnInterval == 1d) {
@@ -2184,42 +2184,42 @@ public sealed class GameScreen2 : GameObject {
 							}
 							//auto pointer
 							if (ChosenColumn == ColumnCounter && ChosenRow == RowCounter) {
-								GameObject.bap(OrangeHighlight);
-								GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								GameObject.SetDrawColor(OrangeHighlight);
+								GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 								if (ColumnWide == 1d) {
-									GameObject.zf(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
-									GameObject.zf(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
+									GameObject.DrawRectangle(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
+									GameObject.DrawCircle(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
 								}
 							}
 							//screen limit
 							if (ScratchX > LeftClipX) {
 								if (ScratchX < RightClipX) {
-									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
-										GameObject.bap(OrangeHighlight);
-										GameObject.zg(0.5);
-										if (ColumnWide == 0d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
-											GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+										GameObject.SetDrawColor(OrangeHighlight);
+										GameObject.SetDrawAlpha(0.5);
+										if (ColumnWide == 0d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 											PendingColumnA = ColumnCounter;
 											PendingRowA = RowCounter;
 										}
-										if (ColumnWide == 1d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
-											GameObject.zl(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
+										if (ColumnWide == 1d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.DrawRoundRectangle(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
 											PendingColumnA = ColumnCounter;
 											PendingRowA = RowCounter;
 										}
-										GameObject.zg(1d);
+										GameObject.SetDrawAlpha(1d);
 									}
 									//text on pad
 									ValueScratch = GameState.SpriteSize.GetCell(RowCounter, ColumnCounter);
-									GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+									GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									ValueScratch = GameState.HitboxSize.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
-										GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+										GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
-									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-									GameObject.zf(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.SpawnRange.ays(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+									GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.SpawnRange.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
 								}
 							}
 							//next
@@ -2258,41 +2258,41 @@ public sealed class GameScreen2 : GameObject {
 							}
 							//auto pointer
 							if (SecondColumn == ColumnCounter && SecondRow == RowCounter) {
-								GameObject.bap(MagentaHighlight);
-								GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+								GameObject.SetDrawColor(MagentaHighlight);
+								GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 								if (ColumnWide == 1d) {
-									GameObject.zf(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
-									GameObject.zf(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
+									GameObject.DrawRectangle(ScratchX + 32d, ScratchY, ScratchX + 32d + 64d, ScratchY + 95d, (CellValue)0d);
+									GameObject.DrawCircle(ScratchX + 32d + 64d, ScratchY + 48d, 48d, (DrawFlags)0d);
 								}
 							}
 							if (ScratchX > LeftClipX) {
 								if (ScratchX < RightClipX) {
-									if (GameState.SpawnInterval == 1d && GameState.AggroRange.ays(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
-										GameObject.bap(MagentaHighlight);
-										GameObject.zg(0.5);
-										if (ColumnWide == 0d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
-											GameObject.zf(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
+									if (GameState.SpawnInterval == 1d && GameState.AggroRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+										GameObject.SetDrawColor(MagentaHighlight);
+										GameObject.SetDrawAlpha(0.5);
+										if (ColumnWide == 0d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 											PendingColumnB = ColumnCounter;
 											PendingRowB = RowCounter;
 										}
-										if (ColumnWide == 1d && (bool)GameObject.bej(GameObject.lc, GameObject.ld, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
-											GameObject.zl(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
+										if (ColumnWide == 1d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+											GameObject.DrawRoundRectangle(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
 											PendingColumnB = ColumnCounter;
 											PendingRowB = RowCounter;
 										}
-										GameObject.zg(1d);
+										GameObject.SetDrawAlpha(1d);
 									}
 									//text on pad
 									ValueScratch = GameState.GlyphSize.GetCell(RowCounter, ColumnCounter);
-									GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+									GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									ValueScratch = GameState.MarkerSize.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
-										GameObject.zj(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
+										GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
-									GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-									GameObject.zf(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.AggroRange.ays(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+									GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
+									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.AggroRange.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
 								}
 							}
 							//next
@@ -2305,12 +2305,12 @@ public sealed class GameScreen2 : GameObject {
 				GameState.SecondaryColor = GameObject.BlackColor;
 				if (ActiveTab < 2d) {
 					HealthSum = -1d;
-					if (GameObject.tf != string.Empty) {
-						HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.ti));
+					if (GameObject.CellName != string.Empty) {
+						HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.FirstCode));
 					}
 					// Adds the second glyph's count when the cell has two glyphs.
-					if (GameObject.tj != -999d) {
-						HealthSum += GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.tj));
+					if (GameObject.SecondCode != -999d) {
+						HealthSum += GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.SecondCode));
 					}
 					if (HealthSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
@@ -2319,11 +2319,11 @@ public sealed class GameScreen2 : GameObject {
 							StatusSuffix = StringResolver.LookupString(-1904402578);
 						}
 					}
-					GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
+					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
 					ScratchX = GameState.RespawnDelay + 620d;
-					ScratchY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.zf(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
-					GameObject.zh(0d);
+					ScratchY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
+					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
+					GameObject.SetHAlign(0d);
 				}
 			}
 		}
@@ -2335,19 +2335,19 @@ public sealed class GameScreen2 : GameObject {
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn -= 1d;
 				}
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn -= 1d;
 				}
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn = SavedColumn;
 					ChosenRow = SavedRow;
 				}
@@ -2366,19 +2366,19 @@ public sealed class GameScreen2 : GameObject {
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn -= 1d;
 				}
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn -= 1d;
 				}
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn = SavedSecondColumn;
 					SecondRow = SavedSecondRow;
 				}
@@ -2401,19 +2401,19 @@ public sealed class GameScreen2 : GameObject {
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn += 1d;
 				}
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn += 1d;
 				}
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.ays(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn = SavedColumn;
 					ChosenRow = SavedRow;
 				}
@@ -2434,19 +2434,19 @@ public sealed class GameScreen2 : GameObject {
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn += 1d;
 				}
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn += 1d;
 				}
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.ays(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn = SavedSecondColumn;
 					SecondRow = SavedSecondRow;
 				}
@@ -2472,7 +2472,7 @@ public sealed class GameScreen2 : GameObject {
 				ScrollCursor -= 1d;
 				// The offset only changes in whole columns of TileSize, so ScrollOffset stays a
 				// multiple of 5 and the cursor column stays aligned.
-				if (ScrollCursor < GameObject.azk(TileCount / 2d)) {
+				if (ScrollCursor < GameObject.Floor(TileCount / 2d)) {
 					if (ScrollOffset > 0d) {
 						ScrollCursor += 1d;
 						ScrollOffset -= TileSize;
@@ -2486,7 +2486,7 @@ public sealed class GameScreen2 : GameObject {
 			while (ScrollDelta > 0d) {
 				PressTimer = -1d;
 				ScrollCursor += 1d;
-				if (ScrollCursor > GameObject.azk(TileCount / 2d)) {
+				if (ScrollCursor > GameObject.Floor(TileCount / 2d)) {
 					// The grid stops scrolling once the last page would pass the entry count.
 					// After that the cursor moves on toward column TileCount-1.
 					if (ScrollOffset + TileSpan < GameState.CameraOffsetX) {
@@ -2501,7 +2501,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// Clamps the offset between 0 and the entry count + 4 - TileSpan. Example: with 100
 			// entries the largest offset is 100 + 4 - 75 = 29.
-			ScrollOffset = GameObject.bfd(0d, ScrollOffset, GameState.CameraOffsetX + 4 - TileSpan);
+			ScrollOffset = GameObject.Median(0d, ScrollOffset, GameState.CameraOffsetX + 4 - TileSpan);
 			LoopIndex = 0d;
 			// Moves the cursor row up one step at a time, at most TileSize times, so it never
 			// lands on an entry at or past the end when the last column is only partly filled.
@@ -2612,9 +2612,9 @@ public sealed class GameScreen2 : GameObject {
 		if (@as == 14d) {
 			//const
 			if (ActiveTab == 0d) {
-				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.ays(ChosenRow, ChosenColumn)));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn)));
 			} else if (ActiveTab == 1d) {
-				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.AggroRange.ays(SecondRow, SecondColumn)));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.AggroRange.GetTextCell(SecondRow, SecondColumn)));
 			} else if (ActiveTab == 3d) {
 				ArgA = (double)StateSlots.GetCell(0d);
 				ArgB = (double)StateSlots.GetCell(1d);
@@ -2625,7 +2625,7 @@ public sealed class GameScreen2 : GameObject {
 				} else {
 					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
 				}
-				GameObject.zf(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.GetItem(ItemId));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.GetItem(ItemId));
 			}
 		}
 		// Packs the three typed letters into one table index. Each letter is 0 for none or 1..26.

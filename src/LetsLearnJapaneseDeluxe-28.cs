@@ -424,10 +424,10 @@ public sealed class ScrollTrack {
     public ScrollTrack(double size) {
         Values = new float[(int)size];
     }
-    public double iq(double index) {
+    public double GetValue(double index) {
         return Values[(int)index];
     }
-    public void iq(double index, double value) {
+    public void SetValue(double index, double value) {
         Values[(int)index] = (float)value;
     }
 }

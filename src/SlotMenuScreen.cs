@@ -92,12 +92,12 @@ public sealed class SlotMenuScreen : GameObject
 			if (GameState.SpawnInterval == 1)
 			{
 				HitFlag = 0;
-				if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, GameState.RespawnDelay - GameState.TurnRate, GameState.ReviveDelay - GameState.MoveSpeed, GameState.RespawnDelay + GameState.TurnRate, GameState.ReviveDelay) == true)
+				if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.RespawnDelay - GameState.TurnRate, GameState.ReviveDelay - GameState.MoveSpeed, GameState.RespawnDelay + GameState.TurnRate, GameState.ReviveDelay) == true)
 				{
 					HitFlag = 1;
-					if ((bool)GameObject.bcc(GameObject.ol, 1) == true)
+					if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
 					{
-						GameObject.wd.BufferedColDelta = -1;
+						GameObject.Navigator.BufferedColDelta = -1;
 						HitFlag = 0;
 						return;
 					}
@@ -112,7 +112,7 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				for (LoopIndex = 0; LoopIndex < SlotCount; LoopIndex++)
 				{
-					if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
+					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
 					{
 						SlotSelected.SetValue(LoopIndex, 1);
 					}
@@ -120,15 +120,15 @@ public sealed class SlotMenuScreen : GameObject
 					// hit areas drift from the drawn slots.
 					CursorX += SlotWidth + SlotGap;
 				}
-				if ((bool)GameObject.bcc(GameObject.ol, 1) == true)
+				if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
 				{
 					CursorX = X + SlotOriginX;
 					for (LoopIndex = 0; LoopIndex < SlotCount; LoopIndex++)
 					{
-						if ((bool)GameObject.bej(GameObject.lc, GameObject.ld, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
+						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
 						{
 							SelectedSlot = LoopIndex;
-							GameObject.bew(StringResolver.LookupString(-1904388753));
+							GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 						}
 						CursorX += SlotWidth + SlotGap;
 					}
@@ -136,7 +136,7 @@ public sealed class SlotMenuScreen : GameObject
 					{
 						if (GameState.IsRunning == 1)
 						{
-							GameObject.bew(StringResolver.LookupString(-1904388867));
+							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 						}
 						CheckTrialPurchase();
 						return;
@@ -147,9 +147,9 @@ public sealed class SlotMenuScreen : GameObject
 			{
 				UpButton = StringResolver.LookupString(-1904387968);
 				DownButton = StringResolver.LookupString(-1904387850);
-				if ((bool)GameObject.zf(0, UpButton, 1) == true)
+				if ((bool)GameObject.CheckButton(0, UpButton, 1) == true)
 				{
-					GameObject.bew(StringResolver.LookupString(-1904388753));
+					GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 					// Up and down wrap around: stepping below 0 goes to slot 8, stepping above 8
 					// goes to slot 0.
 					SelectedSlot--;
@@ -158,20 +158,20 @@ public sealed class SlotMenuScreen : GameObject
 						SelectedSlot = SlotCount - 1;
 					}
 				}
-				if ((bool)GameObject.zf(0, DownButton, 1) == true)
+				if ((bool)GameObject.CheckButton(0, DownButton, 1) == true)
 				{
-					GameObject.bew(StringResolver.LookupString(-1904388753));
+					GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 					SelectedSlot++;
 					if (SelectedSlot > SlotCount - 1)
 					{
 						SelectedSlot = 0;
 					}
 				}
-				if ((bool)GameObject.zf(0, StringResolver.LookupString(-1904386078), 1) == true)
+				if ((bool)GameObject.CheckButton(0, StringResolver.LookupString(-1904386078), 1) == true)
 				{
 					if (GameState.IsRunning == 1)
 					{
-						GameObject.bew(StringResolver.LookupString(-1904388867));
+						GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					}
 					CheckTrialPurchase();
 				}
@@ -191,13 +191,13 @@ public sealed class SlotMenuScreen : GameObject
 				GameState.OverlayPalette.SetColor(0, GameObject.MakeColor(96, 64, 32));
 				GameState.OverlayPalette.SetColor(1, GameObject.MakeColor(128, 96, 64));
 				GameState.OverlayPalette.SetColor(2, GameObject.MakeColor(160, 128, 96));
-				GameObject.zf((double)(GameObject.wz), 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
-				GameObject.zf((double)(GameObject.xj), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
-				GameObject.zf((double)(GameObject.yg), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
+				GameObject.DrawSpriteExt((double)(GameObject.wz), 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
+				GameObject.DrawSpriteExt((double)(GameObject.xj), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
+				GameObject.DrawSpriteExt((double)(GameObject.yg), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
 				// Repeats the strip every 128 pixels across the full width given by PoisonRate.
 				for (LoopIndex = 0; LoopIndex < GameState.PoisonRate; LoopIndex += 128)
 				{
-					GameObject.zf((double)(GameObject.xi), 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
+					GameObject.DrawSpriteExt((double)(GameObject.xi), 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
 				}
 				if (GameState.SpawnInterval == 1)
 				{
@@ -205,86 +205,86 @@ public sealed class SlotMenuScreen : GameObject
 					CursorY = GameState.ReviveDelay - (GameState.MoveSpeed / 2);
 					for (LoopIndex = 0; LoopIndex < 8; LoopIndex++)
 					{
-						GameObject.zf((double)(GameObject.yn), 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
+						GameObject.DrawSpriteExt((double)(GameObject.yn), 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
 						CursorX += GameState.Gravity;
 					}
 				}
 				CursorX = BaseX + PanelX;
 				CursorY = BaseY + PanelY;
-				GameObject.zf((double)(GameObject.wz), 0, CursorX, CursorY + 16, PanelWidth, PanelHeight - 32, 0, PanelColor, 1);
-				GameObject.bap(PanelColor);
-				GameObject.zl(CursorX, CursorY, CursorX + PanelWidth, CursorY + 32);
-				GameObject.zl(CursorX, CursorY + PanelHeight - 32, CursorX + PanelWidth, CursorY + PanelHeight);
+				GameObject.DrawSpriteExt((double)(GameObject.wz), 0, CursorX, CursorY + 16, PanelWidth, PanelHeight - 32, 0, PanelColor, 1);
+				GameObject.SetDrawColor(PanelColor);
+				GameObject.DrawRoundRectangle(CursorX, CursorY, CursorX + PanelWidth, CursorY + 32);
+				GameObject.DrawRoundRectangle(CursorX, CursorY + PanelHeight - 32, CursorX + PanelWidth, CursorY + PanelHeight);
 				if (GameState.SpawnInterval == 0)
 				{
-					GameObject.zf(CursorX + 16, CursorY + 16, StringResolver.LookupString(-1904389073), string.Empty, 32, 0);
-					GameObject.zf(CursorX + PanelWidth - 16, CursorY + 16, StringResolver.LookupString(-1904389098), string.Empty, 32, 2);
+					GameObject.DrawPrompt(CursorX + 16, CursorY + 16, StringResolver.LookupString(-1904389073), string.Empty, 32, 0);
+					GameObject.DrawPrompt(CursorX + PanelWidth - 16, CursorY + 16, StringResolver.LookupString(-1904389098), string.Empty, 32, 2);
 				}
-				GameObject.zf(BaseX + GameState.MasterVolume - 32, BaseY + GameState.ReviveDelay + 32, 1, StringResolver.LookupString(-1904390838));
-				GameObject.zf((double)(GameObject.yj), 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
-				GameObject.zg((double)(GameObject.xp), 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
-				GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 1, 0);
+				GameObject.DrawBadge(BaseX + GameState.MasterVolume - 32, BaseY + GameState.ReviveDelay + 32, 1, StringResolver.LookupString(-1904390838));
+				GameObject.DrawSpriteExt((double)(GameObject.yj), 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt((double)(GameObject.xp), 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 1, 0);
 				if (SelectedSlot == 2)
 				{
-					GameObject.zg((double)(GameObject.xq), 0, CursorX, CursorY);
+					GameObject.DrawSprite((double)(GameObject.xq), 0, CursorX, CursorY);
 				}
 				else if (SelectedSlot == 3)
 				{
-					GameObject.zg((double)(GameObject.xm), 0, CursorX, CursorY);
+					GameObject.DrawSprite((double)(GameObject.xm), 0, CursorX, CursorY);
 				}
 				else if (SelectedSlot == 4 && GameState.IsRunning == 0)
 				{
-					GameObject.zg((double)(GameObject.xt), 0, CursorX, CursorY);
+					GameObject.DrawSprite((double)(GameObject.xt), 0, CursorX, CursorY);
 				}
 				else if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
 					// When IsRunning is 1, lessons above index 3 show TitleText and BodyText and a
 					// prompt instead of their own title and description; the same condition must
 					// hold in all three places where it is tested.
-					GameObject.zf(CursorX + 16 + (PanelWidth / 2), CursorY + 16 - 16, TitleText, 48);
+					GameObject.DrawTextSized(CursorX + 16 + (PanelWidth / 2), CursorY + 16 - 16, TitleText, 48);
 				}
 				else
 				{
-					GameObject.zf(CursorX + 16 + (PanelWidth / 2), CursorY + 16 - 16, SlotTitles.GetItem(SelectedSlot), 48);
+					GameObject.DrawTextSized(CursorX + 16 + (PanelWidth / 2), CursorY + 16 - 16, SlotTitles.GetItem(SelectedSlot), 48);
 				}
-				GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
 				if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
-					GameObject.zg(CursorX + 16, CursorY + 16 + 64, BodyText, 32, (PanelWidth) - 32);
+					GameObject.DrawTextWrapped(CursorX + 16, CursorY + 16 + 64, BodyText, 32, (PanelWidth) - 32);
 				}
 				else
 				{
-					GameObject.zg(CursorX + 16, CursorY + 16 + 64, SlotDescriptions.GetItem(SelectedSlot), 32, (PanelWidth) - 32);
+					GameObject.DrawTextWrapped(CursorX + 16, CursorY + 16 + 64, SlotDescriptions.GetItem(SelectedSlot), 32, (PanelWidth) - 32);
 				}
 				if (SelectedSlot == 1)
 				{
-					GameObject.zg((double)(GameObject.xv), 0, CursorX + 16, CursorY + 188 - 3 - 7);
+					GameObject.DrawSprite((double)(GameObject.xv), 0, CursorX + 16, CursorY + 188 - 3 - 7);
 				}
 				else if (SelectedSlot == 2)
 				{
-					GameObject.zg((double)(GameObject.yc), 0, CursorX + (PanelWidth * 0.5) - 360, CursorY + 587.5 - 3);
-					GameObject.zg((double)(GameObject.xr), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
-					GameObject.zg((double)(GameObject.xs), 0, CursorX + 16, CursorY + 517 - 3);
+					GameObject.DrawSprite((double)(GameObject.yc), 0, CursorX + (PanelWidth * 0.5) - 360, CursorY + 587.5 - 3);
+					GameObject.DrawSprite((double)(GameObject.xr), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
+					GameObject.DrawSprite((double)(GameObject.xs), 0, CursorX + 16, CursorY + 517 - 3);
 				}
 				else if (SelectedSlot == 3)
 				{
-					GameObject.zg((double)(GameObject.xk), 0, CursorX + (PanelWidth * 0.25), CursorY + 587.5 - 3);
-					GameObject.zg((double)(GameObject.yd), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
-					GameObject.zg((double)(GameObject.xl), 0, CursorX + (PanelWidth * 0.75), CursorY + 587.5 - 3);
-					GameObject.zg((double)(GameObject.xn), 0, CursorX + 16, CursorY + 470 - 3);
+					GameObject.DrawSprite((double)(GameObject.xk), 0, CursorX + (PanelWidth * 0.25), CursorY + 587.5 - 3);
+					GameObject.DrawSprite((double)(GameObject.yd), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
+					GameObject.DrawSprite((double)(GameObject.xl), 0, CursorX + (PanelWidth * 0.75), CursorY + 587.5 - 3);
+					GameObject.DrawSprite((double)(GameObject.xn), 0, CursorX + 16, CursorY + 470 - 3);
 				}
 				else if (SelectedSlot == 5 && GameState.IsRunning == 0)
 				{
-					GameObject.zg((double)(GameObject.xw), 0, CursorX + 16, CursorY + 74 + 240);
+					GameObject.DrawSprite((double)(GameObject.xw), 0, CursorX + 16, CursorY + 74 + 240);
 				}
 				else if (SelectedSlot == 6 && GameState.IsRunning == 0)
 				{
-					GameObject.zg((double)(GameObject.ye), 0, CursorX + 16, CursorY + 74 + 120);
-					GameObject.zg((double)(GameObject.yf), 0, CursorX + 16, CursorY + 74 + 360 + 6);
+					GameObject.DrawSprite((double)(GameObject.ye), 0, CursorX + 16, CursorY + 74 + 120);
+					GameObject.DrawSprite((double)(GameObject.yf), 0, CursorX + 16, CursorY + 74 + 360 + 6);
 				}
 				else if (SelectedSlot == 7 && GameState.IsRunning == 0)
 				{
-					GameObject.zg((double)(GameObject.xu), 0, CursorX + 16, CursorY + 74 + 96);
+					GameObject.DrawSprite((double)(GameObject.xu), 0, CursorX + 16, CursorY + 74 + 96);
 				}
 				if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
@@ -294,7 +294,7 @@ public sealed class SlotMenuScreen : GameObject
 						// restored to black right after, so later text is unaffected.
 						GameState.HighlightColor = GameObject.WhiteColor;
 					}
-					GameObject.zf(CursorX + (PanelWidth / 2), CursorY + 74 + 132, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
+					GameObject.DrawPrompt(CursorX + (PanelWidth / 2), CursorY + 74 + 132, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
 					if (GameState.SpawnInterval == 0)
 					{
 						GameState.HighlightColor = GameObject.BlackColor;
@@ -302,7 +302,7 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				CursorX = BaseX + SlotOriginX;
 				CursorY = BaseY + SlotOriginY;
-				GameObject.zf(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
 				// Label scale is divided by the same zoom factor as the slot so the text grows and
 				// shrinks with its box.
 				LabelScale = 0.6464646464646465;
@@ -319,8 +319,8 @@ public sealed class SlotMenuScreen : GameObject
 					{
 						ZoomFactor = 2;
 					}
-					GameObject.zf((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(LoopIndex), GameObject.WhiteColor, 1);
-					GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(LoopIndex));
+					GameObject.DrawSpriteExt((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(LoopIndex), GameObject.WhiteColor, 1);
+					GameObject.DrawTextExtTransformed(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(LoopIndex));
 					CursorX += SlotWidth + SlotGap;
 				}
 				ZoomFactor = 1.5;
@@ -337,9 +337,9 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				// The selected slot is drawn again on top at factor 1.5, larger than any hovered
 				// slot.
-				GameObject.zf((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(SelectedSlot), GameObject.WhiteColor, 1);
-				GameObject.zf(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(SelectedSlot));
-				GameObject.zf(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
+				GameObject.DrawSpriteExt((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(SelectedSlot), GameObject.WhiteColor, 1);
+				GameObject.DrawTextExtTransformed(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(SelectedSlot));
+				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
 			}
 		}
 	}

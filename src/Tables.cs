@@ -96,7 +96,7 @@ public sealed class StringGrid
 		Cells = new string[(int)rows, (int)columns];
 	}
 
-	public string ays(double row, double column)
+	public string GetTextCell(double row, double column)
 	{
 		return Cells[(int)row, (int)column];
 	}

@@ -65,9 +65,9 @@ public sealed class GameFixture
 	{
 		GameState.StunDuration = row;
 		GameState.SlowFactor = column;
-		GameState.LogFileName = GameState.SaveFolder = GameState.PickupRange.ays(row, column);
-		GameObject.wd.X = (row - 2) * 1920;
-		GameObject.wd.Y = (column - 2) * 1080;
+		GameState.LogFileName = GameState.SaveFolder = GameState.PickupRange.GetTextCell(row, column);
+		GameObject.Navigator.X = (row - 2) * 1920;
+		GameObject.Navigator.Y = (column - 2) * 1080;
 		Point(0, 0);
 		Step(2);
 	}

@@ -16,7 +16,7 @@ public sealed class LoaderTests
 		Assert.Equal(7, GameState.RespawnTimer.GetValue(2327));
 		Assert.Equal(16, GameState.ShieldTimer.GetValue(2327));
 		Assert.Equal("na", GameState.CooldownTimer.GetItem(GameObject.GlyphIndex('な')));
-		Assert.Equal("mo", GameState.AggroRange.ays(4, 6));
+		Assert.Equal("mo", GameState.AggroRange.GetTextCell(4, 6));
 		// "mountain" is word 1, found under M, MO and MOU.
 		double mou = 12 + (1 + 14) * 26 + (1 + 20) * 676;
 		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(mou, 0));

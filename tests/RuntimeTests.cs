@@ -10,7 +10,7 @@ public sealed class RuntimeTests
 		GameState.ManaRegen = GameObject.CreateSurface(1920, 1080);
 		GameState.GoldRate = 1;
 		GameObject.SetAutoDraw(false);
-		GameObject.wd.AnimationTimer = 0;
+		GameObject.Navigator.AnimationTimer = 0;
 		GameFixture.Step();
 		Assert.Equal(1, GameState.GoldRate);
 		Assert.False(GameObject.AutoDraw);
@@ -28,13 +28,13 @@ public sealed class RuntimeTests
 		GameObject.SetRenderTarget(surface);
 		GameObject.ClearAlpha(GameObject.WhiteColor, 0);
 		GameState.PrimaryColor = GameObject.BlackColor;
-		GameObject.zl(0, 0, 0, 100, 80);
+		GameObject.DrawPathUpTo(0, 0, 0, 100, 80);
 		Assert.Equal(400, GameState.PatrolTimer.GetValue(0));
-		Assert.Equal(Color.Black, GameObject.azs(10, 50));
-		Assert.Equal(Color.Transparent, GameObject.azs(40, 10));
-		GameObject.zl(0, 0, 0, 100, 120);
-		Assert.Equal(Color.Black, GameObject.azs(40, 10));
-		Assert.Equal(Color.Transparent, GameObject.azs(70, 10));
+		Assert.Equal(Color.Black, GameObject.GetPixel(10, 50));
+		Assert.Equal(Color.Transparent, GameObject.GetPixel(40, 10));
+		GameObject.DrawPathUpTo(0, 0, 0, 100, 120);
+		Assert.Equal(Color.Black, GameObject.GetPixel(40, 10));
+		Assert.Equal(Color.Transparent, GameObject.GetPixel(70, 10));
 		GameObject.ResetRenderTarget();
 	}
 
@@ -44,13 +44,13 @@ public sealed class RuntimeTests
 		// The 1280 by 720 window shows the 1920 by 1080 room.
 		GameFixture.Pointer = new Microsoft.Xna.Framework.Input.MouseState(666, 126, 0, 0, 0, 0, 0, 0);
 		GameObject.PollInput();
-		Assert.Equal(999, GameObject.lc);
-		Assert.Equal(189, GameObject.ld);
+		Assert.Equal(999, GameObject.MouseX);
+		Assert.Equal(189, GameObject.MouseY);
 		GameObject.SetRenderTarget(GameObject.CreateSurface(1920, 1080));
 		GameState.LanguageCode = string.Empty;
-		GameObject.zf(1001, 180, "Prompt", string.Empty, 32, 0);
+		GameObject.DrawPrompt(1001, 180, "Prompt", string.Empty, 32, 0);
 		Assert.Equal(string.Empty, GameState.LanguageCode);
-		GameObject.zf(1020, 180, "Prompt", string.Empty, 32, 2);
+		GameObject.DrawPrompt(1020, 180, "Prompt", string.Empty, 32, 2);
 		Assert.Equal("Prompt", GameState.LanguageCode);
 		GameObject.ResetRenderTarget();
 	}
@@ -62,11 +62,11 @@ public sealed class RuntimeTests
 		GameObject.PollInput();
 		GameFixture.Point(0, 0, true);
 		GameObject.PollInput();
-		Assert.True(GameObject.bcc(GameObject.ol, 1));
-		Assert.False(GameObject.bcc(GameObject.ol, 1));
-		Assert.True(GameObject.bbl(GameObject.ol));
+		Assert.True(GameObject.MousePressed(GameObject.MouseLeft, 1));
+		Assert.False(GameObject.MousePressed(GameObject.MouseLeft, 1));
+		Assert.True(GameObject.MouseDown(GameObject.MouseLeft));
 		GameObject.PollInput();
-		Assert.False(GameObject.bcc(GameObject.ol, 1));
+		Assert.False(GameObject.MousePressed(GameObject.MouseLeft, 1));
 	}
 
 	[Fact]

@@ -22,8 +22,8 @@ public sealed class ScreenTests
 		GameFixture.Step(50);
 		Assert.Equal(Centre, GameState.LogFileName);
 		Assert.Equal(Centre, GameState.SaveFolder);
-		Assert.Equal(0, GameObject.wd.X);
-		Assert.Equal(0, GameObject.wd.Y);
+		Assert.Equal(0, GameObject.Navigator.X);
+		Assert.Equal(0, GameObject.Navigator.Y);
 	}
 
 	[Fact]
@@ -31,7 +31,7 @@ public sealed class ScreenTests
 	{
 		Guide.IsTrialMode = false;
 		GameFixture.Place(1, 2);
-		SelectionScreen selection = (SelectionScreen)GameObject.wc;
+		SelectionScreen selection = (SelectionScreen)GameObject.Selection;
 		selection.IdleTimer = selection.IdleLimit - 1;
 		GameFixture.Point(selection.PanelX, selection.PanelY);
 		GameFixture.Step();
@@ -46,7 +46,7 @@ public sealed class ScreenTests
 	public void ASlotClickSelectsItsLesson()
 	{
 		GameFixture.Place(2, 3);
-		SlotMenuScreen menu = (SlotMenuScreen)GameObject.we;
+		SlotMenuScreen menu = (SlotMenuScreen)GameObject.SlotMenu;
 		GameFixture.Click(menu.SlotOriginX + 4 * (menu.SlotWidth + menu.SlotGap) + 10, menu.SlotOriginY + 10);
 		Assert.Equal(4, menu.SelectedSlot);
 	}
@@ -55,7 +55,7 @@ public sealed class ScreenTests
 	public void TabsCellsAndTheAnimationPromptWorkByMouse()
 	{
 		GameFixture.Place(3, 2);
-		GameScreen2 browser = (GameScreen2)GameObject.vy;
+		GameScreen2 browser = (GameScreen2)GameObject.Browser;
 		GameFixture.Click(1144, 84);
 		Assert.Equal(2, browser.ActiveTab);
 		// The kanji tile in column 2, row 1, then the prompt that swaps the order.
@@ -83,7 +83,7 @@ public sealed class ScreenTests
 		GameFixture.Click(GameState.MasterVolume - 10, GameState.MusicVolume - 40);
 		Assert.True(browser.PressTimer > 1);
 		// Dragging the slider from "shi" to the stop of column 15, "pa", which has no row 1.
-		double sliderY = GameState.ReviveDelay + GameObject.azk(GameState.VibrationStrength * 0.72) + 24;
+		double sliderY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72) + 24;
 		GameFixture.Point(browser.TrackX + browser.SliderStep * 2, sliderY, true);
 		GameFixture.Step();
 		GameFixture.Point(browser.TrackX + browser.SliderStep * 15, sliderY, true);
@@ -91,14 +91,14 @@ public sealed class ScreenTests
 		GameFixture.Point(0, 0);
 		GameFixture.Step();
 		Assert.Equal(15, browser.ChosenColumn);
-		Assert.Equal("pa", GameState.SpawnRange.ays(browser.ChosenRow, browser.ChosenColumn));
+		Assert.Equal("pa", GameState.SpawnRange.GetTextCell(browser.ChosenRow, browser.ChosenColumn));
 	}
 
 	[Fact]
 	public void TheDictionaryNarrowsByATypedPrefixInFullMode()
 	{
 		GameFixture.Place(3, 2);
-		GameScreen2 browser = (GameScreen2)GameObject.vy;
+		GameScreen2 browser = (GameScreen2)GameObject.Browser;
 		Guide.IsTrialMode = false;
 		GameFixture.Click(1512, 84);
 		Assert.Equal(3, browser.ActiveTab);
