@@ -28,7 +28,7 @@ public sealed class FloatGrid
 	/// </summary>
 	public double GetCell(double row, double column)
 	{
-		return (double)this.Cells[(int)row, (int)column];
+		return this.Cells[(int)row, (int)column];
 	}
 
 	public void SetCell(double row, double column, double value)
@@ -637,10 +637,10 @@ public sealed class SelectionScreen : GameObject
 				GameObject.DrawGradient(this.OriginX, this.OriginY, this.OriginX + GameState.PoisonRate, this.OriginY + GameState.BurnRate, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
 				this.PosX = this.OriginX + GameState.RespawnDelay;
 				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16 + 96 + 16;
-				GameObject.DrawSpriteExt(GameObject.yp, 0, this.PosX + GameObject.LengthDirX(this.WheelRadius, this.WheelAngle), this.PosY + GameObject.LengthDirY(this.WheelRadius, this.WheelAngle), 1, 1, this.WheelAngle - 90, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.WheelSprite, 0, this.PosX + GameObject.LengthDirX(this.WheelRadius, this.WheelAngle), this.PosY + GameObject.LengthDirY(this.WheelRadius, this.WheelAngle), 1, 1, this.WheelAngle - 90, GameObject.WhiteColor, 1);
 				this.PosX = this.OriginX + 0;
 				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16;
-				GameObject.DrawSprite(GameObject.yh, 0, this.PosX, this.PosY);
+				GameObject.DrawSprite(GameObject.StripSprite, 0, this.PosX, this.PosY);
 				GameObject.DrawBadge(this.OriginX + GameState.MasterVolume - 32, this.OriginY + GameState.ReviveDelay + 32, 0, StringResolver.LookupString(-1904390838));
 				if (GameState.SpawnInterval == 1)
 				{
@@ -653,12 +653,12 @@ public sealed class SelectionScreen : GameObject
 					{
 						// The marker colour is picked by ClickHit, which is 1 only while the
 						// pointer is over the click area.
-						GameObject.DrawSpriteExt(GameObject.yn, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
 						this.PosY += GameState.Friction;
 						this.Index++;
 					}
 				}
-				GameObject.DrawSpriteExt(GameObject.yl, 0, this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.ReviveDelay + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.LogoSprite, 0, this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.ReviveDelay + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
 				if (GameState.IsRunning == 1)
 				{
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 0);
@@ -677,11 +677,11 @@ public sealed class SelectionScreen : GameObject
 				{
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
 					this.PanelTop = this.OriginY + GameState.AutosaveInterval - 64;
-					GameObject.DrawSpriteExt(GameObject.ym, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
+					GameObject.DrawSpriteExt(GameObject.PanelSprite, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (this.Hovered == 1)
 					{
-						GameObject.DrawSpriteExt(GameObject.ym, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
+						GameObject.DrawSpriteExt(GameObject.PanelSprite, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 					this.RowSpacing = 48;

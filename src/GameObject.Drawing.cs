@@ -46,7 +46,7 @@ public partial class GameObject
 	/// The sprites the screens draw have no art: each is a plain white placeholder of the size
 	/// its drawing code implies, given here as width, height and origin.
 	/// </summary>
-	public static int wz = 0, xb = 1, xc = 2, xe = 3, xi = 4, xj = 5, xk = 6, xl = 7, xm = 8, xn = 9, xo = 10, xp = 11, xq = 12, xr = 13, xs = 14, xt = 15, xu = 16, xv = 17, xw = 18, yc = 19, yd = 20, ye = 21, yf = 22, yg = 23, yh = 24, yi = 25, yj = 26, yl = 27, ym = 28, yn = 29, yp = 30;
+	public static int PixelSprite = 0, SparkBaseSprite = 1, SparkSprite = 2, KnobSprite = 3, TopStripSprite = 4, FrameBackSprite = 5, Slot3PictureSpriteA = 6, Slot3PictureSpriteC = 7, Slot3TitleSprite = 8, Slot3PictureSpriteD = 9, SlotSprite = 10, TiltedPictureSprite = 11, Slot2TitleSprite = 12, Slot2PictureSpriteB = 13, Slot2PictureSpriteC = 14, Slot4TitleSprite = 15, Slot7PictureSprite = 16, Slot1PictureSprite = 17, Slot5PictureSprite = 18, Slot2PictureSpriteA = 19, Slot3PictureSpriteB = 20, Slot6PictureSpriteA = 21, Slot6PictureSpriteB = 22, FrameFrontSprite = 23, StripSprite = 24, StripImageSprite = 25, CornerSprite = 26, LogoSprite = 27, PanelSprite = 28, ArrowSprite = 29, WheelSprite = 30;
 
 	public sealed class Sprite
 	{

@@ -469,7 +469,7 @@ public sealed class GameScreen2 : GameObject {
 		ColumnIndex = 0d;
 		while (ColumnIndex < ColumnCount) {
 			// set sparks
-			GlyphGridA.SetCell(ColumnIndex, 0d, (double)GameObject.xb);
+			GlyphGridA.SetCell(ColumnIndex, 0d, GameObject.SparkBaseSprite);
 			GlyphGridB.SetCell(ColumnIndex, 0d, 0d);
 			GlyphGridC.SetCell(ColumnIndex, 0d, 0d);
 			GlyphGridD.SetCell(ColumnIndex, 0d, 0d);
@@ -480,7 +480,7 @@ public sealed class GameScreen2 : GameObject {
 			// Stroke 0 is the base shape. Strokes 1 to 16 are random sparks spread 22.5 degrees
 			// apart, which makes 16*22.5 = 360 degrees.
 			while (LoopIndex < 17) {
-				GlyphGridA.SetCell(ColumnIndex, LoopIndex, (double)GameObject.xc);
+				GlyphGridA.SetCell(ColumnIndex, LoopIndex, GameObject.SparkSprite);
 				ScaledWidth = CellWidth * 0.75;
 				ScaledHeight = CellHeight * 0.75;
 				WaveOffset = ((LoopIndex - 1) * LineSpacing) - 10d + GameObject.RandomRange(20d);
@@ -677,7 +677,7 @@ public sealed class GameScreen2 : GameObject {
 			if (GameState.SpawnInterval == 1d) {
 				// A press inside the back button area arms it, and a press on the next frame
 				// triggers it.
-				if ((bool)GameObject.MouseDown(GameObject.MouseLeft) && ClickArmed == 1d) {
+				if (GameObject.MouseDown(GameObject.MouseLeft) && ClickArmed == 1d) {
 					GameObject.MousePressed(GameObject.MouseLeft, 1d);
 					GameObject.Navigator.BufferedRowDelta = -1d;
 					ClickArmed = 0d;
@@ -685,7 +685,7 @@ public sealed class GameScreen2 : GameObject {
 				} else {
 					ClickArmed = 0d;
 					if (GameObject.MouseDown(GameObject.MouseLeft) == 0) {
-						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
+						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
 							ClickArmed = 1d;
 						}
 					}
@@ -693,7 +693,7 @@ public sealed class GameScreen2 : GameObject {
 				HoverFlag = 0d;
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
-				} else if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
+				} else if (GameObject.MouseDown(GameObject.MouseLeft)) {
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386054)) {
 						GameObject.MousePressed(GameObject.MouseLeft, 1d);
 						HandlePhase(14d);
@@ -748,11 +748,11 @@ public sealed class GameScreen2 : GameObject {
 				}
 				ColumnIndex = 0d;
 				while (ColumnIndex < ColumnCount) {
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX, ScratchY, ScratchX + CellWidth, ScratchY + CellHeight)) {
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX, ScratchY, ScratchX + CellWidth, ScratchY + CellHeight)) {
 						ItemEnabled.SetCell(ColumnIndex, (CellValue)1d);
 					}
 					// The click is consumed here, so later handlers in this frame do not see it.
-					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d && (bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+					if (ItemEnabled.GetCell(ColumnIndex) == (CellValue)1d && GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 						GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 						PressTimer = -1d;
 						ActiveTab = ColumnIndex;
@@ -767,10 +767,10 @@ public sealed class GameScreen2 : GameObject {
 						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
 					}
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
+					if (GameObject.MouseDown(GameObject.MouseLeft)) {
 						// Dragging keeps its latch while the mouse button is held, even after the
 						// pointer leaves the knob.
 						if (HoverFlag == 1d || HoverLatch == 1d) {
@@ -868,7 +868,7 @@ public sealed class GameScreen2 : GameObject {
 						HoverLatch = 0d;
 					}
 					if (PendingColumnA != -1d) {
-						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+						if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							ChosenRow = PendingRowA;
 							ChosenColumn = PendingColumnA;
@@ -876,7 +876,7 @@ public sealed class GameScreen2 : GameObject {
 						}
 					}
 					if (PendingColumnB != -1d) {
-						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+						if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							SecondRow = PendingRowB;
 							SecondColumn = PendingColumnB;
@@ -925,10 +925,10 @@ public sealed class GameScreen2 : GameObject {
 					ScrollDelta = 0d;
 					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
+					if (GameObject.MouseDown(GameObject.MouseLeft)) {
 						if (HoverFlag == 1d || HoverLatch == 1d) {
 							HoverFlag = 1d;
 							if (HoverLatch == 0d) {
@@ -957,7 +957,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 					if (PendingTileA != -1d) {
 						if (HoverLatch == 0d) {
-							if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+							if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								CursorY = PendingTileB;
 								ScrollDelta = PendingTileA - ScrollCursor;
@@ -969,7 +969,7 @@ public sealed class GameScreen2 : GameObject {
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
-						if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+						if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 							CheckTrialPurchase();
 						}
@@ -977,17 +977,17 @@ public sealed class GameScreen2 : GameObject {
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 0) {
 					ScrollDelta = 0d;
-					ArgA = (double)StateSlots.GetCell(0d);
-					ArgB = (double)StateSlots.GetCell(1d);
-					ArgC = (double)StateSlots.GetCell(2d);
+					ArgA = StateSlots.GetCell(0d);
+					ArgB = StateSlots.GetCell(1d);
+					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					ScrollTextStep = TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d);
 					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 					ScratchY = OriginY + TrackY;
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
 					}
-					if ((bool)GameObject.MouseDown(GameObject.MouseLeft)) {
+					if (GameObject.MouseDown(GameObject.MouseLeft)) {
 						if (HoverFlag == 1d || HoverLatch == 1d) {
 							HoverFlag = 1d;
 							if (HoverLatch == 0d) {
@@ -1017,14 +1017,14 @@ public sealed class GameScreen2 : GameObject {
 					InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
 					if (PendingSlot != -1d) {
 						if (HoverLatch == 0d) {
-							if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
+							if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								StateSlots.SetCell(3d, (CellValue)PendingSlot);
 								PressTimer = -1d;
 							}
 						}
 					}
-					if ((bool)GameObject.IsKeyPressed(GameObject.BackspaceKey)) {
+					if (GameObject.IsKeyPressed(GameObject.BackspaceKey)) {
 						GameObject.ClearKey(GameObject.BackspaceKey);
 						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						SubIndex = 0d;
@@ -1039,7 +1039,7 @@ public sealed class GameScreen2 : GameObject {
 						// Typing a letter fills the current slot, but only if the letters so far
 						// give a table with words. Otherwise the entry goes back to the first
 						// slot.
-						if ((bool)GameObject.IsKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)))) {
+						if (GameObject.IsKeyPressed(GameObject.Ord(PageNames.GetItem(LoopIndex)))) {
 							GameObject.ClearKey(GameObject.Ord(PageNames.GetItem(LoopIndex)));
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 0d) {
@@ -1049,14 +1049,14 @@ public sealed class GameScreen2 : GameObject {
 								HandlePhase(15d);
 							}
 							if (SubIndex == 1d) {
-								ArgA = (double)StateSlots.GetCell(0d);
+								ArgA = StateSlots.GetCell(0d);
 								ArgB = LoopIndex + 1d;
 								ArgC = 0d;
 								HandlePhase(15d);
 							}
 							if (SubIndex == 2d) {
-								ArgA = (double)StateSlots.GetCell(0d);
-								ArgB = (double)StateSlots.GetCell(1d);
+								ArgA = StateSlots.GetCell(0d);
+								ArgB = StateSlots.GetCell(1d);
 								ArgC = LoopIndex + 1d;
 								HandlePhase(15d);
 							}
@@ -1084,7 +1084,7 @@ public sealed class GameScreen2 : GameObject {
 				return;
 			}
 			//Main Menu
-			if ((bool)GameObject.CheckButton(0d, (string)KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
+			if (GameObject.CheckButton(0d, KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
 				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab -= 1d;
@@ -1092,7 +1092,7 @@ public sealed class GameScreen2 : GameObject {
 					ActiveTab = 3d;
 				}
 			}
-			if ((bool)GameObject.CheckButton(0d, (string)KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
+			if (GameObject.CheckButton(0d, KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
 				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab += 1d;
@@ -1104,7 +1104,7 @@ public sealed class GameScreen2 : GameObject {
 				SavedColumn = ChosenColumn;
 				SavedRow = ChosenRow;
 				//up
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					ChosenRow -= 1d;
 					if (ChosenRow < 0d) {
@@ -1129,7 +1129,7 @@ public sealed class GameScreen2 : GameObject {
 					PressTimer = -1d;
 				}
 				//down
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					ChosenRow += 1d;
 					if (ChosenRow > 4d) {
@@ -1154,21 +1154,21 @@ public sealed class GameScreen2 : GameObject {
 					PressTimer = -1d;
 				}
 				//split l
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(6d);
 					PressTimer = -1d;
 				}
 				//split r
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(7d);
 					PressTimer = -1d;
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
@@ -1177,7 +1177,7 @@ public sealed class GameScreen2 : GameObject {
 				SavedSecondColumn = SecondColumn;
 				SavedSecondRow = SecondRow;
 				//up
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					SecondRow -= 1d;
 					if (SecondRow < 0d) {
@@ -1202,7 +1202,7 @@ public sealed class GameScreen2 : GameObject {
 					PressTimer = -1d;
 				}
 				//down
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					SecondRow += 1d;
 					if (SecondRow > 4d) {
@@ -1227,21 +1227,21 @@ public sealed class GameScreen2 : GameObject {
 					PressTimer = -1d;
 				}
 				//split l
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(6d);
 					PressTimer = -1d;
 				}
 				//split r
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					HandlePhase(7d);
 					PressTimer = -1d;
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
@@ -1249,7 +1249,7 @@ public sealed class GameScreen2 : GameObject {
 			if (ActiveTab == 2d) {
 				ScrollDelta = 0d;
 				//up
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					PressTimer = -1d;
 					// Moving past the top or bottom of a column goes to the other end of the next
@@ -1261,7 +1261,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 				} else {
 					//down
-					if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+					if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
 						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						PressTimer = -1d;
 						CursorY += 1d;
@@ -1271,25 +1271,25 @@ public sealed class GameScreen2 : GameObject {
 						}
 					} else {
 						//left
-						if ((bool)GameObject.CheckButton(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							PressTimer = -1d;
 							// Left and right move a full page of TileCount columns at a time.
 							ScrollDelta -= TileCount;
 						} else {
 							//right
-							if ((bool)GameObject.CheckButton(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								PressTimer = -1d;
 								ScrollDelta += TileCount;
 							} else {
 								//left
-								if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+								if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
 									ScrollDelta = -1d;
 									GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								} else {
 									//right
-									if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+									if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
 										ScrollDelta = 1d;
 										GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 									}
@@ -1299,11 +1299,11 @@ public sealed class GameScreen2 : GameObject {
 					}
 				}
 				HandlePhase(12d);
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					PressTimer = -1d;
 					if (ColorChoice == ColorOptionA) {
@@ -1314,14 +1314,14 @@ public sealed class GameScreen2 : GameObject {
 				}
 			}
 			if (ActiveTab == 3d && GameState.IsRunning == 1) {
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					CheckTrialPurchase();
 				}
 			}
 			if (ActiveTab == 3d && GameState.IsRunning == 0) {
 				ScrollDelta = 0d;
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387935), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 					PressTimer = -1d;
 					// Moving left from the list goes back to the first empty letter slot.
@@ -1336,7 +1336,7 @@ public sealed class GameScreen2 : GameObject {
 						SubIndex = 3d;
 					}
 				} else {
-					if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
+					if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387951), 1d)) {
 						GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 						PressTimer = -1d;
 						// Moving right from an empty letter slot jumps straight to the list.
@@ -1351,25 +1351,25 @@ public sealed class GameScreen2 : GameObject {
 							SubIndex = 0d;
 						}
 					} else {
-						if ((bool)GameObject.CheckButton(0d, (string)KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 3d) {
 								ScrollDelta -= 7d;
 							}
 						} else {
-							if ((bool)GameObject.CheckButton(0d, (string)KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								if (SubIndex == 3d) {
 									ScrollDelta += 7d;
 								}
 							} else {
 								//up
-								if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
+								if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904388025), 1d)) {
 									ScrollDelta = -1d;
 									GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								} else {
 									//down
-									if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
+									if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904387919), 1d)) {
 										ScrollDelta = 1d;
 										GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 									}
@@ -1379,21 +1379,21 @@ public sealed class GameScreen2 : GameObject {
 					}
 				}
 				HandlePhase(13d);
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386054), 1d)) {
 					HandlePhase(14d);
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386062), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 					PressTimer = 1d;
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386078), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					ModeToggle += 1d;
 					if (ModeToggle > 1d) {
 						ModeToggle = 0d;
 					}
 				}
-				if ((bool)GameObject.CheckButton(0d, StringResolver.LookupString(-1904386166), 1d)) {
+				if (GameObject.CheckButton(0d, StringResolver.LookupString(-1904386166), 1d)) {
 					GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 					SubModeToggle += 1d;
 					if (SubModeToggle > 1d) {
@@ -1430,7 +1430,7 @@ public sealed class GameScreen2 : GameObject {
 				while (RowCounter < TileSize) {
 					ArgA = ScrollOffset + ColumnCounter * TileSize + RowCounter;
 					if (ArgA < GameState.CameraOffsetX) {
-						TileId = (double)GameObject.ListGet(ColorChoice, ArgA);
+						TileId = GameObject.ListGet(ColorChoice, ArgA);
 						ScratchX = OriginX + ListX + ColumnCounter * ItemWidth;
 						ScratchY = OriginY + ListY + RowCounter * ItemHeight;
 						HalfSize = 40d;
@@ -1446,7 +1446,7 @@ public sealed class GameScreen2 : GameObject {
 						} else {
 							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
 						}
-						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
+						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
 							// Hovering over a tile marks it as pending for a click. While the
 							// slider is being dragged (HoverLatch is set), hovering is ignored.
 							if (HoverLatch == 0d) {
@@ -1475,9 +1475,9 @@ public sealed class GameScreen2 : GameObject {
 				ArgA = 1d;
 			}
 			if (GameState.SpawnInterval == 1d) {
-				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
 			} else {
-				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)MenuLabels.GetCell(ArgA), 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), MenuLabels.GetCell(ArgA), 32d, 0d);
 			}
 			//set pic2
 			PanelSize = 160d;
@@ -1595,7 +1595,7 @@ public sealed class GameScreen2 : GameObject {
 			SubmenuY = OriginY + GameState.AutosaveInterval - 64d - GridGap * GameObject.Floor(GridSize / 2d) - GridGap / 2d + 24d;
 			InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
 			InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
-			GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), (string)SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
+			GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
 			if (GameState.SpawnInterval == 0d && ModeToggle == 0d) {
 				GameObject.DrawPrompt(OriginX + GameState.RespawnDelay - 24d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
 			}
@@ -1640,7 +1640,7 @@ public sealed class GameScreen2 : GameObject {
 						GameObject.SetDrawAlpha(1d);
 					}
 					GameObject.SetDrawColor(GameObject.BlackColor);
-					ArgA = (double)StateSlots.GetCell(0d);
+					ArgA = StateSlots.GetCell(0d);
 					ArgB = 0d;
 					ArgC = 0d;
 					if (SubIndex >= 0d) {
@@ -1655,7 +1655,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 					if (SubIndex >= 1d) {
 						if (SubIndexB == 2d) {
-							ArgB = (double)StateSlots.GetCell(1d);
+							ArgB = StateSlots.GetCell(1d);
 							ArgC = LoopIndex;
 						}
 					}
@@ -1692,9 +1692,9 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.SetDrawAlpha(1d);
 			GameObject.SetHAlign(0d);
 			GameObject.SetVAlign(0d);
-			ArgA = (double)StateSlots.GetCell(0d);
-			ArgB = (double)StateSlots.GetCell(1d);
-			ArgC = (double)StateSlots.GetCell(2d);
+			ArgA = StateSlots.GetCell(0d);
+			ArgB = StateSlots.GetCell(1d);
+			ArgC = StateSlots.GetCell(2d);
 			HandlePhase(15d);
 			ScratchX = InfoX;
 			ScratchY = InfoY;
@@ -1712,7 +1712,7 @@ public sealed class GameScreen2 : GameObject {
 				if (GameState.SpawnInterval == 1d) {
 					// When the mouse is over a row other than the selected one, that row is marked
 					// as the pending click target.
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
 						GameObject.SetDrawAlpha(0.5);
 						GameObject.SetDrawColor(SelectedGrey);
 						if (StateSlots.GetCell(3d) != (CellValue)(LoopIndex)) {
@@ -1772,12 +1772,12 @@ public sealed class GameScreen2 : GameObject {
 				GameObject.DrawTextSized(ScratchX, ScratchY, HudTitle, 32d);
 			}
 			ScratchX = OriginX + GameState.FreezeDuration + 128d;
-			GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), (string)ModeLabels.GetCell(SubModeToggle), 32d, 1d);
+			GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), ModeLabels.GetCell(SubModeToggle), 32d, 1d);
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			if (SubModeToggle == 0d) {
-				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 			} else {
-				ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+				ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 			}
 			TileScale = 1d;
 			PriceX = 790d;
@@ -1872,10 +1872,10 @@ public sealed class GameScreen2 : GameObject {
 			// at least 1 when there are 0 or 1 words.
 			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 			ScratchY = OriginY + TrackY;
-			GameObject.DrawSprite((double)GameObject.xe, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
+			GameObject.DrawSprite(GameObject.KnobSprite, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 			GameObject.SetBlendMode(GameObject.BlendAdditive);
 			if (HoverFlag == 1d) {
-				GameObject.DrawSpriteExt((double)GameObject.xe, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+				GameObject.DrawSpriteExt(GameObject.KnobSprite, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 			}
 			GameObject.SetBlendMode(GameObject.BlendNormal);
 			if (GameState.IsActive == 1) {
@@ -1949,17 +1949,17 @@ public sealed class GameScreen2 : GameObject {
 				}
 				ScratchX = OriginX + 0d;
 				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16d;
-				GameObject.DrawSprite((double)GameObject.yh, 0d, ScratchX, ScratchY);
+				GameObject.DrawSprite(GameObject.StripSprite, 0d, ScratchX, ScratchY);
 				ScratchX = OriginX + GameState.RespawnDelay;
 				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 + 128d;
-				GameObject.DrawImage((double)GameObject.yi, ScratchX, ScratchY);
+				GameObject.DrawImage(GameObject.StripImageSprite, ScratchX, ScratchY);
 				if (GameState.SpawnInterval == 1d) {
 					//draw coverflow shadow
 					ScratchX = GameState.FreezeDuration - GameState.ComboBonus / 2;
 					ScratchY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2d * GameState.Friction;
 					LoopIndex = 0d;
 					while (LoopIndex < GameState.JumpHeight) {
-						GameObject.DrawSpriteExt((double)GameObject.yn, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
 						ScratchY += GameState.Friction;
 						LoopIndex += 1d;
 					}
@@ -2008,19 +2008,19 @@ public sealed class GameScreen2 : GameObject {
 					} else {
 						ScratchX = TrackX + TrackLength / (VisibleRows - 1d) * SecondColumn;
 					}
-					GameObject.DrawSprite((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
+					GameObject.DrawSprite(GameObject.KnobSprite, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
-						GameObject.DrawSpriteExt((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+						GameObject.DrawSpriteExt(GameObject.KnobSprite, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 				} else if (ActiveTab == 2d) {
 					ScratchX = TrackX + PanelWidthScaled / GameState.CameraOffsetX * ScrollOffset;
 					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
-					GameObject.DrawSprite((double)GameObject.xe, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
+					GameObject.DrawSprite(GameObject.KnobSprite, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
-						GameObject.DrawSpriteExt((double)GameObject.xe, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
+						GameObject.DrawSpriteExt(GameObject.KnobSprite, 1d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 				}
@@ -2064,7 +2064,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 					GameObject.SetHAlign(1d);
 					GameObject.SetVAlign(1d);
-					GameObject.DrawTextTransformed(ScratchX, ScratchY, (string)MenuTitles.GetCell(ColumnIndex), ScaleFactor, ScaleFactor, 0d);
+					GameObject.DrawTextTransformed(ScratchX, ScratchY, MenuTitles.GetCell(ColumnIndex), ScaleFactor, ScaleFactor, 0d);
 					ScratchX += CellWidth + ColumnGap;
 					ColumnIndex += 1d;
 				}
@@ -2077,7 +2077,7 @@ public sealed class GameScreen2 : GameObject {
 							HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.CellCode));
 						}
 					} else {
-						HealthSum = GameState.StunTimer.GetValue((double)GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
+						HealthSum = GameState.StunTimer.GetValue(GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
 					}
 					if (HealthSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
@@ -2197,12 +2197,12 @@ public sealed class GameScreen2 : GameObject {
 									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
 										GameObject.SetDrawColor(OrangeHighlight);
 										GameObject.SetDrawAlpha(0.5);
-										if (ColumnWide == 0d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+										if (ColumnWide == 0d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
 											GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 											PendingColumnA = ColumnCounter;
 											PendingRowA = RowCounter;
 										}
-										if (ColumnWide == 1d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+										if (ColumnWide == 1d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
 											GameObject.DrawRoundRectangle(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
 											PendingColumnA = ColumnCounter;
 											PendingRowA = RowCounter;
@@ -2270,12 +2270,12 @@ public sealed class GameScreen2 : GameObject {
 									if (GameState.SpawnInterval == 1d && GameState.AggroRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
 										GameObject.SetDrawColor(MagentaHighlight);
 										GameObject.SetDrawAlpha(0.5);
-										if (ColumnWide == 0d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
+										if (ColumnWide == 0d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
 											GameObject.DrawCircle(ScratchX + 32d, ScratchY + 48d, 48d, (DrawFlags)0d);
 											PendingColumnB = ColumnCounter;
 											PendingRowB = RowCounter;
 										}
-										if (ColumnWide == 1d && (bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
+										if (ColumnWide == 1d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d)) {
 											GameObject.DrawRoundRectangle(ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 64d + 48d, ScratchY + 48d + 48d);
 											PendingColumnB = ColumnCounter;
 											PendingRowB = RowCounter;
@@ -2531,9 +2531,9 @@ public sealed class GameScreen2 : GameObject {
 					if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
 						StateSlots.SetCell(SubIndex, (CellValue)26d);
 					}
-					ArgA = (double)StateSlots.GetCell(0d);
-					ArgB = (double)StateSlots.GetCell(1d);
-					ArgC = (double)StateSlots.GetCell(2d);
+					ArgA = StateSlots.GetCell(0d);
+					ArgB = StateSlots.GetCell(1d);
+					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
@@ -2542,18 +2542,18 @@ public sealed class GameScreen2 : GameObject {
 						if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
 							StateSlots.SetCell(SubIndex, (CellValue)26d);
 						}
-						ArgA = (double)StateSlots.GetCell(0d);
-						ArgB = (double)StateSlots.GetCell(1d);
-						ArgC = (double)StateSlots.GetCell(2d);
+						ArgA = StateSlots.GetCell(0d);
+						ArgB = StateSlots.GetCell(1d);
+						ArgC = StateSlots.GetCell(2d);
 						HandlePhase(15d);
 						RetryCount += 1d;
 					}
 				}
 				//special keep positive then trim
 				if (SubIndex == 3d) {
-					ArgA = (double)StateSlots.GetCell(0d);
-					ArgB = (double)StateSlots.GetCell(1d);
-					ArgC = (double)StateSlots.GetCell(2d);
+					ArgA = StateSlots.GetCell(0d);
+					ArgB = StateSlots.GetCell(1d);
+					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					if (StateSlots.GetCell(3d) < (CellValue)0d) {
 						StateSlots.SetCell(3d, (CellValue)(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)));
@@ -2575,9 +2575,9 @@ public sealed class GameScreen2 : GameObject {
 					if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
 						StateSlots.SetCell(SubIndex, (CellValue)0d);
 					}
-					ArgA = (double)StateSlots.GetCell(0d);
-					ArgB = (double)StateSlots.GetCell(1d);
-					ArgC = (double)StateSlots.GetCell(2d);
+					ArgA = StateSlots.GetCell(0d);
+					ArgB = StateSlots.GetCell(1d);
+					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
@@ -2586,18 +2586,18 @@ public sealed class GameScreen2 : GameObject {
 						if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
 							StateSlots.SetCell(SubIndex, (CellValue)0d);
 						}
-						ArgA = (double)StateSlots.GetCell(0d);
-						ArgB = (double)StateSlots.GetCell(1d);
-						ArgC = (double)StateSlots.GetCell(2d);
+						ArgA = StateSlots.GetCell(0d);
+						ArgB = StateSlots.GetCell(1d);
+						ArgC = StateSlots.GetCell(2d);
 						HandlePhase(15d);
 						RetryCount += 1d;
 					}
 				}
 				//special keep positive then trim
 				if (SubIndex == 3d) {
-					ArgA = (double)StateSlots.GetCell(0d);
-					ArgB = (double)StateSlots.GetCell(1d);
-					ArgC = (double)StateSlots.GetCell(2d);
+					ArgA = StateSlots.GetCell(0d);
+					ArgB = StateSlots.GetCell(1d);
+					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					// Moving forward past the last word wraps to 0. An empty table also gives 0.
 					if ((CellValue)GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
@@ -2616,14 +2616,14 @@ public sealed class GameScreen2 : GameObject {
 			} else if (ActiveTab == 1d) {
 				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.AggroRange.GetTextCell(SecondRow, SecondColumn)));
 			} else if (ActiveTab == 3d) {
-				ArgA = (double)StateSlots.GetCell(0d);
-				ArgB = (double)StateSlots.GetCell(1d);
-				ArgC = (double)StateSlots.GetCell(2d);
+				ArgA = StateSlots.GetCell(0d);
+				ArgB = StateSlots.GetCell(1d);
+				ArgC = StateSlots.GetCell(2d);
 				HandlePhase(15d);
 				if (SubModeToggle == 0d) {
-					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 				} else {
-					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, (double)StateSlots.GetCell(3d));
+					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 				}
 				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.GetItem(ItemId));
 			}

@@ -92,10 +92,10 @@ public sealed class SlotMenuScreen : GameObject
 			if (GameState.SpawnInterval == 1)
 			{
 				HitFlag = 0;
-				if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.RespawnDelay - GameState.TurnRate, GameState.ReviveDelay - GameState.MoveSpeed, GameState.RespawnDelay + GameState.TurnRate, GameState.ReviveDelay) == true)
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.RespawnDelay - GameState.TurnRate, GameState.ReviveDelay - GameState.MoveSpeed, GameState.RespawnDelay + GameState.TurnRate, GameState.ReviveDelay) == true)
 				{
 					HitFlag = 1;
-					if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
+					if (GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
 					{
 						GameObject.Navigator.BufferedColDelta = -1;
 						HitFlag = 0;
@@ -112,7 +112,7 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				for (LoopIndex = 0; LoopIndex < SlotCount; LoopIndex++)
 				{
-					if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
+					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
 					{
 						SlotSelected.SetValue(LoopIndex, 1);
 					}
@@ -120,12 +120,12 @@ public sealed class SlotMenuScreen : GameObject
 					// hit areas drift from the drawn slots.
 					CursorX += SlotWidth + SlotGap;
 				}
-				if ((bool)GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
+				if (GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
 				{
 					CursorX = X + SlotOriginX;
 					for (LoopIndex = 0; LoopIndex < SlotCount; LoopIndex++)
 					{
-						if ((bool)GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
+						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, CursorX, CursorY, CursorX + SlotWidth, CursorY + SlotAreaHeight) == true)
 						{
 							SelectedSlot = LoopIndex;
 							GameObject.PlaySound(StringResolver.LookupString(-1904388753));
@@ -147,7 +147,7 @@ public sealed class SlotMenuScreen : GameObject
 			{
 				UpButton = StringResolver.LookupString(-1904387968);
 				DownButton = StringResolver.LookupString(-1904387850);
-				if ((bool)GameObject.CheckButton(0, UpButton, 1) == true)
+				if (GameObject.CheckButton(0, UpButton, 1) == true)
 				{
 					GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 					// Up and down wrap around: stepping below 0 goes to slot 8, stepping above 8
@@ -158,7 +158,7 @@ public sealed class SlotMenuScreen : GameObject
 						SelectedSlot = SlotCount - 1;
 					}
 				}
-				if ((bool)GameObject.CheckButton(0, DownButton, 1) == true)
+				if (GameObject.CheckButton(0, DownButton, 1) == true)
 				{
 					GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 					SelectedSlot++;
@@ -167,7 +167,7 @@ public sealed class SlotMenuScreen : GameObject
 						SelectedSlot = 0;
 					}
 				}
-				if ((bool)GameObject.CheckButton(0, StringResolver.LookupString(-1904386078), 1) == true)
+				if (GameObject.CheckButton(0, StringResolver.LookupString(-1904386078), 1) == true)
 				{
 					if (GameState.IsRunning == 1)
 					{
@@ -191,13 +191,13 @@ public sealed class SlotMenuScreen : GameObject
 				GameState.OverlayPalette.SetColor(0, GameObject.MakeColor(96, 64, 32));
 				GameState.OverlayPalette.SetColor(1, GameObject.MakeColor(128, 96, 64));
 				GameState.OverlayPalette.SetColor(2, GameObject.MakeColor(160, 128, 96));
-				GameObject.DrawSpriteExt((double)(GameObject.wz), 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
-				GameObject.DrawSpriteExt((double)(GameObject.xj), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
-				GameObject.DrawSpriteExt((double)(GameObject.yg), 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
+				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameBackSprite, 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameFrontSprite, 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
 				// Repeats the strip every 128 pixels across the full width given by PoisonRate.
 				for (LoopIndex = 0; LoopIndex < GameState.PoisonRate; LoopIndex += 128)
 				{
-					GameObject.DrawSpriteExt((double)(GameObject.xi), 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
+					GameObject.DrawSpriteExt(GameObject.TopStripSprite, 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
 				}
 				if (GameState.SpawnInterval == 1)
 				{
@@ -205,13 +205,13 @@ public sealed class SlotMenuScreen : GameObject
 					CursorY = GameState.ReviveDelay - (GameState.MoveSpeed / 2);
 					for (LoopIndex = 0; LoopIndex < 8; LoopIndex++)
 					{
-						GameObject.DrawSpriteExt((double)(GameObject.yn), 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
 						CursorX += GameState.Gravity;
 					}
 				}
 				CursorX = BaseX + PanelX;
 				CursorY = BaseY + PanelY;
-				GameObject.DrawSpriteExt((double)(GameObject.wz), 0, CursorX, CursorY + 16, PanelWidth, PanelHeight - 32, 0, PanelColor, 1);
+				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, CursorX, CursorY + 16, PanelWidth, PanelHeight - 32, 0, PanelColor, 1);
 				GameObject.SetDrawColor(PanelColor);
 				GameObject.DrawRoundRectangle(CursorX, CursorY, CursorX + PanelWidth, CursorY + 32);
 				GameObject.DrawRoundRectangle(CursorX, CursorY + PanelHeight - 32, CursorX + PanelWidth, CursorY + PanelHeight);
@@ -221,20 +221,20 @@ public sealed class SlotMenuScreen : GameObject
 					GameObject.DrawPrompt(CursorX + PanelWidth - 16, CursorY + 16, StringResolver.LookupString(-1904389098), string.Empty, 32, 2);
 				}
 				GameObject.DrawBadge(BaseX + GameState.MasterVolume - 32, BaseY + GameState.ReviveDelay + 32, 1, StringResolver.LookupString(-1904390838));
-				GameObject.DrawSpriteExt((double)(GameObject.yj), 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
-				GameObject.DrawSpriteExt((double)(GameObject.xp), 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
+				GameObject.DrawSpriteExt(GameObject.CornerSprite, 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.TiltedPictureSprite, 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 1, 0);
 				if (SelectedSlot == 2)
 				{
-					GameObject.DrawSprite((double)(GameObject.xq), 0, CursorX, CursorY);
+					GameObject.DrawSprite(GameObject.Slot2TitleSprite, 0, CursorX, CursorY);
 				}
 				else if (SelectedSlot == 3)
 				{
-					GameObject.DrawSprite((double)(GameObject.xm), 0, CursorX, CursorY);
+					GameObject.DrawSprite(GameObject.Slot3TitleSprite, 0, CursorX, CursorY);
 				}
 				else if (SelectedSlot == 4 && GameState.IsRunning == 0)
 				{
-					GameObject.DrawSprite((double)(GameObject.xt), 0, CursorX, CursorY);
+					GameObject.DrawSprite(GameObject.Slot4TitleSprite, 0, CursorX, CursorY);
 				}
 				else if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
@@ -258,33 +258,33 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				if (SelectedSlot == 1)
 				{
-					GameObject.DrawSprite((double)(GameObject.xv), 0, CursorX + 16, CursorY + 188 - 3 - 7);
+					GameObject.DrawSprite(GameObject.Slot1PictureSprite, 0, CursorX + 16, CursorY + 188 - 3 - 7);
 				}
 				else if (SelectedSlot == 2)
 				{
-					GameObject.DrawSprite((double)(GameObject.yc), 0, CursorX + (PanelWidth * 0.5) - 360, CursorY + 587.5 - 3);
-					GameObject.DrawSprite((double)(GameObject.xr), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
-					GameObject.DrawSprite((double)(GameObject.xs), 0, CursorX + 16, CursorY + 517 - 3);
+					GameObject.DrawSprite(GameObject.Slot2PictureSpriteA, 0, CursorX + (PanelWidth * 0.5) - 360, CursorY + 587.5 - 3);
+					GameObject.DrawSprite(GameObject.Slot2PictureSpriteB, 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
+					GameObject.DrawSprite(GameObject.Slot2PictureSpriteC, 0, CursorX + 16, CursorY + 517 - 3);
 				}
 				else if (SelectedSlot == 3)
 				{
-					GameObject.DrawSprite((double)(GameObject.xk), 0, CursorX + (PanelWidth * 0.25), CursorY + 587.5 - 3);
-					GameObject.DrawSprite((double)(GameObject.yd), 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
-					GameObject.DrawSprite((double)(GameObject.xl), 0, CursorX + (PanelWidth * 0.75), CursorY + 587.5 - 3);
-					GameObject.DrawSprite((double)(GameObject.xn), 0, CursorX + 16, CursorY + 470 - 3);
+					GameObject.DrawSprite(GameObject.Slot3PictureSpriteA, 0, CursorX + (PanelWidth * 0.25), CursorY + 587.5 - 3);
+					GameObject.DrawSprite(GameObject.Slot3PictureSpriteB, 0, CursorX + (PanelWidth * 0.5), CursorY + 587.5 - 3);
+					GameObject.DrawSprite(GameObject.Slot3PictureSpriteC, 0, CursorX + (PanelWidth * 0.75), CursorY + 587.5 - 3);
+					GameObject.DrawSprite(GameObject.Slot3PictureSpriteD, 0, CursorX + 16, CursorY + 470 - 3);
 				}
 				else if (SelectedSlot == 5 && GameState.IsRunning == 0)
 				{
-					GameObject.DrawSprite((double)(GameObject.xw), 0, CursorX + 16, CursorY + 74 + 240);
+					GameObject.DrawSprite(GameObject.Slot5PictureSprite, 0, CursorX + 16, CursorY + 74 + 240);
 				}
 				else if (SelectedSlot == 6 && GameState.IsRunning == 0)
 				{
-					GameObject.DrawSprite((double)(GameObject.ye), 0, CursorX + 16, CursorY + 74 + 120);
-					GameObject.DrawSprite((double)(GameObject.yf), 0, CursorX + 16, CursorY + 74 + 360 + 6);
+					GameObject.DrawSprite(GameObject.Slot6PictureSpriteA, 0, CursorX + 16, CursorY + 74 + 120);
+					GameObject.DrawSprite(GameObject.Slot6PictureSpriteB, 0, CursorX + 16, CursorY + 74 + 360 + 6);
 				}
 				else if (SelectedSlot == 7 && GameState.IsRunning == 0)
 				{
-					GameObject.DrawSprite((double)(GameObject.xu), 0, CursorX + 16, CursorY + 74 + 96);
+					GameObject.DrawSprite(GameObject.Slot7PictureSprite, 0, CursorX + 16, CursorY + 74 + 96);
 				}
 				if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
@@ -319,7 +319,7 @@ public sealed class SlotMenuScreen : GameObject
 					{
 						ZoomFactor = 2;
 					}
-					GameObject.DrawSpriteExt((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(LoopIndex), GameObject.WhiteColor, 1);
+					GameObject.DrawSpriteExt(GameObject.SlotSprite, 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(LoopIndex), GameObject.WhiteColor, 1);
 					GameObject.DrawTextExtTransformed(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(LoopIndex));
 					CursorX += SlotWidth + SlotGap;
 				}
@@ -337,7 +337,7 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				// The selected slot is drawn again on top at factor 1.5, larger than any hovered
 				// slot.
-				GameObject.DrawSpriteExt((double)(GameObject.xo), 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(SelectedSlot), GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.SlotSprite, 0, CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), SlotWidth / ZoomFactor, SlotAreaHeight / ZoomFactor, SlotScales.GetValue(SelectedSlot), GameObject.WhiteColor, 1);
 				GameObject.DrawTextExtTransformed(CursorX + (SlotWidth / 2), CursorY + (SlotAreaHeight / 2), GameObject.ToText(LoopIndex + 1), -1, 999, LabelScale / ZoomFactor, LabelScale / ZoomFactor, SlotScales.GetValue(SelectedSlot));
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 0, 0);
 			}
