@@ -16,22 +16,22 @@ public sealed class CentreScreen : GameObject
 
 	public override void Initialize()
 	{
-		double columnTop = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2 * GameState.Friction;
+		double columnTop = GameState.CentreY - (GameState.ArrowCount - 1) / 2 * GameState.ArrowSpacingY;
 		Markers = new double[,] {
-			{ GameState.FreezeDuration - GameState.ComboBonus / 2, columnTop, 0, GameState.Friction, 180 },
-			{ GameState.MasterVolume + GameState.ComboBonus / 2, columnTop, 0, GameState.Friction, 0 },
-			{ GameState.RespawnDelay - (GameState.JumpHeight - 1) / 2 * GameState.Gravity, GameState.MusicVolume + GameState.MoveSpeed / 2, GameState.Gravity, 0, 270 }
+			{ GameState.SafeLeft - GameState.ViewMarginX / 2, columnTop, 0, GameState.ArrowSpacingY, 180 },
+			{ GameState.SafeRight + GameState.ViewMarginX / 2, columnTop, 0, GameState.ArrowSpacingY, 0 },
+			{ GameState.CentreX - (GameState.ArrowCount - 1) / 2 * GameState.ArrowSpacingX, GameState.SafeBottom + GameState.ViewMarginY / 2, GameState.ArrowSpacingX, 0, 270 }
 		};
 		Areas = new double[,] {
-			{ GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration },
-			{ GameState.MasterVolume, GameState.AutosaveInterval - GameState.Acceleration, GameState.MasterVolume + GameState.ComboBonus, GameState.AutosaveInterval + GameState.Acceleration },
-			{ GameState.RespawnDelay - GameState.TurnRate, GameState.MusicVolume, GameState.RespawnDelay + GameState.TurnRate, GameState.MusicVolume + GameState.MoveSpeed }
+			{ GameState.SafeLeft - GameState.ViewMarginX, GameState.CentreY - GameState.ArrowReachY, GameState.SafeLeft, GameState.CentreY + GameState.ArrowReachY },
+			{ GameState.SafeRight, GameState.CentreY - GameState.ArrowReachY, GameState.SafeRight + GameState.ViewMarginX, GameState.CentreY + GameState.ArrowReachY },
+			{ GameState.CentreX - GameState.ArrowReachX, GameState.SafeBottom, GameState.CentreX + GameState.ArrowReachX, GameState.SafeBottom + GameState.ViewMarginY }
 		};
 	}
 
 	public override void ProcessInput()
 	{
-		if (GameState.LogFileName == StringResolver.LookupString(-1904386876) && GameState.SaveFolder == StringResolver.LookupString(-1904386876) && GameState.SpawnInterval == 1)
+		if (GameState.TargetScreen == StringResolver.LookupString(-1904386876) && GameState.CurrentScreen == StringResolver.LookupString(-1904386876) && GameState.MouseMode == 1)
 		{
 			for (int marker = 0; marker < 3; marker++)
 			{
@@ -49,11 +49,11 @@ public sealed class CentreScreen : GameObject
 
 	public override void HandlePhase(double phase)
 	{
-		if (phase == 5 && GameState.SpawnInterval == 1 && (GameState.LogFileName == StringResolver.LookupString(-1904386876) || GameState.SaveFolder == StringResolver.LookupString(-1904386876)))
+		if (phase == 5 && GameState.MouseMode == 1 && (GameState.TargetScreen == StringResolver.LookupString(-1904386876) || GameState.CurrentScreen == StringResolver.LookupString(-1904386876)))
 		{
 			for (int marker = 0; marker < 3; marker++)
 			{
-				for (double index = 0; index < GameState.JumpHeight; index++)
+				for (double index = 0; index < GameState.ArrowCount; index++)
 				{
 					DrawSpriteExt(ArrowSprite, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ParticlePalette.GetColor(Hovered.GetValue(marker)), 1);
 				}
@@ -63,7 +63,7 @@ public sealed class CentreScreen : GameObject
 
 	public override void Activate()
 	{
-		if (GameState.GoldRate == 0)
+		if (GameState.SurfaceActive == 0)
 		{
 			HandlePhase(5);
 		}

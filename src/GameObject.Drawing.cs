@@ -460,7 +460,7 @@ public partial class GameObject
 	/// <summary>
 	/// A button prompt: a blank square for the button, then its label in HighlightColor. The
 	/// prompt spans width (or its drawn width when width is -1) and is anchored by halign; while
-	/// the pointer is over it, LanguageCode is its button name.
+	/// the pointer is over it, HoveredButton is its button name.
 	/// </summary>
 	public static void DrawPrompt(double x, double y, string button, string label, double size, double halign, double width)
 	{
@@ -473,7 +473,7 @@ public partial class GameObject
 		DrawText(left + size * 1.25, y, label, size / 99, size / 99, 0, GameState.HighlightColor, 0, 0);
 		if (PointInRectangle(MouseX, MouseY, left, y, left + width, y + size) == true)
 		{
-			GameState.LanguageCode = button;
+			GameState.HoveredButton = button;
 		}
 	}
 
@@ -482,23 +482,23 @@ public partial class GameObject
 	/// </summary>
 	public static void DrawGlyph(double x, double y, double glyph, double scale)
 	{
-		DrawSpritePartExt(GameState.SpawnTimer.GetValue(glyph), 0, GameState.RespawnTimer.GetValue(glyph) * 64, GameState.ShieldTimer.GetValue(glyph) * 64, 64, 64, x, y, scale, scale, GameState.SecondaryColor, DrawAlpha);
+		DrawSpritePartExt(GameState.GlyphSheets.GetValue(glyph), 0, GameState.GlyphColumns.GetValue(glyph) * 64, GameState.GlyphRows.GetValue(glyph) * 64, 64, 64, x, y, scale, scale, GameState.SecondaryColor, DrawAlpha);
 	}
 
 	/// <summary>
 	/// Fills a glyph's entry in the stroke-path store on first use, from the stroke file: one
 	/// line per character, the character, then its strokes separated by "/", each stroke a list
-	/// of x y points in a 100 by 100 box. WorldSize(glyph, 0) is the point count (-199: not
-	/// loaded yet); each point is x, y and 1 where a stroke starts. PatrolTimer is the length of
+	/// of x y points in a 100 by 100 box. StrokePoints(glyph, 0) is the point count (-199: not
+	/// loaded yet); each point is x, y and 1 where a stroke starts. StrokeLengths is the length of
 	/// all strokes, which is also the time their animation takes.
 	/// </summary>
 	public static void LoadStrokes(double glyph)
 	{
-		if (GameState.WorldSize.GetEntry(glyph, 0) != -199)
+		if (GameState.StrokePoints.GetEntry(glyph, 0) != -199)
 		{
 			return;
 		}
-		string character = Chr(GameState.DebuffTimer.GetValue(glyph));
+		string character = Chr(GameState.GlyphCodes.GetValue(glyph));
 		double points = 0;
 		double length = 0;
 		foreach (string line in File.ReadAllLines(DataPath("strokes.txt")))
@@ -512,9 +512,9 @@ public partial class GameObject
 				string[] numbers = stroke.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i + 1 < numbers.Length; i += 2)
 				{
-					GameState.WorldSize.SetEntry(glyph, 1 + points * 3, ToReal(numbers[i]));
-					GameState.WorldSize.SetEntry(glyph, 2 + points * 3, ToReal(numbers[i + 1]));
-					GameState.WorldSize.SetEntry(glyph, 3 + points * 3, i == 0 ? 1 : 0);
+					GameState.StrokePoints.SetEntry(glyph, 1 + points * 3, ToReal(numbers[i]));
+					GameState.StrokePoints.SetEntry(glyph, 2 + points * 3, ToReal(numbers[i + 1]));
+					GameState.StrokePoints.SetEntry(glyph, 3 + points * 3, i == 0 ? 1 : 0);
 					if (i > 0)
 					{
 						length += PointDistance(ToReal(numbers[i - 2]), ToReal(numbers[i - 1]), ToReal(numbers[i]), ToReal(numbers[i + 1]));
@@ -523,8 +523,8 @@ public partial class GameObject
 				}
 			}
 		}
-		GameState.WorldSize.SetEntry(glyph, 0, points);
-		GameState.PatrolTimer.SetValue(glyph, Math.Round(length));
+		GameState.StrokePoints.SetEntry(glyph, 0, points);
+		GameState.StrokeLengths.SetValue(glyph, Math.Round(length));
 	}
 
 	public static void DrawPath(double glyph, double x, double y, double size)
@@ -544,14 +544,14 @@ public partial class GameObject
 		}
 		LoadStrokes(glyph);
 		double scale = size / 100;
-		for (double point = 1; point < GameState.WorldSize.GetEntry(glyph, 0) && time > 0; point++)
+		for (double point = 1; point < GameState.StrokePoints.GetEntry(glyph, 0) && time > 0; point++)
 		{
-			if (GameState.WorldSize.GetEntry(glyph, 3 + point * 3) == 1)
+			if (GameState.StrokePoints.GetEntry(glyph, 3 + point * 3) == 1)
 			{
 				continue;
 			}
-			Vector2 start = new Vector2((float)GameState.WorldSize.GetEntry(glyph, point * 3 - 2), (float)GameState.WorldSize.GetEntry(glyph, point * 3 - 1));
-			Vector2 end = new Vector2((float)GameState.WorldSize.GetEntry(glyph, point * 3 + 1), (float)GameState.WorldSize.GetEntry(glyph, point * 3 + 2));
+			Vector2 start = new Vector2((float)GameState.StrokePoints.GetEntry(glyph, point * 3 - 2), (float)GameState.StrokePoints.GetEntry(glyph, point * 3 - 1));
+			Vector2 end = new Vector2((float)GameState.StrokePoints.GetEntry(glyph, point * 3 + 1), (float)GameState.StrokePoints.GetEntry(glyph, point * 3 + 2));
 			float length = Vector2.Distance(start, end);
 			if (time < length)
 			{

@@ -177,16 +177,16 @@ public partial class GameObject
 	/// </summary>
 	public static void ShowFrame(string name, double width, double height)
 	{
-		GameState.PoisonRate = width;
-		GameState.BurnRate = height;
-		GameState.FreezeDuration = 64;
-		GameState.ReviveDelay = 36;
-		GameState.MasterVolume = width - 64;
-		GameState.MusicVolume = height - 36;
-		GameState.InputDeadzone = width - 128;
-		GameState.VibrationStrength = height - 72;
-		GameState.RespawnDelay = width / 2;
-		GameState.AutosaveInterval = height / 2;
+		GameState.FrameWidth = width;
+		GameState.FrameHeight = height;
+		GameState.SafeLeft = 64;
+		GameState.SafeTop = 36;
+		GameState.SafeRight = width - 64;
+		GameState.SafeBottom = height - 36;
+		GameState.SafeWidth = width - 128;
+		GameState.SafeHeight = height - 72;
+		GameState.CentreX = width / 2;
+		GameState.CentreY = height / 2;
 	}
 
 	public static void SetDisplayMode(double mode, double width, double height, double frequency)
@@ -532,12 +532,12 @@ public partial class GameObject
 
 	public static double GlyphIndex(double code)
 	{
-		return GameState.CellSize.GetCell(IntDiv(code, 32000), Mod(code, 32000));
+		return GameState.GlyphSlots.GetCell(IntDiv(code, 32000), Mod(code, 32000));
 	}
 
 	public static double GlyphKind(double glyph)
 	{
-		return GameState.BuffTimer.GetValue(glyph);
+		return GameState.GlyphKinds.GetValue(glyph);
 	}
 
 	/// <summary>
@@ -545,11 +545,11 @@ public partial class GameObject
 	/// </summary>
 	public static string PairReading(double first, double second)
 	{
-		for (double index = 0; index < ListSize(GameState.TrailLength); index++)
+		for (double index = 0; index < ListSize(GameState.PairFirsts); index++)
 		{
-			if (ListGet(GameState.TrailLength, index) == (CellValue)first && ListGet(GameState.RecoilForce, index) == (CellValue)second)
+			if (ListGet(GameState.PairFirsts, index) == (CellValue)first && ListGet(GameState.PairSeconds, index) == (CellValue)second)
 			{
-				return ListGet(GameState.KnockbackForce, index);
+				return ListGet(GameState.PairReadings, index);
 			}
 		}
 		return string.Empty;

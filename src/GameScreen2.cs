@@ -297,7 +297,7 @@ public sealed class GameScreen2 : GameObject {
 
 	public double ArcY;
 
-	public double HealthSum;
+	public double StrokeSum;
 
 	public double ButtonSpan;
 
@@ -403,7 +403,7 @@ public sealed class GameScreen2 : GameObject {
 		ModeLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904402932));
 		ModeLabels.SetCell(1d, (CellValue)StringResolver.LookupString(-1904402842));
 		// The key labels for gamepad and keyboard swap the left/right and up/down bindings. The
-		// layout is chosen by LootChance.
+		// layout is chosen by KeyLayout.
 		KeyLeftLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387880));
 		KeyRightLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387807));
 		KeyUpLabels.SetCell(0d, (CellValue)StringResolver.LookupString(-1904387968));
@@ -452,7 +452,7 @@ public sealed class GameScreen2 : GameObject {
 		TileColors.SetColor(8d, OrangeColor);
 		TileColors.SetColor(9d, MagentaColor);
 		ColumnCount = 4d;
-		PanelWidth = GameState.InputDeadzone - 128d - 64d;
+		PanelWidth = GameState.SafeWidth - 128d - 64d;
 		CellHeightBase = 96d;
 		ColumnGap = 0d;
 		PanelWidth -= 128d;
@@ -461,8 +461,8 @@ public sealed class GameScreen2 : GameObject {
 		CellWidth = (PanelWidth - (ColumnCount - 1d) * ColumnGap) / 4d;
 		CellHeight = CellHeightBase;
 		// Set Pad
-		CellCenterX = GameState.FreezeDuration + CellWidth / 2d + 64d + 32d + 64d;
-		CellCenterY = GameState.ReviveDelay + CellHeight / 2d;
+		CellCenterX = GameState.SafeLeft + CellWidth / 2d + 64d + 32d + 64d;
+		CellCenterY = GameState.SafeTop + CellHeight / 2d;
 		Scale256 = 256d;
 		// 0.00390625 is 1/256. It turns pixel sizes into scale factors for 256-pixel sprites.
 		ScaleFactor = 0.00390625;
@@ -511,11 +511,11 @@ public sealed class GameScreen2 : GameObject {
 		MenuTitles.SetCell(3d, (CellValue)StringResolver.LookupString(-1904391936));
 		// action menu
 		ActiveTab = 0d;
-		MenuOriginX = GameState.FreezeDuration + 24d;
+		MenuOriginX = GameState.SafeLeft + 24d;
 		MenuOriginY = 236d;
 		ChosenColumn = 0d;
 		ChosenRow = 0d;
-		MenuOriginX2 = GameState.FreezeDuration + 24d;
+		MenuOriginX2 = GameState.SafeLeft + 24d;
 		MenuOriginY2 = 236d;
 		SecondColumn = 0d;
 		SecondRow = 0d;
@@ -535,12 +535,12 @@ public sealed class GameScreen2 : GameObject {
 		ScrollOffset = 0d;
 		ScrollCursor = 0d;
 		CursorY = 0d;
-		ColorOptionA = GameState.ParticleRate;
-		ColorOptionB = GameState.ParticleLifetime;
+		ColorOptionA = GameState.KanjiOrderA;
+		ColorOptionB = GameState.KanjiOrderB;
 		ColorChoice = ColorOptionA;
 		ScrollStepA = 0d;
 		ScrollStepB = 0d;
-		MenuOriginX = GameState.FreezeDuration + 24d;
+		MenuOriginX = GameState.SafeLeft + 24d;
 		MenuOriginY = 236d;
 		ListX = MenuOriginX + 64d + 56d;
 		ListY = MenuOriginY + 32d + 16d;
@@ -550,22 +550,22 @@ public sealed class GameScreen2 : GameObject {
 		PanelWidthScaled = TileCount * ItemWidth;
 		// the chars
 		TrackX = ListX - 48d;
-		TrackY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72);
-		ScrollSpeed = PanelWidthScaled / GameState.CameraOffsetX * TileSpan;
+		TrackY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.72);
+		ScrollSpeed = PanelWidthScaled / GameState.KanjiCount * TileSpan;
 		PaddingA = 48d;
 		SpinAngle = GameObject.RandomRange(360d);
 		TrackX = 352d;
-		TrackY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72);
+		TrackY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.72);
 		PanelWidthScaled = 1280d;
-		MarginA = GameState.RespawnDelay + 512d;
-		MarginB = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
+		MarginA = GameState.CentreX + 512d;
+		MarginB = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855) + 80d;
 		// the options
 		GridSize = 9d;
 		GridGap = 48d;
 		GridStride = 96d;
 		ListGap = 48d;
 		PageStep = 624d;
-		MenuOriginX = GameState.FreezeDuration + 16d;
+		MenuOriginX = GameState.SafeLeft + 16d;
 		MenuOriginY = 220d;
 		MenuOriginX2 = MenuOriginX;
 		MenuOriginY2 = MenuOriginY;
@@ -596,7 +596,7 @@ public sealed class GameScreen2 : GameObject {
 		TrackLength = 1240d;
 		// TrackStep is the slider spacing for the tile grid, with one stop per column of TileSize
 		// entries.
-		TrackStep = TrackLength / GameObject.Ceiling(GameState.CameraOffsetX / TileSize);
+		TrackStep = TrackLength / GameObject.Ceiling(GameState.KanjiCount / TileSize);
 		PendingColumnA = -1d;
 		PendingRowA = -1d;
 		PendingColumnB = -1d;
@@ -665,16 +665,16 @@ public sealed class GameScreen2 : GameObject {
 	}
 
 	/// <summary>
-	/// Handles mouse input when SpawnInterval is 1, and keyboard or gamepad input otherwise. It
+	/// Handles mouse input when MouseMode is 1, and keyboard or gamepad input otherwise. It
 	/// runs only when both state strings match.
 	/// </summary>
 	public override void ProcessInput() {
-		if (GameState.LogFileName == StringResolver.LookupString(-1904386768) && GameState.SaveFolder == StringResolver.LookupString(-1904386768)) {
+		if (GameState.TargetScreen == StringResolver.LookupString(-1904386768) && GameState.CurrentScreen == StringResolver.LookupString(-1904386768)) {
 			// PressTimer is -1 when idle and counts up while a stroke animation plays.
 			if (PressTimer != -1) {
-				PressTimer += GameState.MaxFrameSkip;
+				PressTimer += GameState.StrokeSpeed;
 			}
-			if (GameState.SpawnInterval == 1d) {
+			if (GameState.MouseMode == 1d) {
 				// A press inside the back button area arms it, and a press on the next frame
 				// triggers it.
 				if (GameObject.MouseDown(GameObject.MouseLeft) && ClickArmed == 1d) {
@@ -685,7 +685,7 @@ public sealed class GameScreen2 : GameObject {
 				} else {
 					ClickArmed = 0d;
 					if (GameObject.MouseDown(GameObject.MouseLeft) == 0) {
-						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.FreezeDuration - GameState.ComboBonus, GameState.AutosaveInterval - GameState.Acceleration, GameState.FreezeDuration, GameState.AutosaveInterval + GameState.Acceleration)) {
+						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.SafeLeft - GameState.ViewMarginX, GameState.CentreY - GameState.ArrowReachY, GameState.SafeLeft, GameState.CentreY + GameState.ArrowReachY)) {
 							ClickArmed = 1d;
 						}
 					}
@@ -694,16 +694,16 @@ public sealed class GameScreen2 : GameObject {
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
 				} else if (GameObject.MouseDown(GameObject.MouseLeft)) {
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386054)) {
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386054)) {
 						GameObject.MousePressed(GameObject.MouseLeft, 1d);
 						HandlePhase(14d);
 					}
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386062)) {
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386062)) {
 						GameObject.MousePressed(GameObject.MouseLeft, 1d);
 						GameObject.PlaySound(StringResolver.LookupString(-1904386750));
 						PressTimer = 1d;
 					}
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386078)) {
 						if (ActiveTab == 2d) {
 							GameObject.MousePressed(GameObject.MouseLeft, 1d);
 							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
@@ -724,7 +724,7 @@ public sealed class GameScreen2 : GameObject {
 							}
 						}
 					}
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386166)) {
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386166)) {
 						GameObject.MousePressed(GameObject.MouseLeft, 1d);
 						GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 						SubModeToggle += 1d;
@@ -850,16 +850,16 @@ public sealed class GameScreen2 : GameObject {
 							}
 							// If the target column has fewer rows, this moves up past empty cells.
 							// It tries at most twice.
-							if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+							if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 								ChosenRow -= 1d;
 							}
-							if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+							if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 								ChosenRow -= 1d;
 							}
-							if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
-							if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+							if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 								SecondRow -= 1d;
 							}
 							return;
@@ -923,7 +923,7 @@ public sealed class GameScreen2 : GameObject {
 				}
 				if (ActiveTab == 2d) {
 					ScrollDelta = 0d;
-					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
+					ScratchX = TrackX + TrackLength / (GameState.KanjiCount / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
 					ScratchY = OriginY + TrackY;
 					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
@@ -941,7 +941,7 @@ public sealed class GameScreen2 : GameObject {
 								BestIndex = -1d;
 								BestDistance = 9999d;
 								LoopIndex = 0d;
-								while (LoopIndex < GameObject.Ceiling(GameState.CameraOffsetX / TileSize)) {
+								while (LoopIndex < GameObject.Ceiling(GameState.KanjiCount / TileSize)) {
 									if (GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + TrackStep * LoopIndex, 0d) < BestDistance) {
 										BestDistance = GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + TrackStep * LoopIndex, 0d);
 										BestIndex = LoopIndex;
@@ -968,7 +968,7 @@ public sealed class GameScreen2 : GameObject {
 					HandlePhase(12d);
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078)) {
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386078)) {
 						if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388867));
 							CheckTrialPurchase();
@@ -1013,8 +1013,8 @@ public sealed class GameScreen2 : GameObject {
 					} else {
 						HoverLatch = 0d;
 					}
-					InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
-					InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
+					InfoX = OriginX + GameState.SafeLeft + 320d + 48d;
+					InfoY = OriginY + GameState.CentreY - 64d - GameObject.Floor(224d) + 24d;
 					if (PendingSlot != -1d) {
 						if (HoverLatch == 0d) {
 							if (GameObject.MousePressed(GameObject.MouseLeft, 1d)) {
@@ -1084,7 +1084,7 @@ public sealed class GameScreen2 : GameObject {
 				return;
 			}
 			//Main Menu
-			if (GameObject.CheckButton(0d, KeyLeftLabels.GetCell(GameState.LootChance), 1d)) {
+			if (GameObject.CheckButton(0d, KeyLeftLabels.GetCell(GameState.KeyLayout), 1d)) {
 				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab -= 1d;
@@ -1092,7 +1092,7 @@ public sealed class GameScreen2 : GameObject {
 					ActiveTab = 3d;
 				}
 			}
-			if (GameObject.CheckButton(0d, KeyRightLabels.GetCell(GameState.LootChance), 1d)) {
+			if (GameObject.CheckButton(0d, KeyRightLabels.GetCell(GameState.KeyLayout), 1d)) {
 				GameObject.PlaySound(StringResolver.LookupString(-1904388753));
 				PressTimer = -1d;
 				ActiveTab += 1d;
@@ -1110,19 +1110,19 @@ public sealed class GameScreen2 : GameObject {
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow -= 1d;
 					}
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow -= 1d;
 					}
 					if (ChosenRow < 0d) {
 						ChosenRow = 4d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenColumn = SavedColumn;
 						ChosenRow = SavedRow;
 					}
@@ -1135,19 +1135,19 @@ public sealed class GameScreen2 : GameObject {
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow += 1d;
 					}
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenRow += 1d;
 					}
 					if (ChosenRow > 4d) {
 						ChosenRow = 0d;
 					}
-					if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+					if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 						ChosenColumn = SavedColumn;
 						ChosenRow = SavedRow;
 					}
@@ -1183,19 +1183,19 @@ public sealed class GameScreen2 : GameObject {
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow -= 1d;
 					}
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow -= 1d;
 					}
 					if (SecondRow < 0d) {
 						SecondRow = 4d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondColumn = SavedSecondColumn;
 						SecondRow = SavedSecondRow;
 					}
@@ -1208,19 +1208,19 @@ public sealed class GameScreen2 : GameObject {
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow += 1d;
 					}
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondRow += 1d;
 					}
 					if (SecondRow > 4d) {
 						SecondRow = 0d;
 					}
-					if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+					if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 						SecondColumn = SavedSecondColumn;
 						SecondRow = SavedSecondRow;
 					}
@@ -1271,14 +1271,14 @@ public sealed class GameScreen2 : GameObject {
 						}
 					} else {
 						//left
-						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.KeyLayout), 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							PressTimer = -1d;
 							// Left and right move a full page of TileCount columns at a time.
 							ScrollDelta -= TileCount;
 						} else {
 							//right
-							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.KeyLayout), 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								PressTimer = -1d;
 								ScrollDelta += TileCount;
@@ -1351,13 +1351,13 @@ public sealed class GameScreen2 : GameObject {
 							SubIndex = 0d;
 						}
 					} else {
-						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.LootChance), 1d)) {
+						if (GameObject.CheckButton(0d, KeyUpLabels.GetCell(GameState.KeyLayout), 1d)) {
 							GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 							if (SubIndex == 3d) {
 								ScrollDelta -= 7d;
 							}
 						} else {
-							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.LootChance), 1d)) {
+							if (GameObject.CheckButton(0d, KeyDownLabels.GetCell(GameState.KeyLayout), 1d)) {
 								GameObject.PlaySound(StringResolver.LookupString(-1904388856));
 								if (SubIndex == 3d) {
 									ScrollDelta += 7d;
@@ -1429,7 +1429,7 @@ public sealed class GameScreen2 : GameObject {
 				RowCounter = 0d;
 				while (RowCounter < TileSize) {
 					ArgA = ScrollOffset + ColumnCounter * TileSize + RowCounter;
-					if (ArgA < GameState.CameraOffsetX) {
+					if (ArgA < GameState.KanjiCount) {
 						TileId = GameObject.ListGet(ColorChoice, ArgA);
 						ScratchX = OriginX + ListX + ColumnCounter * ItemWidth;
 						ScratchY = OriginY + ListY + RowCounter * ItemHeight;
@@ -1442,9 +1442,9 @@ public sealed class GameScreen2 : GameObject {
 							ReturnY = ScratchY;
 							HalfSize = 60d;
 							SelectedTileId = TileId;
-							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId) + 8d));
+							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(TileId) + 8d));
 						} else {
-							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
+							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(TileId)));
 						}
 						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
 							// Hovering over a tile marks it as pending for a click. While the
@@ -1452,11 +1452,11 @@ public sealed class GameScreen2 : GameObject {
 							if (HoverLatch == 0d) {
 								PendingTileA = ColumnCounter;
 								PendingTileB = RowCounter;
-								GameObject.SetDrawColor(GameState.UiPalette.GetColor(GameState.BuffTimer.GetValue(TileId)));
+								GameObject.SetDrawColor(GameState.UiPalette.GetColor(GameState.GlyphKinds.GetValue(TileId)));
 							}
 						}
 						GameObject.DrawCircle(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
-						GameObject.DrawSpritePartExt(GameState.SpawnTimer.GetValue(TileId), 0d, GameState.RespawnTimer.GetValue(TileId) * 64d, GameState.ShieldTimer.GetValue(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
+						GameObject.DrawSpritePartExt(GameState.GlyphSheets.GetValue(TileId), 0d, GameState.GlyphColumns.GetValue(TileId) * 64d, GameState.GlyphRows.GetValue(TileId) * 64d, 64d, 64d, ScratchX - 32, ScratchY - 32d, 1d, 1d, GameObject.BlackColor, 1d);
 					}
 					//next
 					RowCounter += 1d;
@@ -1466,7 +1466,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// If no tile was under the cursor, SelectedTileId is still -1 and ReturnX and ReturnY
 			// keep their earlier values.
-			GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.BuffTimer.GetValue(SelectedTileId) + 8d));
+			GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(SelectedTileId) + 8d));
 			GameObject.DrawCircle(ReturnX, ReturnY, 60d, (DrawFlags)0d);
 			GameObject.DrawPath(SelectedTileId, ReturnX - 48d, ReturnY - 48d, 96d);
 			if (ColorChoice == ColorOptionA) {
@@ -1474,15 +1474,15 @@ public sealed class GameScreen2 : GameObject {
 			} else {
 				ArgA = 1d;
 			}
-			if (GameState.SpawnInterval == 1d) {
-				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
+			if (GameState.MouseMode == 1d) {
+				GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386078), MenuLabelsAlt.GetCell(ArgA), 32d, 0d);
 			} else {
-				GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), MenuLabels.GetCell(ArgA), 32d, 0d);
+				GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386078), MenuLabels.GetCell(ArgA), 32d, 0d);
 			}
 			//set pic2
 			PanelSize = 160d;
-			ScratchX = OriginX + GameState.RespawnDelay - 524d;
-			ScratchY = OriginY + GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855);
+			ScratchX = OriginX + GameState.CentreX - 524d;
+			ScratchY = OriginY + GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855);
 			GameState.PrimaryColor = GameObject.BlackColor;
 			// While PressTimer runs, the stroke animation plays up to that time; otherwise the
 			// full path is drawn.
@@ -1494,15 +1494,15 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
 			// This measures the label's width at the text scale. If it fits in the panel it is
 			// drawn centred; if not, it is drawn left-aligned from the panel edge.
-			ArgA = GameObject.StringWidth(GameState.CooldownTimer.GetItem(SelectedTileId)) * 0.32323232323232326;
+			ArgA = GameObject.StringWidth(GameState.Captions.GetItem(SelectedTileId)) * 0.32323232323232326;
 			if (ArgA < PanelSize) {
 				GameObject.SetHAlign(1d);
-				GameObject.DrawTextSized(ScratchX, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
+				GameObject.DrawTextSized(ScratchX, ScratchY + PanelSize / 2d, GameState.Captions.GetItem(SelectedTileId), 32d);
 			} else {
-				GameObject.DrawTextSized(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.CooldownTimer.GetItem(SelectedTileId), 32d);
+				GameObject.DrawTextSized(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.Captions.GetItem(SelectedTileId), 32d);
 			}
 			GameObject.SetHAlign(1d);
-			GameObject.DrawTextSized(OriginX + GameState.RespawnDelay, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.BuffTimer.GetValue(SelectedTileId)), 32d);
+			GameObject.DrawTextSized(OriginX + GameState.CentreX, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.GlyphKinds.GetValue(SelectedTileId)), 32d);
 			GameObject.SetHAlign(0d);
 			GameObject.SetVAlign(0d);
 			ReturnX = ScratchX + PanelSize / 2d;
@@ -1587,17 +1587,17 @@ public sealed class GameScreen2 : GameObject {
 			//const
 			if (GameState.IsRunning == 1) {
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-				GameObject.DrawTextSized(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 288d + 4d - 24d, GameState.TextureFolder, 32d);
-				GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, OriginY + GameState.AutosaveInterval - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
+				GameObject.DrawTextSized(OriginX + GameState.CentreX, OriginY + GameState.CentreY - 288d + 4d - 24d, GameState.TextureFolder, 32d);
+				GameObject.DrawPrompt(OriginX + GameState.CentreX, OriginY + GameState.CentreY - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
 				return;
 			}
-			SubmenuX = OriginX + GameState.FreezeDuration + 48d + 48d;
-			SubmenuY = OriginY + GameState.AutosaveInterval - 64d - GridGap * GameObject.Floor(GridSize / 2d) - GridGap / 2d + 24d;
-			InfoX = OriginX + GameState.FreezeDuration + 320d + 48d;
-			InfoY = OriginY + GameState.AutosaveInterval - 64d - GameObject.Floor(224d) + 24d;
-			GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386078), SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
-			if (GameState.SpawnInterval == 0d && ModeToggle == 0d) {
-				GameObject.DrawPrompt(OriginX + GameState.RespawnDelay - 24d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+			SubmenuX = OriginX + GameState.SafeLeft + 48d + 48d;
+			SubmenuY = OriginY + GameState.CentreY - 64d - GridGap * GameObject.Floor(GridSize / 2d) - GridGap / 2d + 24d;
+			InfoX = OriginX + GameState.SafeLeft + 320d + 48d;
+			InfoY = OriginY + GameState.CentreY - 64d - GameObject.Floor(224d) + 24d;
+			GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386078), SubmenuTitles.GetCell(ModeToggle), 32d, 0d);
+			if (GameState.MouseMode == 0d && ModeToggle == 0d) {
+				GameObject.DrawPrompt(OriginX + GameState.CentreX - 24d, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
 			}
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 1d);
 			SubmenuGap = ListGap;
@@ -1709,7 +1709,7 @@ public sealed class GameScreen2 : GameObject {
 				} else {
 					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, LoopIndex);
 				}
-				if (GameState.SpawnInterval == 1d) {
+				if (GameState.MouseMode == 1d) {
 					// When the mouse is over a row other than the selected one, that row is marked
 					// as the pending click target.
 					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 24d, ScratchY + 4d, ScratchX + 512d + 512d + 192d, ScratchY + 4d + 48d + 8d)) {
@@ -1723,7 +1723,7 @@ public sealed class GameScreen2 : GameObject {
 					}
 				}
 				if (StateSlots.GetCell(3d) == (CellValue)(LoopIndex)) {
-					if (SubIndex == 3d || GameState.SpawnInterval == 1d) {
+					if (SubIndex == 3d || GameState.MouseMode == 1d) {
 						GameObject.SetDrawAlpha(1d);
 					} else {
 						GameObject.SetDrawAlpha(0.5);
@@ -1735,7 +1735,7 @@ public sealed class GameScreen2 : GameObject {
 					GameObject.SetDrawAlpha(1d);
 				}
 				GameObject.SetDrawColor(GameObject.BlackColor);
-				GameObject.DrawTextSized(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.EventTimer.GetItem(ItemId), 32d);
+				GameObject.DrawTextSized(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.Headwords.GetItem(ItemId), 32d);
 				if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
 					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.TooltipSize.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
@@ -1762,17 +1762,17 @@ public sealed class GameScreen2 : GameObject {
 				//next
 				LoopIndex += 1d;
 			}
-			ScratchX = OriginX + GameState.RespawnDelay + GameState.InputDeadzone / 3.2;
-			ScratchY = OriginY + GameState.ReviveDelay + 128d;
+			ScratchX = OriginX + GameState.CentreX + GameState.SafeWidth / 3.2;
+			ScratchY = OriginY + GameState.SafeTop + 128d;
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			// Shows the position as "n / count". The position is 1-based.
 			GameObject.DrawTextSized(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
-			ScratchX = OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3.2;
-			if (GameState.SpawnInterval == 1d) {
+			ScratchX = OriginX + GameState.CentreX - GameState.SafeWidth / 3.2;
+			if (GameState.MouseMode == 1d) {
 				GameObject.DrawTextSized(ScratchX, ScratchY, HudTitle, 32d);
 			}
-			ScratchX = OriginX + GameState.FreezeDuration + 128d;
-			GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, ScratchY, StringResolver.LookupString(-1904386166), ModeLabels.GetCell(SubModeToggle), 32d, 1d);
+			ScratchX = OriginX + GameState.SafeLeft + 128d;
+			GameObject.DrawPrompt(OriginX + GameState.CentreX, ScratchY, StringResolver.LookupString(-1904386166), ModeLabels.GetCell(SubModeToggle), 32d, 1d);
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			if (SubModeToggle == 0d) {
 				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
@@ -1788,16 +1788,16 @@ public sealed class GameScreen2 : GameObject {
 			DetailRightX = 1280d;
 			DetailBottomY = 938d;
 			CommandX = 640d;
-			CommandY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
+			CommandY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855) + 80d;
 			ScratchX = OriginX + CommandX;
 			ScratchY = OriginY + CommandY;
-			if (GameState.SpawnInterval == 0d) {
+			if (GameState.MouseMode == 0d) {
 				if (ModeToggle == 0d) {
-					GameObject.DrawTextSized(ScratchX, ScratchY, GameState.WeatherTimer.GetItem(ItemId), 32d);
+					GameObject.DrawTextSized(ScratchX, ScratchY, GameState.WordSounds.GetItem(ItemId), 32d);
 				}
 			} else {
 				if (ModeToggle == 0d) {
-					GameObject.DrawPrompt(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WeatherTimer.GetItem(ItemId), 32d, 1d, 576d);
+					GameObject.DrawPrompt(ScratchX, ScratchY, StringResolver.LookupString(-1904386054), GameState.WordSounds.GetItem(ItemId), 32d, 1d, 576d);
 				}
 			}
 			TextLength = 0d;
@@ -1833,9 +1833,9 @@ public sealed class GameScreen2 : GameObject {
 					// placed between the two glyphs; if not, the glyph's own reading is used.
 					GlyphText = GameObject.PairReading(GameState.InventorySize.GetCell(ItemId, ColumnCounter), GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d));
 					if (GlyphText == string.Empty) {
-						GlyphText = GameState.CooldownTimer.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
+						GlyphText = GameState.Captions.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
 						if (GlyphText == StringResolver.LookupString(-1904393412)) {
-							GlyphText = GameObject.SubString(GameState.CooldownTimer.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d)), 1d, 1d);
+							GlyphText = GameObject.SubString(GameState.Captions.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d)), 1d, 1d);
 						}
 					} else {
 						TextOffsetX = ColumnSpacing / 2d;
@@ -1846,7 +1846,7 @@ public sealed class GameScreen2 : GameObject {
 						}
 					}
 				}
-				RunningWidth += GameState.PatrolTimer.GetValue(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
+				RunningWidth += GameState.StrokeLengths.GetValue(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
 				ColumnCounter += 1d;
 			}
 			TextLength = 0d;
@@ -1880,7 +1880,7 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.SetBlendMode(GameObject.BlendNormal);
 			if (GameState.IsActive == 1) {
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
-				GameObject.DrawTextSized(OriginX, OriginY + GameState.BurnRate - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
+				GameObject.DrawTextSized(OriginX, OriginY + GameState.FrameHeight - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
 			}
 		}
 		// Draws the whole screen. It also clears every pending click target, and the draw code
@@ -1890,7 +1890,7 @@ public sealed class GameScreen2 : GameObject {
 			OriginY = Y;
 			// This uses || where ProcessInput uses &&, so this screen can draw in states where it
 			// ignores input.
-			if (GameState.LogFileName == StringResolver.LookupString(-1904386768) || GameState.SaveFolder == StringResolver.LookupString(-1904386768)) {
+			if (GameState.TargetScreen == StringResolver.LookupString(-1904386768) || GameState.CurrentScreen == StringResolver.LookupString(-1904386768)) {
 				PendingColumnA = -1d;
 				PendingRowA = -1d;
 				PendingColumnB = -1d;
@@ -1901,24 +1901,24 @@ public sealed class GameScreen2 : GameObject {
 				//set bg color
 				ShadowColor = GameState.BorderColor;
 				ShadowEdgeColor = GameState.BackgroundColor;
-				GameObject.DrawGradient(OriginX, OriginY, OriginX + GameState.PoisonRate, OriginY + GameState.BurnRate, ShadowColor, ShadowColor, ShadowEdgeColor, ShadowEdgeColor, 0d);
+				GameObject.DrawGradient(OriginX, OriginY, OriginX + GameState.FrameWidth, OriginY + GameState.FrameHeight, ShadowColor, ShadowColor, ShadowEdgeColor, ShadowEdgeColor, 0d);
 				//draw splash
 				ScaleFactor = 0.32323232323232326;
-				GameObject.DrawBadge(OriginX + GameState.MasterVolume - 32d, OriginY + GameState.ReviveDelay + 32d, 2d, StringResolver.LookupString(-1904390838));
+				GameObject.DrawBadge(OriginX + GameState.SafeRight - 32d, OriginY + GameState.SafeTop + 32d, 2d, StringResolver.LookupString(-1904390838));
 				if (GameState.CameraZoom == 1d) {
-					if (GameState.LootChance == 0d) {
-						if (GameState.SpawnInterval == 0d) {
-							GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+					if (GameState.KeyLayout == 0d) {
+						if (GameState.MouseMode == 0d) {
+							GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + GameState.SafeTop + 24d, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
 						}
-						if (GameState.SpawnInterval == 0d) {
-							GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + GameState.ReviveDelay + 24d, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+						if (GameState.MouseMode == 0d) {
+							GameObject.DrawPrompt(OriginX + GameState.SafeRight, OriginY + GameState.SafeTop + 24d, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
 						}
 					} else {
-						if (GameState.SpawnInterval == 0d) {
-							GameObject.DrawPrompt(OriginX + GameState.FreezeDuration + 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+						if (GameState.MouseMode == 0d) {
+							GameObject.DrawPrompt(OriginX + GameState.SafeLeft + 64d, OriginY + GameState.SafeTop + 32d + 32d, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
 						}
-						if (GameState.SpawnInterval == 0d) {
-							GameObject.DrawPrompt(OriginX + GameState.MasterVolume - 64d, OriginY + GameState.ReviveDelay + 32d + 32d, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+						if (GameState.MouseMode == 0d) {
+							GameObject.DrawPrompt(OriginX + GameState.SafeRight - 64d, OriginY + GameState.SafeTop + 32d + 32d, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
 						}
 					}
 				}
@@ -1929,54 +1929,54 @@ public sealed class GameScreen2 : GameObject {
 					X = X;
 				} else {
 					if (ActiveTab >= 2d) {
-						ScratchY = GameState.ReviveDelay + 127d;
-						if (GameState.LootChance == 1d) {
-							if (GameState.SpawnInterval == 0d) {
-								GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
+						ScratchY = GameState.SafeTop + 127d;
+						if (GameState.KeyLayout == 1d) {
+							if (GameState.MouseMode == 0d) {
+								GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + ScratchY, StringResolver.LookupString(-1904389063), string.Empty, 32d, 0d);
 							}
-							if (GameState.SpawnInterval == 0d) {
-								GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
+							if (GameState.MouseMode == 0d) {
+								GameObject.DrawPrompt(OriginX + GameState.SafeRight, OriginY + ScratchY, StringResolver.LookupString(-1904389088), string.Empty, 32d, 2d);
 							}
 						} else {
-							if (GameState.SpawnInterval == 0d) {
-								GameObject.DrawPrompt(OriginX + GameState.FreezeDuration, OriginY + ScratchY, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
+							if (GameState.MouseMode == 0d) {
+								GameObject.DrawPrompt(OriginX + GameState.SafeLeft, OriginY + ScratchY, StringResolver.LookupString(-1904389073), string.Empty, 32d, 0d);
 							}
-							if (GameState.SpawnInterval == 0d) {
-								GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + ScratchY, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
+							if (GameState.MouseMode == 0d) {
+								GameObject.DrawPrompt(OriginX + GameState.SafeRight, OriginY + ScratchY, StringResolver.LookupString(-1904389098), string.Empty, 32d, 2d);
 							}
 						}
 					}
 				}
 				ScratchX = OriginX + 0d;
-				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16d;
+				ScratchY = OriginY + GameState.SafeTop + GameState.SafeHeight * 0.75 - 16d;
 				GameObject.DrawSprite(GameObject.StripSprite, 0d, ScratchX, ScratchY);
-				ScratchX = OriginX + GameState.RespawnDelay;
-				ScratchY = OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 + 128d;
+				ScratchX = OriginX + GameState.CentreX;
+				ScratchY = OriginY + GameState.SafeTop + GameState.SafeHeight * 0.75 + 128d;
 				GameObject.DrawImage(GameObject.StripImageSprite, ScratchX, ScratchY);
-				if (GameState.SpawnInterval == 1d) {
+				if (GameState.MouseMode == 1d) {
 					//draw coverflow shadow
-					ScratchX = GameState.FreezeDuration - GameState.ComboBonus / 2;
-					ScratchY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2d * GameState.Friction;
+					ScratchX = GameState.SafeLeft - GameState.ViewMarginX / 2;
+					ScratchY = GameState.CentreY - (GameState.ArrowCount - 1) / 2d * GameState.ArrowSpacingY;
 					LoopIndex = 0d;
-					while (LoopIndex < GameState.JumpHeight) {
+					while (LoopIndex < GameState.ArrowCount) {
 						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
-						ScratchY += GameState.Friction;
+						ScratchY += GameState.ArrowSpacingY;
 						LoopIndex += 1d;
 					}
 				}
 				// check name
 				if (ActiveTab == 0d) {
-					GameObject.CellName = GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn);
-					GameObject.CellCode = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.FirstCode = GameState.SpriteSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.SecondCode = GameState.HitboxSize.GetCell(ChosenRow, ChosenColumn);
-					GameObject.ThirdCode = GameState.HurtboxSize.GetCell(ChosenRow, ChosenColumn);
+					GameObject.CellName = GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn);
+					GameObject.CellCode = GameState.HiraganaBases.GetCell(ChosenRow, ChosenColumn);
+					GameObject.FirstCode = GameState.HiraganaBases.GetCell(ChosenRow, ChosenColumn);
+					GameObject.SecondCode = GameState.HiraganaSeconds.GetCell(ChosenRow, ChosenColumn);
+					GameObject.ThirdCode = GameState.HiraganaThirds.GetCell(ChosenRow, ChosenColumn);
 				} else if (ActiveTab == 1d) {
-					GameObject.CellName = GameState.AggroRange.GetTextCell(SecondRow, SecondColumn);
-					GameObject.CellCode = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
-					GameObject.FirstCode = GameState.GlyphSize.GetCell(SecondRow, SecondColumn);
-					GameObject.SecondCode = GameState.MarkerSize.GetCell(SecondRow, SecondColumn);
-					GameObject.ThirdCode = GameState.BadgeSize.GetCell(SecondRow, SecondColumn);
+					GameObject.CellName = GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn);
+					GameObject.CellCode = GameState.KatakanaBases.GetCell(SecondRow, SecondColumn);
+					GameObject.FirstCode = GameState.KatakanaBases.GetCell(SecondRow, SecondColumn);
+					GameObject.SecondCode = GameState.KatakanaSeconds.GetCell(SecondRow, SecondColumn);
+					GameObject.ThirdCode = GameState.KatakanaThirds.GetCell(SecondRow, SecondColumn);
 				}
 				if (ActiveTab == 3d && GameState.IsRunning == 1) {
 					X = X;
@@ -1984,15 +1984,15 @@ public sealed class GameScreen2 : GameObject {
 					//bottom
 					if (ActiveTab <= 1d) {
 						if (GameObject.CellName != string.Empty) {
-							if (GameState.SpawnInterval == 1d) {
-								GameObject.DrawPrompt(OriginX + GameState.RespawnDelay, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 1d, 160d);
+							if (GameState.MouseMode == 1d) {
+								GameObject.DrawPrompt(OriginX + GameState.CentreX, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 1d, 160d);
 							} else {
-								GameObject.DrawPrompt(OriginX + GameState.RespawnDelay - 80d - 48d, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
+								GameObject.DrawPrompt(OriginX + GameState.CentreX - 80d - 48d, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386054), string.Empty, 32d, 0d);
 							}
 						}
 					}
 					if (ActiveTab <= 3d) {
-						GameObject.DrawPrompt(OriginX + GameState.MasterVolume, OriginY + GameState.MusicVolume - 48d, StringResolver.LookupString(-1904386062), StringResolver.LookupString(-1904393804), 32d, 2d);
+						GameObject.DrawPrompt(OriginX + GameState.SafeRight, OriginY + GameState.SafeBottom - 48d, StringResolver.LookupString(-1904386062), StringResolver.LookupString(-1904393804), 32d, 2d);
 					}
 				}
 				GameObject.SetDrawColor(GameObject.GrayColor);
@@ -2015,8 +2015,8 @@ public sealed class GameScreen2 : GameObject {
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 				} else if (ActiveTab == 2d) {
-					ScratchX = TrackX + PanelWidthScaled / GameState.CameraOffsetX * ScrollOffset;
-					ScratchX = TrackX + TrackLength / (GameState.CameraOffsetX / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
+					ScratchX = TrackX + PanelWidthScaled / GameState.KanjiCount * ScrollOffset;
+					ScratchX = TrackX + TrackLength / (GameState.KanjiCount / TileSize) * (ScrollOffset / TileSize + ScrollCursor);
 					GameObject.DrawSprite(GameObject.KnobSprite, 0d, OriginX + ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (HoverFlag == 1d) {
@@ -2069,27 +2069,27 @@ public sealed class GameScreen2 : GameObject {
 					ColumnIndex += 1d;
 				}
 				if (ActiveTab == 2d) {
-					HealthSum = -1d;
+					StrokeSum = -1d;
 					// ActiveTab is 2 here, so this branch is never taken and the count comes from
 					// the grid cursor's entry.
 					if (ActiveTab <= 1d) {
 						if (GameObject.CellName != string.Empty) {
-							HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.CellCode));
+							StrokeSum = GameState.StrokeCounts.GetValue(GameObject.GlyphIndex(GameObject.CellCode));
 						}
 					} else {
-						HealthSum = GameState.StunTimer.GetValue(GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
+						StrokeSum = GameState.StrokeCounts.GetValue(GameObject.ListGet(ColorChoice, ScrollOffset + ScrollCursor * TileSize + CursorY));
 					}
-					if (HealthSum == 1d) {
+					if (StrokeSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
 					} else {
-						if (HealthSum > 1d) {
+						if (StrokeSum > 1d) {
 							StatusSuffix = StringResolver.LookupString(-1904402578);
 						}
 					}
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
-					ScratchX = GameState.RespawnDelay + 620d;
-					ScratchY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
+					ScratchX = GameState.CentreX + 620d;
+					ScratchY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855) + 80d;
+					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(StrokeSum) + StatusSuffix, 32d);
 					GameObject.SetHAlign(0d);
 				}
 				// Tabs 2 and 3 have their own drawing and stop here, before the kana chart code
@@ -2105,8 +2105,8 @@ public sealed class GameScreen2 : GameObject {
 				//pic bg
 				ButtonSpan = 160d;
 				ButtonHalf = ButtonSpan / 2d;
-				ScratchX = OriginX + GameState.RespawnDelay;
-				ScratchY = OriginY + GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855);
+				ScratchX = OriginX + GameState.CentreX;
+				ScratchY = OriginY + GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855);
 				if (ActiveTab == 0d) {
 					GameState.PrimaryColor = OrangeColor;
 				} else {
@@ -2118,7 +2118,7 @@ public sealed class GameScreen2 : GameObject {
 					if (GameObject.SecondCode > 32d) {
 						if (PressTimer > 0d) {
 							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer);
-							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.SecondCode), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.PatrolTimer.GetValue(GameObject.GlyphIndex(GameObject.FirstCode)));
+							GameObject.DrawPathUpTo(GameObject.GlyphIndex(GameObject.SecondCode), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan, PressTimer - GameState.StrokeLengths.GetValue(GameObject.GlyphIndex(GameObject.FirstCode)));
 						} else {
 							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.FirstCode), ScratchX - ButtonSpan, ScratchY - ButtonHalf + 8d, ButtonSpan);
 							GameObject.DrawPath(GameObject.GlyphIndex(GameObject.SecondCode), ScratchX + 0d, ScratchY - ButtonHalf + 8d, ButtonSpan);
@@ -2142,10 +2142,10 @@ public sealed class GameScreen2 : GameObject {
 				GameObject.SetVAlign(0d);
 				//screen limit
 				LeftClipX = OriginX + 64d;
-				if (GameState.SpawnInterval == 1d) {
+				if (GameState.MouseMode == 1d) {
 					LeftClipX = OriginX + 128d;
 				}
-				RightClipX = OriginX + GameState.MasterVolume;
+				RightClipX = OriginX + GameState.SafeRight;
 				//name map
 				TileScale = 1d;
 				ScaleFactor = 0.24242424242424243;
@@ -2170,9 +2170,9 @@ public sealed class GameScreen2 : GameObject {
 					}
 					RowOffsetY = 0d;
 					RowCounter = 0d;
-					while (GameState.SpriteSize.GetCell(RowCounter, 0d) != -999d) {
+					while (GameState.HiraganaBases.GetCell(RowCounter, 0d) != -999d) {
 						ColumnCounter = 0d;
-						while (GameState.SpriteSize.GetCell(RowCounter, ColumnCounter) != -999d) {
+						while (GameState.HiraganaBases.GetCell(RowCounter, ColumnCounter) != -999d) {
 							ScratchX = OriginX + MenuOriginX + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
 							ScratchY = OriginY + MenuOriginY + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
 							// Columns 17 and up hold two glyphs, so their highlight and hit box
@@ -2194,7 +2194,7 @@ public sealed class GameScreen2 : GameObject {
 							//screen limit
 							if (ScratchX > LeftClipX) {
 								if (ScratchX < RightClipX) {
-									if (GameState.SpawnInterval == 1d && GameState.SpawnRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+									if (GameState.MouseMode == 1d && GameState.HiraganaChart.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
 										GameObject.SetDrawColor(OrangeHighlight);
 										GameObject.SetDrawAlpha(0.5);
 										if (ColumnWide == 0d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
@@ -2210,16 +2210,16 @@ public sealed class GameScreen2 : GameObject {
 										GameObject.SetDrawAlpha(1d);
 									}
 									//text on pad
-									ValueScratch = GameState.SpriteSize.GetCell(RowCounter, ColumnCounter);
+									ValueScratch = GameState.HiraganaBases.GetCell(RowCounter, ColumnCounter);
 									GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
-									ValueScratch = GameState.HitboxSize.GetCell(RowCounter, ColumnCounter);
+									ValueScratch = GameState.HiraganaSeconds.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
 										GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
 									GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.SpawnRange.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.HiraganaChart.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
 								}
 							}
 							//next
@@ -2246,9 +2246,9 @@ public sealed class GameScreen2 : GameObject {
 					}
 					RowOffsetY = 0d;
 					RowCounter = 0d;
-					while (GameState.GlyphSize.GetCell(RowCounter, 0d) != -999d) {
+					while (GameState.KatakanaBases.GetCell(RowCounter, 0d) != -999d) {
 						ColumnCounter = 0d;
-						while (GameState.GlyphSize.GetCell(RowCounter, ColumnCounter) != -999d) {
+						while (GameState.KatakanaBases.GetCell(RowCounter, ColumnCounter) != -999d) {
 							ScratchX = OriginX + MenuOriginX2 + ColumnOffsetX + ColumnPosX.GetCell(RowCounter, ColumnCounter);
 							ScratchY = OriginY + MenuOriginY2 + RowOffsetY + ColumnPosY.GetCell(RowCounter, ColumnCounter);
 							if (ColumnCounter < 17d) {
@@ -2267,7 +2267,7 @@ public sealed class GameScreen2 : GameObject {
 							}
 							if (ScratchX > LeftClipX) {
 								if (ScratchX < RightClipX) {
-									if (GameState.SpawnInterval == 1d && GameState.AggroRange.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
+									if (GameState.MouseMode == 1d && GameState.KatakanaChart.GetTextCell(RowCounter, ColumnCounter) != string.Empty && HoverLatch == 0d) {
 										GameObject.SetDrawColor(MagentaHighlight);
 										GameObject.SetDrawAlpha(0.5);
 										if (ColumnWide == 0d && GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX + 32d - 48d, ScratchY + 48d - 48d, ScratchX + 32d + 48d, ScratchY + 48d + 48d)) {
@@ -2283,16 +2283,16 @@ public sealed class GameScreen2 : GameObject {
 										GameObject.SetDrawAlpha(1d);
 									}
 									//text on pad
-									ValueScratch = GameState.GlyphSize.GetCell(RowCounter, ColumnCounter);
+									ValueScratch = GameState.KatakanaBases.GetCell(RowCounter, ColumnCounter);
 									GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
-									ValueScratch = GameState.MarkerSize.GetCell(RowCounter, ColumnCounter);
+									ValueScratch = GameState.KatakanaSeconds.GetCell(RowCounter, ColumnCounter);
 									if (ValueScratch != -999d) {
 										ScratchX += 64d;
 										GameObject.DrawGlyph(ScratchX, ScratchY, GameObject.GlyphIndex(ValueScratch), TileScale);
 									}
 									//text display
 									GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.AggroRange.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
+									GameObject.DrawTextTransformed(ScratchX + 32d - 32d * ColumnWide, ScratchY + 56d, GameState.KatakanaChart.GetTextCell(RowCounter, ColumnCounter), ScaleFactor, ScaleFactor, 0d);
 								}
 							}
 							//next
@@ -2304,25 +2304,25 @@ public sealed class GameScreen2 : GameObject {
 				}
 				GameState.SecondaryColor = GameObject.BlackColor;
 				if (ActiveTab < 2d) {
-					HealthSum = -1d;
+					StrokeSum = -1d;
 					if (GameObject.CellName != string.Empty) {
-						HealthSum = GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.FirstCode));
+						StrokeSum = GameState.StrokeCounts.GetValue(GameObject.GlyphIndex(GameObject.FirstCode));
 					}
 					// Adds the second glyph's count when the cell has two glyphs.
 					if (GameObject.SecondCode != -999d) {
-						HealthSum += GameState.StunTimer.GetValue(GameObject.GlyphIndex(GameObject.SecondCode));
+						StrokeSum += GameState.StrokeCounts.GetValue(GameObject.GlyphIndex(GameObject.SecondCode));
 					}
-					if (HealthSum == 1d) {
+					if (StrokeSum == 1d) {
 						StatusSuffix = StringResolver.LookupString(-1904402564);
 					} else {
-						if (HealthSum > 1d) {
+						if (StrokeSum > 1d) {
 							StatusSuffix = StringResolver.LookupString(-1904402578);
 						}
 					}
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 2d, 0d);
-					ScratchX = GameState.RespawnDelay + 620d;
-					ScratchY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.855) + 80d;
-					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(HealthSum) + StatusSuffix, 32d);
+					ScratchX = GameState.CentreX + 620d;
+					ScratchY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.855) + 80d;
+					GameObject.DrawTextSized(OriginX + ScratchX, OriginY + ScratchY, GameObject.ToText(StrokeSum) + StatusSuffix, 32d);
 					GameObject.SetHAlign(0d);
 				}
 			}
@@ -2335,19 +2335,19 @@ public sealed class GameScreen2 : GameObject {
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn -= 1d;
 				}
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn -= 1d;
 				}
 				if (ChosenColumn < 0d) {
 					ChosenColumn = 0d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn = SavedColumn;
 					ChosenRow = SavedRow;
 				}
@@ -2366,19 +2366,19 @@ public sealed class GameScreen2 : GameObject {
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn -= 1d;
 				}
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn -= 1d;
 				}
 				if (SecondColumn < 0d) {
 					SecondColumn = 0d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn = SavedSecondColumn;
 					SecondRow = SavedSecondRow;
 				}
@@ -2401,19 +2401,19 @@ public sealed class GameScreen2 : GameObject {
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn += 1d;
 				}
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn += 1d;
 				}
 				if (ChosenColumn > VisibleRows - 1d) {
 					ChosenColumn = VisibleRows - 1d;
 				}
-				if (GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
+				if (GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn) == string.Empty) {
 					ChosenColumn = SavedColumn;
 					ChosenRow = SavedRow;
 				}
@@ -2434,19 +2434,19 @@ public sealed class GameScreen2 : GameObject {
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn += 1d;
 				}
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn += 1d;
 				}
 				if (SecondColumn > VisibleRows - 1d) {
 					SecondColumn = VisibleRows - 1d;
 				}
-				if (GameState.AggroRange.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
+				if (GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn) == string.Empty) {
 					SecondColumn = SavedSecondColumn;
 					SecondRow = SavedSecondRow;
 				}
@@ -2489,7 +2489,7 @@ public sealed class GameScreen2 : GameObject {
 				if (ScrollCursor > GameObject.Floor(TileCount / 2d)) {
 					// The grid stops scrolling once the last page would pass the entry count.
 					// After that the cursor moves on toward column TileCount-1.
-					if (ScrollOffset + TileSpan < GameState.CameraOffsetX) {
+					if (ScrollOffset + TileSpan < GameState.KanjiCount) {
 						ScrollCursor -= 1d;
 						ScrollOffset += TileSize;
 					}
@@ -2501,12 +2501,12 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// Clamps the offset between 0 and the entry count + 4 - TileSpan. Example: with 100
 			// entries the largest offset is 100 + 4 - 75 = 29.
-			ScrollOffset = GameObject.Median(0d, ScrollOffset, GameState.CameraOffsetX + 4 - TileSpan);
+			ScrollOffset = GameObject.Median(0d, ScrollOffset, GameState.KanjiCount + 4 - TileSpan);
 			LoopIndex = 0d;
 			// Moves the cursor row up one step at a time, at most TileSize times, so it never
 			// lands on an entry at or past the end when the last column is only partly filled.
 			while (LoopIndex < TileSize) {
-				if (ScrollOffset + ScrollCursor * TileSize + CursorY >= GameState.CameraOffsetX) {
+				if (ScrollOffset + ScrollCursor * TileSize + CursorY >= GameState.KanjiCount) {
 					CursorY -= 1d;
 				}
 				LoopIndex += 1d;
@@ -2612,9 +2612,9 @@ public sealed class GameScreen2 : GameObject {
 		if (@as == 14d) {
 			//const
 			if (ActiveTab == 0d) {
-				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.SpawnRange.GetTextCell(ChosenRow, ChosenColumn)));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn)));
 			} else if (ActiveTab == 1d) {
-				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.AggroRange.GetTextCell(SecondRow, SecondColumn)));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.KatakanaChart.GetTextCell(SecondRow, SecondColumn)));
 			} else if (ActiveTab == 3d) {
 				ArgA = StateSlots.GetCell(0d);
 				ArgB = StateSlots.GetCell(1d);
@@ -2625,7 +2625,7 @@ public sealed class GameScreen2 : GameObject {
 				} else {
 					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 				}
-				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)GameState.WeatherTimer.GetItem(ItemId));
+				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)GameState.WordSounds.GetItem(ItemId));
 			}
 		}
 		// Packs the three typed letters into one table index. Each letter is 0 for none or 1..26.
@@ -2651,10 +2651,10 @@ public sealed class GameScreen2 : GameObject {
 	}
 
 	/// <summary>
-	/// Draws only when GoldRate is 0.
+	/// Draws only when SurfaceActive is 0.
 	/// </summary>
 	public override void Activate() {
-		if (GameState.GoldRate == 0d) {
+		if (GameState.SurfaceActive == 0d) {
 			HandlePhase(5d);
 		}
 	}

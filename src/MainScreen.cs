@@ -107,64 +107,64 @@ public sealed class MainScreen : GameObject
         ShowFrame(StringResolver.LookupString(-1904386099), 1920d, 1080d);
         GameState.AccentColor = MakeColor(64d, 64d, 64d);
         GameState.LocalePath = StringResolver.LookupString(-1904382842);
-        GameState.ScoreMultiplier = 1d;
-        GameState.ComboBonus = 64d;
-        GameState.MoveSpeed = 36d;
-        GameState.JumpHeight = 8d;
-        GameState.Gravity = 114d;
-        GameState.Friction = 64d;
-        // 64 * (8 / 2) = 256. The TurnRate below works out the same way to 114 * 4 = 456.
-        GameState.Acceleration = GameState.Friction * (GameState.JumpHeight / 2d);
-        GameState.TurnRate = GameState.Gravity * (GameState.JumpHeight / 2d);
-        GameState.SpawnInterval = GameState.IsLoaded;
+        GameState.ViewSafeArea = 1d;
+        GameState.ViewMarginX = 64d;
+        GameState.ViewMarginY = 36d;
+        GameState.ArrowCount = 8d;
+        GameState.ArrowSpacingX = 114d;
+        GameState.ArrowSpacingY = 64d;
+        // 64 * (8 / 2) = 256. The ArrowReachX below works out the same way to 114 * 4 = 456.
+        GameState.ArrowReachY = GameState.ArrowSpacingY * (GameState.ArrowCount / 2d);
+        GameState.ArrowReachX = GameState.ArrowSpacingX * (GameState.ArrowCount / 2d);
+        GameState.MouseMode = GameState.IsLoaded;
         GameState.DamageScale = -1d;
-        GameState.LanguageCode = string.Empty;
+        GameState.HoveredButton = string.Empty;
         if (GameState.IsLoaded == 1) {
             GameState.FireTimer.SetValue(0d, 0d);
-            GameState.HealthRegen = 1d;
-            GameState.ManaRegen = -1d;
-            GameState.ArmorValue = 1920d;
-            GameState.CritChance = 1080d;
-            GameState.CritMultiplier = DisplayWidth() * 0.75;
+            GameState.SurfaceWanted = 1d;
+            GameState.Surface = -1d;
+            GameState.SceneWidth = 1920d;
+            GameState.SceneHeight = 1080d;
+            GameState.PortWidth = DisplayWidth() * 0.75;
             // Keeps a 16:9 shape. A 1440-wide display gives 1440 / 16 * 9 = 810.
-            GameState.DodgeChance = GameState.CritMultiplier / 16d * 9d;
-            GameState.XpRate = 1d / GameState.ArmorValue * GameState.CritMultiplier;
+            GameState.PortHeight = GameState.PortWidth / 16d * 9d;
+            GameState.PortScale = 1d / GameState.SceneWidth * GameState.PortWidth;
             // When the scaled width already equals 1920, no view is configured and the surface is
-            // not created, because HealthRegen drops to 0.
-            if (GameState.ArmorValue == GameState.CritMultiplier) {
+            // not created, because SurfaceWanted drops to 0.
+            if (GameState.SceneWidth == GameState.PortWidth) {
                 EnableSurfaceDraw(AppSurface, 0d);
-                GameState.HealthRegen = 0d;
-            } else if (GameState.ScoreMultiplier == 1d) {
+                GameState.SurfaceWanted = 0d;
+            } else if (GameState.ViewSafeArea == 1d) {
                 ConfigureView(AppSurface, 0d, 1d,
-                    GameState.FreezeDuration - GameState.ComboBonus, GameState.ReviveDelay - GameState.MoveSpeed,
-                    GameState.InputDeadzone + GameState.ComboBonus * 2d, GameState.VibrationStrength + GameState.MoveSpeed * 2d,
-                    0d, 0d, GameState.CritMultiplier, GameState.DodgeChance, 0d, 0d, 0d, 0d, -1d);
+                    GameState.SafeLeft - GameState.ViewMarginX, GameState.SafeTop - GameState.ViewMarginY,
+                    GameState.SafeWidth + GameState.ViewMarginX * 2d, GameState.SafeHeight + GameState.ViewMarginY * 2d,
+                    0d, 0d, GameState.PortWidth, GameState.PortHeight, 0d, 0d, 0d, 0d, -1d);
             } else {
-                ConfigureView(AppSurface, 0d, 1d, 0d, 0d, GameState.CritMultiplier, GameState.DodgeChance,
-                    0d, 0d, GameState.CritMultiplier, GameState.DodgeChance, 0d, 0d, 0d, 0d, -1d);
+                ConfigureView(AppSurface, 0d, 1d, 0d, 0d, GameState.PortWidth, GameState.PortHeight,
+                    0d, 0d, GameState.PortWidth, GameState.PortHeight, 0d, 0d, 0d, 0d, -1d);
             }
-            if (GameState.HealthRegen == 1d) {
-                GameState.ManaRegen = CreateSurface(GameState.ArmorValue, GameState.CritChance);
+            if (GameState.SurfaceWanted == 1d) {
+                GameState.Surface = CreateSurface(GameState.SceneWidth, GameState.SceneHeight);
             }
-            // GoldRate records whether the off-screen surface exists. Automatic drawing is only
+            // SurfaceActive records whether the off-screen surface exists. Automatic drawing is only
             // turned on when it does not.
-            if (SurfaceExists(GameState.ManaRegen) == 0d) {
-                GameState.GoldRate = 0d;
+            if (SurfaceExists(GameState.Surface) == 0d) {
+                GameState.SurfaceActive = 0d;
                 SetAutoDraw(true);
             } else {
-                GameState.GoldRate = 1d;
+                GameState.SurfaceActive = 1d;
                 SetAutoDraw(false);
             }
         }
-        GameState.LootChance = 1d;
+        GameState.KeyLayout = 1d;
         GameState.CameraZoom = 1d;
-        GameState.MaxFrameSkip = 1.5;
-        GameState.CameraSmoothing = 2033d;
-        GameState.CameraOffsetX = 2136d;
-        GameState.CameraOffsetY = 96d;
-        GameState.ParallaxFactor = 96d;
+        GameState.StrokeSpeed = 1.5;
+        GameState.WordCount = 2033d;
+        GameState.KanjiCount = 2136d;
+        GameState.HiraganaCount = 96d;
+        GameState.KatakanaCount = 96d;
         // 2136 + 96 + 96 = 2328 glyph slots: the file-loaded block followed by two bands of 96.
-        GameState.FadeDuration = GameState.CameraOffsetX + GameState.CameraOffsetY + GameState.ParallaxFactor;
+        GameState.GlyphCount = GameState.KanjiCount + GameState.HiraganaCount + GameState.KatakanaCount;
         GameState.HighlightColor = BlackColor;
         GameState.PulseRate = 1d;
         GameState.ShakeStrength = SilverColor;
@@ -176,7 +176,7 @@ public sealed class MainScreen : GameObject
         GameState.FogDensity = CreateList();
         GameState.LightRadius = CreateList();
         GameState.ShadowOpacity = CreateList();
-        // The phase order matters. Phase 2 fills WeatherTimer before phase 1 registers resources
+        // The phase order matters. Phase 2 fills WordSounds before phase 1 registers resources
         // from it, and phase 4 relies on the slot tables that phase 0 builds.
         HandlePhase(0d);
         HandlePhase(2d);
@@ -206,9 +206,9 @@ public sealed class MainScreen : GameObject
         }
         if (phase == 4d) {
             MaxRow = 28d;
-            GameState.TrailLength = CreateList();
-            GameState.RecoilForce = CreateList();
-            GameState.KnockbackForce = CreateList();
+            GameState.PairFirsts = CreateList();
+            GameState.PairSeconds = CreateList();
+            GameState.PairReadings = CreateList();
             for (CursorIndex = 0d; CursorIndex < 3d; CursorIndex++) {
                 GameState.BlinkTimer.SetValue(CursorIndex, CreateList());
                 GameState.FlashTimer.SetValue(CursorIndex, CreateList());
@@ -216,19 +216,19 @@ public sealed class MainScreen : GameObject
             LoadFileData(StringResolver.LookupString(-1904384694));
             // The last argument sets which phase each completed entry is handed to: 6 for this
             // file and 5 for the next.
-            ParseDictionary(GameState.SpriteSize, GameState.HitboxSize, GameState.HurtboxSize,
-                GameState.ColliderSize, GameState.SensorSize, GameState.SlotSize, GameState.SpawnRange.SetTextCell, 6d);
+            ParseDictionary(GameState.HiraganaBases, GameState.HiraganaSeconds, GameState.HiraganaThirds,
+                GameState.HiraganaReadFirst, GameState.HiraganaReadSecond, GameState.HiraganaReadThird, GameState.HiraganaChart.SetTextCell, 6d);
             LoadFileData(StringResolver.LookupString(-1904384599));
-            ParseDictionary(GameState.GlyphSize, GameState.MarkerSize, GameState.BadgeSize,
-                GameState.EmblemSize, GameState.SeparatorSize, GameState.HandleSize, GameState.AggroRange.SetTextCell, 5d);
+            ParseDictionary(GameState.KatakanaBases, GameState.KatakanaSeconds, GameState.KatakanaThirds,
+                GameState.KatakanaReadFirst, GameState.KatakanaReadSecond, GameState.KatakanaReadThird, GameState.KatakanaChart.SetTextCell, 5d);
         }
         if (phase == 5d) {
-            StoreEntry(GameState.GlyphSize, GameState.MarkerSize, GameState.EmblemSize, GameState.SeparatorSize,
-                GameState.HandleSize, GameState.FlashTimer.GetValue, -1904384632);
+            StoreEntry(GameState.KatakanaBases, GameState.KatakanaSeconds, GameState.KatakanaReadFirst, GameState.KatakanaReadSecond,
+                GameState.KatakanaReadThird, GameState.FlashTimer.GetValue, -1904384632);
         }
         if (phase == 6d) {
-            StoreEntry(GameState.SpriteSize, GameState.HitboxSize, GameState.ColliderSize, GameState.SensorSize,
-                GameState.SlotSize, GameState.BlinkTimer.GetValue, -1904384521);
+            StoreEntry(GameState.HiraganaBases, GameState.HiraganaSeconds, GameState.HiraganaReadFirst, GameState.HiraganaReadSecond,
+                GameState.HiraganaReadThird, GameState.BlinkTimer.GetValue, -1904384521);
         }
         if (phase == 7d) {
             if (GameState.IsLoaded == 1) {
@@ -287,91 +287,91 @@ public sealed class MainScreen : GameObject
         ColumnCount = 20d;
         RowStride = 400d;
         for (CursorIndex = 0d; CursorIndex < ItemCount; CursorIndex++) {
-            GameState.ReloadTimer.SetValue(CursorIndex, AddSprite(StringResolver.LookupString(-1904382777) + ToText(CursorIndex) + StringResolver.LookupString(-1904382662), 1, 0, 0, 0, 0));
+            GameState.SheetSprites.SetValue(CursorIndex, AddSprite(StringResolver.LookupString(-1904382777) + ToText(CursorIndex) + StringResolver.LookupString(-1904382662), 1, 0, 0, 0, 0));
         }
         // Maps each slot to its sprite sheet and to a cell on that sheet: 400 slots per sheet, 20
         // per row. For example, slot 845 gives sheet 845 / 400 = 2 and remainder 45, so column 45
         // % 20 = 5 and row 45 / 20 = 2.
-        for (CursorIndex = 0d; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-            GameState.SpawnTimer.SetValue(CursorIndex, GameState.ReloadTimer.GetValue(IntDiv(CursorIndex, RowStride)));
-            GameState.RespawnTimer.SetValue(CursorIndex, Mod(CursorIndex - IntDiv(CursorIndex, RowStride) * RowStride, ColumnCount));
-            GameState.ShieldTimer.SetValue(CursorIndex, IntDiv(CursorIndex - IntDiv(CursorIndex, RowStride) * RowStride, ColumnCount));
+        for (CursorIndex = 0d; CursorIndex < GameState.GlyphCount; CursorIndex++) {
+            GameState.GlyphSheets.SetValue(CursorIndex, GameState.SheetSprites.GetValue(IntDiv(CursorIndex, RowStride)));
+            GameState.GlyphColumns.SetValue(CursorIndex, Mod(CursorIndex - IntDiv(CursorIndex, RowStride) * RowStride, ColumnCount));
+            GameState.GlyphRows.SetValue(CursorIndex, IntDiv(CursorIndex - IntDiv(CursorIndex, RowStride) * RowStride, ColumnCount));
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904382681));
         LineText = ReadLine(StreamHandle);
         CloseTextFile(StreamHandle);
-        for (CursorIndex = 0d; CursorIndex < GameState.FadeDuration; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.GlyphCount; CursorIndex++) {
             // The line holds two characters per slot. SubString is 1-based here, so slot i reads
             // positions 1 + 2i and 2 + 2i.
-            GameState.StunTimer.SetValue(CursorIndex, ToReal(SubString(LineText, 1d + CursorIndex * 2d, 2d)));
+            GameState.StrokeCounts.SetValue(CursorIndex, ToReal(SubString(LineText, 1d + CursorIndex * 2d, 2d)));
         }
-        ReadTextLines(-1904382709, GameState.FadeDuration, GameState.ComboTimer.SetItem);
-        ReadTextLines(-1904382616, GameState.CameraOffsetX, GameState.CooldownTimer.SetItem);
-        // CursorIndex resumes at CameraOffsetX after ReadTextLines, so only the slots the file did
+        ReadTextLines(-1904382709, GameState.GlyphCount, GameState.ComboTimer.SetItem);
+        ReadTextLines(-1904382616, GameState.KanjiCount, GameState.Captions.SetItem);
+        // CursorIndex resumes at KanjiCount after ReadTextLines, so only the slots the file did
         // not cover are blanked. The next two loops then overwrite those 2136..2327 slots in two
         // bands of 96.
-        for (; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-            GameState.CooldownTimer.SetItem(CursorIndex, string.Empty);
+        for (; CursorIndex < GameState.GlyphCount; CursorIndex++) {
+            GameState.Captions.SetItem(CursorIndex, string.Empty);
         }
-        for (CursorIndex = GameState.CameraOffsetX; CursorIndex < GameState.CameraOffsetX + GameState.CameraOffsetY; CursorIndex++) {
-            GameState.CooldownTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904393451));
+        for (CursorIndex = GameState.KanjiCount; CursorIndex < GameState.KanjiCount + GameState.HiraganaCount; CursorIndex++) {
+            GameState.Captions.SetItem(CursorIndex, StringResolver.LookupString(-1904393451));
         }
-        for (CursorIndex = GameState.CameraOffsetX + GameState.CameraOffsetY; CursorIndex < GameState.CameraOffsetX + GameState.CameraOffsetY + GameState.ParallaxFactor; CursorIndex++) {
-            GameState.CooldownTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904393432));
+        for (CursorIndex = GameState.KanjiCount + GameState.HiraganaCount; CursorIndex < GameState.KanjiCount + GameState.HiraganaCount + GameState.KatakanaCount; CursorIndex++) {
+            GameState.Captions.SetItem(CursorIndex, StringResolver.LookupString(-1904393432));
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904382642));
         LineText = ReadLine(StreamHandle);
         CloseTextFile(StreamHandle);
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraOffsetX; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.KanjiCount; CursorIndex++) {
             // One character per slot for the first 2136 slots. The kana ranges below overwrite the
             // kind for slots 2136 onward with 8 or 9.
-            GameState.BuffTimer.SetValue(CursorIndex, ToReal(SubString(LineText, 1d + CursorIndex, 1d)));
+            GameState.GlyphKinds.SetValue(CursorIndex, ToReal(SubString(LineText, 1d + CursorIndex, 1d)));
         }
-        for (; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-            GameState.BuffTimer.SetValue(CursorIndex, 0d);
+        for (; CursorIndex < GameState.GlyphCount; CursorIndex++) {
+            GameState.GlyphKinds.SetValue(CursorIndex, 0d);
         }
-        // Every code below 512 first points at slot FadeDuration - 1, the last one. Any such code
+        // Every code below 512 first points at slot GlyphCount - 1, the last one. Any such code
         // the binary file leaves unset keeps that fallback.
         for (CursorIndex = 0d; CursorIndex < 512d; CursorIndex++) {
-            GameState.DebuffTimer.SetValue(CursorIndex, GameState.FadeDuration - 1d);
-            GameState.CellSize.SetCell(0d, CursorIndex, GameState.FadeDuration - 1d);
+            GameState.GlyphCodes.SetValue(CursorIndex, GameState.GlyphCount - 1d);
+            GameState.GlyphSlots.SetCell(0d, CursorIndex, GameState.GlyphCount - 1d);
         }
         StreamHandle = OpenFile(StringResolver.LookupString(-1904382573), 0d);
         // Skips the 2-byte byte-order mark, so the first byte read is the low byte of slot 0.
         SeekFile(StreamHandle, 2d);
-        // Reads CameraOffsetX * 2 bytes, one pair per slot. Generator was created with room for
+        // Reads KanjiCount * 2 bytes, one pair per slot. Generator was created with room for
         // 4272 = 2136 * 2 of them.
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraOffsetX * 2d; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.KanjiCount * 2d; CursorIndex++) {
             Generator.SetValue(CursorIndex, ReadByte(StreamHandle));
         }
         CloseBinaryFile(StreamHandle);
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraOffsetX; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.KanjiCount; CursorIndex++) {
             // Each code is two bytes, low byte first, so bytes 0x42 and 0x30 give 0x42 + 0x30 *
-            // 256 = 12354. The code is then written into CellSize at row code / 32000 and column
+            // 256 = 12354. The code is then written into GlyphSlots at row code / 32000 and column
             // code % 32000, which gives a reverse lookup from character code to slot. For 12354
             // that is row 0, column 12354.
             TempValue = Generator.GetValue(CursorIndex * 2d) + Generator.GetValue(CursorIndex * 2d + 1d) * 256d;
-            GameState.DebuffTimer.SetValue(CursorIndex, TempValue);
-            GameState.CellSize.SetCell(IntDiv(TempValue, 32000d), Mod(TempValue, 32000d), CursorIndex);
+            GameState.GlyphCodes.SetValue(CursorIndex, TempValue);
+            GameState.GlyphSlots.SetCell(IntDiv(TempValue, 32000d), Mod(TempValue, 32000d), CursorIndex);
         }
         // CursorIndex is 2136 here, left over from the loop above, so the two kana ranges are
         // appended straight after the file-loaded slots. The first range adds 95 slots
         // (12353..12447) and the second adds 96 (12448..12543), which leaves CursorIndex at 2327.
         AddKanaRange(12353d, 12447d, 8d);
         AddKanaRange(12448d, 12543d, 9d);
-        // After the ranges, CodePoint is 12544 and CursorIndex is 2327, which is FadeDuration - 1.
-        // The last slot therefore maps 12544, so the range sizes and FadeDuration must stay in
+        // After the ranges, CodePoint is 12544 and CursorIndex is 2327, which is GlyphCount - 1.
+        // The last slot therefore maps 12544, so the range sizes and GlyphCount must stay in
         // step.
-        GameState.DebuffTimer.SetValue(CursorIndex, CodePoint);
-        GameState.CellSize.SetCell(IntDiv(CodePoint, 32000d), Mod(CodePoint, 32000d), CursorIndex);
-        GameState.CellSize.SetCell(0d, 45d, 2322d);
-        GameState.CooldownTimer.SetItem(2322d, StringResolver.LookupString(-1904387120));
-        GameState.CooldownTimer.SetItem(GlyphIndex(12483d), StringResolver.LookupString(-1904393412));
-        GameState.CooldownTimer.SetItem(GlyphIndex(12387d), StringResolver.LookupString(-1904393412));
-        for (CursorIndex = 0d; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-            GameState.WorldSize.SetEntry(CursorIndex, 0d, -199d);
+        GameState.GlyphCodes.SetValue(CursorIndex, CodePoint);
+        GameState.GlyphSlots.SetCell(IntDiv(CodePoint, 32000d), Mod(CodePoint, 32000d), CursorIndex);
+        GameState.GlyphSlots.SetCell(0d, 45d, 2322d);
+        GameState.Captions.SetItem(2322d, StringResolver.LookupString(-1904387120));
+        GameState.Captions.SetItem(GlyphIndex(12483d), StringResolver.LookupString(-1904393412));
+        GameState.Captions.SetItem(GlyphIndex(12387d), StringResolver.LookupString(-1904393412));
+        for (CursorIndex = 0d; CursorIndex < GameState.GlyphCount; CursorIndex++) {
+            GameState.StrokePoints.SetEntry(CursorIndex, 0d, -199d);
         }
-        for (CursorIndex = 0d; CursorIndex < GameState.FadeDuration; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.GlyphCount; CursorIndex++) {
             GameState.QuestTimer.SetValue(CursorIndex, 0d);
         }
         foreach (double kana in SmallKana) {
@@ -381,37 +381,37 @@ public sealed class MainScreen : GameObject
         ParseLines(GameState.PanelSize, GameState.ButtonSize, GameState.IconSize, GameState.PortraitSize, GameState.ThumbnailSize);
         ReadWideLines(-1904382505);
         ParseLines(GameState.BannerSize, GameState.DialogSize, GameState.MenuSize, GameState.ToolbarSize, GameState.HealthBarSize);
-        GameState.ParticleRate = CreateList();
-        ReadNumberList(-1904382407, GameState.ParticleRate);
-        GameState.ParticleLifetime = CreateList();
-        ReadNumberList(-1904382433, GameState.ParticleLifetime);
+        GameState.KanjiOrderA = CreateList();
+        ReadNumberList(-1904382407, GameState.KanjiOrderA);
+        GameState.KanjiOrderB = CreateList();
+        ReadNumberList(-1904382433, GameState.KanjiOrderB);
     }
 
     private void RegisterResources()
     {
-        GameState.EmitterSpread = CreateList();
+        GameState.KanaSounds = CreateList();
         foreach (int key in EmitterKeys) {
-            ListAdd(GameState.EmitterSpread, (CellValue)StringResolver.LookupString(key));
+            ListAdd(GameState.KanaSounds, (CellValue)StringResolver.LookupString(key));
         }
         string group = StringResolver.LookupString(-1904387602);
         if (GameState.LevelPath == StringResolver.LookupString(-1904386776)) {
-            for (CursorIndex = 0d; CursorIndex < ListSize(GameState.EmitterSpread); CursorIndex++) {
-                RegisterResource(group, ListGet(GameState.EmitterSpread, CursorIndex),
-                    (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.EmitterSpread, CursorIndex)), (CellValue)0d);
+            for (CursorIndex = 0d; CursorIndex < ListSize(GameState.KanaSounds); CursorIndex++) {
+                RegisterResource(group, ListGet(GameState.KanaSounds, CursorIndex),
+                    (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.KanaSounds, CursorIndex)), (CellValue)0d);
             }
-            for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
-                RegisterResource(group, (CellValue)(StringResolver.LookupString(-1904383524) + GameState.WeatherTimer.GetItem(CursorIndex)),
-                    GameState.WeatherTimer.GetItem(CursorIndex), (CellValue)0d);
+            for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
+                RegisterResource(group, (CellValue)(StringResolver.LookupString(-1904383524) + GameState.WordSounds.GetItem(CursorIndex)),
+                    GameState.WordSounds.GetItem(CursorIndex), (CellValue)0d);
             }
         } else {
-            for (CursorIndex = 0d; CursorIndex < ListSize(GameState.EmitterSpread); CursorIndex++) {
-                RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383537) + ListGet(GameState.EmitterSpread, CursorIndex),
-                    (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.EmitterSpread, CursorIndex)), (CellValue)0d);
+            for (CursorIndex = 0d; CursorIndex < ListSize(GameState.KanaSounds); CursorIndex++) {
+                RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383537) + ListGet(GameState.KanaSounds, CursorIndex),
+                    (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.KanaSounds, CursorIndex)), (CellValue)0d);
             }
-            for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
+            for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
                 RegisterResource(group,
-                    (CellValue)ReplaceAll(GameState.WeatherTimer.GetItem(CursorIndex), StringResolver.LookupString(-1904393523), StringResolver.LookupString(-1904387120)),
-                    GameState.WeatherTimer.GetItem(CursorIndex), (CellValue)0d);
+                    (CellValue)ReplaceAll(GameState.WordSounds.GetItem(CursorIndex), StringResolver.LookupString(-1904393523), StringResolver.LookupString(-1904387120)),
+                    GameState.WordSounds.GetItem(CursorIndex), (CellValue)0d);
             }
             RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383433), StringResolver.LookupString(-1904388888), (CellValue)1d);
             RegisterResource(group, (CellValue)StringResolver.LookupString(-1904383456), StringResolver.LookupString(-1904388904), (CellValue)1d);
@@ -426,14 +426,14 @@ public sealed class MainScreen : GameObject
 
     private void LoadVocabulary()
     {
-        ReadTextLines(-1904383393, GameState.CameraSmoothing, GameState.EventTimer.SetItem);
-        ReadTextLines(-1904383328, GameState.CameraSmoothing, GameState.WeatherTimer.SetItem);
-        ReadTextLines(-1904383353, GameState.CameraSmoothing, GameState.DayNightTimer.SetItem);
+        ReadTextLines(-1904383393, GameState.WordCount, GameState.Headwords.SetItem);
+        ReadTextLines(-1904383328, GameState.WordCount, GameState.WordSounds.SetItem);
+        ReadTextLines(-1904383353, GameState.WordCount, GameState.DayNightTimer.SetItem);
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383249));
         LineText = ReadLine(StreamHandle);
         CloseTextFile(StreamHandle);
         // Two characters per entry, so entry n reads positions 1 + 2n and 2 + 2n.
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing * 2d; CursorIndex += 2d) {
+        for (CursorIndex = 0d; CursorIndex < GameState.WordCount * 2d; CursorIndex += 2d) {
             GameState.TutorialTimer.SetValue(CursorIndex / 2d, ToReal(SubString(LineText, 1d + CursorIndex, 2d)));
         }
         ReadWideLines(-1904383182);
@@ -449,12 +449,12 @@ public sealed class MainScreen : GameObject
         // letters.
         GameState.TextureAtlasSize.SetCell(20500d, 0d, 0d);
         GameState.TextureAtlasSize.SetCell(20500d, 1d, 0d);
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
-            EntryText = GameState.EventTimer.GetItem(CursorIndex);
+        for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
+            EntryText = GameState.Headwords.GetItem(CursorIndex);
             IndexEntry(GameState.BackBufferSize, 0d, CursorIndex);
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383110));
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
             // The file alternates text and number lines; each slot consumes one of each.
             GameState.SaveTimer.SetItem(CursorIndex, ReadLine(StreamHandle));
             AdvanceLine(StreamHandle);
@@ -462,7 +462,7 @@ public sealed class MainScreen : GameObject
             AdvanceLine(StreamHandle);
         }
         CloseTextFile(StreamHandle);
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraSmoothing; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
             EntryText = GameState.SaveTimer.GetItem(CursorIndex);
             // Column 1 holds a separate counter, so reading entries are indexed by the number
             // paired with each line rather than by their row.
@@ -603,12 +603,12 @@ public sealed class MainScreen : GameObject
     }
 
     /// <summary>
-    /// Reads one number per line for CameraOffsetX lines.
+    /// Reads one number per line for KanjiCount lines.
     /// </summary>
     private void ReadNumberList(int fileKey, double list)
     {
         StreamHandle = OpenTextFile(StringResolver.LookupString(fileKey));
-        for (CursorIndex = 0d; CursorIndex < GameState.CameraOffsetX; CursorIndex++) {
+        for (CursorIndex = 0d; CursorIndex < GameState.KanjiCount; CursorIndex++) {
             ListAdd(list, (CellValue)ToReal(ReadLine(StreamHandle)));
             AdvanceLine(StreamHandle);
         }
@@ -623,9 +623,9 @@ public sealed class MainScreen : GameObject
     private void AddKanaRange(double first, double last, double kind)
     {
         for (CodePoint = first; CodePoint <= last; CodePoint++) {
-            GameState.BuffTimer.SetValue(CursorIndex, kind);
-            GameState.DebuffTimer.SetValue(CursorIndex, CodePoint);
-            GameState.CellSize.SetCell(IntDiv(CodePoint, 32000d), Mod(CodePoint, 32000d), CursorIndex);
+            GameState.GlyphKinds.SetValue(CursorIndex, kind);
+            GameState.GlyphCodes.SetValue(CursorIndex, CodePoint);
+            GameState.GlyphSlots.SetCell(IntDiv(CodePoint, 32000d), Mod(CodePoint, 32000d), CursorIndex);
             CursorIndex++;
         }
     }
@@ -686,9 +686,9 @@ public sealed class MainScreen : GameObject
                 codes.SetCell(Limit, CursorIndex / 2d, code);
                 glyphs.SetCell(Limit, CursorIndex / 2d, GlyphId);
                 if (sprites != null) {
-                    sprites.SetCell(Limit, CursorIndex / 2d, GameState.SpawnTimer.GetValue(GlyphId));
-                    columns.SetCell(Limit, CursorIndex / 2d, GameState.RespawnTimer.GetValue(GlyphId) * 64d);
-                    rows.SetCell(Limit, CursorIndex / 2d, GameState.ShieldTimer.GetValue(GlyphId) * 64d);
+                    sprites.SetCell(Limit, CursorIndex / 2d, GameState.GlyphSheets.GetValue(GlyphId));
+                    columns.SetCell(Limit, CursorIndex / 2d, GameState.GlyphColumns.GetValue(GlyphId) * 64d);
+                    rows.SetCell(Limit, CursorIndex / 2d, GameState.GlyphRows.GetValue(GlyphId) * 64d);
                 }
             }
             // Ends the glyph row two characters early, which drops the trailing CR and LF. Max
@@ -696,9 +696,9 @@ public sealed class MainScreen : GameObject
             glyphs.SetCell(Limit, Max(0d, CursorIndex / 2d - 2d), -999d);
         }
         glyphs.SetCell(Limit, 0d, -999d);
-        // Rows from CameraOffsetX up to FadeDuration are marked empty so that leftover data past
+        // Rows from KanjiCount up to GlyphCount are marked empty so that leftover data past
         // that point is not read as lines.
-        for (Limit = GameState.CameraOffsetX; Limit < GameState.FadeDuration; Limit++) {
+        for (Limit = GameState.KanjiCount; Limit < GameState.GlyphCount; Limit++) {
             glyphs.SetCell(Limit, 0d, -999d);
         }
     }
@@ -852,12 +852,12 @@ public sealed class MainScreen : GameObject
             }
         }
         // A single-character base gets its reading copied into the text of the slot whose code
-        // matches it. Only slots from CameraOffsetX onward are searched, and only the first match
+        // matches it. Only slots from KanjiCount onward are searched, and only the first match
         // is updated.
         if (bases.GetCell(EntryRow, EntryCol) != -999d && seconds.GetCell(EntryRow, EntryCol) == -999d) {
-            for (CursorIndex = GameState.CameraOffsetX; CursorIndex < GameState.FadeDuration; CursorIndex++) {
-                if (GameState.DebuffTimer.GetValue(CursorIndex) == bases.GetCell(EntryRow, EntryCol)) {
-                    GameState.CooldownTimer.SetItem(CursorIndex, LineText);
+            for (CursorIndex = GameState.KanjiCount; CursorIndex < GameState.GlyphCount; CursorIndex++) {
+                if (GameState.GlyphCodes.GetValue(CursorIndex) == bases.GetCell(EntryRow, EntryCol)) {
+                    GameState.Captions.SetItem(CursorIndex, LineText);
                     break;
                 }
             }
@@ -865,9 +865,9 @@ public sealed class MainScreen : GameObject
         // A base with two or more characters adds one entry to each of three parallel lists, which
         // stay in step by index.
         if (bases.GetCell(EntryRow, EntryCol) != -999d && seconds.GetCell(EntryRow, EntryCol) != -999d) {
-            ListAdd(GameState.TrailLength, (CellValue)GlyphIndex(bases.GetCell(EntryRow, EntryCol)));
-            ListAdd(GameState.RecoilForce, (CellValue)GlyphIndex(seconds.GetCell(EntryRow, EntryCol)));
-            ListAdd(GameState.KnockbackForce, (CellValue)LineText);
+            ListAdd(GameState.PairFirsts, (CellValue)GlyphIndex(bases.GetCell(EntryRow, EntryCol)));
+            ListAdd(GameState.PairSeconds, (CellValue)GlyphIndex(seconds.GetCell(EntryRow, EntryCol)));
+            ListAdd(GameState.PairReadings, (CellValue)LineText);
         }
         // A base of 32 is the placeholder written at '(' and gets no band entry. Columns 0-9 form
         // band 0, columns 10-15 band 1, and the rest band 2.

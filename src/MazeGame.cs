@@ -55,25 +55,25 @@ public sealed class MazeGame : GameObject
 
 	public double ColDelta;
 
-	public double WallAOffsetX;
+	public double CentreOffsetX;
 
-	public double WallAOffsetY;
+	public double CentreOffsetY;
 
-	public double WallBOffsetX;
+	public double BrowserOffsetX;
 
-	public double WallBOffsetY;
+	public double BrowserOffsetY;
 
-	public double WallCOffsetX;
+	public double SelectionOffsetX;
 
-	public double WallCOffsetY;
+	public double SelectionOffsetY;
 
-	public double WallDOffsetX;
+	public double TopScreenOffsetX;
 
-	public double WallDOffsetY;
+	public double TopScreenOffsetY;
 
-	public double WallEOffsetX;
+	public double SlotMenuOffsetX;
 
-	public double WallEOffsetY;
+	public double SlotMenuOffsetY;
 
 	public double SlideStartX;
 
@@ -100,7 +100,7 @@ public sealed class MazeGame : GameObject
 	public override void Initialize()
 	{
 		this.AnimationTimer = 0;
-		if (GameState.GoldRate == 0)
+		if (GameState.SurfaceActive == 0)
 		{
 			GameObject.SetAutoDraw(true);
 		}
@@ -118,37 +118,37 @@ public sealed class MazeGame : GameObject
 		GameState.SecondaryColor = GameObject.BlackColor;
 		// Fills a 5 by 5 grid where only the centre row and column hold names, giving the cross of
 		// five screens with the centre at (2,2).
-		GameState.PickupRange.SetTextCell(0, 0, string.Empty);
-		GameState.PickupRange.SetTextCell(1, 0, string.Empty);
-		GameState.PickupRange.SetTextCell(2, 0, string.Empty);
-		GameState.PickupRange.SetTextCell(3, 0, string.Empty);
-		GameState.PickupRange.SetTextCell(4, 0, string.Empty);
-		GameState.PickupRange.SetTextCell(0, 1, string.Empty);
-		GameState.PickupRange.SetTextCell(1, 1, string.Empty);
-		GameState.PickupRange.SetTextCell(2, 1, StringResolver.LookupString(-1904386835));
-		GameState.PickupRange.SetTextCell(3, 1, string.Empty);
-		GameState.PickupRange.SetTextCell(4, 1, string.Empty);
-		GameState.PickupRange.SetTextCell(0, 2, string.Empty);
-		GameState.PickupRange.SetTextCell(1, 2, StringResolver.LookupString(-1904386855));
-		GameState.PickupRange.SetTextCell(2, 2, StringResolver.LookupString(-1904386876));
-		GameState.PickupRange.SetTextCell(3, 2, StringResolver.LookupString(-1904386768));
-		GameState.PickupRange.SetTextCell(4, 2, string.Empty);
-		GameState.PickupRange.SetTextCell(0, 3, string.Empty);
-		GameState.PickupRange.SetTextCell(1, 3, string.Empty);
-		GameState.PickupRange.SetTextCell(2, 3, StringResolver.LookupString(-1904386781));
-		GameState.PickupRange.SetTextCell(3, 3, string.Empty);
-		GameState.PickupRange.SetTextCell(4, 3, string.Empty);
-		GameState.PickupRange.SetTextCell(0, 4, string.Empty);
-		GameState.PickupRange.SetTextCell(1, 4, string.Empty);
-		GameState.PickupRange.SetTextCell(2, 4, string.Empty);
-		GameState.PickupRange.SetTextCell(3, 4, string.Empty);
-		GameState.PickupRange.SetTextCell(4, 4, string.Empty);
-		GameState.StunDuration = 2;
-		GameState.SlowFactor = 2;
+		GameState.ScreenGrid.SetTextCell(0, 0, string.Empty);
+		GameState.ScreenGrid.SetTextCell(1, 0, string.Empty);
+		GameState.ScreenGrid.SetTextCell(2, 0, string.Empty);
+		GameState.ScreenGrid.SetTextCell(3, 0, string.Empty);
+		GameState.ScreenGrid.SetTextCell(4, 0, string.Empty);
+		GameState.ScreenGrid.SetTextCell(0, 1, string.Empty);
+		GameState.ScreenGrid.SetTextCell(1, 1, string.Empty);
+		GameState.ScreenGrid.SetTextCell(2, 1, StringResolver.LookupString(-1904386835));
+		GameState.ScreenGrid.SetTextCell(3, 1, string.Empty);
+		GameState.ScreenGrid.SetTextCell(4, 1, string.Empty);
+		GameState.ScreenGrid.SetTextCell(0, 2, string.Empty);
+		GameState.ScreenGrid.SetTextCell(1, 2, StringResolver.LookupString(-1904386855));
+		GameState.ScreenGrid.SetTextCell(2, 2, StringResolver.LookupString(-1904386876));
+		GameState.ScreenGrid.SetTextCell(3, 2, StringResolver.LookupString(-1904386768));
+		GameState.ScreenGrid.SetTextCell(4, 2, string.Empty);
+		GameState.ScreenGrid.SetTextCell(0, 3, string.Empty);
+		GameState.ScreenGrid.SetTextCell(1, 3, string.Empty);
+		GameState.ScreenGrid.SetTextCell(2, 3, StringResolver.LookupString(-1904386781));
+		GameState.ScreenGrid.SetTextCell(3, 3, string.Empty);
+		GameState.ScreenGrid.SetTextCell(4, 3, string.Empty);
+		GameState.ScreenGrid.SetTextCell(0, 4, string.Empty);
+		GameState.ScreenGrid.SetTextCell(1, 4, string.Empty);
+		GameState.ScreenGrid.SetTextCell(2, 4, string.Empty);
+		GameState.ScreenGrid.SetTextCell(3, 4, string.Empty);
+		GameState.ScreenGrid.SetTextCell(4, 4, string.Empty);
+		GameState.ScreenRow = 2;
+		GameState.ScreenColumn = 2;
 		// Both the current and the target screen start at the centre cell, so no slide runs on the
 		// first frame.
-		GameState.SaveFolder = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
-		GameState.LogFileName = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
+		GameState.CurrentScreen = GameState.ScreenGrid.GetTextCell(GameState.ScreenRow, GameState.ScreenColumn);
+		GameState.TargetScreen = GameState.ScreenGrid.GetTextCell(GameState.ScreenRow, GameState.ScreenColumn);
 		this.CellWidth = 1920;
 		this.CellHeight = 1080;
 		this.X = 0;
@@ -175,21 +175,21 @@ public sealed class MazeGame : GameObject
 			this.StepSize = 4;
 			this.MoveDurationFrames = 45;
 		}
-		this.WallAOffsetX = GameObject.Centre.X - this.X;
-		this.WallAOffsetY = GameObject.Centre.Y - this.Y;
-		this.WallBOffsetX = GameObject.Browser.X - this.X;
-		this.WallBOffsetY = GameObject.Browser.Y - this.Y;
-		this.WallCOffsetX = GameObject.Selection.X - this.X;
-		this.WallCOffsetY = GameObject.Selection.Y - this.Y;
-		this.WallDOffsetX = GameObject.TopScreen.X - this.X;
-		this.WallDOffsetY = GameObject.TopScreen.Y - this.Y;
-		this.WallEOffsetX = GameObject.SlotMenu.X - this.X;
-		this.WallEOffsetY = GameObject.SlotMenu.Y - this.Y;
+		this.CentreOffsetX = GameObject.Centre.X - this.X;
+		this.CentreOffsetY = GameObject.Centre.Y - this.Y;
+		this.BrowserOffsetX = GameObject.Browser.X - this.X;
+		this.BrowserOffsetY = GameObject.Browser.Y - this.Y;
+		this.SelectionOffsetX = GameObject.Selection.X - this.X;
+		this.SelectionOffsetY = GameObject.Selection.Y - this.Y;
+		this.TopScreenOffsetX = GameObject.TopScreen.X - this.X;
+		this.TopScreenOffsetY = GameObject.TopScreen.Y - this.Y;
+		this.SlotMenuOffsetX = GameObject.SlotMenu.X - this.X;
+		this.SlotMenuOffsetY = GameObject.SlotMenu.Y - this.Y;
 	}
 
 	public override void Update()
 	{
-		if (GameState.LogFileName == GameState.SaveFolder)
+		if (GameState.TargetScreen == GameState.CurrentScreen)
 		{
 			// Deltas set from outside, such as a click on the selection screen, are copied in here
 			// and then cleared below, so each buffered request acts for one frame only.
@@ -221,16 +221,16 @@ public sealed class MazeGame : GameObject
 				// A move is taken only when the neighbouring cell holds a non-empty name, so the
 				// five empty-bordered cells form a cross and presses toward empty cells are
 				// ignored.
-				if (GameState.PickupRange.GetTextCell(GameState.StunDuration + this.RowDelta, GameState.SlowFactor + this.ColDelta) != string.Empty)
+				if (GameState.ScreenGrid.GetTextCell(GameState.ScreenRow + this.RowDelta, GameState.ScreenColumn + this.ColDelta) != string.Empty)
 				{
 					GameState.RainIntensity = 0;
 					GameObject.PlaySound(StringResolver.LookupString(-1904386732));
 					// -1 marks a slide that has just begun, so the next block sets up its start
 					// point and angles before the first frame advances.
 					this.MoveFrame = -1;
-					GameState.StunDuration += this.RowDelta;
-					GameState.SlowFactor += this.ColDelta;
-					GameState.LogFileName = GameState.PickupRange.GetTextCell(GameState.StunDuration, GameState.SlowFactor);
+					GameState.ScreenRow += this.RowDelta;
+					GameState.ScreenColumn += this.ColDelta;
+					GameState.TargetScreen = GameState.ScreenGrid.GetTextCell(GameState.ScreenRow, GameState.ScreenColumn);
 				}
 			}
 		}
@@ -238,7 +238,7 @@ public sealed class MazeGame : GameObject
 		// dropped instead of queued.
 		this.BufferedRowDelta = 0;
 		this.BufferedColDelta = 0;
-		if (GameState.LogFileName != GameState.SaveFolder)
+		if (GameState.TargetScreen != GameState.CurrentScreen)
 		{
 			if (this.MoveFrame == -1)
 			{
@@ -290,46 +290,46 @@ public sealed class MazeGame : GameObject
 				// On the last frame the position snaps to the grid cell, since the curve lands
 				// only near the target after rounding; cell (2,2) maps to (0,0), so a step to row
 				// 3 gives X = 1920.
-				this.X = (GameState.StunDuration - 2) * this.CellWidth;
-				this.Y = (GameState.SlowFactor - 2) * this.CellHeight;
-				// Setting SaveFolder equal to LogFileName ends the slide; Update only accepts a
+				this.X = (GameState.ScreenRow - 2) * this.CellWidth;
+				this.Y = (GameState.ScreenColumn - 2) * this.CellHeight;
+				// Setting CurrentScreen equal to TargetScreen ends the slide; Update only accepts a
 				// new arrow press while the two are equal.
-				GameState.SaveFolder = GameState.LogFileName;
+				GameState.CurrentScreen = GameState.TargetScreen;
 			}
 		}
 		// Each screen keeps its starting offset from the view and is moved by minus the view
 		// position, so all five slide together as one plane.
-		GameObject.Centre.X = this.WallAOffsetX - this.X;
-		GameObject.Centre.Y = this.WallAOffsetY - this.Y;
-		GameObject.Browser.X = this.WallBOffsetX - this.X;
-		GameObject.Browser.Y = this.WallBOffsetY - this.Y;
-		GameObject.Selection.X = this.WallCOffsetX - this.X;
-		GameObject.Selection.Y = this.WallCOffsetY - this.Y;
-		GameObject.TopScreen.X = this.WallDOffsetX - this.X;
-		GameObject.TopScreen.Y = this.WallDOffsetY - this.Y;
-		GameObject.SlotMenu.X = this.WallEOffsetX - this.X;
-		GameObject.SlotMenu.Y = this.WallEOffsetY - this.Y;
+		GameObject.Centre.X = this.CentreOffsetX - this.X;
+		GameObject.Centre.Y = this.CentreOffsetY - this.Y;
+		GameObject.Browser.X = this.BrowserOffsetX - this.X;
+		GameObject.Browser.Y = this.BrowserOffsetY - this.Y;
+		GameObject.Selection.X = this.SelectionOffsetX - this.X;
+		GameObject.Selection.Y = this.SelectionOffsetY - this.Y;
+		GameObject.TopScreen.X = this.TopScreenOffsetX - this.X;
+		GameObject.TopScreen.Y = this.TopScreenOffsetY - this.Y;
+		GameObject.SlotMenu.X = this.SlotMenuOffsetX - this.X;
+		GameObject.SlotMenu.Y = this.SlotMenuOffsetY - this.Y;
 	}
 
 	public override void Draw()
 	{
 		GameState.DamageScale = -1;
-		GameState.LanguageCode = string.Empty;
-		if (GameState.GoldRate == 1)
+		GameState.HoveredButton = string.Empty;
+		if (GameState.SurfaceActive == 1)
 		{
 			GameObject.SetAutoDraw(false);
 			this.Solved = 0;
 			this.HandlePhase(0);
-			// Drawing stops, and GoldRate goes back to 0, when SurfaceExists reports 0 or the pixel check in
+			// Drawing stops, and SurfaceActive goes back to 0, when SurfaceExists reports 0 or the pixel check in
 			// HandlePhase has set Solved.
-			if (GameObject.SurfaceExists(GameState.ManaRegen) == 0 || this.Solved == 1)
+			if (GameObject.SurfaceExists(GameState.Surface) == 0 || this.Solved == 1)
 			{
-				GameState.GoldRate = 0;
+				GameState.SurfaceActive = 0;
 				GameObject.SetAutoDraw(true);
 			}
 			else
 			{
-				GameObject.SetRenderTarget(GameState.ManaRegen);
+				GameObject.SetRenderTarget(GameState.Surface);
 				GameObject.ClearScreen(GameObject.BlackColor);
 				GameObject.PerformEvent(GameObject.Centre, 5);
 				GameObject.PerformEvent(GameObject.Browser, 5);
@@ -342,18 +342,18 @@ public sealed class MazeGame : GameObject
 				}
 				GameObject.ResetRenderTarget();
 				GameObject.SetBlendFactors(GameObject.BlendOne, GameObject.BlendZero);
-				if (GameState.ScoreMultiplier == 0)
+				if (GameState.ViewSafeArea == 0)
 				{
-					GameObject.DrawSurfaceStretched(GameState.ManaRegen, 0, 0, GameState.ArmorValue * GameState.XpRate, GameState.CritChance * GameState.XpRate);
+					GameObject.DrawSurfaceStretched(GameState.Surface, 0, 0, GameState.SceneWidth * GameState.PortScale, GameState.SceneHeight * GameState.PortScale);
 				}
 				else
 				{
 					// The scale stretches the source size to the target box, which is widened by
-					// twice ComboBonus and twice MoveSpeed so the picture overlaps each edge by
+					// twice ViewMarginX and twice ViewMarginY so the picture overlaps each edge by
 					// that margin.
-					this.ScaleX = GameState.CritMultiplier / (GameState.InputDeadzone + GameState.ComboBonus * 2);
-					this.ScaleY = GameState.DodgeChance / (GameState.VibrationStrength + GameState.MoveSpeed * 2);
-					GameObject.DrawSurfacePart(GameState.ManaRegen, GameState.FreezeDuration - GameState.ComboBonus, GameState.ReviveDelay - GameState.MoveSpeed, GameState.InputDeadzone + GameState.ComboBonus * 2, GameState.VibrationStrength + GameState.MoveSpeed * 2, 0, 0, this.ScaleX, this.ScaleY, GameObject.WhiteColor, 1);
+					this.ScaleX = GameState.PortWidth / (GameState.SafeWidth + GameState.ViewMarginX * 2);
+					this.ScaleY = GameState.PortHeight / (GameState.SafeHeight + GameState.ViewMarginY * 2);
+					GameObject.DrawSurfacePart(GameState.Surface, GameState.SafeLeft - GameState.ViewMarginX, GameState.SafeTop - GameState.ViewMarginY, GameState.SafeWidth + GameState.ViewMarginX * 2, GameState.SafeHeight + GameState.ViewMarginY * 2, 0, 0, this.ScaleX, this.ScaleY, GameObject.WhiteColor, 1);
 				}
 				GameObject.SetBlendMode(GameObject.BlendNormal);
 				GameObject.RefreshScreen();
@@ -374,7 +374,7 @@ public sealed class MazeGame : GameObject
 			if (this.AnimationTimer > 30)
 			{
 				this.AnimationTimer = 0;
-				GameObject.SetRenderTarget(GameState.ManaRegen);
+				GameObject.SetRenderTarget(GameState.Surface);
 				if (GameObject.GetPixel(0, 0) == GameObject.BlackColor)
 				{
 					this.Solved = 1;
@@ -395,7 +395,7 @@ public sealed class MazeGame : GameObject
 
 	public override void Activate()
 	{
-		if (GameState.GoldRate == 0)
+		if (GameState.SurfaceActive == 0)
 		{
 			this.HandlePhase(5);
 		}
@@ -517,8 +517,8 @@ public sealed class SelectionScreen : GameObject
 		this.OriginX = this.X;
 		this.OriginY = this.Y;
 		this.DisabledColor = GameObject.MakeColor(192, 192, 192);
-		this.PanelX = GameState.RespawnDelay;
-		this.PanelY = GameState.AutosaveInterval - 128;
+		this.PanelX = GameState.CentreX;
+		this.PanelY = GameState.CentreY - 128;
 		this.UiScale = 0.75;
 		this.Hovered = 0;
 		this.Labels.SetItem(0, StringResolver.LookupString(-1904391083));
@@ -539,7 +539,7 @@ public sealed class SelectionScreen : GameObject
 	{
 		// The screen only reacts while both the current and the target screen are the one named
 		// here, that is, never during a slide.
-		if (GameState.LogFileName == StringResolver.LookupString(-1904386855) && GameState.SaveFolder == StringResolver.LookupString(-1904386855))
+		if (GameState.TargetScreen == StringResolver.LookupString(-1904386855) && GameState.CurrentScreen == StringResolver.LookupString(-1904386855))
 		{
 			if (GameState.IsRunning == 0)
 			{
@@ -557,10 +557,10 @@ public sealed class SelectionScreen : GameObject
 					}
 				}
 			}
-			if (GameState.SpawnInterval == 1)
+			if (GameState.MouseMode == 1)
 			{
 				this.ClickHit = 0;
-				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.MasterVolume, GameState.AutosaveInterval - GameState.Acceleration, GameState.MasterVolume + GameState.ComboBonus, GameState.AutosaveInterval + GameState.Acceleration))
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.SafeRight, GameState.CentreY - GameState.ArrowReachY, GameState.SafeRight + GameState.ViewMarginX, GameState.CentreY + GameState.ArrowReachY))
 				{
 					this.ClickHit = 1;
 					if (GameObject.MousePressed(GameObject.MouseLeft, 1))
@@ -581,8 +581,8 @@ public sealed class SelectionScreen : GameObject
 				{
 					this.Hovered = 1;
 				}
-				this.PosX = this.OriginX + GameState.RespawnDelay;
-				this.PosY = GameState.AutosaveInterval - 64 + 408;
+				this.PosX = this.OriginX + GameState.CentreX;
+				this.PosY = GameState.CentreY - 64 + 408;
 				this.HalfWidth = 520;
 				this.HalfHeight = 110;
 				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, this.PosX - this.HalfWidth, this.PosY - this.HalfHeight, this.PosX + this.HalfWidth, this.PosY + this.HalfHeight))
@@ -591,7 +591,7 @@ public sealed class SelectionScreen : GameObject
 				}
 				if (GameState.IsRunning == 1)
 				{
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078) && GameObject.MousePressed(GameObject.MouseLeft, 1))
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386078) && GameObject.MousePressed(GameObject.MouseLeft, 1))
 					{
 						if (GameState.IsRunning == 1)
 						{
@@ -617,7 +617,7 @@ public sealed class SelectionScreen : GameObject
 				return;
 			}
 		}
-		else if (GameState.SaveFolder != StringResolver.LookupString(-1904386855))
+		else if (GameState.CurrentScreen != StringResolver.LookupString(-1904386855))
 		{
 			this.IdleTimer = 0;
 			this.WheelAngle = 0;
@@ -630,67 +630,67 @@ public sealed class SelectionScreen : GameObject
 		{
 			this.OriginX = this.X;
 			this.OriginY = this.Y;
-			if (GameState.LogFileName == StringResolver.LookupString(-1904386855) || GameState.SaveFolder == StringResolver.LookupString(-1904386855))
+			if (GameState.TargetScreen == StringResolver.LookupString(-1904386855) || GameState.CurrentScreen == StringResolver.LookupString(-1904386855))
 			{
 				this.GradientTop = GameObject.MakeColor(160, 224, 255);
 				this.GradientBottom = GameObject.MakeColor(224, 224, 192);
-				GameObject.DrawGradient(this.OriginX, this.OriginY, this.OriginX + GameState.PoisonRate, this.OriginY + GameState.BurnRate, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
-				this.PosX = this.OriginX + GameState.RespawnDelay;
-				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16 + 96 + 16;
+				GameObject.DrawGradient(this.OriginX, this.OriginY, this.OriginX + GameState.FrameWidth, this.OriginY + GameState.FrameHeight, this.GradientTop, this.GradientTop, this.GradientBottom, this.GradientBottom, 0);
+				this.PosX = this.OriginX + GameState.CentreX;
+				this.PosY = this.OriginY + GameState.SafeTop + GameState.SafeHeight * 0.75 - 16 + 96 + 16;
 				GameObject.DrawSpriteExt(GameObject.WheelSprite, 0, this.PosX + GameObject.LengthDirX(this.WheelRadius, this.WheelAngle), this.PosY + GameObject.LengthDirY(this.WheelRadius, this.WheelAngle), 1, 1, this.WheelAngle - 90, GameObject.WhiteColor, 1);
 				this.PosX = this.OriginX + 0;
-				this.PosY = this.OriginY + GameState.ReviveDelay + GameState.VibrationStrength * 0.75 - 16;
+				this.PosY = this.OriginY + GameState.SafeTop + GameState.SafeHeight * 0.75 - 16;
 				GameObject.DrawSprite(GameObject.StripSprite, 0, this.PosX, this.PosY);
-				GameObject.DrawBadge(this.OriginX + GameState.MasterVolume - 32, this.OriginY + GameState.ReviveDelay + 32, 0, StringResolver.LookupString(-1904390838));
-				if (GameState.SpawnInterval == 1)
+				GameObject.DrawBadge(this.OriginX + GameState.SafeRight - 32, this.OriginY + GameState.SafeTop + 32, 0, StringResolver.LookupString(-1904390838));
+				if (GameState.MouseMode == 1)
 				{
-					this.PosX = GameState.MasterVolume + GameState.ComboBonus / 2;
-					// Centres the column of JumpHeight markers on AutosaveInterval: with 3 markers
-					// and spacing Friction, the first sits one spacing above it.
-					this.PosY = GameState.AutosaveInterval - (GameState.JumpHeight - 1) / 2 * GameState.Friction;
+					this.PosX = GameState.SafeRight + GameState.ViewMarginX / 2;
+					// Centres the column of ArrowCount markers on CentreY: with 3 markers
+					// and spacing ArrowSpacingY, the first sits one spacing above it.
+					this.PosY = GameState.CentreY - (GameState.ArrowCount - 1) / 2 * GameState.ArrowSpacingY;
 					this.Index = 0;
-					while (this.Index < GameState.JumpHeight)
+					while (this.Index < GameState.ArrowCount)
 					{
 						// The marker colour is picked by ClickHit, which is 1 only while the
 						// pointer is over the click area.
 						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
-						this.PosY += GameState.Friction;
+						this.PosY += GameState.ArrowSpacingY;
 						this.Index++;
 					}
 				}
-				GameObject.DrawSpriteExt(GameObject.LogoSprite, 0, this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.ReviveDelay + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.LogoSprite, 0, this.OriginX + GameState.CentreX, this.OriginY + GameState.SafeTop + 64, 0.5, 0.5, 0, GameObject.WhiteColor, 1);
 				if (GameState.IsRunning == 1)
 				{
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 0);
-					GameObject.DrawTextSized(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 288 + 4 - 24 - 24, GameState.MusicFolder, 32);
-					GameObject.DrawPrompt(this.OriginX + GameState.RespawnDelay, this.OriginY + GameState.AutosaveInterval - 160 - 24 - 24, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
-					this.PosX = GameState.RespawnDelay - GameState.InputDeadzone / 3;
-					this.PosY = GameState.AutosaveInterval + 256 + 64 + 16 - 16;
+					GameObject.DrawTextSized(this.OriginX + GameState.CentreX, this.OriginY + GameState.CentreY - 288 + 4 - 24 - 24, GameState.MusicFolder, 32);
+					GameObject.DrawPrompt(this.OriginX + GameState.CentreX, this.OriginY + GameState.CentreY - 160 - 24 - 24, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
+					this.PosX = GameState.CentreX - GameState.SafeWidth / 3;
+					this.PosY = GameState.CentreY + 256 + 64 + 16 - 16;
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 1, 1);
 					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390752), 32);
-					this.PosX = GameState.RespawnDelay;
+					this.PosX = GameState.CentreX;
 					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390753), 32);
-					this.PosX = GameState.RespawnDelay + GameState.InputDeadzone / 3;
+					this.PosX = GameState.CentreX + GameState.SafeWidth / 3;
 					GameObject.DrawTextSized(this.OriginX + this.PosX, this.OriginY + this.PosY, StringResolver.LookupString(-1904390720), 32);
 				}
 				else
 				{
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 1);
-					this.PanelTop = this.OriginY + GameState.AutosaveInterval - 64;
-					GameObject.DrawSpriteExt(GameObject.PanelSprite, 0, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
+					this.PanelTop = this.OriginY + GameState.CentreY - 64;
+					GameObject.DrawSpriteExt(GameObject.PanelSprite, 0, this.OriginX + GameState.CentreX, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameObject.WhiteColor, 1);
 					GameObject.SetBlendMode(GameObject.BlendAdditive);
 					if (this.Hovered == 1)
 					{
-						GameObject.DrawSpriteExt(GameObject.PanelSprite, 1, this.OriginX + GameState.RespawnDelay, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
+						GameObject.DrawSpriteExt(GameObject.PanelSprite, 1, this.OriginX + GameState.CentreX, this.PanelTop - 64, this.UiScale, this.UiScale, 0, GameState.AccentColor, 1);
 					}
 					GameObject.SetBlendMode(GameObject.BlendNormal);
 					this.RowSpacing = 48;
 					this.ButtonHeight = 32;
-					this.PosX = this.OriginX + GameState.RespawnDelay;
+					this.PosX = this.OriginX + GameState.CentreX;
 					this.PosY = this.PanelTop + 408 - this.RowSpacing * 1.5;
 					// Labels are white when hovered or when input mode 0 is in use; otherwise they
 					// are drawn grey to show the panel is not under the pointer.
-					if (this.Hovered == 1 || GameState.SpawnInterval == 0)
+					if (this.Hovered == 1 || GameState.MouseMode == 0)
 					{
 						GameObject.SetDrawColor(GameObject.WhiteColor);
 					}
@@ -702,16 +702,16 @@ public sealed class SelectionScreen : GameObject
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1.5, this.Labels.GetItem(3), 48);
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 3, this.Labels.GetItem(11), 48);
 					GameObject.SetDrawColor(GameObject.BlackColor);
-					this.PosX = this.OriginX + GameState.RespawnDelay;
+					this.PosX = this.OriginX + GameState.CentreX;
 					this.PosY = this.PanelTop + 192 - this.RowSpacing * 1;
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(0), this.ButtonHeight);
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(1), this.ButtonHeight);
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 2, this.Labels.GetItem(2), this.ButtonHeight);
-					this.PosX = this.OriginX + GameState.RespawnDelay - GameState.InputDeadzone / 3;
+					this.PosX = this.OriginX + GameState.CentreX - GameState.SafeWidth / 3;
 					this.PosY = this.PanelTop - this.RowSpacing * 0.5;
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(4), this.ButtonHeight);
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(5), this.ButtonHeight);
-					this.PosX = this.OriginX + GameState.RespawnDelay + GameState.InputDeadzone / 3;
+					this.PosX = this.OriginX + GameState.CentreX + GameState.SafeWidth / 3;
 					this.PosY = this.PanelTop - this.RowSpacing * 1.5;
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 0, this.Labels.GetItem(6), this.ButtonHeight);
 					GameObject.DrawTextSized(this.PosX, this.PosY + this.RowSpacing * 1, this.Labels.GetItem(7), this.ButtonHeight);
@@ -724,7 +724,7 @@ public sealed class SelectionScreen : GameObject
 
 	public override void Activate()
 	{
-		if (GameState.GoldRate == 0)
+		if (GameState.SurfaceActive == 0)
 		{
 			this.HandlePhase(5);
 		}

@@ -23,8 +23,8 @@ public sealed class SlotMenuScreen : GameObject
 	public override void Initialize()
 	{
 		PanelColor = GameObject.MakeColor(0, 32, 0);
-		PanelX = GameState.FreezeDuration + 32;
-		PanelY = GameState.ReviveDelay + 24;
+		PanelX = GameState.SafeLeft + 32;
+		PanelY = GameState.SafeTop + 24;
 		PanelWidth = 1280;
 		PanelHeight = 768;
 		HitFlag = 0;
@@ -87,12 +87,12 @@ public sealed class SlotMenuScreen : GameObject
 	
 	public override void ProcessInput()
 	{
-		if (GameState.LogFileName == StringResolver.LookupString(-1904386781) && GameState.SaveFolder == StringResolver.LookupString(-1904386781))
+		if (GameState.TargetScreen == StringResolver.LookupString(-1904386781) && GameState.CurrentScreen == StringResolver.LookupString(-1904386781))
 		{
-			if (GameState.SpawnInterval == 1)
+			if (GameState.MouseMode == 1)
 			{
 				HitFlag = 0;
-				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.RespawnDelay - GameState.TurnRate, GameState.ReviveDelay - GameState.MoveSpeed, GameState.RespawnDelay + GameState.TurnRate, GameState.ReviveDelay) == true)
+				if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, GameState.CentreX - GameState.ArrowReachX, GameState.SafeTop - GameState.ViewMarginY, GameState.CentreX + GameState.ArrowReachX, GameState.SafeTop) == true)
 				{
 					HitFlag = 1;
 					if (GameObject.MousePressed(GameObject.MouseLeft, 1) == true)
@@ -132,7 +132,7 @@ public sealed class SlotMenuScreen : GameObject
 						}
 						CursorX += SlotWidth + SlotGap;
 					}
-					if (GameState.LanguageCode == StringResolver.LookupString(-1904386078))
+					if (GameState.HoveredButton == StringResolver.LookupString(-1904386078))
 					{
 						if (GameState.IsRunning == 1)
 						{
@@ -185,28 +185,28 @@ public sealed class SlotMenuScreen : GameObject
 		{
 			BaseX = X;
 			BaseY = Y;
-			if (GameState.LogFileName == StringResolver.LookupString(-1904386781) || GameState.SaveFolder == StringResolver.LookupString(-1904386781))
+			if (GameState.TargetScreen == StringResolver.LookupString(-1904386781) || GameState.CurrentScreen == StringResolver.LookupString(-1904386781))
 			{
 				GameState.HudPalette.SetColor(2, GameObject.MakeColor(48, 144, 80));
 				GameState.OverlayPalette.SetColor(0, GameObject.MakeColor(96, 64, 32));
 				GameState.OverlayPalette.SetColor(1, GameObject.MakeColor(128, 96, 64));
 				GameState.OverlayPalette.SetColor(2, GameObject.MakeColor(160, 128, 96));
-				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, BaseX, BaseY, GameState.PoisonRate, GameState.BurnRate, 0, GameState.OverlayPalette.GetColor(2), 1);
-				GameObject.DrawSpriteExt(GameObject.FrameBackSprite, 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
-				GameObject.DrawSpriteExt(GameObject.FrameFrontSprite, 0, BaseX + GameState.FreezeDuration, BaseY + GameState.ReviveDelay, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
-				// Repeats the strip every 128 pixels across the full width given by PoisonRate.
-				for (LoopIndex = 0; LoopIndex < GameState.PoisonRate; LoopIndex += 128)
+				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, BaseX, BaseY, GameState.FrameWidth, GameState.FrameHeight, 0, GameState.OverlayPalette.GetColor(2), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameBackSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameFrontSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
+				// Repeats the strip every 128 pixels across the full width given by FrameWidth.
+				for (LoopIndex = 0; LoopIndex < GameState.FrameWidth; LoopIndex += 128)
 				{
 					GameObject.DrawSpriteExt(GameObject.TopStripSprite, 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
 				}
-				if (GameState.SpawnInterval == 1)
+				if (GameState.MouseMode == 1)
 				{
-					CursorX = GameState.RespawnDelay - ((GameState.JumpHeight - 1) / 2 * GameState.Gravity);
-					CursorY = GameState.ReviveDelay - (GameState.MoveSpeed / 2);
+					CursorX = GameState.CentreX - ((GameState.ArrowCount - 1) / 2 * GameState.ArrowSpacingX);
+					CursorY = GameState.SafeTop - (GameState.ViewMarginY / 2);
 					for (LoopIndex = 0; LoopIndex < 8; LoopIndex++)
 					{
 						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
-						CursorX += GameState.Gravity;
+						CursorX += GameState.ArrowSpacingX;
 					}
 				}
 				CursorX = BaseX + PanelX;
@@ -215,14 +215,14 @@ public sealed class SlotMenuScreen : GameObject
 				GameObject.SetDrawColor(PanelColor);
 				GameObject.DrawRoundRectangle(CursorX, CursorY, CursorX + PanelWidth, CursorY + 32);
 				GameObject.DrawRoundRectangle(CursorX, CursorY + PanelHeight - 32, CursorX + PanelWidth, CursorY + PanelHeight);
-				if (GameState.SpawnInterval == 0)
+				if (GameState.MouseMode == 0)
 				{
 					GameObject.DrawPrompt(CursorX + 16, CursorY + 16, StringResolver.LookupString(-1904389073), string.Empty, 32, 0);
 					GameObject.DrawPrompt(CursorX + PanelWidth - 16, CursorY + 16, StringResolver.LookupString(-1904389098), string.Empty, 32, 2);
 				}
-				GameObject.DrawBadge(BaseX + GameState.MasterVolume - 32, BaseY + GameState.ReviveDelay + 32, 1, StringResolver.LookupString(-1904390838));
-				GameObject.DrawSpriteExt(GameObject.CornerSprite, 0, BaseX + GameState.FreezeDuration + 1500, BaseY + GameState.ReviveDelay + 840, -1, 1, 0, GameObject.WhiteColor, 1);
-				GameObject.DrawSpriteExt(GameObject.TiltedPictureSprite, 0, BaseX + GameState.FreezeDuration + 1476, BaseY + GameState.ReviveDelay + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
+				GameObject.DrawBadge(BaseX + GameState.SafeRight - 32, BaseY + GameState.SafeTop + 32, 1, StringResolver.LookupString(-1904390838));
+				GameObject.DrawSpriteExt(GameObject.CornerSprite, 0, BaseX + GameState.SafeLeft + 1500, BaseY + GameState.SafeTop + 840, -1, 1, 0, GameObject.WhiteColor, 1);
+				GameObject.DrawSpriteExt(GameObject.TiltedPictureSprite, 0, BaseX + GameState.SafeLeft + 1476, BaseY + GameState.SafeTop + 192, 1, 1, 10, GameObject.MakeColor(255, 224, 192), 1);
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.WhiteColor, 1, 0);
 				if (SelectedSlot == 2)
 				{
@@ -288,14 +288,14 @@ public sealed class SlotMenuScreen : GameObject
 				}
 				if (GameState.IsRunning == 1 && SelectedSlot > 3)
 				{
-					if (GameState.SpawnInterval == 0)
+					if (GameState.MouseMode == 0)
 					{
 						// The highlight color is switched only around this one text call and
 						// restored to black right after, so later text is unaffected.
 						GameState.HighlightColor = GameObject.WhiteColor;
 					}
 					GameObject.DrawPrompt(CursorX + (PanelWidth / 2), CursorY + 74 + 132, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
-					if (GameState.SpawnInterval == 0)
+					if (GameState.MouseMode == 0)
 					{
 						GameState.HighlightColor = GameObject.BlackColor;
 					}
@@ -346,8 +346,8 @@ public sealed class SlotMenuScreen : GameObject
 	
 	public override void Activate()
 	{
-		// Drawing is driven from here only while GoldRate is 0.
-		if (GameState.GoldRate == 0)
+		// Drawing is driven from here only while SurfaceActive is 0.
+		if (GameState.SurfaceActive == 0)
 		{
 			HandlePhase(5);
 		}

@@ -63,9 +63,9 @@ public sealed class GameFixture
 	/// </summary>
 	public static void Place(double row, double column)
 	{
-		GameState.StunDuration = row;
-		GameState.SlowFactor = column;
-		GameState.LogFileName = GameState.SaveFolder = GameState.PickupRange.GetTextCell(row, column);
+		GameState.ScreenRow = row;
+		GameState.ScreenColumn = column;
+		GameState.TargetScreen = GameState.CurrentScreen = GameState.ScreenGrid.GetTextCell(row, column);
 		GameObject.Navigator.X = (row - 2) * 1920;
 		GameObject.Navigator.Y = (column - 2) * 1080;
 		Point(0, 0);

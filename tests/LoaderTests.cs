@@ -9,14 +9,14 @@ public sealed class LoaderTests
 	{
 		// 本 is the second kanji of the binary file: slot 1, cell 1 of row 0 on sheet 0.
 		Assert.Equal(1, GameObject.GlyphIndex(0x672C));
-		Assert.Equal(GameState.ReloadTimer.GetValue(0), GameState.SpawnTimer.GetValue(1));
-		Assert.Equal(1, GameState.RespawnTimer.GetValue(1));
+		Assert.Equal(GameState.SheetSprites.GetValue(0), GameState.GlyphSheets.GetValue(1));
+		Assert.Equal(1, GameState.GlyphColumns.GetValue(1));
 		// The last slot sits on sheet 5: 2327 - 2000 = 327, column 7 of row 16.
-		Assert.Equal(GameState.ReloadTimer.GetValue(5), GameState.SpawnTimer.GetValue(2327));
-		Assert.Equal(7, GameState.RespawnTimer.GetValue(2327));
-		Assert.Equal(16, GameState.ShieldTimer.GetValue(2327));
-		Assert.Equal("na", GameState.CooldownTimer.GetItem(GameObject.GlyphIndex('な')));
-		Assert.Equal("mo", GameState.AggroRange.GetTextCell(4, 6));
+		Assert.Equal(GameState.SheetSprites.GetValue(5), GameState.GlyphSheets.GetValue(2327));
+		Assert.Equal(7, GameState.GlyphColumns.GetValue(2327));
+		Assert.Equal(16, GameState.GlyphRows.GetValue(2327));
+		Assert.Equal("na", GameState.Captions.GetItem(GameObject.GlyphIndex('な')));
+		Assert.Equal("mo", GameState.KatakanaChart.GetTextCell(4, 6));
 		// "mountain" is word 1, found under M, MO and MOU.
 		double mou = 12 + (1 + 14) * 26 + (1 + 20) * 676;
 		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(mou, 0));

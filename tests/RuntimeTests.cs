@@ -7,16 +7,16 @@ public sealed class RuntimeTests
 	[Fact]
 	public void ALostSurfaceTurnsAutomaticDrawingBackOn()
 	{
-		GameState.ManaRegen = GameObject.CreateSurface(1920, 1080);
-		GameState.GoldRate = 1;
+		GameState.Surface = GameObject.CreateSurface(1920, 1080);
+		GameState.SurfaceActive = 1;
 		GameObject.SetAutoDraw(false);
 		GameObject.Navigator.AnimationTimer = 0;
 		GameFixture.Step();
-		Assert.Equal(1, GameState.GoldRate);
+		Assert.Equal(1, GameState.SurfaceActive);
 		Assert.False(GameObject.AutoDraw);
-		GameObject.Surfaces[(int)GameState.ManaRegen].Dispose();
+		GameObject.Surfaces[(int)GameState.Surface].Dispose();
 		GameFixture.Step();
-		Assert.Equal(0, GameState.GoldRate);
+		Assert.Equal(0, GameState.SurfaceActive);
 		Assert.True(GameObject.AutoDraw);
 	}
 
@@ -29,7 +29,7 @@ public sealed class RuntimeTests
 		GameObject.ClearAlpha(GameObject.WhiteColor, 0);
 		GameState.PrimaryColor = GameObject.BlackColor;
 		GameObject.DrawPathUpTo(0, 0, 0, 100, 80);
-		Assert.Equal(400, GameState.PatrolTimer.GetValue(0));
+		Assert.Equal(400, GameState.StrokeLengths.GetValue(0));
 		Assert.Equal(Color.Black, GameObject.GetPixel(10, 50));
 		Assert.Equal(Color.Transparent, GameObject.GetPixel(40, 10));
 		GameObject.DrawPathUpTo(0, 0, 0, 100, 120);
@@ -47,11 +47,11 @@ public sealed class RuntimeTests
 		Assert.Equal(999, GameObject.MouseX);
 		Assert.Equal(189, GameObject.MouseY);
 		GameObject.SetRenderTarget(GameObject.CreateSurface(1920, 1080));
-		GameState.LanguageCode = string.Empty;
+		GameState.HoveredButton = string.Empty;
 		GameObject.DrawPrompt(1001, 180, "Prompt", string.Empty, 32, 0);
-		Assert.Equal(string.Empty, GameState.LanguageCode);
+		Assert.Equal(string.Empty, GameState.HoveredButton);
 		GameObject.DrawPrompt(1020, 180, "Prompt", string.Empty, 32, 2);
-		Assert.Equal("Prompt", GameState.LanguageCode);
+		Assert.Equal("Prompt", GameState.HoveredButton);
 		GameObject.ResetRenderTarget();
 	}
 

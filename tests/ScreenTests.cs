@@ -16,12 +16,12 @@ public sealed class ScreenTests
 		GameFixture.Place(2, 2);
 		GameFixture.Click(markerX, markerY);
 		GameFixture.Step(50);
-		Assert.Equal(screen, GameState.LogFileName);
-		Assert.Equal(screen, GameState.SaveFolder);
+		Assert.Equal(screen, GameState.TargetScreen);
+		Assert.Equal(screen, GameState.CurrentScreen);
 		GameFixture.Click(backX, backY);
 		GameFixture.Step(50);
-		Assert.Equal(Centre, GameState.LogFileName);
-		Assert.Equal(Centre, GameState.SaveFolder);
+		Assert.Equal(Centre, GameState.TargetScreen);
+		Assert.Equal(Centre, GameState.CurrentScreen);
 		Assert.Equal(0, GameObject.Navigator.X);
 		Assert.Equal(0, GameObject.Navigator.Y);
 	}
@@ -72,7 +72,7 @@ public sealed class ScreenTests
 		GameFixture.Step();
 		GameState.ButtonSize.Cells = readings;
 		Assert.Equal(60, browser.LoopIndex);
-		GameFixture.Click(GameState.FreezeDuration + 16, GameState.MusicVolume - 32);
+		GameFixture.Click(GameState.SafeLeft + 16, GameState.SafeBottom - 32);
 		Assert.Equal(browser.ColorOptionB, browser.ColorChoice);
 		GameFixture.Click(408, 84);
 		Assert.Equal(0, browser.ActiveTab);
@@ -80,10 +80,10 @@ public sealed class ScreenTests
 		GameFixture.Click(80 + 2 * 96 + 32, 220 + 104 + 48);
 		Assert.Equal(1, browser.ChosenRow);
 		Assert.Equal(2, browser.ChosenColumn);
-		GameFixture.Click(GameState.MasterVolume - 10, GameState.MusicVolume - 40);
+		GameFixture.Click(GameState.SafeRight - 10, GameState.SafeBottom - 40);
 		Assert.True(browser.PressTimer > 1);
 		// Dragging the slider from "shi" to the stop of column 15, "pa", which has no row 1.
-		double sliderY = GameState.ReviveDelay + GameObject.Floor(GameState.VibrationStrength * 0.72) + 24;
+		double sliderY = GameState.SafeTop + GameObject.Floor(GameState.SafeHeight * 0.72) + 24;
 		GameFixture.Point(browser.TrackX + browser.SliderStep * 2, sliderY, true);
 		GameFixture.Step();
 		GameFixture.Point(browser.TrackX + browser.SliderStep * 15, sliderY, true);
@@ -91,7 +91,7 @@ public sealed class ScreenTests
 		GameFixture.Point(0, 0);
 		GameFixture.Step();
 		Assert.Equal(15, browser.ChosenColumn);
-		Assert.Equal("pa", GameState.SpawnRange.GetTextCell(browser.ChosenRow, browser.ChosenColumn));
+		Assert.Equal("pa", GameState.HiraganaChart.GetTextCell(browser.ChosenRow, browser.ChosenColumn));
 	}
 
 	[Fact]
@@ -112,7 +112,7 @@ public sealed class ScreenTests
 		Guide.IsTrialMode = true;
 		Assert.Equal(1, (double)browser.StateSlots.GetCell(0));
 		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(browser.CurrentTableIndex, 0));
-		Assert.Equal("all", GameState.EventTimer.GetItem(GameState.BackBufferSize.GetCell(browser.CurrentTableIndex, 0)));
+		Assert.Equal("all", GameState.Headwords.GetItem(GameState.BackBufferSize.GetCell(browser.CurrentTableIndex, 0)));
 	}
 
 	[Fact]
@@ -120,7 +120,7 @@ public sealed class ScreenTests
 	{
 		GameFixture.Place(1, 2);
 		int visits = Guide.MarketplaceVisits;
-		GameFixture.Click(GameState.RespawnDelay, GameState.AutosaveInterval - 208 + 16);
+		GameFixture.Click(GameState.CentreX, GameState.CentreY - 208 + 16);
 		Assert.Equal(visits + 1, Guide.MarketplaceVisits);
 		Assert.Equal(1, (double)GameState.IsRunning);
 	}
