@@ -981,8 +981,8 @@ public sealed class GameScreen2 : GameObject {
 					ArgB = StateSlots.GetCell(1d);
 					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
-					ScrollTextStep = TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d);
-					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+					ScrollTextStep = TrackLength / GameObject.Max(1d, GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) - 1d);
+					ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 					ScratchY = OriginY + TrackY;
 					if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - 32d, ScratchY - 8d, ScratchX + 32d, ScratchY + 56d)) {
 						HoverFlag = 1d;
@@ -999,7 +999,7 @@ public sealed class GameScreen2 : GameObject {
 								BestIndex = -1d;
 								BestDistance = 9999d;
 								LoopIndex = 0d;
-								while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
+								while (LoopIndex < GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle)) {
 									if (GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + ScrollTextStep * LoopIndex, 0d) < BestDistance) {
 										BestDistance = GameObject.PointDistance(GameObject.MouseX, 0d, TrackX + ScrollTextStep * LoopIndex, 0d);
 										BestIndex = LoopIndex;
@@ -1060,7 +1060,7 @@ public sealed class GameScreen2 : GameObject {
 								ArgC = LoopIndex + 1d;
 								HandlePhase(15d);
 							}
-							if (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) != 0d) {
+							if (GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) != 0d) {
 								StateSlots.SetCell(SubIndex, (CellValue)(LoopIndex + 1d));
 								SubIndexB = SubIndex + 1d;
 								while (SubIndexB < 4) {
@@ -1442,9 +1442,9 @@ public sealed class GameScreen2 : GameObject {
 							ReturnY = ScratchY;
 							HalfSize = 60d;
 							SelectedTileId = TileId;
-							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(TileId) + 8d));
+							GameObject.SetDrawColor(GameState.KindColors.GetColor(GameState.GlyphKinds.GetValue(TileId) + 8d));
 						} else {
-							GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(TileId)));
+							GameObject.SetDrawColor(GameState.KindColors.GetColor(GameState.GlyphKinds.GetValue(TileId)));
 						}
 						if (GameObject.PointInRectangle(GameObject.MouseX, GameObject.MouseY, ScratchX - HalfSize, ScratchY - HalfSize, ScratchX + HalfSize, ScratchY + HalfSize)) {
 							// Hovering over a tile marks it as pending for a click. While the
@@ -1452,7 +1452,7 @@ public sealed class GameScreen2 : GameObject {
 							if (HoverLatch == 0d) {
 								PendingTileA = ColumnCounter;
 								PendingTileB = RowCounter;
-								GameObject.SetDrawColor(GameState.UiPalette.GetColor(GameState.GlyphKinds.GetValue(TileId)));
+								GameObject.SetDrawColor(GameState.KindMidColors.GetColor(GameState.GlyphKinds.GetValue(TileId)));
 							}
 						}
 						GameObject.DrawCircle(ScratchX, ScratchY, HalfSize, (DrawFlags)0d);
@@ -1466,7 +1466,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			// If no tile was under the cursor, SelectedTileId is still -1 and ReturnX and ReturnY
 			// keep their earlier values.
-			GameObject.SetDrawColor(GameState.SkyPalette.GetColor(GameState.GlyphKinds.GetValue(SelectedTileId) + 8d));
+			GameObject.SetDrawColor(GameState.KindColors.GetColor(GameState.GlyphKinds.GetValue(SelectedTileId) + 8d));
 			GameObject.DrawCircle(ReturnX, ReturnY, 60d, (DrawFlags)0d);
 			GameObject.DrawPath(SelectedTileId, ReturnX - 48d, ReturnY - 48d, 96d);
 			if (ColorChoice == ColorOptionA) {
@@ -1502,7 +1502,7 @@ public sealed class GameScreen2 : GameObject {
 				GameObject.DrawTextSized(ScratchX - PanelSize / 2d, ScratchY + PanelSize / 2d, GameState.Captions.GetItem(SelectedTileId), 32d);
 			}
 			GameObject.SetHAlign(1d);
-			GameObject.DrawTextSized(OriginX + GameState.CentreX, ScratchY + PanelSize / 2d, GameState.FadeTimer.GetItem(GameState.GlyphKinds.GetValue(SelectedTileId)), 32d);
+			GameObject.DrawTextSized(OriginX + GameState.CentreX, ScratchY + PanelSize / 2d, GameState.KindNames.GetItem(GameState.GlyphKinds.GetValue(SelectedTileId)), 32d);
 			GameObject.SetHAlign(0d);
 			GameObject.SetVAlign(0d);
 			ReturnX = ScratchX + PanelSize / 2d;
@@ -1518,18 +1518,18 @@ public sealed class GameScreen2 : GameObject {
 			TextLength = 0d;
 			LoopIndex = 0d;
 			// Counts the entries before the -999 marker that ends the list.
-			while (GameState.DialogSize.GetCell(SubIndexB, LoopIndex) != -999d) {
+			while (GameState.SecondReadingGlyphs.GetCell(SubIndexB, LoopIndex) != -999d) {
 				TextLength += 1d;
 				LoopIndex += 1d;
 			}
 			ScratchY = CenterY - 32d;
 			LoopIndex = 0d;
-			while (GameState.DialogSize.GetCell(SubIndexB, LoopIndex) != -999d) {
+			while (GameState.SecondReadingGlyphs.GetCell(SubIndexB, LoopIndex) != -999d) {
 				// This value is overwritten on the next line, so only ReturnX + index*spacing
 				// decides where each entry goes.
 				ScratchX = CenterX - ReturnOffset - GameObject.Floor(TextLength * 32d) + LoopIndex * ColumnSpacing;
 				ScratchX = ReturnX + LoopIndex * ColumnSpacing;
-				GameObject.DrawSpritePartExt(GameState.MenuSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.ToolbarSize.GetCell(SubIndexB, LoopIndex), GameState.HealthBarSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
+				GameObject.DrawSpritePartExt(GameState.SecondReadingSheets.GetCell(SubIndexB, LoopIndex), 0d, GameState.SecondReadingColumns.GetCell(SubIndexB, LoopIndex), GameState.SecondReadingRows.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, MagentaColor, 1d);
 				LoopIndex += 1d;
 			}
 			// Decides where the second list wraps so that no line goes past 17 slots. Entries with
@@ -1549,8 +1549,8 @@ public sealed class GameScreen2 : GameObject {
 				LoopIndex += 1d;
 			}
 			LoopIndex = 0d;
-			while (GameState.ButtonSize.GetCell(SubIndexB, LoopIndex) != -999d) {
-				if (GameState.PanelSize.GetCell(SubIndexB, LoopIndex) == 44d) {
+			while (GameState.FirstReadingGlyphs.GetCell(SubIndexB, LoopIndex) != -999d) {
+				if (GameState.FirstReadingCodes.GetCell(SubIndexB, LoopIndex) == 44d) {
 					GapCount += ConsecutiveCount + 1d;
 					ConsecutiveCount = 0d;
 				} else {
@@ -1568,17 +1568,17 @@ public sealed class GameScreen2 : GameObject {
 			TitleX = ReturnX;
 			ScratchX = ScratchX + 128d;
 			// If the first list is empty, the second list starts at the panel edge.
-			if (GameState.DialogSize.GetCell(SubIndexB, 0d) == -999d) {
+			if (GameState.SecondReadingGlyphs.GetCell(SubIndexB, 0d) == -999d) {
 				ScratchX = ReturnX;
 			}
 			LineCount = 0d;
 			LoopIndex = 0d;
-			while (GameState.ButtonSize.GetCell(SubIndexB, LoopIndex) != -999d) {
+			while (GameState.FirstReadingGlyphs.GetCell(SubIndexB, LoopIndex) != -999d) {
 				if (WrapFlags.GetValue(LoopIndex) == 1d) {
 					ScratchX = TitleX;
 					ScratchY += RowSpacing;
 				}
-				GameObject.DrawSpritePartExt(GameState.IconSize.GetCell(SubIndexB, LoopIndex), 0d, GameState.PortraitSize.GetCell(SubIndexB, LoopIndex), GameState.ThumbnailSize.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
+				GameObject.DrawSpritePartExt(GameState.FirstReadingSheets.GetCell(SubIndexB, LoopIndex), 0d, GameState.FirstReadingColumns.GetCell(SubIndexB, LoopIndex), GameState.FirstReadingRows.GetCell(SubIndexB, LoopIndex), 64d, 64d, ScratchX, ScratchY, TileScale, TileScale, OrangeColor, 1d);
 				ScratchX += ColumnSpacing;
 				LoopIndex += 1d;
 			}
@@ -1662,7 +1662,7 @@ public sealed class GameScreen2 : GameObject {
 					// Looks up the table for this candidate letter, so a letter that would give no
 					// words can be drawn faded.
 					HandlePhase(15d);
-					if (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
+					if (GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) == 0d || (SubIndex == 0d && SubIndexB == 2d || SubmenuHighlight == 1d)) {
 						GameObject.SetDrawAlpha(0.5);
 					} else {
 						GameObject.SetDrawAlpha(1d);
@@ -1700,14 +1700,14 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = InfoY;
 			// The list shows up to 7 words and starts 3 before the selected one. It is clamped so
 			// the last page stays full: start = min(max(0, count-7), max(0, sel-3)).
-			FirstVisibleIndex = GameObject.Min(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 7d), GameObject.Max(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
+			FirstVisibleIndex = GameObject.Min(GameObject.Max(0d, GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) - 7d), GameObject.Max(0d, (double)(StateSlots.GetCell(3d) - (CellValue)3d)));
 			ItemCounter = 0d;
 			LoopIndex = FirstVisibleIndex;
-			while (LoopIndex < GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)) {
+			while (LoopIndex < GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle)) {
 				if (SubModeToggle == 0d) {
-					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, LoopIndex);
+					ItemId = GameState.HeadwordIndex.GetCell(CurrentTableIndex, LoopIndex);
 				} else {
-					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, LoopIndex);
+					ItemId = GameState.SearchIndex.GetCell(CurrentTableIndex, LoopIndex);
 				}
 				if (GameState.MouseMode == 1d) {
 					// When the mouse is over a row other than the selected one, that row is marked
@@ -1736,18 +1736,18 @@ public sealed class GameScreen2 : GameObject {
 				}
 				GameObject.SetDrawColor(GameObject.BlackColor);
 				GameObject.DrawTextSized(ScratchX + PageStep * SubModeToggle, ScratchY, GameState.Headwords.GetItem(ItemId), 32d);
-				if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
-					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.TooltipSize.GetCell(ItemId, 0d)));
+				if (GameState.WordKanjiGlyphs.GetCell(ItemId, 0d) != -999d) {
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.WordKanjiGlyphs.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
-					while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
-						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
+					while (GameState.WordKanjiGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
+						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.WordKanjiGlyphs.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				} else {
-					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.InventorySize.GetCell(ItemId, 0d)));
+					GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.WordKanaGlyphs.GetCell(ItemId, 0d)));
 					ColumnCounter = 0d;
-					while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
-						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.InventorySize.GetCell(ItemId, ColumnCounter), TileScale);
+					while (GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
+						GameObject.DrawGlyph(ScratchX + PageStep + ColumnCounter * 64d - PageStep * SubModeToggle, ScratchY, GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter), TileScale);
 						ColumnCounter += 1d;
 					}
 				}
@@ -1766,7 +1766,7 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = OriginY + GameState.SafeTop + 128d;
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			// Shows the position as "n / count". The position is 1-based.
-			GameObject.DrawTextSized(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
+			GameObject.DrawTextSized(ScratchX, ScratchY, StringResolver.LookupString(-1904402574) + GameObject.ToText(StateSlots.GetCell(3d) + (CellValue)1d) + StringResolver.LookupString(-1904393986) + GameObject.ToText(GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle)), 32d);
 			ScratchX = OriginX + GameState.CentreX - GameState.SafeWidth / 3.2;
 			if (GameState.MouseMode == 1d) {
 				GameObject.DrawTextSized(ScratchX, ScratchY, HudTitle, 32d);
@@ -1775,9 +1775,9 @@ public sealed class GameScreen2 : GameObject {
 			GameObject.DrawPrompt(OriginX + GameState.CentreX, ScratchY, StringResolver.LookupString(-1904386166), ModeLabels.GetCell(SubModeToggle), 32d, 1d);
 			GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
 			if (SubModeToggle == 0d) {
-				ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
+				ItemId = GameState.HeadwordIndex.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 			} else {
-				ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
+				ItemId = GameState.SearchIndex.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 			}
 			TileScale = 1d;
 			PriceX = 790d;
@@ -1802,7 +1802,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 			TextLength = 0d;
 			ColumnCounter = 0d;
-			while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
+			while (GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
 				TextLength += 1d;
 				ColumnCounter += 1d;
 			}
@@ -1818,24 +1818,24 @@ public sealed class GameScreen2 : GameObject {
 			ScratchY = OriginY + DetailY;
 			RunningWidth = 0d;
 			ColumnCounter = 0d;
-			while (GameState.InventorySize.GetCell(ItemId, ColumnCounter) != -999d) {
+			while (GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
 				// Each glyph's stroke animation starts after the ones before it. RunningWidth adds
 				// up their durations, so PressTimer - RunningWidth is the local time for this
 				// glyph.
 				if (PressTimer == -1d) {
-					GameObject.DrawPath(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
+					GameObject.DrawPath(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize);
 				} else {
-					GameObject.DrawPathUpTo(GameState.InventorySize.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
+					GameObject.DrawPathUpTo(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter), ScratchX + ColumnCounter * ColumnSpacing, ScratchY, PanelSize, PressTimer - RunningWidth);
 				}
 				if (ModeToggle == 1d) {
 					TextOffsetX = 0d;
 					// A pair of entries may form one combined reading. If it does, the text is
 					// placed between the two glyphs; if not, the glyph's own reading is used.
-					GlyphText = GameObject.PairReading(GameState.InventorySize.GetCell(ItemId, ColumnCounter), GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d));
+					GlyphText = GameObject.PairReading(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter), GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter + 1d));
 					if (GlyphText == string.Empty) {
-						GlyphText = GameState.Captions.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
+						GlyphText = GameState.Captions.GetItem(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter));
 						if (GlyphText == StringResolver.LookupString(-1904393412)) {
-							GlyphText = GameObject.SubString(GameState.Captions.GetItem(GameState.InventorySize.GetCell(ItemId, ColumnCounter + 1d)), 1d, 1d);
+							GlyphText = GameObject.SubString(GameState.Captions.GetItem(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter + 1d)), 1d, 1d);
 						}
 					} else {
 						TextOffsetX = ColumnSpacing / 2d;
@@ -1846,31 +1846,31 @@ public sealed class GameScreen2 : GameObject {
 						}
 					}
 				}
-				RunningWidth += GameState.StrokeLengths.GetValue(GameState.InventorySize.GetCell(ItemId, ColumnCounter));
+				RunningWidth += GameState.StrokeLengths.GetValue(GameState.WordKanaGlyphs.GetCell(ItemId, ColumnCounter));
 				ColumnCounter += 1d;
 			}
 			TextLength = 0d;
 			ColumnCounter = 0d;
-			while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
+			while (GameState.WordKanjiGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
 				TextLength += 1d;
 				ColumnCounter += 1d;
 			}
 			ScratchX = OriginX + DetailRightX - GameObject.Floor(TextLength / 2d * 64d);
 			ScratchY = OriginY + DetailBottomY;
-			if (GameState.TooltipSize.GetCell(ItemId, 0d) != -999d) {
-				GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.TooltipSize.GetCell(ItemId, 0d)));
+			if (GameState.WordKanjiGlyphs.GetCell(ItemId, 0d) != -999d) {
+				GameState.SecondaryColor = TileColors.GetColor(GameObject.GlyphKind(GameState.WordKanjiGlyphs.GetCell(ItemId, 0d)));
 			}
 			if (ModeToggle == 0d) {
 				ColumnCounter = 0d;
-				while (GameState.TooltipSize.GetCell(ItemId, ColumnCounter) != -999d) {
-					GameObject.DrawGlyph(ScratchX + ColumnCounter * 64d, ScratchY, GameState.TooltipSize.GetCell(ItemId, ColumnCounter), TileScale);
+				while (GameState.WordKanjiGlyphs.GetCell(ItemId, ColumnCounter) != -999d) {
+					GameObject.DrawGlyph(ScratchX + ColumnCounter * 64d, ScratchY, GameState.WordKanjiGlyphs.GetCell(ItemId, ColumnCounter), TileScale);
 					ColumnCounter += 1d;
 				}
 			}
 			GameState.SecondaryColor = GameObject.BlackColor;
 			// The slider knob sits at TrackLength/(count-1) per word. SetHAlign(1, ...) keeps the divisor
 			// at least 1 when there are 0 or 1 words.
-			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
+			ScratchX = (double)((CellValue)(OriginX + TrackX) + (CellValue)(TrackLength / GameObject.Max(1d, GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) - 1d)) * StateSlots.GetCell(3d));
 			ScratchY = OriginY + TrackY;
 			GameObject.DrawSprite(GameObject.KnobSprite, 0d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle));
 			GameObject.SetBlendMode(GameObject.BlendAdditive);
@@ -2537,7 +2537,7 @@ public sealed class GameScreen2 : GameObject {
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
-					while (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+					while (GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
 						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) - (CellValue)1d);
 						if (StateSlots.GetCell(SubIndex) < (CellValue)0d) {
 							StateSlots.SetCell(SubIndex, (CellValue)26d);
@@ -2556,7 +2556,7 @@ public sealed class GameScreen2 : GameObject {
 					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					if (StateSlots.GetCell(3d) < (CellValue)0d) {
-						StateSlots.SetCell(3d, (CellValue)(GameObject.Max(0d, GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) - 1d)));
+						StateSlots.SetCell(3d, (CellValue)(GameObject.Max(0d, GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) - 1d)));
 					}
 				}
 				ScrollDelta += 1d;
@@ -2581,7 +2581,7 @@ public sealed class GameScreen2 : GameObject {
 					HandlePhase(15d);
 					//trim for words
 					RetryCount = 0d;
-					while (GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
+					while (GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) == 0d && RetryCount < 100d) {
 						StateSlots.SetCell(SubIndex, StateSlots.GetCell(SubIndex) + (CellValue)1d);
 						if (StateSlots.GetCell(SubIndex) > (CellValue)26d) {
 							StateSlots.SetCell(SubIndex, (CellValue)0d);
@@ -2600,7 +2600,7 @@ public sealed class GameScreen2 : GameObject {
 					ArgC = StateSlots.GetCell(2d);
 					HandlePhase(15d);
 					// Moving forward past the last word wraps to 0. An empty table also gives 0.
-					if ((CellValue)GameState.TextureAtlasSize.GetCell(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
+					if ((CellValue)GameState.IndexCounts.GetCell(CurrentTableIndex, SubModeToggle) <= StateSlots.GetCell(3d)) {
 						StateSlots.SetCell(3d, (CellValue)0d);
 					}
 				}
@@ -2621,9 +2621,9 @@ public sealed class GameScreen2 : GameObject {
 				ArgC = StateSlots.GetCell(2d);
 				HandlePhase(15d);
 				if (SubModeToggle == 0d) {
-					ItemId = GameState.BackBufferSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
+					ItemId = GameState.HeadwordIndex.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 				} else {
-					ItemId = GameState.RenderTargetSize.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
+					ItemId = GameState.SearchIndex.GetCell(CurrentTableIndex, StateSlots.GetCell(3d));
 				}
 				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)GameState.WordSounds.GetItem(ItemId));
 			}

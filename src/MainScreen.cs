@@ -210,8 +210,8 @@ public sealed class MainScreen : GameObject
             GameState.PairSeconds = CreateList();
             GameState.PairReadings = CreateList();
             for (CursorIndex = 0d; CursorIndex < 3d; CursorIndex++) {
-                GameState.BlinkTimer.SetValue(CursorIndex, CreateList());
-                GameState.FlashTimer.SetValue(CursorIndex, CreateList());
+                GameState.HiraganaBandLists.SetValue(CursorIndex, CreateList());
+                GameState.KatakanaBandLists.SetValue(CursorIndex, CreateList());
             }
             LoadFileData(StringResolver.LookupString(-1904384694));
             // The last argument sets which phase each completed entry is handed to: 6 for this
@@ -224,11 +224,11 @@ public sealed class MainScreen : GameObject
         }
         if (phase == 5d) {
             StoreEntry(GameState.KatakanaBases, GameState.KatakanaSeconds, GameState.KatakanaReadFirst, GameState.KatakanaReadSecond,
-                GameState.KatakanaReadThird, GameState.FlashTimer.GetValue, -1904384632);
+                GameState.KatakanaReadThird, GameState.KatakanaBandLists.GetValue, -1904384632);
         }
         if (phase == 6d) {
             StoreEntry(GameState.HiraganaBases, GameState.HiraganaSeconds, GameState.HiraganaReadFirst, GameState.HiraganaReadSecond,
-                GameState.HiraganaReadThird, GameState.BlinkTimer.GetValue, -1904384521);
+                GameState.HiraganaReadThird, GameState.HiraganaBandLists.GetValue, -1904384521);
         }
         if (phase == 7d) {
             if (GameState.IsLoaded == 1) {
@@ -372,15 +372,15 @@ public sealed class MainScreen : GameObject
             GameState.StrokePoints.SetEntry(CursorIndex, 0d, -199d);
         }
         for (CursorIndex = 0d; CursorIndex < GameState.GlyphCount; CursorIndex++) {
-            GameState.QuestTimer.SetValue(CursorIndex, 0d);
+            GameState.IsSmallKana.SetValue(CursorIndex, 0d);
         }
         foreach (double kana in SmallKana) {
-            GameState.QuestTimer.SetValue(GlyphIndex(kana), 1d);
+            GameState.IsSmallKana.SetValue(GlyphIndex(kana), 1d);
         }
         ReadWideLines(-1904382579);
-        ParseLines(GameState.PanelSize, GameState.ButtonSize, GameState.IconSize, GameState.PortraitSize, GameState.ThumbnailSize);
+        ParseLines(GameState.FirstReadingCodes, GameState.FirstReadingGlyphs, GameState.FirstReadingSheets, GameState.FirstReadingColumns, GameState.FirstReadingRows);
         ReadWideLines(-1904382505);
-        ParseLines(GameState.BannerSize, GameState.DialogSize, GameState.MenuSize, GameState.ToolbarSize, GameState.HealthBarSize);
+        ParseLines(GameState.SecondReadingCodes, GameState.SecondReadingGlyphs, GameState.SecondReadingSheets, GameState.SecondReadingColumns, GameState.SecondReadingRows);
         GameState.KanjiOrderA = CreateList();
         ReadNumberList(-1904382407, GameState.KanjiOrderA);
         GameState.KanjiOrderB = CreateList();
@@ -437,41 +437,41 @@ public sealed class MainScreen : GameObject
             GameState.TutorialTimer.SetValue(CursorIndex / 2d, ToReal(SubString(LineText, 1d + CursorIndex, 2d)));
         }
         ReadWideLines(-1904383182);
-        ParseLines(GameState.MinimapSize, GameState.InventorySize);
+        ParseLines(GameState.WordKanaCodes, GameState.WordKanaGlyphs);
         ReadWideLines(-1904383187);
-        ParseLines(GameState.ChatSize, GameState.TooltipSize);
+        ParseLines(GameState.WordKanjiCodes, GameState.WordKanjiGlyphs);
         // Clears the counters for all 18278 possible prefix keys (0..18277) in both columns.
         for (CursorIndex = 0d; CursorIndex < 18278d; CursorIndex++) {
-            GameState.TextureAtlasSize.SetCell(CursorIndex, 0d, 0d);
-            GameState.TextureAtlasSize.SetCell(CursorIndex, 1d, 0d);
+            GameState.IndexCounts.SetCell(CursorIndex, 0d, 0d);
+            GameState.IndexCounts.SetCell(CursorIndex, 1d, 0d);
         }
         // Slot 20500 is outside the prefix-key range and collects every entry, whatever its
         // letters.
-        GameState.TextureAtlasSize.SetCell(20500d, 0d, 0d);
-        GameState.TextureAtlasSize.SetCell(20500d, 1d, 0d);
+        GameState.IndexCounts.SetCell(20500d, 0d, 0d);
+        GameState.IndexCounts.SetCell(20500d, 1d, 0d);
         for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
             EntryText = GameState.Headwords.GetItem(CursorIndex);
-            IndexEntry(GameState.BackBufferSize, 0d, CursorIndex);
+            IndexEntry(GameState.HeadwordIndex, 0d, CursorIndex);
         }
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383110));
         for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
             // The file alternates text and number lines; each slot consumes one of each.
-            GameState.SaveTimer.SetItem(CursorIndex, ReadLine(StreamHandle));
+            GameState.SearchTerms.SetItem(CursorIndex, ReadLine(StreamHandle));
             AdvanceLine(StreamHandle);
-            GameState.HintTimer.SetValue(CursorIndex, ToReal(ReadLine(StreamHandle)));
+            GameState.SearchWordIds.SetValue(CursorIndex, ToReal(ReadLine(StreamHandle)));
             AdvanceLine(StreamHandle);
         }
         CloseTextFile(StreamHandle);
         for (CursorIndex = 0d; CursorIndex < GameState.WordCount; CursorIndex++) {
-            EntryText = GameState.SaveTimer.GetItem(CursorIndex);
+            EntryText = GameState.SearchTerms.GetItem(CursorIndex);
             // Column 1 holds a separate counter, so reading entries are indexed by the number
             // paired with each line rather than by their row.
-            IndexEntry(GameState.RenderTargetSize, 1d, GameState.HintTimer.GetValue(CursorIndex));
+            IndexEntry(GameState.SearchIndex, 1d, GameState.SearchWordIds.GetValue(CursorIndex));
         }
         for (CursorIndex = 0d; CursorIndex < 7d; CursorIndex++) {
-            GameState.FadeTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904383138) + ToText(CursorIndex));
+            GameState.KindNames.SetItem(CursorIndex, StringResolver.LookupString(-1904383138) + ToText(CursorIndex));
         }
-        GameState.FadeTimer.SetItem(7d, StringResolver.LookupString(-1904383159));
+        GameState.KindNames.SetItem(7d, StringResolver.LookupString(-1904383159));
         for (CursorIndex = 0d; CursorIndex < 25d; CursorIndex++) {
             GameState.IdleTimer.SetItem(CursorIndex, StringResolver.LookupString(-1904383045));
         }
@@ -533,32 +533,32 @@ public sealed class MainScreen : GameObject
         ChannelFull = 255d;
         ChannelAlpha = 255d;
         // Slots 0-7 are light tones and slots 8-15 their darker partners, matched by index + 8.
-        GameState.SkyPalette.SetColor(0d, MakeColor(255d, 224d, 96d));
-        GameState.SkyPalette.SetColor(8d, MakeColor(255d, 128d, 0d));
-        GameState.SkyPalette.SetColor(1d, MakeColor(ChannelMax, ChannelMax, ChannelMid));
-        GameState.SkyPalette.SetColor(9d, MakeColor(ChannelHigh, ChannelHigh, ChannelLow));
-        GameState.SkyPalette.SetColor(2d, MakeColor(ChannelBright, ChannelAlpha, ChannelBright));
-        GameState.SkyPalette.SetColor(10d, MakeColor(ChannelSoft, ChannelAlpha, ChannelSoft));
-        GameState.SkyPalette.SetColor(3d, MakeColor(ChannelMax, ChannelMid, ChannelMax));
-        GameState.SkyPalette.SetColor(11d, MakeColor(ChannelHigh, ChannelLow, ChannelHigh));
-        GameState.SkyPalette.SetColor(4d, MakeColor(ChannelAlpha, ChannelBright, ChannelBright));
-        GameState.SkyPalette.SetColor(12d, MakeColor(ChannelAlpha, ChannelSoft, ChannelSoft));
-        GameState.SkyPalette.SetColor(5d, MakeColor(ChannelMid, ChannelMax, ChannelMax));
-        GameState.SkyPalette.SetColor(13d, MakeColor(ChannelLow, ChannelHigh, ChannelHigh));
-        GameState.SkyPalette.SetColor(6d, MakeColor(ChannelBright, ChannelBright, ChannelAlpha));
-        GameState.SkyPalette.SetColor(14d, MakeColor(ChannelSoft, ChannelSoft, ChannelAlpha));
-        GameState.SkyPalette.SetColor(7d, MakeColor(192d, 192d, 192d));
-        GameState.SkyPalette.SetColor(15d, MakeColor(144d, 144d, 144d));
+        GameState.KindColors.SetColor(0d, MakeColor(255d, 224d, 96d));
+        GameState.KindColors.SetColor(8d, MakeColor(255d, 128d, 0d));
+        GameState.KindColors.SetColor(1d, MakeColor(ChannelMax, ChannelMax, ChannelMid));
+        GameState.KindColors.SetColor(9d, MakeColor(ChannelHigh, ChannelHigh, ChannelLow));
+        GameState.KindColors.SetColor(2d, MakeColor(ChannelBright, ChannelAlpha, ChannelBright));
+        GameState.KindColors.SetColor(10d, MakeColor(ChannelSoft, ChannelAlpha, ChannelSoft));
+        GameState.KindColors.SetColor(3d, MakeColor(ChannelMax, ChannelMid, ChannelMax));
+        GameState.KindColors.SetColor(11d, MakeColor(ChannelHigh, ChannelLow, ChannelHigh));
+        GameState.KindColors.SetColor(4d, MakeColor(ChannelAlpha, ChannelBright, ChannelBright));
+        GameState.KindColors.SetColor(12d, MakeColor(ChannelAlpha, ChannelSoft, ChannelSoft));
+        GameState.KindColors.SetColor(5d, MakeColor(ChannelMid, ChannelMax, ChannelMax));
+        GameState.KindColors.SetColor(13d, MakeColor(ChannelLow, ChannelHigh, ChannelHigh));
+        GameState.KindColors.SetColor(6d, MakeColor(ChannelBright, ChannelBright, ChannelAlpha));
+        GameState.KindColors.SetColor(14d, MakeColor(ChannelSoft, ChannelSoft, ChannelAlpha));
+        GameState.KindColors.SetColor(7d, MakeColor(192d, 192d, 192d));
+        GameState.KindColors.SetColor(15d, MakeColor(144d, 144d, 144d));
         HighlightColor = MakeColor(160d, 224d, 255d);
         // Tints the light half by a third and the dark half by about 17 percent towards
         // HighlightColor, so every pair shares a cast.
         for (CursorIndex = 0d; CursorIndex < 8d; CursorIndex++) {
-            GameState.SkyPalette.SetColor(CursorIndex, MergeColor(GameState.SkyPalette.GetColor(CursorIndex), HighlightColor, 0.333));
-            GameState.SkyPalette.SetColor(CursorIndex + 8d, MergeColor(GameState.SkyPalette.GetColor(CursorIndex + 8d), HighlightColor, 0.171717));
+            GameState.KindColors.SetColor(CursorIndex, MergeColor(GameState.KindColors.GetColor(CursorIndex), HighlightColor, 0.333));
+            GameState.KindColors.SetColor(CursorIndex + 8d, MergeColor(GameState.KindColors.GetColor(CursorIndex + 8d), HighlightColor, 0.171717));
         }
         // Each UI colour is the midpoint of a light sky tone and its dark partner.
         for (CursorIndex = 0d; CursorIndex < 8d; CursorIndex++) {
-            GameState.UiPalette.SetColor(CursorIndex, MergeColor(GameState.SkyPalette.GetColor(CursorIndex), GameState.SkyPalette.GetColor(CursorIndex + 8d), 0.5));
+            GameState.KindMidColors.SetColor(CursorIndex, MergeColor(GameState.KindColors.GetColor(CursorIndex), GameState.KindColors.GetColor(CursorIndex + 8d), 0.5));
         }
         ToneHigh = 255d;
         ToneMid = 170d;
@@ -740,11 +740,11 @@ public sealed class MainScreen : GameObject
 
     private void AddToAtlas(ShortGrid target, double column, double value)
     {
-        // The counter in TextureAtlasSize is the next free position for that slot. The value is
+        // The counter in IndexCounts is the next free position for that slot. The value is
         // stored there and the counter moves up by one, so entries keep the order they were
         // indexed in.
-        target.SetCell(SlotIndex, GameState.TextureAtlasSize.GetCell(SlotIndex, column), value);
-        GameState.TextureAtlasSize.SetCell(SlotIndex, column, GameState.TextureAtlasSize.GetCell(SlotIndex, column) + 1d);
+        target.SetCell(SlotIndex, GameState.IndexCounts.GetCell(SlotIndex, column), value);
+        GameState.IndexCounts.SetCell(SlotIndex, column, GameState.IndexCounts.GetCell(SlotIndex, column) + 1d);
     }
 
     private void ParseDictionary(ShortGrid bases, ShortGrid seconds, ShortGrid thirds, ShortGrid readFirst, ShortGrid readSecond, ShortGrid readThird, Action<double, double, string> storeReading, double entryPhase)

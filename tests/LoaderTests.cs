@@ -19,10 +19,10 @@ public sealed class LoaderTests
 		Assert.Equal("mo", GameState.KatakanaChart.GetTextCell(4, 6));
 		// "mountain" is word 1, found under M, MO and MOU.
 		double mou = 12 + (1 + 14) * 26 + (1 + 20) * 676;
-		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(mou, 0));
-		Assert.Equal(1, GameState.BackBufferSize.GetCell(mou, 0));
-		Assert.Equal(6, GameState.TextureAtlasSize.GetCell(20500, 0));
-		Assert.Equal(2, GameState.TextureAtlasSize.GetCell(7, 1));
+		Assert.Equal(1, GameState.IndexCounts.GetCell(mou, 0));
+		Assert.Equal(1, GameState.HeadwordIndex.GetCell(mou, 0));
+		Assert.Equal(6, GameState.IndexCounts.GetCell(20500, 0));
+		Assert.Equal(2, GameState.IndexCounts.GetCell(7, 1));
 	}
 
 	[Fact]

@@ -63,14 +63,14 @@ public sealed class ScreenTests
 		Assert.Equal(2, browser.ScrollCursor);
 		Assert.Equal(1, browser.CursorY);
 		// A reading list of 60 characters wraps and is drawn to its end.
-		short[,] readings = (short[,])GameState.ButtonSize.Cells.Clone();
+		short[,] readings = (short[,])GameState.FirstReadingGlyphs.Cells.Clone();
 		for (int column = 0; column < 60; column++)
 		{
-			GameState.ButtonSize.SetCell(browser.SelectedTileId, column, GameState.ButtonSize.GetCell(browser.SelectedTileId, 0));
+			GameState.FirstReadingGlyphs.SetCell(browser.SelectedTileId, column, GameState.FirstReadingGlyphs.GetCell(browser.SelectedTileId, 0));
 		}
-		GameState.ButtonSize.SetCell(browser.SelectedTileId, 60, -999);
+		GameState.FirstReadingGlyphs.SetCell(browser.SelectedTileId, 60, -999);
 		GameFixture.Step();
-		GameState.ButtonSize.Cells = readings;
+		GameState.FirstReadingGlyphs.Cells = readings;
 		Assert.Equal(60, browser.LoopIndex);
 		GameFixture.Click(GameState.SafeLeft + 16, GameState.SafeBottom - 32);
 		Assert.Equal(browser.ColorOptionB, browser.ColorChoice);
@@ -102,7 +102,7 @@ public sealed class ScreenTests
 		Guide.IsTrialMode = false;
 		GameFixture.Click(1512, 84);
 		Assert.Equal(3, browser.ActiveTab);
-		Assert.Equal(6, GameState.TextureAtlasSize.GetCell(browser.CurrentTableIndex, 0));
+		Assert.Equal(6, GameState.IndexCounts.GetCell(browser.CurrentTableIndex, 0));
 		// Every letter key's name is a hidden string that starts with K, so K types the first
 		// letter, A: only "all" is left.
 		GameFixture.Keyboard = new KeyboardState(Keys.K);
@@ -111,8 +111,8 @@ public sealed class ScreenTests
 		GameFixture.Step();
 		Guide.IsTrialMode = true;
 		Assert.Equal(1, (double)browser.StateSlots.GetCell(0));
-		Assert.Equal(1, GameState.TextureAtlasSize.GetCell(browser.CurrentTableIndex, 0));
-		Assert.Equal("all", GameState.Headwords.GetItem(GameState.BackBufferSize.GetCell(browser.CurrentTableIndex, 0)));
+		Assert.Equal(1, GameState.IndexCounts.GetCell(browser.CurrentTableIndex, 0));
+		Assert.Equal("all", GameState.Headwords.GetItem(GameState.HeadwordIndex.GetCell(browser.CurrentTableIndex, 0)));
 	}
 
 	[Fact]
