@@ -359,13 +359,13 @@ public sealed class GameScreen2 : GameObject {
 
 	public FlagTable WrapFlags = new FlagTable(100d);
 
-	public FloatGrid GlyphGridA = new FloatGrid(4d, 20d);
+	public FloatGrid SparkSprites = new FloatGrid(4d, 20d);
 
-	public FloatGrid GlyphGridB = new FloatGrid(4d, 20d);
+	public FloatGrid SparkOffsetsX = new FloatGrid(4d, 20d);
 
-	public FloatGrid GlyphGridC = new FloatGrid(4d, 20d);
+	public FloatGrid SparkOffsetsY = new FloatGrid(4d, 20d);
 
-	public FloatGrid GlyphGridD = new FloatGrid(4d, 20d);
+	public FloatGrid SparkRotations = new FloatGrid(4d, 20d);
 
 	public FloatGrid WidthGrid = new FloatGrid(4d, 20d);
 
@@ -469,10 +469,10 @@ public sealed class GameScreen2 : GameObject {
 		ColumnIndex = 0d;
 		while (ColumnIndex < ColumnCount) {
 			// set sparks
-			GlyphGridA.SetCell(ColumnIndex, 0d, GameObject.SparkBaseSprite);
-			GlyphGridB.SetCell(ColumnIndex, 0d, 0d);
-			GlyphGridC.SetCell(ColumnIndex, 0d, 0d);
-			GlyphGridD.SetCell(ColumnIndex, 0d, 0d);
+			SparkSprites.SetCell(ColumnIndex, 0d, GameObject.SparkBaseSprite);
+			SparkOffsetsX.SetCell(ColumnIndex, 0d, 0d);
+			SparkOffsetsY.SetCell(ColumnIndex, 0d, 0d);
+			SparkRotations.SetCell(ColumnIndex, 0d, 0d);
 			WidthGrid.SetCell(ColumnIndex, 0d, ScaleFactor * (CellWidth * 0.75));
 			HeightGrid.SetCell(ColumnIndex, 0d, ScaleFactor * (CellHeight * 0.75));
 			LineSpacing = 22.5;
@@ -480,16 +480,16 @@ public sealed class GameScreen2 : GameObject {
 			// Stroke 0 is the base shape. Strokes 1 to 16 are random sparks spread 22.5 degrees
 			// apart, which makes 16*22.5 = 360 degrees.
 			while (LoopIndex < 17) {
-				GlyphGridA.SetCell(ColumnIndex, LoopIndex, GameObject.SparkSprite);
+				SparkSprites.SetCell(ColumnIndex, LoopIndex, GameObject.SparkSprite);
 				ScaledWidth = CellWidth * 0.75;
 				ScaledHeight = CellHeight * 0.75;
 				WaveOffset = ((LoopIndex - 1) * LineSpacing) - 10d + GameObject.RandomRange(20d);
 				ScratchX = GameObject.LengthDirX(ScaledWidth * 0.2 + GameObject.RandomRange(ScaledWidth * 0.05), WaveOffset);
 				ScratchY = GameObject.LengthDirY(ScaledHeight * 0.2 + GameObject.RandomRange(ScaledHeight * 0.05), WaveOffset);
 				Jitter = ((LoopIndex - 1) * LineSpacing) - 5d + GameObject.RandomRange(10d);
-				GlyphGridD.SetCell(ColumnIndex, LoopIndex, Jitter);
-				GlyphGridB.SetCell(ColumnIndex, LoopIndex, ScratchX);
-				GlyphGridC.SetCell(ColumnIndex, LoopIndex, ScratchY);
+				SparkRotations.SetCell(ColumnIndex, LoopIndex, Jitter);
+				SparkOffsetsX.SetCell(ColumnIndex, LoopIndex, ScratchX);
+				SparkOffsetsY.SetCell(ColumnIndex, LoopIndex, ScratchY);
 				WidthGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledWidth * 0.6 + GameObject.RandomRange(ScaleFactor * ScaledWidth * 0.15));
 				HeightGrid.SetCell(ColumnIndex, LoopIndex, ScaleFactor * ScaledHeight * 0.5 + GameObject.RandomRange(ScaleFactor * ScaledHeight * 0.35));
 				WaveOffset = (LoopIndex - 1) * LineSpacing;
@@ -501,7 +501,7 @@ public sealed class GameScreen2 : GameObject {
 				LoopIndex += 1d;
 			}
 			// This marks the end of the stroke list, which the draw loop stops on.
-			GlyphGridB.SetCell(ColumnIndex, LoopIndex, -999d);
+			SparkOffsetsX.SetCell(ColumnIndex, LoopIndex, -999d);
 			ColumnIndex += 1d;
 		}
 		// options menu
@@ -2032,7 +2032,7 @@ public sealed class GameScreen2 : GameObject {
 					LoopIndex = 0d;
 					// Each tab button is drawn as spark strokes until the -999 end marker is
 					// reached. Each stroke's angle grows every frame by its own signed rate.
-					while (GlyphGridB.GetCell(ColumnIndex, LoopIndex) != -999d) {
+					while (SparkOffsetsX.GetCell(ColumnIndex, LoopIndex) != -999d) {
 						if (LoopIndex == 0d) {
 							ActiveColor = GameObject.WhiteColor;
 						} else {
@@ -2050,7 +2050,7 @@ public sealed class GameScreen2 : GameObject {
 						ArcX = GameObject.LengthDirX(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
 						ArcY = GameObject.LengthDirY(SpeedGrid.GetCell(ColumnIndex, LoopIndex), AngleGrid.GetCell(ColumnIndex, LoopIndex));
 						AngleGrid.SetCell(ColumnIndex, LoopIndex, AngleGrid.GetCell(ColumnIndex, LoopIndex) + OffsetGrid.GetCell(ColumnIndex, LoopIndex));
-						GameObject.DrawSpriteExt(GlyphGridA.GetCell(ColumnIndex, LoopIndex), 0d, ArcX + ScratchX + GlyphGridB.GetCell(ColumnIndex, LoopIndex), ArcY + ScratchY + GlyphGridC.GetCell(ColumnIndex, LoopIndex), WidthGrid.GetCell(ColumnIndex, LoopIndex), HeightGrid.GetCell(ColumnIndex, LoopIndex), GlyphGridD.GetCell(ColumnIndex, LoopIndex), ActiveColor, 1d);
+						GameObject.DrawSpriteExt(SparkSprites.GetCell(ColumnIndex, LoopIndex), 0d, ArcX + ScratchX + SparkOffsetsX.GetCell(ColumnIndex, LoopIndex), ArcY + ScratchY + SparkOffsetsY.GetCell(ColumnIndex, LoopIndex), WidthGrid.GetCell(ColumnIndex, LoopIndex), HeightGrid.GetCell(ColumnIndex, LoopIndex), SparkRotations.GetCell(ColumnIndex, LoopIndex), ActiveColor, 1d);
 						LoopIndex += 1d;
 					}
 					//draw shadow

@@ -227,7 +227,6 @@ public sealed class GameState {
     public static System.Diagnostics.Stopwatch FrameTimer = new System.Diagnostics.Stopwatch();
     public static long FrameCount = 0;
 }
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class FlagTable {
     public byte[] Data;
     public FlagTable() {
@@ -248,7 +247,6 @@ public sealed class FlagTable {
         Data[(int)index] = (byte)value;
     }
 }
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ByteMatrix {
     public byte[,] ByteGrid;
     public ByteMatrix() {
@@ -268,7 +266,6 @@ public sealed class ByteMatrix {
         ByteGrid = new byte[(int)rows, (int)columns];
     }
 }
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ColorTable {
     public Microsoft.Xna.Framework.Color[] Colors;
     /// <summary>
@@ -396,7 +393,6 @@ public struct DrawFlags {
         return Value == other.Value;
     }
 }
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ColorMatrix {
     public Microsoft.Xna.Framework.Color[,] ColorGrid;
     public ColorMatrix() {
@@ -411,7 +407,6 @@ public sealed class ColorMatrix {
         ColorGrid = new Microsoft.Xna.Framework.Color[(int)rows, (int)columns];
     }
 }
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ScrollTrack {
     public float[] Values;
     public ScrollTrack() {

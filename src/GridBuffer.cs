@@ -1,7 +1,6 @@
 /// <summary>
 /// Fractional row and column are truncated, so (1.7, 3.2) addresses cell [1, 3].
 /// </summary>
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class GridBuffer {
     public double[,] Cells;
     public GridBuffer() {

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Microsoft.Xna.Framework;
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class FloatGrid
 {
 	public float[,] Cells;
@@ -415,7 +414,6 @@ public sealed class MazeGame : GameObject
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class CellStrip
 {
 	/// <summary>
@@ -744,7 +742,6 @@ public sealed class SelectionScreen : GameObject
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class CellGrid
 {
 	public CellValue[,] Cells = new CellValue[100, 100];

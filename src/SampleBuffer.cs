@@ -1,4 +1,3 @@
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class SampleBuffer {
     /// <summary>
     /// Positions are truncated toward zero, so 2.9 reads slot 2; out-of-range positions throw.

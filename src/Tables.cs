@@ -2,7 +2,6 @@
 /// Table classes shaped like SampleBuffer and GridBuffer: indices are truncated toward zero and
 /// out-of-range indices throw. The Short tables store 16-bit values, TenthGrid stores tenths.
 /// </summary>
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ShortArray
 {
 	public short[] Values;
@@ -23,7 +22,6 @@ public sealed class ShortArray
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class ShortGrid
 {
 	public short[,] Cells;
@@ -44,7 +42,6 @@ public sealed class ShortGrid
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class TenthGrid
 {
 	public short[,] Tenths;
@@ -65,7 +62,6 @@ public sealed class TenthGrid
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class StringList
 {
 	public string[] Items;
@@ -86,7 +82,6 @@ public sealed class StringList
 	}
 }
 
-[System.Reflection.DefaultMemberAttribute("Item")]
 public sealed class StringGrid
 {
 	public string[,] Cells;
