@@ -30,7 +30,7 @@ public partial class GameObject
 	public static GameObject TopScreen;
 	public static GameObject Selection;
 	public static GameObject SlotMenu;
-	public static GameObject wf;
+	public static GameObject PlatformScreen;
 	public static GameObject Browser;
 	public static MazeGame Navigator;
 

@@ -38,7 +38,7 @@ public sealed class FloatGrid
 
 public sealed class MazeGame : GameObject
 {
-	public double AnimationTimer;
+	public double PixelCheckTimer;
 
 	public double CellWidth;
 
@@ -86,7 +86,7 @@ public sealed class MazeGame : GameObject
 
 	public double SlideAngleY;
 
-	public double Solved;
+	public double SurfaceLost;
 
 	public double ScaleX;
 
@@ -98,7 +98,7 @@ public sealed class MazeGame : GameObject
 
 	public override void Initialize()
 	{
-		this.AnimationTimer = 0;
+		this.PixelCheckTimer = 0;
 		if (GameState.SurfaceActive == 0)
 		{
 			GameObject.SetAutoDraw(true);
@@ -317,11 +317,11 @@ public sealed class MazeGame : GameObject
 		if (GameState.SurfaceActive == 1)
 		{
 			GameObject.SetAutoDraw(false);
-			this.Solved = 0;
+			this.SurfaceLost = 0;
 			this.HandlePhase(0);
 			// Drawing stops, and SurfaceActive goes back to 0, when SurfaceExists reports 0 or the pixel check in
-			// HandlePhase has set Solved.
-			if (GameObject.SurfaceExists(GameState.Surface) == 0 || this.Solved == 1)
+			// HandlePhase has set SurfaceLost.
+			if (GameObject.SurfaceExists(GameState.Surface) == 0 || this.SurfaceLost == 1)
 			{
 				GameState.SurfaceActive = 0;
 				GameObject.SetAutoDraw(true);
@@ -337,7 +337,7 @@ public sealed class MazeGame : GameObject
 				GameObject.PerformEvent(GameObject.SlotMenu, 5);
 				if (GameState.LevelPath == StringResolver.LookupString(-1904386776))
 				{
-					GameObject.PerformEvent(GameObject.wf, 5);
+					GameObject.PerformEvent(GameObject.PlatformScreen, 5);
 				}
 				GameObject.ResetRenderTarget();
 				GameObject.SetBlendFactors(GameObject.BlendOne, GameObject.BlendZero);
@@ -368,15 +368,15 @@ public sealed class MazeGame : GameObject
 	{
 		if (phase == 0)
 		{
-			this.AnimationTimer++;
+			this.PixelCheckTimer++;
 			// The check runs once every 31 frames, when the counter passes 30 and is reset to 0.
-			if (this.AnimationTimer > 30)
+			if (this.PixelCheckTimer > 30)
 			{
-				this.AnimationTimer = 0;
+				this.PixelCheckTimer = 0;
 				GameObject.SetRenderTarget(GameState.Surface);
 				if (GameObject.GetPixel(0, 0) == GameObject.BlackColor)
 				{
-					this.Solved = 1;
+					this.SurfaceLost = 1;
 				}
 				GameObject.ResetRenderTarget();
 				return;

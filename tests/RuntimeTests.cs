@@ -10,7 +10,7 @@ public sealed class RuntimeTests
 		GameState.Surface = GameObject.CreateSurface(1920, 1080);
 		GameState.SurfaceActive = 1;
 		GameObject.SetAutoDraw(false);
-		GameObject.Navigator.AnimationTimer = 0;
+		GameObject.Navigator.PixelCheckTimer = 0;
 		GameFixture.Step();
 		Assert.Equal(1, GameState.SurfaceActive);
 		Assert.False(GameObject.AutoDraw);
