@@ -45,17 +45,17 @@ public sealed class GameApp : Game
 		{
 			if (SaveDevice.IsReady == true)
 			{
-				SaveDevice.SaveAsync(GameState.SceneTitle, GameState.SceneName, delegate(Stream stream) { stream.Write(data, 0, data.Length); });
-				GameState.SceneDescription = StringResolver.LookupString(-1904387039);
+				SaveDevice.SaveAsync(GameState.SaveContainerName, GameState.SaveFile, delegate(Stream stream) { stream.Write(data, 0, data.Length); });
+				GameState.SaveStatus = StringResolver.LookupString(-1904387039);
 			}
 			else
 			{
-				GameState.SceneDescription = StringResolver.LookupString(-1904387046);
+				GameState.SaveStatus = StringResolver.LookupString(-1904387046);
 			}
 		}
 		catch
 		{
-			GameState.SceneDescription = StringResolver.LookupString(-1904386955);
+			GameState.SaveStatus = StringResolver.LookupString(-1904386955);
 		}
 	}
 
@@ -70,26 +70,26 @@ public sealed class GameApp : Game
 			if (SaveDevice.IsReady == true)
 			{
 				SaveBytes.Clear();
-				if (SaveDevice.FileExists(GameState.SceneTitle, GameState.SceneName) == true)
+				if (SaveDevice.FileExists(GameState.SaveContainerName, GameState.SaveFile) == true)
 				{
 					// ReadSaveStream runs inside Load, so SaveBytes is filled before the status
 					// text is set.
-					SaveDevice.Load(GameState.SceneTitle, GameState.SceneName, ReadSaveStream);
-					GameState.SceneDescription = StringResolver.LookupString(-1904386965);
+					SaveDevice.Load(GameState.SaveContainerName, GameState.SaveFile, ReadSaveStream);
+					GameState.SaveStatus = StringResolver.LookupString(-1904386965);
 				}
 				else
 				{
-					GameState.SceneDescription = StringResolver.LookupString(-1904387005);
+					GameState.SaveStatus = StringResolver.LookupString(-1904387005);
 				}
 			}
 			else
 			{
-				GameState.SceneDescription = StringResolver.LookupString(-1904386923);
+				GameState.SaveStatus = StringResolver.LookupString(-1904386923);
 			}
 		}
 		catch
 		{
-			GameState.SceneDescription = StringResolver.LookupString(-1904386832);
+			GameState.SaveStatus = StringResolver.LookupString(-1904386832);
 		}
 	}
 
@@ -124,7 +124,7 @@ public sealed class GameApp : Game
 
 	protected override void Update(GameTime gameTime)
 	{
-		if (GameState.IsEnabled == 1)
+		if (GameState.ExitRequested == 1)
 		{
 			Exit();
 		}
@@ -139,7 +139,7 @@ public sealed class GameApp : Game
 				GameState.IsRunning = (DrawFlags)1d;
 			}
 		}
-		GameState.IsDebugMode = IsActive;
+		GameState.IsWindowActive = IsActive;
 		GameObject.Step();
 		GameObject.CurrentTime = gameTime.TotalGameTime.TotalMilliseconds;
 		base.Update(gameTime);

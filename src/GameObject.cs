@@ -91,7 +91,7 @@ public partial class GameObject
 	/// </summary>
 	public static void Start()
 	{
-		GameState.IsLoaded = 1d;
+		GameState.IsDesktop = 1d;
 		Instances.Clear();
 		CreateInstance(0, 0, new MainScreen());
 	}
@@ -233,7 +233,7 @@ public partial class GameObject
 	/// </summary>
 	public static double WindowActive()
 	{
-		return GameState.IsDebugMode == true ? 1 : 0;
+		return GameState.IsWindowActive == true ? 1 : 0;
 	}
 
 	public static void CheckState(double state)

@@ -1415,8 +1415,8 @@ public sealed class GameScreen2 : GameObject {
 	/// the whole screen, 6 and 7 step the chart left or right, 12 and 13 apply a scroll, 14 reads
 	/// out the entry, and 15 turns letters into a table index.
 	/// </summary>
-	public override void HandlePhase(double @as) {
-		if (@as == 2d) {
+	public override void HandlePhase(double phase) {
+		if (phase == 2d) {
 			//set pic
 			CenterX = GameObject.ScreenWidth / 2d;
 			CenterY = GameObject.ScreenHeight / 2d;
@@ -1583,11 +1583,11 @@ public sealed class GameScreen2 : GameObject {
 				LoopIndex += 1d;
 			}
 		}
-		if (@as == 3d) {
+		if (phase == 3d) {
 			//const
 			if (GameState.IsRunning == 1) {
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1d, 0d);
-				GameObject.DrawTextSized(OriginX + GameState.CentreX, OriginY + GameState.CentreY - 288d + 4d - 24d, GameState.TextureFolder, 32d);
+				GameObject.DrawTextSized(OriginX + GameState.CentreX, OriginY + GameState.CentreY - 288d + 4d - 24d, GameState.BrowserTrialText, 32d);
 				GameObject.DrawPrompt(OriginX + GameState.CentreX, OriginY + GameState.CentreY - 160d - 24d, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32d, 1d);
 				return;
 			}
@@ -1878,14 +1878,14 @@ public sealed class GameScreen2 : GameObject {
 				GameObject.DrawSpriteExt(GameObject.KnobSprite, 1d, ScratchX, ScratchY + 48d + 4d + GameObject.LengthDirX(2d, SpinAngle), 1d, 1d, 0d, GameState.AccentColor, 1d);
 			}
 			GameObject.SetBlendMode(GameObject.BlendNormal);
-			if (GameState.IsActive == 1) {
+			if (GameState.IsDebug == 1) {
 				GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 0d, 0d);
-				GameObject.DrawTextSized(OriginX, OriginY + GameState.FrameHeight - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DayNightTimer.GetItem(ItemId), 32d);
+				GameObject.DrawTextSized(OriginX, OriginY + GameState.FrameHeight - 64d, ItemId + StringResolver.LookupString(-1904386592) + GameState.DebugTexts.GetItem(ItemId), 32d);
 			}
 		}
 		// Draws the whole screen. It also clears every pending click target, and the draw code
 		// sets them again when the mouse is over something.
-		if (@as == 5d) {
+		if (phase == 5d) {
 			OriginX = X;
 			OriginY = Y;
 			// This uses || where ProcessInput uses &&, so this screen can draw in states where it
@@ -2329,7 +2329,7 @@ public sealed class GameScreen2 : GameObject {
 		}
 		// Steps left on the kana chart and skips up to two empty cells. If the cell is still
 		// empty, the saved position is restored. The callers set SavedColumn and SavedRow first.
-		if (@as == 6d) {
+		if (phase == 6d) {
 			if (ActiveTab == 0d) {
 				ChosenColumn -= 1d;
 				if (ChosenColumn < 0d) {
@@ -2395,7 +2395,7 @@ public sealed class GameScreen2 : GameObject {
 			}
 		}
 		// Steps right. The column is capped at VisibleRows-1 (27), which is the last chart column.
-		if (@as == 7d) {
+		if (phase == 7d) {
 			if (ActiveTab == 0d) {
 				ChosenColumn += 1d;
 				if (ChosenColumn > VisibleRows - 1d) {
@@ -2465,7 +2465,7 @@ public sealed class GameScreen2 : GameObject {
 		// Moves the tile cursor by ScrollDelta, one step at a time. The cursor stays near the
 		// middle column (TileCount/2, which is 7 when TileCount is 15) while the grid itself
 		// scrolls by one column of TileSize entries.
-		if (@as == 12d) {
+		if (phase == 12d) {
 			//scroll
 			while (ScrollDelta < 0d) {
 				PressTimer = -1d;
@@ -2514,7 +2514,7 @@ public sealed class GameScreen2 : GameObject {
 		}
 		// Applies ScrollDelta to the letter slot picked by SubIndex. Slots 0 to 2 hold letters (0
 		// means none, 1 to 26 mean letters). Slot 3 is the position in the word list.
-		if (@as == 13d) {
+		if (phase == 13d) {
 			//load when scrolling left
 			while (ScrollDelta < 0d) {
 				PressTimer = -1d;
@@ -2609,7 +2609,7 @@ public sealed class GameScreen2 : GameObject {
 		}
 		// Reads out the current entry. Tab 0 and tab 1 read the kana of the selected cell; tab 3
 		// reads the selected dictionary word. Tab 2 has no readout here.
-		if (@as == 14d) {
+		if (phase == 14d) {
 			//const
 			if (ActiveTab == 0d) {
 				GameObject.PlayVoice(StringResolver.LookupString(-1904387715), (CellValue)(StringResolver.LookupString(-1904393621) + GameState.HiraganaChart.GetTextCell(ChosenRow, ChosenColumn)));
@@ -2631,7 +2631,7 @@ public sealed class GameScreen2 : GameObject {
 		// Packs the three typed letters into one table index. Each letter is 0 for none or 1..26.
 		// Example: ArgA=3, ArgB=2, ArgC=1 gives 2 + 2*26 + 1*676 = 730. The first letter is made
 		// zero-based here, but the second and third are not.
-		if (@as == 15d) {
+		if (phase == 15d) {
 			//get index from word
 			CurrentTableIndex = ArgA;
 			if (ArgA > 0d) {

@@ -2,9 +2,9 @@
 /// Holds nothing but static fields; creating an instance adds no state.
 /// </summary>
 public sealed class GameState {
-    public static string SceneTitle;
-    public static string SceneName;
-    public static string SceneDescription;
+    public static string SaveContainerName;
+    public static string SaveFile;
+    public static string SaveStatus;
     public static Microsoft.Xna.Framework.Color PrimaryColor;
     public static Microsoft.Xna.Framework.Color SecondaryColor;
     public static Microsoft.Xna.Framework.Color AccentColor;
@@ -24,17 +24,17 @@ public sealed class GameState {
     public static Microsoft.Xna.Framework.Color CursorColor;
     public static Microsoft.Xna.Framework.Color TextColor;
     public static Microsoft.Xna.Framework.Color LinkColor;
-    public static string LocalePath;
+    public static string CaptionText;
     public static string HoveredButton;
     public static string SaveFileName;
     public static string CurrentScreen;
     public static string TargetScreen;
-    public static string LogFolder;
-    public static string ModelName;
-    public static string TextureFolder;
+    public static string TrialTitle;
+    public static string TrialBody;
+    public static string BrowserTrialText;
     public static string SoundFolder;
     public static string FontName;
-    public static string MusicFolder;
+    public static string SelectionTrialText;
     public static double ViewSafeArea;
     public static double ViewMarginX;
     public static double ViewMarginY;
@@ -101,16 +101,16 @@ public sealed class GameState {
     public static double PingInterval;
     public static double StrokeSpeed;
     public static string LevelName;
-    public static string LevelPath;
+    public static string Platform;
     /// <summary>
     /// Each flag starts with Value false, the struct default, until it is assigned.
     /// </summary>
     public static DrawFlags IsRunning;
     public static DrawFlags IsVisible;
-    public static DrawFlags IsEnabled;
-    public static DrawFlags IsLoaded;
+    public static DrawFlags ExitRequested;
+    public static DrawFlags IsDesktop;
     public static DrawFlags IsDirty;
-    public static DrawFlags IsActive;
+    public static DrawFlags IsDebug;
     public static DrawFlags IsSelected;
     public GameState() {
     }
@@ -119,7 +119,7 @@ public sealed class GameState {
     /// another value.
     /// </summary>
     public static double TimeScale = 1;
-    public static bool IsDebugMode = false;
+    public static bool IsWindowActive = false;
     public static ColorTable ParticlePalette = new ColorTable();
     public static ColorTable TrailPalette = new ColorTable();
     public static ColorTable TerrainPalette = new ColorTable();
@@ -146,7 +146,7 @@ public sealed class GameState {
     public static ShortArray IsSmallKana = new ShortArray(2500);
     public static StringList Headwords = new StringList(2500);
     public static StringList WordSounds = new StringList(2500);
-    public static StringList DayNightTimer = new StringList(2500);
+    public static StringList DebugTexts = new StringList(2500);
     public static ShortArray TutorialTimer = new ShortArray(2500);
     public static StringList SearchTerms = new StringList(2500);
     public static ShortArray SearchWordIds = new ShortArray(2500);

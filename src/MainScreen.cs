@@ -93,10 +93,10 @@ public sealed class MainScreen : GameObject
 
     public override void Initialize()
     {
-        GameState.SceneTitle = StringResolver.LookupString(-1904382805);
-        GameState.SceneName = StringResolver.LookupString(-1904382832);
+        GameState.SaveContainerName = StringResolver.LookupString(-1904382805);
+        GameState.SaveFile = StringResolver.LookupString(-1904382832);
         Randomize();
-        if (GameState.LevelPath == StringResolver.LookupString(-1904386776)) {
+        if (GameState.Platform == StringResolver.LookupString(-1904386776)) {
             SetDisplayMode(DefaultDisplayMode, 0d, 0d, 0d);
             RefreshScreen();
         }
@@ -106,7 +106,7 @@ public sealed class MainScreen : GameObject
         RegisterGlobal(0d, StringResolver.LookupString(-1904388006));
         ShowFrame(StringResolver.LookupString(-1904386099), 1920d, 1080d);
         GameState.AccentColor = MakeColor(64d, 64d, 64d);
-        GameState.LocalePath = StringResolver.LookupString(-1904382842);
+        GameState.CaptionText = StringResolver.LookupString(-1904382842);
         GameState.ViewSafeArea = 1d;
         GameState.ViewMarginX = 64d;
         GameState.ViewMarginY = 36d;
@@ -116,10 +116,10 @@ public sealed class MainScreen : GameObject
         // 64 * (8 / 2) = 256. The ArrowReachX below works out the same way to 114 * 4 = 456.
         GameState.ArrowReachY = GameState.ArrowSpacingY * (GameState.ArrowCount / 2d);
         GameState.ArrowReachX = GameState.ArrowSpacingX * (GameState.ArrowCount / 2d);
-        GameState.MouseMode = GameState.IsLoaded;
+        GameState.MouseMode = GameState.IsDesktop;
         GameState.DamageScale = -1d;
         GameState.HoveredButton = string.Empty;
-        if (GameState.IsLoaded == 1) {
+        if (GameState.IsDesktop == 1) {
             GameState.FireTimer.SetValue(0d, 0d);
             GameState.SurfaceWanted = 1d;
             GameState.Surface = -1d;
@@ -185,7 +185,7 @@ public sealed class MainScreen : GameObject
         HandlePhase(1d);
         HandlePhase(7d);
         HandlePhase(14d);
-        if (GameState.IsLoaded == 1) {
+        if (GameState.IsDesktop == 1) {
             ClearScreen(BlackColor);
             RefreshScreen();
         }
@@ -231,17 +231,17 @@ public sealed class MainScreen : GameObject
                 GameState.HiraganaReadThird, GameState.HiraganaBandLists.GetValue, -1904384521);
         }
         if (phase == 7d) {
-            if (GameState.IsLoaded == 1) {
+            if (GameState.IsDesktop == 1) {
                 ModeName = StringResolver.LookupString(-1904393457);
             } else if (GameState.IsDirty == 1) {
                 ModeName = StringResolver.LookupString(-1904393354);
             }
-            GameState.LogFolder = StringResolver.LookupString(-1904384514);
-            GameState.ModelName = StringResolver.LookupString(-1904384535) + ModeName + StringResolver.LookupString(-1904384469);
-            GameState.TextureFolder = StringResolver.LookupString(-1904384191) + ModeName + StringResolver.LookupString(-1904384123);
+            GameState.TrialTitle = StringResolver.LookupString(-1904384514);
+            GameState.TrialBody = StringResolver.LookupString(-1904384535) + ModeName + StringResolver.LookupString(-1904384469);
+            GameState.BrowserTrialText = StringResolver.LookupString(-1904384191) + ModeName + StringResolver.LookupString(-1904384123);
             GameState.SoundFolder = StringResolver.LookupString(-1904385758) + ModeName + StringResolver.LookupString(-1904385685);
             GameState.FontName = StringResolver.LookupString(-1904385379) + ModeName + StringResolver.LookupString(-1904385337);
-            GameState.MusicFolder = StringResolver.LookupString(-1904403339) + ModeName + StringResolver.LookupString(-1904403272);
+            GameState.SelectionTrialText = StringResolver.LookupString(-1904403339) + ModeName + StringResolver.LookupString(-1904403272);
         }
         if (phase == 14d) {
             SetUpPalettes();
@@ -394,7 +394,7 @@ public sealed class MainScreen : GameObject
             ListAdd(GameState.KanaSounds, (CellValue)StringResolver.LookupString(key));
         }
         string group = StringResolver.LookupString(-1904387602);
-        if (GameState.LevelPath == StringResolver.LookupString(-1904386776)) {
+        if (GameState.Platform == StringResolver.LookupString(-1904386776)) {
             for (CursorIndex = 0d; CursorIndex < ListSize(GameState.KanaSounds); CursorIndex++) {
                 RegisterResource(group, ListGet(GameState.KanaSounds, CursorIndex),
                     (string)((CellValue)StringResolver.LookupString(-1904393621) + ListGet(GameState.KanaSounds, CursorIndex)), (CellValue)0d);
@@ -428,7 +428,7 @@ public sealed class MainScreen : GameObject
     {
         ReadTextLines(-1904383393, GameState.WordCount, GameState.Headwords.SetItem);
         ReadTextLines(-1904383328, GameState.WordCount, GameState.WordSounds.SetItem);
-        ReadTextLines(-1904383353, GameState.WordCount, GameState.DayNightTimer.SetItem);
+        ReadTextLines(-1904383353, GameState.WordCount, GameState.DebugTexts.SetItem);
         StreamHandle = OpenTextFile(StringResolver.LookupString(-1904383249));
         LineText = ReadLine(StreamHandle);
         CloseTextFile(StreamHandle);

@@ -108,8 +108,8 @@ public sealed class MazeGame : GameObject
 			GameObject.SetAutoDraw(false);
 		}
 		GameObject.SetAutoDraw(true);
-		GameObject.Caption = GameState.LocalePath;
-		GameObject.SetCaption(GameState.LocalePath);
+		GameObject.Caption = GameState.CaptionText;
+		GameObject.SetCaption(GameState.CaptionText);
 		if (GameObject.Option == 0)
 		{
 			GameObject.SetOption(DrawFlags.Enabled);
@@ -164,7 +164,7 @@ public sealed class MazeGame : GameObject
 		this.ColDelta = 0;
 		// This level path gives a faster slide, 30 frames at 6 degrees; the other gives 45 frames
 		// at 4 degrees; both products must stay 180 for the half-circle curve.
-		if (GameState.LevelPath == StringResolver.LookupString(-1904386776))
+		if (GameState.Platform == StringResolver.LookupString(-1904386776))
 		{
 			this.StepSize = 6;
 			this.MoveDurationFrames = 30;
@@ -335,7 +335,7 @@ public sealed class MazeGame : GameObject
 				GameObject.PerformEvent(GameObject.Selection, 5);
 				GameObject.PerformEvent(GameObject.TopScreen, 5);
 				GameObject.PerformEvent(GameObject.SlotMenu, 5);
-				if (GameState.LevelPath == StringResolver.LookupString(-1904386776))
+				if (GameState.Platform == StringResolver.LookupString(-1904386776))
 				{
 					GameObject.PerformEvent(GameObject.PlatformScreen, 5);
 				}
@@ -385,7 +385,7 @@ public sealed class MazeGame : GameObject
 		else if (phase == 5)
 		{
 			GameObject.DrawDepth -= GameObject.DepthStep * 1000;
-			if (GameState.IsActive == 1)
+			if (GameState.IsDebug == 1)
 			{
 				GameObject.StopSound(StringResolver.LookupString(-1904386750));
 			}
@@ -660,7 +660,7 @@ public sealed class SelectionScreen : GameObject
 				if (GameState.IsRunning == 1)
 				{
 					GameObject.SetTextStyle(GameObject.DefaultFont, GameObject.BlackColor, 1, 0);
-					GameObject.DrawTextSized(this.OriginX + GameState.CentreX, this.OriginY + GameState.CentreY - 288 + 4 - 24 - 24, GameState.MusicFolder, 32);
+					GameObject.DrawTextSized(this.OriginX + GameState.CentreX, this.OriginY + GameState.CentreY - 288 + 4 - 24 - 24, GameState.SelectionTrialText, 32);
 					GameObject.DrawPrompt(this.OriginX + GameState.CentreX, this.OriginY + GameState.CentreY - 160 - 24 - 24, StringResolver.LookupString(-1904386078), StringResolver.LookupString(-1904390729), 32, 1);
 					this.PosX = GameState.CentreX - GameState.SafeWidth / 3;
 					this.PosY = GameState.CentreY + 256 + 64 + 16 - 16;

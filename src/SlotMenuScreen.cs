@@ -52,7 +52,7 @@ public sealed class SlotMenuScreen : GameObject
 			SlotTitles.SetItem(LoopIndex, GameObject.ToText(LoopIndex));
 			SlotDescriptions.SetItem(LoopIndex, StringResolver.LookupString(-1904393470));
 		}
-		if (GameState.IsLoaded == 1)
+		if (GameState.IsDesktop == 1)
 		{
 			FooterHint = StringResolver.LookupString(-1904393457);
 		}
@@ -60,8 +60,8 @@ public sealed class SlotMenuScreen : GameObject
 		{
 			FooterHint = StringResolver.LookupString(-1904393354);
 		}
-		TitleText = GameState.LogFolder;
-		BodyText = GameState.ModelName;
+		TitleText = GameState.TrialTitle;
+		BodyText = GameState.TrialBody;
 		SlotTitles.SetItem(0, StringResolver.LookupString(-1904393375));
 		SlotDescriptions.SetItem(0, StringResolver.LookupString(-1904393379));
 		SlotTitles.SetItem(1, StringResolver.LookupString(-1904378483));

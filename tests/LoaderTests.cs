@@ -31,10 +31,10 @@ public sealed class LoaderTests
 		GameApp.SaveData(new byte[] { 3, 1, 4 });
 		GameApp.LoadData();
 		Assert.Equal(new byte[] { 3, 1, 4 }, GameApp.SaveBytes.ToArray());
-		string name = GameState.SceneName;
-		GameState.SceneName = "missing";
+		string name = GameState.SaveFile;
+		GameState.SaveFile = "missing";
 		GameApp.LoadData();
-		GameState.SceneName = name;
+		GameState.SaveFile = name;
 		Assert.Empty(GameApp.SaveBytes);
 	}
 
