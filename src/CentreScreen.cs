@@ -55,7 +55,7 @@ public sealed class CentreScreen : GameObject
 			{
 				for (double index = 0; index < GameState.ArrowCount; index++)
 				{
-					DrawSpriteExt(ArrowSprite, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ParticlePalette.GetColor(Hovered.GetValue(marker)), 1);
+					DrawSpriteExt(ArrowSprite, 0, X + Markers[marker, 0] + Markers[marker, 2] * index, Y + Markers[marker, 1] + Markers[marker, 3] * index, 1, 1, Markers[marker, 4], GameState.ArrowColors.GetColor(Hovered.GetValue(marker)), 1);
 				}
 			}
 		}

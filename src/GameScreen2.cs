@@ -1959,7 +1959,7 @@ public sealed class GameScreen2 : GameObject {
 					ScratchY = GameState.CentreY - (GameState.ArrowCount - 1) / 2d * GameState.ArrowSpacingY;
 					LoopIndex = 0d;
 					while (LoopIndex < GameState.ArrowCount) {
-						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ParticlePalette.GetColor(ClickArmed), 1d);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0d, OriginX + ScratchX, OriginY + ScratchY, 1d, 1d, 180d, GameState.ArrowColors.GetColor(ClickArmed), 1d);
 						ScratchY += GameState.ArrowSpacingY;
 						LoopIndex += 1d;
 					}

@@ -120,15 +120,15 @@ public sealed class GameState {
     /// </summary>
     public static double TimeScale = 1;
     public static bool IsWindowActive = false;
-    public static ColorTable ParticlePalette = new ColorTable();
+    public static ColorTable ArrowColors = new ColorTable();
     public static ColorTable TrailPalette = new ColorTable();
     public static ColorTable TerrainPalette = new ColorTable();
     public static ColorTable WaterPalette = new ColorTable();
     public static ColorTable KindColors = new ColorTable();
     public static ColorTable KindMidColors = new ColorTable();
     public static ColorTable MenuPalette = new ColorTable();
-    public static ColorTable HudPalette = new ColorTable();
-    public static ColorTable OverlayPalette = new ColorTable();
+    public static ColorTable StripColors = new ColorTable();
+    public static ColorTable BackdropColors = new ColorTable();
     public static ShortArray FireTimer = new ShortArray(10);
     public static ShortArray SheetSprites = new ShortArray(10);
     /// <summary>

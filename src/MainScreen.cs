@@ -500,8 +500,8 @@ public sealed class MainScreen : GameObject
         GameState.ForegroundColor = MakeColor(48d, 144d, 80d);
         GameState.SelectionColor = MakeColor(32d, 128d, 64d);
         GameState.HoverColor = MakeColor(16d, 112d, 48d);
-        GameState.ParticlePalette.SetColor(0d, MakeColor(64d, 64d, 64d));
-        GameState.ParticlePalette.SetColor(1d, MakeColor(192d, 192d, 192d));
+        GameState.ArrowColors.SetColor(0d, MakeColor(64d, 64d, 64d));
+        GameState.ArrowColors.SetColor(1d, MakeColor(192d, 192d, 192d));
         GameState.TrailPalette.SetColor(0d, MakeColor(192d, 192d, 192d));
         GameState.TrailPalette.SetColor(1d, MakeColor(255d, 255d, 255d));
         GameState.TerrainPalette.SetColor(0d, MakeColor(240d, 96d, 48d));

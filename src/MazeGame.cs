@@ -651,7 +651,7 @@ public sealed class SelectionScreen : GameObject
 					{
 						// The marker colour is picked by ClickHit, which is 1 only while the
 						// pointer is over the click area.
-						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ParticlePalette.GetColor(this.ClickHit), 1);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, this.OriginX + this.PosX, this.OriginY + this.PosY, 1, 1, 0, GameState.ArrowColors.GetColor(this.ClickHit), 1);
 						this.PosY += GameState.ArrowSpacingY;
 						this.Index++;
 					}

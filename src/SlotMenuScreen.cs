@@ -187,17 +187,17 @@ public sealed class SlotMenuScreen : GameObject
 			BaseY = Y;
 			if (GameState.TargetScreen == StringResolver.LookupString(-1904386781) || GameState.CurrentScreen == StringResolver.LookupString(-1904386781))
 			{
-				GameState.HudPalette.SetColor(2, GameObject.MakeColor(48, 144, 80));
-				GameState.OverlayPalette.SetColor(0, GameObject.MakeColor(96, 64, 32));
-				GameState.OverlayPalette.SetColor(1, GameObject.MakeColor(128, 96, 64));
-				GameState.OverlayPalette.SetColor(2, GameObject.MakeColor(160, 128, 96));
-				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, BaseX, BaseY, GameState.FrameWidth, GameState.FrameHeight, 0, GameState.OverlayPalette.GetColor(2), 1);
-				GameObject.DrawSpriteExt(GameObject.FrameBackSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.OverlayPalette.GetColor(1), 1);
-				GameObject.DrawSpriteExt(GameObject.FrameFrontSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.OverlayPalette.GetColor(0), 1);
+				GameState.StripColors.SetColor(2, GameObject.MakeColor(48, 144, 80));
+				GameState.BackdropColors.SetColor(0, GameObject.MakeColor(96, 64, 32));
+				GameState.BackdropColors.SetColor(1, GameObject.MakeColor(128, 96, 64));
+				GameState.BackdropColors.SetColor(2, GameObject.MakeColor(160, 128, 96));
+				GameObject.DrawSpriteExt(GameObject.PixelSprite, 0, BaseX, BaseY, GameState.FrameWidth, GameState.FrameHeight, 0, GameState.BackdropColors.GetColor(2), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameBackSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.BackdropColors.GetColor(1), 1);
+				GameObject.DrawSpriteExt(GameObject.FrameFrontSprite, 0, BaseX + GameState.SafeLeft, BaseY + GameState.SafeTop, 1, 1, 0, GameState.BackdropColors.GetColor(0), 1);
 				// Repeats the strip every 128 pixels across the full width given by FrameWidth.
 				for (LoopIndex = 0; LoopIndex < GameState.FrameWidth; LoopIndex += 128)
 				{
-					GameObject.DrawSpriteExt(GameObject.TopStripSprite, 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.HudPalette.GetColor(2), 1);
+					GameObject.DrawSpriteExt(GameObject.TopStripSprite, 0, BaseX + LoopIndex, BaseY, 1, 1, 0, GameState.StripColors.GetColor(2), 1);
 				}
 				if (GameState.MouseMode == 1)
 				{
@@ -205,7 +205,7 @@ public sealed class SlotMenuScreen : GameObject
 					CursorY = GameState.SafeTop - (GameState.ViewMarginY / 2);
 					for (LoopIndex = 0; LoopIndex < 8; LoopIndex++)
 					{
-						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ParticlePalette.GetColor(HitFlag), 1);
+						GameObject.DrawSpriteExt(GameObject.ArrowSprite, 0, BaseX + CursorX, BaseY + CursorY, 1, 1, 90, GameState.ArrowColors.GetColor(HitFlag), 1);
 						CursorX += GameState.ArrowSpacingX;
 					}
 				}
